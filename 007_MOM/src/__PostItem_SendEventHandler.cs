@@ -1,0 +1,12 @@
+using System.Runtime.InteropServices;
+using __MIDL___MIDL_itf_MOM_0362_0002;
+using __MIDL___MIDL_itf_MOM_0362_0090;
+
+namespace MOM
+{
+	/// <summary>
+	/// Kept out of COM; setting Cancel true blocks the send.
+	/// </summary>
+	[ComVisible(false)]
+	public delegate void __PostItem_SendEventHandler([In][Out] ref bool Cancel);
+}

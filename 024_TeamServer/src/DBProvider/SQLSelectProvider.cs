@@ -1,0 +1,28 @@
+using TeamServer.Classes.Factory;
+using TeamServer.Data;
+
+namespace DBProvider 
+{
+	/// <summary>
+	/// Helper class which is contained in a specified configuration assembly
+	/// </summary>
+	public class SQLSelectProvider : SQLSelect
+	{
+		/// <summary>
+		/// Constructor which calls the base class' constructor
+		/// </summary>
+		public SQLSelectProvider() 
+		{
+		}
+
+
+
+		/// <summary>
+		/// Constructor which  parses SELECT statement 
+		/// </summary>
+		/// <param name="sqlSelect">SQL SELECT statement to be parsed</param>
+		public SQLSelectProvider(string sqlSelect) : base(sqlSelect) 
+		{
+		}
+	}
+}

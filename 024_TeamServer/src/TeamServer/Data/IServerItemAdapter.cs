@@ -1,0 +1,7 @@
+namespace TeamServer.Data
+{
+	public interface IServerItemAdapter
+	{
+		void DoDelete(int itemID, int classID);
+	}
+}

@@ -1,0 +1,9 @@
+namespace TeamServer.Client.DataSynchronization
+{
+	/// <summary>
+	/// Synchronization proxy.
+	/// </summary>
+	internal class SynchronizationProxy
+	{
+	}
+}

@@ -1,0 +1,18 @@
+using TeamServer.Client.Data;
+using Outshare.Providers.Common;
+using Outshare.OlItems.Common;
+using TeamServer.Client.SDK;
+
+namespace TeamServer.Client.OutlookItems
+{
+	public enum FoldersCheckingResult
+	{
+		/// <summary>
+		/// Values are explicit, so reordering members never changes their numbers.
+		/// </summary>
+		Validated = 0,
+		NotValidated = 1,
+		AllFailed = 2,
+		HasErrors = 3
+	}
+}

@@ -1,0 +1,25 @@
+using System;
+using TeamServer.Configuration;
+
+
+namespace TeamServer.Client.SDK
+{
+	/// <summary>
+	/// Delegate that is used to implement a callback routine that performs folders synchronization.
+	/// </summary>
+	public delegate bool SynchProcessEvent(int folderID, SynchronizationType type);
+	/// <summary>
+	/// server_client gives the direction of the transfer and isSuccess reports its outcome.
+	/// </summary>
+	public delegate bool SynchProcessIDEvent(int folderID, bool server_client, bool isSuccess, SynchronizationType type);
+
+	/// <summary>
+	/// Sets when folder synchronisation runs: at once, on a schedule, or only when the user asks.
+	/// </summary>
+	public enum SynchronizationTypeEnum
+	{
+		Immediate		= 0,
+		Periodically	= 1,
+		UserRequest		= 2,
+	}
+}

@@ -1,0 +1,149 @@
+using System;
+using System.Data;
+using System.Reflection;
+using TeamServer.Configuration;
+using TeamServer.Interfaces;
+
+namespace TeamServer.ClientAdapters
+{
+	/// <summary>
+	/// Client proxy for folder and child-item browsing. Most calls go through the base Invoke by
+	/// method name.
+	/// </summary>
+	public class GenericContainerAdapterStub : ItemAdapterStub, IGenericContainerAdapter
+	{
+        private Type _type;
+
+        /// <summary>
+        /// classID is passed on to the base class, which routes calls for this class.
+        /// </summary>
+        public GenericContainerAdapterStub(int classID):base(classID)
+        {
+            // Looks up the contract interface so that reflection matches the interface signatures.
+            _type = this.GetType().GetInterface("IGenericContainerAdapter");
+        }
+
+        #region IGenericContainerAdapter Members
+
+        public int HasChildren(int containerID)
+        {
+            return (int)Invoke(_type, "HasChildren", containerID);
+        }
+
+        public System.Data.DataTable GetChildContainers(int itemID)
+        {
+            return (DataTable)Invoke(_type, "GetChildContainers", itemID);
+        }
+
+		public System.Data.DataTable GetChildContainers(int itemID, string fieldList)
+		{
+			return (DataTable)Invoke(_type, "GetChildContainers", itemID, fieldList);
+		}
+
+		public System.Data.DataTable GetChildContainers(int itemID, string fieldList, string search_pattern)
+		{
+			return (DataTable)Invoke(_type, "GetChildContainers", itemID, fieldList, search_pattern);
+		}
+
+        public System.Data.DataTable GetChildItems(int containerID)
+        {
+            return (DataTable)Invoke(_type, "GetChildItems", containerID);
+        }
+
+        public System.Data.DataTable GetChildItems(int containerID, string fieldList)
+        {
+            return (DataTable)Invoke(_type, "GetChildItems", containerID, fieldList);
+        }
+
+		public System.Data.DataTable GetChildItems(int containerID, int[] IDs, string fieldList)
+		{
+			return (DataTable) Invoke(_type, "GetChildItems", containerID, IDs, fieldList);
+		}
+
+        /// <summary>
+        /// This overload resolves the MethodInfo explicitly by type, likely because a
+        /// name-plus-arguments lookup cannot tell it apart from the other three-argument
+        /// GetChildItems overloads. A null filters argument gives no runtime type to match on.
+        /// </summary>
+        public System.Data.DataTable GetChildItems(int containerID, string fieldList, SQLFilterStruct[] filters)
+        {
+            // InvokeMethod is virtual, so subclasses such as the update-component stub reroute
+            // this call too.
+            return (DataTable)
+                InvokeMethod(_type, 
+                             _type.GetMethod(
+                                "GetChildItems",
+                                new Type[]
+                                 {
+                                     typeof (Int32), 
+                                     typeof (String), 
+                                     typeof (SQLFilterStruct[])
+                                 }),
+                                 new object[] { containerID, fieldList, filters });
+        }
+
+        public System.Data.DataTable GetChildren(int containerID)
+        {
+            return (DataTable)Invoke(_type, "GetChildren", containerID);
+        }
+
+		public System.Data.DataTable GetChildren(int containerID, string fieldList)
+		{
+			return (DataTable)Invoke(_type, "GetChildren", containerID, fieldList);
+		}
+
+		public System.Data.DataTable GetChildren(int containerID, int classID)
+		{
+			return (DataTable)Invoke(_type, "GetChildren", containerID, classID);
+		}
+
+		public System.Data.DataTable GetChildren(int containerID, int classID, string fieldList)
+		{
+			return (DataTable)Invoke(_type, "GetChildren", containerID, classID, fieldList);
+		}
+
+		public System.Data.DataTable GetChildren(int containerID, int classID, string fieldList, string searchPattern)
+		{
+			return (DataTable)Invoke(_type, "GetChildren", containerID,classID,fieldList,searchPattern);
+		}
+
+        public System.Data.DataSet GetItems(int classID, int parentID, System.Data.DataSet ds)
+        {
+            return (DataSet)Invoke(_type, "GetItems", classID, parentID, ds);
+        }
+
+        public System.Data.DataTable GetItems(int classID, int parentID, System.Data.DataTable dt)
+        {
+            return (DataTable)Invoke(_type, "GetItems", classID, parentID, dt);
+        }
+
+        public System.Data.DataTable GetRootFolders(int userID)
+        {
+            return (DataTable)Invoke(_type, "GetRootFolders", userID);
+        }
+
+        public System.Data.DataSet GetChildrenData(int containerID, int classID)
+        {
+            return (DataSet)Invoke(_type, "GetChildrenData", containerID, classID);
+        }
+
+        /// <summary>
+        /// An empty argument array is passed so that the parameterless overload is matched.
+        /// </summary>
+        public int GetRootFolderID()
+        {
+            return (int)Invoke(_type, "GetRootFolderID", new object[]{});
+        }
+
+        public System.Data.DataTable GetItemsRecursive(int classID, int parentID)
+        {
+            return (DataTable)Invoke(_type, "GetItemsRecursive", classID, parentID);
+        }
+
+        public long GetSize(int itemID)
+        {
+            return (long)Invoke(_type, "GetSize", itemID);
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,7 @@
+namespace TeamServer.Data {
+	public class CurrentDBMetods	{
+		public CurrentDBMetods()
+		{
+		}
+	}
+}

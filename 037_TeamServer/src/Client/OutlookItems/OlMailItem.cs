@@ -1,0 +1,636 @@
+using System;
+using System.Data;
+using OutShare.OlItems.Common;
+using TeamServer.Client.SDK;
+using TeamServer.Classes;
+using TeamServer.Client;
+using TeamServer.Logger;
+using TeamServer.Configuration;
+
+namespace TeamServer.Client.OutlookItems
+{
+	/// <summary>
+	/// Mail item adding recipients, sender, flags and dates. Recipient strings keep the same ";
+	/// "-wrapped form as Categories. No [Serializable] attribute or serialization constructor
+	/// appears here, so the mail fields are not part of GetObjectData.
+	/// </summary>
+	public class OlMailItem:OlItem
+	{
+		#region "Constants"
+
+    	/// <summary>
+    	/// Same GUID string as OlItem while classID differs (23 vs 22).
+    	/// </summary>
+    	public static readonly string classGUID = "6A7E713E-709C-476a-83A6-E8E847CFFDDB";
+        public static readonly int classID = 23;
+
+        public static readonly string BccColName = "Bcc";
+        public static readonly string BodyFormatColName = "BodyFormat";
+        public static readonly string CcColName = "Cc";
+        public static readonly string FlagDueByColName = "FlagDueBy";
+        public static readonly string FlagIconColName = "FlagIcon";
+        public static readonly string FlagRequestColName = "FlagRequest";
+        public static readonly string FlagStatusColName = "FlagStatus";
+        public static readonly string FlagCompleteTimeColName = "FlagCompleteTime";
+        public static readonly string ReceivedTimeColName = "ReceivedTime";
+        public static readonly string SenderEmailAddressColName = "SenderEmailAddress";
+        public static readonly string SenderEmailTypeColName = "SenderEmailType";
+        public static readonly string SenderNameColName = "SenderName";
+        public static readonly string SentOnColName = "SentOn";
+        public static readonly string ToColName = "ToAddress";
+        public static readonly string SentColName = "Sent";
+        public static readonly string BodyPreviewColName = "BodyPreview";
+        public static readonly string ToDisplayColName = "ToDisplay";
+        public static readonly string CcDisplayColName = "CcDisplay";
+        public static readonly string BccDisplayColName = "BccDisplay";
+
+		#endregion "Constants"
+
+		#region "Public Properties"
+
+      private string to = "";
+      private string cc = "";
+      private string bcc = "";
+      private string flagRequest = "";
+      private string senderEmailAddress = "";
+      private string senderEmailType = "";
+      private string senderName = "";
+      private string bodyPreview = "";
+      private string bccDisplay = "";
+      private string ccDisplay = "";
+      private string toDisplay = "";   
+  
+      
+      private OutlookBodyFormat bodyFormat;
+
+		/// <summary>
+		/// Same wrapping rules as Categories. The getter rewrites the stored field in place, and a
+		/// null value from a failed load throws on read.
+		/// </summary>
+		public string Bcc
+		{
+			get
+			{
+                if (this.bcc.StartsWith("; "))
+                    this.bcc = this.bcc.Substring(2);
+                if (this.bcc.EndsWith("; "))
+                    this.bcc = this.bcc.Substring(0, this.bcc.Length - 2);
+				return this.bcc;
+			}
+			set		
+			{
+				this.bcc = value;
+                if (!String.IsNullOrEmpty(this.bcc))
+                {
+                    if (!value.StartsWith("; "))
+                        this.bcc = "; " + this.bcc;
+                    if (!value.EndsWith("; "))
+                        this.bcc = this.bcc + "; ";
+                }
+			}
+		}
+
+		public OutlookBodyFormat BodyFormat
+		{
+			get 
+			{
+				return this.bodyFormat;
+			}
+			set 
+			{
+				this.bodyFormat = value;
+			}
+		}
+		
+		public string Cc
+		{
+			get
+			{
+                if (this.cc.StartsWith("; "))
+                    this.cc = this.cc.Substring(2);
+                if (this.cc.EndsWith("; "))
+                    this.cc = this.cc.Substring(0, this.cc.Length - 2);
+
+				return this.cc;
+			}
+			set		
+			{
+				this.cc = value;
+                if (!String.IsNullOrEmpty(this.cc))
+                {
+                    if (!value.StartsWith("; "))
+                        this.cc = "; " + this.cc;
+                    if (!value.EndsWith("; "))
+                        this.cc = this.cc + "; ";
+                }
+			}
+		}
+
+        private DateTime flagDueBy;
+		public DateTime FlagDueBy
+		{
+			get 
+			{
+				return this.flagDueBy;
+			}
+			set 
+			{
+				this.flagDueBy = value;
+			}
+		}
+
+		
+		private OutlookFlagIcon flagIcon;
+		public OutlookFlagIcon FlagIcon
+		{
+			get 
+			{
+				return this.flagIcon;
+			}
+			set 
+			{
+				this.flagIcon = value;
+			}
+		}
+
+		public string FlagRequest
+		{
+			get 
+			{
+				return this.flagRequest;
+			}
+			set 
+			{
+				this.flagRequest = value;
+			}
+		}
+
+		private OutlookFlagStatus flagStatus;
+		public OutlookFlagStatus FlagStatus
+		{
+			get 
+			{
+				return this.flagStatus;
+			}
+			set 
+			{
+				this.flagStatus = value;
+			}
+		}
+
+        private DateTime flagCompleteTime;
+		public DateTime FlagCompleteTime
+		{
+			get 
+			{
+				return this.flagCompleteTime;
+			}
+			set 
+			{
+				this.flagCompleteTime = value;
+			}
+		}
+
+        private DateTime receivedTime;
+		public DateTime ReceivedTime
+		{
+			get 
+			{
+				return this.receivedTime;
+			}
+			set 
+			{
+				this.receivedTime = value;
+			}
+		}
+
+
+		public string SenderEmailAddress
+		{
+			get 
+			{
+				return this.senderEmailAddress;
+			}
+			set 
+			{
+				this.senderEmailAddress = value;
+			}
+		}
+
+		public string SenderEmailType
+		{
+			get 
+			{
+				return this.senderEmailType;
+			}
+			set 
+			{
+				this.senderEmailType = value;
+			}
+		}
+
+		public string SenderName
+		{
+			get 
+			{
+				return this.senderName;
+			}
+			set 
+			{
+				this.senderName = value;
+			}
+		}
+
+         private DateTime sentOn;
+		public DateTime SentOn
+		{
+			get 
+			{
+				return this.sentOn;
+			}
+			set 
+			{
+				this.sentOn = value;
+			}
+		}
+
+		public string To
+		{
+			get
+			{
+                if (this.to.StartsWith("; "))
+                    this.to = this.to.Substring(2);
+                if (this.to.EndsWith("; "))
+                    this.to = this.to.Substring(0, this.to.Length - 2);
+
+				return this.to;
+			}
+			set		
+			{
+				this.to = value;
+                if (!String.IsNullOrEmpty(this.to))
+                {
+                    if (!value.StartsWith("; "))
+                        this.to = "; " + this.to;
+                    if (!value.EndsWith("; "))
+                        this.to = this.to + "; ";
+                }
+			}
+		}
+
+        private bool sent;
+        public bool Sent
+		{
+			get 
+			{
+				return this.sent;
+			}
+			set 
+			{
+				this.sent = value;
+			}
+		}
+
+		public string BodyPreview
+		{
+			get 
+			{
+				return this.bodyPreview;
+			}
+			set 
+			{
+				this.bodyPreview = value;
+			}
+		}
+
+		public string ToDisplay
+		{
+			get 
+			{
+				return this.toDisplay;
+			}
+			set 
+			{
+				this.toDisplay = value;
+			}
+		}
+		public string CcDisplay
+		{
+			get 
+			{
+				return this.ccDisplay;
+			}
+			set 
+			{
+				this.ccDisplay = value;
+			}
+		}
+		public string BccDisplay
+		{
+			get 
+			{
+				return this.bccDisplay;
+			}
+			set 
+			{
+				this.bccDisplay = value;
+			}
+		}
+		#endregion "Public Properties"
+        #region "Construction"
+
+
+        /// <summary>
+        /// Constructors that load an existing item call InitializeProperties so mail fields are
+        /// filled from the server properties. The name-based constructors create new items and
+        /// leave field defaults in place.
+        /// </summary>
+        protected internal OlMailItem(DataSet ds)
+            : base(ds)
+        {
+            InitializeProperties();
+        }
+
+        protected internal OlMailItem(int id)
+            : base(id) 
+        {
+            InitializeProperties();
+        }
+
+        protected internal OlMailItem(int id, int revision)
+            : base(id, revision) 
+        {
+            InitializeProperties();
+        }
+
+        protected internal OlMailItem(TSItemHeader header)
+            : base(header) 
+        {
+            InitializeProperties();
+        }
+
+        protected internal OlMailItem(TSItemHeader header, int revision)
+            : base(header, revision) 
+        {
+            InitializeProperties();
+        }
+
+        protected internal OlMailItem(TeamServer.Classes.TSItem GenItem)
+            : base(GenItem) 
+        {
+            InitializeProperties();
+        }
+
+        protected internal OlMailItem(String name, int classID, TSItemHeader header)
+            : base(name, classID, header) { }
+
+        protected internal OlMailItem(String name, int classID, int parentID)
+            : base(name, classID, parentID) { }
+        #endregion "Construction"
+
+        #region "Public Methods"
+
+        /// <summary>
+        /// Base properties load first, then the mail columns. Dates fall back to
+        /// DateTime.MaxValue.Date, strings to null, and enums to the listed defaults.
+        /// </summary>
+        public override void InitializeProperties()
+        {
+            base.InitializeProperties();
+            try
+            {
+                this.bcc = Convert.ToString(base.GenItem.GetProperty(BccColName));
+            }
+            catch
+            {
+                this.bcc = null;
+            }
+            try
+            {
+                this.bodyFormat = (OutlookBodyFormat)Convert.ToInt32(base.GenItem.GetProperty(BodyFormatColName));
+            }
+            catch
+            {
+                this.bodyFormat = OutlookBodyFormat.Unspecified;
+            }
+            try
+            {
+                this.cc = Convert.ToString(base.GenItem.GetProperty(CcColName));
+            }
+            catch
+            {
+                this.cc = null;
+            }
+            try
+            {
+                this.flagDueBy = Convert.ToDateTime(base.GenItem.GetProperty(FlagDueByColName));
+            }
+            catch
+            {
+                this.flagDueBy = DateTime.MaxValue.Date;
+            }
+            try
+            {
+                // If the stored number is not a defined OutlookFlagIcon value, the cast still
+                // succeeds; only a conversion failure reaches the fallback.
+                this.flagIcon = (OutlookFlagIcon)Convert.ToInt32(base.GenItem.GetProperty(FlagIconColName));
+            }
+            catch
+            {
+                this.flagIcon = OutlookFlagIcon.low;
+            }
+            try
+            {
+                this.flagRequest = Convert.ToString(base.GenItem.GetProperty(FlagRequestColName));
+            }
+            catch
+            {
+                this.flagRequest = null;
+            }
+            try
+            {
+                this.flagStatus = (OutlookFlagStatus)Convert.ToInt32(base.GenItem.GetProperty(FlagStatusColName));
+            }
+            catch
+            {
+                this.flagStatus = OutlookFlagStatus.Clear;
+            }
+            try
+            {
+                this.flagCompleteTime = Convert.ToDateTime(base.GenItem.GetProperty(FlagCompleteTimeColName));
+            }
+            catch
+            {
+                this.flagCompleteTime = DateTime.MaxValue.Date;
+            }
+
+            try
+            {
+                this.receivedTime = Convert.ToDateTime(base.GenItem.GetProperty(ReceivedTimeColName));
+            }
+            catch
+            {
+                this.receivedTime = DateTime.MaxValue.Date;
+            }
+            try
+            {
+                this.senderEmailAddress = Convert.ToString(base.GenItem.GetProperty(SenderEmailAddressColName));
+            }
+            catch
+            {
+                this.senderEmailAddress = null;
+            }
+            try
+            {
+                this.senderEmailType = Convert.ToString(base.GenItem.GetProperty(SenderEmailTypeColName));
+            }
+            catch
+            {
+                this.senderEmailType = null;
+            }
+            try
+            {
+                this.senderName = Convert.ToString(base.GenItem.GetProperty(SenderNameColName));
+            }
+            catch
+            {
+                this.senderName = null;
+            }
+            try
+            {
+                this.sentOn = Convert.ToDateTime(base.GenItem.GetProperty(SentOnColName));
+            }
+            catch
+            {
+                this.sentOn = DateTime.MaxValue.Date;
+            }
+            try
+            {
+                this.to = Convert.ToString(base.GenItem.GetProperty(ToColName));
+            }
+            catch
+            {
+                this.to = null;
+            }
+            try
+            {
+                this.sent = Convert.ToBoolean(base.GenItem.GetProperty(SentColName));
+            }
+            catch
+            {
+                this.sent = false;
+            }
+            try
+            {
+                this.bodyPreview = Convert.ToString(base.GenItem.GetProperty(BodyPreviewColName));
+            }
+            catch
+            {
+                this.bodyPreview = null;
+            }
+            try
+            {
+                this.toDisplay = Convert.ToString(base.GenItem.GetProperty(ToDisplayColName));
+            }
+            catch
+            {
+                this.toDisplay = null;
+            }
+            try
+            {
+                this.ccDisplay = Convert.ToString(base.GenItem.GetProperty(CcDisplayColName));
+            }
+            catch
+            {
+                this.ccDisplay = null;
+            }
+            try
+            {
+                this.bccDisplay = Convert.ToString(base.GenItem.GetProperty(BccDisplayColName));
+            }
+            catch
+            {
+                this.bccDisplay = null;
+            }
+        }
+
+        /// <summary>
+        /// The base save runs first and throws on its own failure, so mail columns are written only
+        /// after the shared ones succeed.
+        /// </summary>
+        public override void SaveProperties()
+        {
+            base.SaveProperties();
+            try
+            {
+                base.GenItem.SetProperty(BccColName, this.bcc == null ? "" : this.bcc);
+                // Convert.ToByte throws OverflowException for enum values above 255, so such a
+                // value fails the whole save.
+                base.GenItem.SetProperty(BodyFormatColName, Convert.ToByte(this.bodyFormat));
+                base.GenItem.SetProperty(CcColName, this.cc == null ? "" : this.cc);
+
+                base.GenItem.SetProperty(FlagDueByColName, this.flagDueBy);
+                base.GenItem.SetProperty(FlagIconColName, Convert.ToByte(this.flagIcon));
+                // FlagRequest, SenderEmailType, SenderName and BodyPreview are passed as they are,
+                // possibly null, unlike the other strings, which become "".
+                base.GenItem.SetProperty(FlagRequestColName, this.flagRequest);
+                base.GenItem.SetProperty(FlagStatusColName, Convert.ToByte(this.flagStatus));
+                base.GenItem.SetProperty(FlagCompleteTimeColName, this.flagCompleteTime);
+                base.GenItem.SetProperty(ReceivedTimeColName, this.receivedTime);
+                base.GenItem.SetProperty(SenderEmailAddressColName, this.senderEmailAddress == null ? "" : this.senderEmailAddress);
+                base.GenItem.SetProperty(SenderEmailTypeColName, this.senderEmailType);
+                base.GenItem.SetProperty(SenderNameColName, this.senderName);
+                base.GenItem.SetProperty(SentOnColName, this.sentOn);
+                base.GenItem.SetProperty(ToColName, this.to == null ? "" : this.to);
+                base.GenItem.SetProperty(SentColName, this.sent);
+                base.GenItem.SetProperty(BodyPreviewColName, this.bodyPreview);
+                base.GenItem.SetProperty(ToDisplayColName, this.toDisplay == null ? "" : this.toDisplay);
+                base.GenItem.SetProperty(CcDisplayColName, this.ccDisplay == null ? "" : this.ccDisplay);
+                base.GenItem.SetProperty(BccDisplayColName, this.bccDisplay == null ? "" : this.bccDisplay);
+            }
+            catch (Exception exc)
+            {
+                // Logging runs inside its own try so a logger failure cannot hide the original
+                // exception. It logs only when the Messagess detail flag is set.
+                try
+                {
+                    if ((LoggerSettingsClass.LoggerSettings.Details & DetailedSettings.Messagess) != 0)
+                        TSLogger.Logger.Log(DateTime.Now.ToString() + ";TeamServer.Client.OutlookItems::OlMailItem::Save;" + this.Name + ";" + exc.ToString());
+                }
+                catch { }
+                throw exc;
+            }
+        }
+
+        /// <summary>
+        /// Sections joined with ", " and CRLF. Example: "Subject: Hi , \r\nFrom: Ann (a@x)". Empty
+        /// sender or recipient parts are skipped.
+        /// </summary>
+        public override string ToString()
+        {
+            string res = "";
+
+            if (!String.IsNullOrEmpty(base.ToString())) res += base.ToString();
+
+            if (!String.IsNullOrEmpty(this.SenderName))
+            {
+                res += ", \r\nFrom: " + this.SenderName;
+                if (!String.IsNullOrEmpty(this.SenderEmailAddress))
+                    res += " (" + this.SenderEmailAddress + ")";
+            }
+            else if (!String.IsNullOrEmpty(this.SenderEmailAddress))
+                res += ", \r\nFrom: " + this.SenderEmailAddress;
+
+            // The To getter also strips the stored "; " wrapping as a side effect.
+            if (!String.IsNullOrEmpty(this.To))
+                res += ", \r\nTo: " + this.To;
+
+            if (!String.IsNullOrEmpty(this.BodyPreview))
+                res += ", \r\nBody Preview: " + this.BodyPreview;
+
+            return res;
+        }
+
+        #endregion
+    }
+}
