@@ -444,7 +444,15 @@ namespace TeamServer.Configuration
 		/// <summary>
 		/// used to identify user accounts
 		/// </summary>
-		Account = 21
+		Account = 21,
+		// Names that callers use for the classes above
+		BPMItem = Item,
+		BPMFolder = Folder,
+		BPMFile = File,
+		Contact = Person,
+		ClassBuilder = Class,
+		Update = ComponentUpdates,
+		ComponentsUpdate = ComponentUpdates
 	}
 
 	public enum DefaultIDs

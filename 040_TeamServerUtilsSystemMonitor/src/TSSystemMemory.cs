@@ -60,7 +60,8 @@ namespace TeamServer.Utils.SystemMonitor
             finally
             {
                 query = null;
-                searcher.Dispose();
+                if (searcher != null)
+                    searcher.Dispose();
                 searcher = null;
             }
             // When the query fails or finds no value, 512 MB is assumed so callers never see zero.

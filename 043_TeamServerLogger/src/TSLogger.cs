@@ -1,0 +1,126 @@
+using System;
+using System.IO;
+using System.Text;
+
+namespace TeamServer.Logger
+{
+    /// <summary>
+    /// Writes the log file and the error file in its target folder. The static Log* methods
+    /// write through the process-wide Logger, as far as the detail setting allows.
+    /// </summary>
+    public class TSLogger
+    {
+        public const string LogFileName = "TSLog.log";
+        public const string ErrFileName = "TSErrors.log";
+
+        private static TSLogger logger;
+        private readonly object syncObject = new object();
+        private string targetDir;
+
+        public TSLogger(string targetDir)
+        {
+            this.targetDir = targetDir;
+        }
+
+        public static TSLogger Logger
+        {
+            get
+            {
+                return logger;
+            }
+            set
+            {
+                logger = value;
+            }
+        }
+
+        public void SetTargetDir(string dir, bool create)
+        {
+            lock (syncObject)
+            {
+                targetDir = dir;
+                if (create)
+                    Directory.CreateDirectory(dir);
+            }
+        }
+
+        public string GetFullPath()
+        {
+            return targetDir;
+        }
+
+        public string GetFullPath_Log()
+        {
+            return Path.Combine(targetDir, LogFileName);
+        }
+
+        public string GetFullPath_Err()
+        {
+            return Path.Combine(targetDir, ErrFileName);
+        }
+
+        public void Log(string text)
+        {
+            if (LoggerSettingsClass.LoggerSettings.Details != LogDetailsEnum.None)
+                Write(GetFullPath_Log(), text);
+        }
+
+        /// <summary>
+        /// Each line is written straight to its file; nothing stays buffered.
+        /// </summary>
+        public void Flush()
+        {
+        }
+
+        private void Write(string fileName, string text)
+        {
+            lock (syncObject)
+            {
+                Directory.CreateDirectory(targetDir);
+                File.AppendAllText(fileName, text + Environment.NewLine, Encoding.UTF8);
+            }
+        }
+
+        private static bool Enabled(LogDetailsEnum detail)
+        {
+            return logger != null && (LoggerSettingsClass.LoggerSettings.Details & detail) != 0;
+        }
+
+        private static string Line(string kind, string source, string text)
+        {
+            return String.Format("{0:yyyy.MM.dd HH:mm:ss.fff};{1};{2};{3}", DateTime.Now, kind, source, text);
+        }
+
+        public static void LogError(string source, Exception ex)
+        {
+            if (!Enabled(LogDetailsEnum.Errors))
+                return;
+            string line = Line("ERROR", source, Convert.ToString(ex));
+            logger.Write(logger.GetFullPath_Err(), line);
+            logger.Write(logger.GetFullPath_Log(), line);
+        }
+
+        public static void LogDebug(string text)
+        {
+            LogDebug(String.Empty, text);
+        }
+
+        public static void LogDebug(string source, string text)
+        {
+            if (Enabled(LogDetailsEnum.Debug))
+                logger.Write(logger.GetFullPath_Log(), Line("DEBUG", source, text));
+        }
+
+        public static void LogData(string source, string data)
+        {
+            if (Enabled(LogDetailsEnum.Data))
+                logger.Write(logger.GetFullPath_Log(), Line("DATA", source, data));
+        }
+
+        public static void LogPerformance(string source, string text)
+        {
+            if (Enabled(LogDetailsEnum.Performance))
+                logger.Write(logger.GetFullPath_Log(), Line("PERF", source, text));
+        }
+    }
+}
