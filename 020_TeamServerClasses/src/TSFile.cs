@@ -157,6 +157,8 @@ namespace TeamServer.Classes
 		{
 			get
 			{
+				if (this.fileAdapter == null)
+					this.fileAdapter = ClassFactory.GetDataAdapter(ClassID) as IFileAdapter;
 				return this.fileAdapter; 
 			}
 		}
@@ -628,7 +630,7 @@ namespace TeamServer.Classes
 			{
 				// The source is read by fileID in 32768-byte pieces until an empty piece comes
 				// back.
-				byte[] buf = adapter1.DownloadFile(fileID,offset,bufferedCount,out length);
+				byte[] buf = adapter1.DownloadFile(fileID,offset,bufferedCount,ref length);
 				if(buf.Length==0)
 					break;
 				bodyID = adapter2.UploadFile(bodyID,filename,offset,buf);
@@ -655,7 +657,7 @@ namespace TeamServer.Classes
                     TeamServer.Interfaces.IFileAdapter fileAdapter = (TeamServer.Interfaces.IFileAdapter)
                             TeamServer.Classes.Factory.ClassFactory.GetDataAdapter(TeamServer.Configuration.
                             Class.File);
-					byte[] buf = fileAdapter.DownloadFile(fileID,offset,bufferLength*1024,out length);
+					byte[] buf = fileAdapter.DownloadFile(fileID,offset,bufferLength*1024,ref length);
 					// The total length comes from the first reply and is used both for progress
 					// and for the final completeness check.
 					if(lea == null)
@@ -713,7 +715,7 @@ namespace TeamServer.Classes
 					{
 						try
 						{
-							buf = fileAdapter.DownloadFile(fileID,revision,offset,bufferLength*1024,out length);
+							buf = fileAdapter.DownloadFile(fileID,revision,offset,bufferLength*1024,ref length);
 							break;
 						}
 						catch(TeamServer.Interfaces.ConnectionException)

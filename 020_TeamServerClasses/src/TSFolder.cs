@@ -437,7 +437,7 @@ namespace TeamServer.Classes {
 			ItemInfoCollection rv = new ItemInfoCollection();
 			// Reads all children unpaged (start 0, max 0) but still overwrites totalRowCount and
 			// uses the current sort.
-			rv.AddRange(this.GetChildren(this.ItemID, "ItemID, Name, ParentID, ClassID", 0, 0, false, out totalRowCount, sort));
+			rv.AddRange(GetChildren(this.ItemID, "ItemID, Name, ParentID, ClassID", 0, 0, false, out totalRowCount, sort));
 			return rv;
 		}
 		

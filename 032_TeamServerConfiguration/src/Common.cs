@@ -649,6 +649,8 @@ namespace TeamServer.Configuration
 
 	public enum SharedFoldersViewTypesEnum
 	{
+		// Shared folders not grouped at all (020 TSAccount: the root account's view)
+		FlatView = 0,
 		ByUser = 1,
 		ByType = 2
 	}
