@@ -9,6 +9,7 @@ using System.Runtime.InteropServices;
 
 using TalleLix.Common;
 using OutlookProvider;
+using Exception = System.Exception;
 using TeamServer.Logger;
 
 using TeamServer.Client.SDK;

@@ -10,7 +10,7 @@ namespace MOM
     [ClassInterface(ClassInterfaceType.None)]
     [Guid("6A1AAAD2-A18B-423A-B867-4A5B5C2CCDD5")]
     [ComImport]
-    public class AddressListsClass : _AddressLists, AddressLists
+    public partial class AddressListsClass : _AddressLists, AddressLists
     {
         /// <summary>
         /// Index is a VARIANT, so both numeric and string keys pass through unchanged.

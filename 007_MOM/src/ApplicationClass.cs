@@ -12,7 +12,7 @@ namespace MOM
     [TypeLibType(TypeLibTypeFlags.FCanCreate)]
     [ComImport]
     [ComSourceInterfaces("MOM.__Application\0\0")]
-    public class ApplicationClass : _Application, Application, __Application_Event
+    public partial class ApplicationClass : _Application, Application, __Application_Event
     {
         /// <summary>
         /// Several members return IDispatch as object. Callers must cast the result or use late

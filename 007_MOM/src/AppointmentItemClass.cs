@@ -110,7 +110,7 @@ namespace MOM
         /// </summary>
         [global::System.Runtime.InteropServices.DispIdAttribute(1610809425)]
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
-        public virtual extern void Send() ;
+        extern void global::MOM._AppointmentItem.Send() ;
         
         [global::System.Runtime.InteropServices.DispIdAttribute(1610809426)]
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]

@@ -10,7 +10,7 @@ namespace MOM {
     [System.Runtime.InteropServices.ComImportAttribute()]
     [System.Runtime.InteropServices.GuidAttribute("B9B9032E-C180-43D6-B9E3-246251683187")]
     [System.Runtime.InteropServices.ClassInterfaceAttribute(System.Runtime.InteropServices.ClassInterfaceType.None)]
-    public class AttachmentClass : _Attachment, Attachment {
+    public partial class AttachmentClass : _Attachment, Attachment {
         
         /// <summary>
         /// The DispId must equal the one declared on the interface, or late-bound calls to Delete

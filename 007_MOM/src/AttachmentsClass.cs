@@ -10,7 +10,7 @@ namespace MOM {
     [System.Runtime.InteropServices.ComImportAttribute()]
     [System.Runtime.InteropServices.GuidAttribute("EEA1C787-110F-4A99-AED6-1880A935F9FE")]
     [System.Runtime.InteropServices.ClassInterfaceAttribute(System.Runtime.InteropServices.ClassInterfaceType.None)]
-    public class AttachmentsClass : _Attachments, Attachments {
+    public partial class AttachmentsClass : _Attachments, Attachments {
         
         /// <summary>
         /// Index is a VARIANT, so a number or any other value the COM object accepts can be passed;

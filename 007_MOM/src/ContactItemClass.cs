@@ -11,7 +11,7 @@ namespace MOM {
     [System.Runtime.InteropServices.GuidAttribute("16DB1444-24B2-455C-AFBF-C1B4790759A8")]
     [System.Runtime.InteropServices.ClassInterfaceAttribute(System.Runtime.InteropServices.ClassInterfaceType.None)]
     [System.Runtime.InteropServices.ComSourceInterfacesAttribute("MOM.__ContactItem\0\0")]
-    public class ContactItemClass : _ContactItem, ContactItem, __ContactItem_Event {
+    public partial class ContactItemClass : _ContactItem, ContactItem, __ContactItem_Event {
         
         /// <summary>
         /// SaveMode is an OlInspectorClose value passed by value; the member is named doClose and

@@ -15,7 +15,7 @@ namespace MOM
 	[ComSourceInterfaces("MOM.__DocumentItem\0\0")]
 	[DefaultMember("Subject")]
 	[ComImport]
-	public class DocumentItemClass : _DocumentItem, DocumentItem, __DocumentItem_Event
+	public partial class DocumentItemClass : _DocumentItem, DocumentItem, __DocumentItem_Event
 	{
 		/// <summary>
 		/// The extern declarations have no managed body, so every call crosses into the COM server

@@ -10,7 +10,7 @@ namespace MOM
 	[Guid("39197916-807A-4089-BC6E-02D413F9EE83")]
 	[ClassInterface(ClassInterfaceType.None)]
 	[ComImport]
-	public class ExceptionsClass : _Exceptions, Exceptions
+	public partial class ExceptionsClass : _Exceptions, Exceptions
 	{
 		/// <summary>
 		/// Index is passed as a VARIANT, so whether it is a position or another key is up to the

@@ -12,7 +12,7 @@ namespace MOM {
   [ComSourceInterfaces("MOM.__Folders\0\0")]
   [TypeLibType(TypeLibTypeFlags.FCanCreate)]
   [ClassInterface(ClassInterfaceType.None)]
-  public class FoldersClass : _Folders, Folders, __Folders_Event
+  public partial class FoldersClass : _Folders, Folders, __Folders_Event
   {
     [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
     [DispId(1610809351)]

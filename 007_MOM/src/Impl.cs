@@ -13,7 +13,7 @@ namespace MOM
 	[ClassInterface(ClassInterfaceType.None)]
 	[Guid("0DA9B7E5-2F1C-43C7-A992-E0A242FD2E8F")]
 	[ComImport]
-	public class RecipientClass : _Recipient, Recipient
+	public partial class RecipientClass : _Recipient, Recipient
 	{
 		/// <summary>
 		/// Members of a ComImport class must be extern with InternalCall; the runtime forwards each

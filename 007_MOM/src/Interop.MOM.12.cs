@@ -12,7 +12,7 @@ namespace MOM
     [global::System.Runtime.InteropServices.TypeLibTypeAttribute((short)4304)]
     [global::System.Runtime.InteropServices.Guid("ADDEB913-31B5-430C-AABC-D43AAF37266E")]
     [global::System.Reflection.DefaultMember("Subject")]
-    public interface _ContactItem
+    public partial interface _ContactItem
     {
         /// <summary>
         /// InternalCall leaves the body to the runtime, which forwards the call to the COM object.
@@ -129,7 +129,7 @@ namespace MOM
     [global::System.Runtime.InteropServices.TypeLibTypeAttribute((short)4304)]
     [global::System.Runtime.InteropServices.GuidAttribute("0D9190BB-DBB8-4FAB-AB1B-BEBC0EE13748")]
     [global::System.Reflection.DefaultMember("Subject")]
-    public interface _DistListItem
+    public interface _DistListItem : DistListItem___v0
     {
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         [global::System.Runtime.InteropServices.DispId(1610809385)]
@@ -224,7 +224,7 @@ namespace MOM
     [global::System.Runtime.InteropServices.TypeLibTypeAttribute((short)4304)]
     [global::System.Runtime.InteropServices.GuidAttribute("F3B93FE1-D227-4F30-B504-C1C6D6F00763")]
     [global::System.Reflection.DefaultMember("Subject")]
-    public interface _DocumentItem
+    public interface _DocumentItem : DocumentItem___v0
     {
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         [global::System.Runtime.InteropServices.DispId(1610809380)]
@@ -289,7 +289,7 @@ namespace MOM
     [global::System.Runtime.InteropServices.ComImport]
     [global::System.Runtime.InteropServices.TypeLibTypeAttribute((short)4304)]
     [global::System.Runtime.InteropServices.GuidAttribute("D625D84D-FD6C-43CC-9855-E5CD875CD980")]
-    public interface _Exceptions
+    public partial interface _Exceptions
     {
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         [global::System.Runtime.InteropServices.DispId(1610809349)]
@@ -390,7 +390,7 @@ namespace MOM
     [global::System.Runtime.InteropServices.ComImport]
     [global::System.Runtime.InteropServices.TypeLibTypeAttribute((short)4304)]
     [global::System.Runtime.InteropServices.GuidAttribute("BFE638AA-8146-4078-9137-5BAC2FCC7F90")]
-    public interface _Folders
+    public partial interface _Folders
     {
         /// <summary>
         /// IndexKey is a VARIANT, so it may hold a numeric index or a name key.
@@ -441,7 +441,7 @@ namespace MOM
     [global::System.Runtime.InteropServices.ComImport]
     [global::System.Runtime.InteropServices.TypeLibTypeAttribute((short)4304)]
     [global::System.Runtime.InteropServices.GuidAttribute("4E1C5AB1-A0A7-48AE-9577-026621750A3C")]
-    public interface _ItemProperties
+    public partial interface _ItemProperties
     {
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         [global::System.Runtime.InteropServices.DispId(1610809349)]

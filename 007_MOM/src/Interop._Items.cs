@@ -9,7 +9,7 @@ namespace MOM
     /// the registered type library, or late-bound and early-bound calls reach the wrong member.
     /// </summary>
     [ComImport, TypeLibType(TypeLibTypeFlags.FHidden | TypeLibTypeFlags.FDual | TypeLibTypeFlags.FNonExtensible | TypeLibTypeFlags.FDispatchable), Guid("395B7151-DE92-4198-8C21-360FBFA4EF60")]
-    public interface _Items
+    public interface _Items : Items___v1
     {
         /// <summary>
         /// Index is passed as a VARIANT, so callers may pass either a number or a string; the

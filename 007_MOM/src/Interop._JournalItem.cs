@@ -10,7 +10,7 @@ namespace MOM
     /// as in late-bound scripting.
     /// </summary>
     [ComImport, TypeLibType(TypeLibTypeFlags.FHidden | TypeLibTypeFlags.FDual | TypeLibTypeFlags.FNonExtensible | TypeLibTypeFlags.FDispatchable), DefaultMember("Subject"), Guid("17F21DF7-893C-4476-BC0C-9A304EB6A1F9")]
-    public interface _JournalItem
+    public interface _JournalItem : JournalItem___v0
     {
         /// <summary>
         /// Named doClose, not Close, but it is still bound by DispId, so the name may change while

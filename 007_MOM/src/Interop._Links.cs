@@ -8,7 +8,7 @@ namespace MOM
     /// Collection of Link objects with VARIANT-indexed access.
     /// </summary>
     [ComImport, Guid("CB201924-8762-4395-9CF5-BE3C8CAE59AE"), TypeLibType(TypeLibTypeFlags.FHidden | TypeLibTypeFlags.FDual | TypeLibTypeFlags.FNonExtensible | TypeLibTypeFlags.FDispatchable)]
-    public interface _Links
+    public partial interface _Links
     {
         /// <summary>
         /// Index may be a number or a name since it is passed as a VARIANT.

@@ -9,7 +9,7 @@ namespace MOM
     /// Name is the default member, used when the folder is read without naming a member.
     /// </summary>
     [ComImport, TypeLibType(TypeLibTypeFlags.FHidden | TypeLibTypeFlags.FDual | TypeLibTypeFlags.FNonExtensible | TypeLibTypeFlags.FDispatchable), Guid("15574803-C6CE-4A11-96E8-5AE35FE19967"), DefaultMember("Name")]
-    public interface _MAPIFolder
+    public interface _MAPIFolder : MAPIFolder___v0
     {
         /// <summary>
         /// CopyTo and MoveTo take the destination as an interface pointer, so it must be a

@@ -9,7 +9,7 @@ namespace MOM
     /// Subject is the default member; the GUID and DispIds must stay as in the type library.
     /// </summary>
     [ComImport, DefaultMember("Subject"), Guid("1D14A0CE-2E8D-4728-BE5E-ED251A3AABD2"), TypeLibType(TypeLibTypeFlags.FHidden | TypeLibTypeFlags.FDual | TypeLibTypeFlags.FNonExtensible | TypeLibTypeFlags.FDispatchable)]
-    public interface _MailItem
+    public interface _MailItem : MailItem___v1
     {
         [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime), DispId(0x60030054)]
         void doClose([In] OlInspectorClose SaveMode);

@@ -9,7 +9,7 @@ namespace MOM {
   [ComImport]
   [Guid("AC2843A7-3A9F-4174-A8C8-58612B89E321")]
   [ClassInterface(ClassInterfaceType.None)]
-  public class ItemPropertiesClass : _ItemProperties, ItemProperties
+  public partial class ItemPropertiesClass : _ItemProperties, ItemProperties
   {
     /// <summary>
     /// Index is a by-reference VARIANT, so a number or a name can be passed and the argument may be

@@ -10,7 +10,7 @@ namespace MOM {
   [Guid("62AF6560-9486-46CB-9C3F-075B5B3D60E2")]
   [ClassInterface(ClassInterfaceType.None)]
   [ComSourceInterfaces("MOM.__Items\0\0")]
-  public class ItemsClass : _Items, Items, __Items_Event {
+  public partial class ItemsClass : _Items, Items, __Items_Event {
     /// <summary>
     /// Returns IDispatch as object; the concrete item type depends on what the folder holds.
     /// </summary>

@@ -12,7 +12,7 @@ namespace MOM
     /// listed interfaces, and events are sourced from __JournalItem. The default member is Subject.
     /// </summary>
     [ComImport, ClassInterface(ClassInterfaceType.None), Guid("22DD6F59-655F-4DCD-BB2F-35AA4550B6E6"), DefaultMember("Subject"), ComSourceInterfaces("MOM.__JournalItem\0\0")]
-    public class JournalItemClass : _JournalItem, JournalItem, __JournalItem_Event
+    public partial class JournalItemClass : _JournalItem, JournalItem, __JournalItem_Event
     {
         /// <summary>
         /// SaveMode decides whether pending changes are saved, discarded or prompted for on close.

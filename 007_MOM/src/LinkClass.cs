@@ -13,7 +13,7 @@ namespace MOM
 	[ClassInterface(ClassInterfaceType.None)]
 	[Guid("9C3FB457-A881-4885-8F5B-E62C07E2FB99")]
 	[ComImport]
-	public class LinkClass : _Link, Link
+	public partial class LinkClass : _Link, Link
 	{
 		/// <summary>
 		/// The DispId is written in decimal here, unlike the hex values used elsewhere, and it has

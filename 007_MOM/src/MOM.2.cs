@@ -9,7 +9,7 @@ namespace MOM
     [System.Runtime.InteropServices.ComImport()]
     [System.Runtime.InteropServices.GuidAttribute("5F583411-8210-45C9-9C3D-03027C9340D1")]
     [System.Runtime.InteropServices.ClassInterfaceAttribute(System.Runtime.InteropServices.ClassInterfaceType.None)]
-    public class LinksClass : _Links, Links
+    public partial class LinksClass : _Links, Links
     {
         /// <summary>
         /// InternalCall with extern means there is no managed body; the runtime forwards the call
@@ -42,7 +42,7 @@ namespace MOM
     [System.Runtime.InteropServices.GuidAttribute("03EDE2D0-3790-4451-B047-50AF2E5884A9")]
     [System.Runtime.InteropServices.ClassInterfaceAttribute(System.Runtime.InteropServices.ClassInterfaceType.None)]
     [System.Reflection.DefaultMemberAttribute("Name")]
-    public class MAPIFolderClass : _MAPIFolder, MAPIFolder
+    public partial class MAPIFolderClass : _MAPIFolder, MAPIFolder
     {
         /// <summary>
         /// The DispIds from here to GetRules repeat those on MAPIFolder___v0; changing one side

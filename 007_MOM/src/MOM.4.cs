@@ -16,7 +16,7 @@ namespace MOM
     [GuidAttribute("955DC52C-93D4-4831-AC6A-B49D86D1DAD4")]
     [DefaultMemberAttribute("Subject")]
     [ClassInterfaceAttribute(ClassInterfaceType.None)]
-    public class PostItemClass : _PostItem, PostItem, __PostItem_Event
+    public partial class PostItemClass : _PostItem, PostItem, __PostItem_Event
     {
 
         /// <summary>

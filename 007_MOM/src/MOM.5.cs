@@ -11,7 +11,7 @@ namespace MOM
     /// match the registered type library.
     /// </summary>
     [ComImport, Guid("8780B6FE-4662-4F56-A7FE-7E67A76C532D"), ClassInterface(ClassInterfaceType.None)]
-    public class UserPropertiesClass : _UserProperties, UserProperties
+    public partial class UserPropertiesClass : _UserProperties, UserProperties
     {
         /// <summary>
         /// Index goes across as a VARIANT, so one slot can take either a number or a property name.
@@ -41,7 +41,7 @@ namespace MOM
     /// without naming one.
     /// </summary>
     [ComImport, ClassInterface(ClassInterfaceType.None), DefaultMember("Value"), Guid("0469DA95-5B35-4846-BF9C-4CE99397F72A")]
-    public class UserPropertyClass : _UserProperty, UserProperty
+    public partial class UserPropertyClass : _UserProperty, UserProperty
     {
         [DispId(0x6003000A), MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
         public virtual extern void Delete();

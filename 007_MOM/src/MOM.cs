@@ -17,19 +17,19 @@ namespace MOM
 	public interface AppointmentItemEvents
 	{
 		[DispId(2)]
-		void Open(ref Cancel Cancel);
+		void Open(ref bool Cancel);
 
 		[DispId(3)]
-		void Custom_Action(object Action, ref object Response, ref Cancel Cancel);
+		void Custom_Action(object Action, ref object Response, ref bool Cancel);
 
 		[DispId(4)]
 		void CustomProperty_Change(object Name);
 
 		[DispId(9)]
-		void Forward(object Forward, ref Cancel Cancel);
+		void Forward(object Forward, ref bool Cancel);
 
 		[DispId(5)]
-		void Close(ref Cancel Cancel);
+		void Close(ref bool Cancel);
 
 		[DispId(7)]
 		void PropertyChange(object Name);
@@ -41,19 +41,19 @@ namespace MOM
 		void Read();
 
 		[DispId(8)]
-		void Reply(object Response, ref Cancel Cancel);
+		void Reply(object Response, ref bool Cancel);
 
 		[DispId(10)]
-		void ReplyAll(object Response, ref Cancel Cancel);
+		void ReplyAll(object Response, ref bool Cancel);
 
 		[DispId(1)]
-		void Send(ref Cancel Cancel);
+		void Send(ref bool Cancel);
 
 		[DispId(6)]
-		void Write(ref Cancel Cancel);
+		void Write(ref bool Cancel);
 
 		[DispId(11)]
-		void BeforeCheckNames(ref Cancel Cancel);
+		void BeforeCheckNames(ref bool Cancel);
 	
 		/// <summary>
 		/// The attachment and delete events use DispIds in a separate high range from the item
@@ -66,138 +66,10 @@ namespace MOM
 		void AttachmentRead(Attachment Attachment);
 
 		[DispId(61441)]
-		void BeforeAttachmentSave(Attachment Attachment, ref Cancel Cancel);
+		void BeforeAttachmentSave(Attachment Attachment, ref bool Cancel);
 
 		[DispId(61444)]
-		void BeforeDelete(object Item, ref Cancel Cancel);
-	}
-
-	/// <summary>
-	/// One instance exists per attached handler. Add sets exactly one of the delegate fields below,
-	/// and the others stay null. Each method wraps the raw COM arguments in an event object and
-	/// passes itself as the sender.
-	/// </summary>
-	internal sealed class __AppointmentItem_SinkHelper
-	{
-		/// <summary>
-		/// Stays 0 until Advise returns. Remove passes this value back to Unadvise.
-		/// </summary>
-		public int m_dwCookie = 0;
-
-		public __AppointmentItem_onOpenEventHandler m_onOpenDelegate = null;
-
-		public __AppointmentItem_CustomActionEventHandler m_CustomActionDelegate = null;
-
-		public __AppointmentItem_CustomPropertyChangeEventHandler m_CustomPropertyChangeDelegate = null;
-
-		public __AppointmentItem_ForwardEventHandler m_ForwardDelegate = null;
-
-		public __AppointmentItem_onCloseEventHandler m_onCloseDelegate = null;
-
-		public __AppointmentItem_PropertyChangeEventHandler m_PropertyChangeDelegate = null;
-
-		public __AppointmentItem_ReadEventHandler m_ReadDelegate = null;
-
-		public __AppointmentItem_ReplyEventHandler m_ReplyDelegate = null;
-
-		public __AppointmentItem_ReplyAllEventHandler m_ReplyAllDelegate = null;
-
-		public __AppointmentItem_SendEventHandler m_SendDelegate = null;
-
-		public __AppointmentItem_onWriteEventHandler m_onWriteDelegate = null;
-
-		public __AppointmentItem_BeforeCheckNamesEventHandler m_BeforeCheckNamesDelegate = null;
-
-		public __AppointmentItem_AttachmentAddEventHandler m_AttachmentAddDelegate = null;
-
-		public __AppointmentItem_AttachmentReadEventHandler m_AttachmentReadDelegate = null;
-
-		public __AppointmentItem_BeforeAttachmentSaveEventHandler m_BeforeAttachmentSaveDelegate = null;
-
-		public __AppointmentItem_BeforeDeleteEventHandler m_BeforeDeleteDelegate = null;
-
-		/// <summary>
-		/// Cancel arrives as a by-ref object, as the dispatch call delivers it.
-		/// </summary>
-		public void onOpen(ref object Cancel)
-		{
-			m_onOpenDelegate(this, new AppointmentItem_onOpenEvent(Cancel));
-		}
-
-		public void Custom_Action(object Action, ref object Response, ref object Cancel)
-		{
-			m_CustomActionDelegate(this, new AppointmentItem_Custom_ActionEvent(Action, Response, Cancel));
-		}
-
-		public void CustomProperty_Change(object Name)
-		{
-			m_CustomPropertyChangeDelegate(this, new AppointmentItem_CustomProperty_ChangeEvent(Name));
-		}
-
-		public void Forward(object Forward, ref object Cancel)
-		{
-			m_ForwardDelegate(this, new AppointmentItem_ForwardEvent(Forward, Cancel));
-		}
-
-		public void onClose(ref object Cancel)
-		{
-			m_onCloseDelegate(this, new AppointmentItem_onCloseEvent(Cancel));
-		}
-
-		public void PropertyChange(object Name)
-		{
-			m_PropertyChangeDelegate(this, new AppointmentItem_PropertyChangeEvent(Name));
-		}
-
-		public void Read()
-		{
-			m_ReadDelegate(this, new AppointmentItem_ReadEvent());
-		}
-
-		public void Reply(object Response, ref object Cancel)
-		{
-			m_ReplyDelegate(this, new AppointmentItem_ReplyEvent(Response, Cancel));
-		}
-
-		public void ReplyAll(object Response, ref object Cancel)
-		{
-			m_ReplyAllDelegate(this, new AppointmentItem_ReplyAllEvent(Response, Cancel));
-		}
-
-		public void Send(ref object Cancel)
-		{
-			m_SendDelegate(this, new AppointmentItem_SendEvent(Cancel));
-		}
-
-		public void onWrite(ref object Cancel)
-		{
-			m_onWriteDelegate(this, new AppointmentItem_onWriteEvent(Cancel));
-		}
-
-		public void BeforeCheckNames(ref object Cancel)
-		{
-			m_BeforeCheckNamesDelegate(this, new AppointmentItem_BeforeCheckNamesEvent(Cancel));
-		}
-
-		public void AttachmentAdd(object Attachment)
-		{
-			m_AttachmentAddDelegate(this, new AppointmentItem_AttachmentAddEvent(Attachment));
-		}
-
-		public void AttachmentRead(object Attachment)
-		{
-			m_AttachmentReadDelegate(this, new AppointmentItem_AttachmentReadEvent(Attachment));
-		}
-
-		public void BeforeAttachmentSave(object Attachment, ref object Cancel)
-		{
-			m_BeforeAttachmentSaveDelegate(this, new AppointmentItem_BeforeAttachmentSaveEvent(Attachment, Cancel));
-		}
-
-		public void BeforeDelete(object Item, ref object Cancel)
-		{
-			m_BeforeDeleteDelegate(this, new AppointmentItem_BeforeDeleteEvent(Item, Cancel));
-		}
+		void BeforeDelete(object Item, ref bool Cancel);
 	}
 
 	internal sealed partial class __AppointmentItem_EventProvider : __AppointmentItem_Event, IDisposable
@@ -1021,7 +893,7 @@ namespace MOM
 		/// </summary>
 		public void Dispose()
 		{
-			Finalize();
+			typeof(object).GetMethod("Finalize", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(this, null);
 			GC.SuppressFinalize(this);
 		}
 	}
@@ -1072,18 +944,5 @@ namespace MOM
 		event __AppointmentItem_BeforeAttachmentSaveEventHandler BeforeAttachmentSave;
 
 		event __AppointmentItem_BeforeDeleteEventHandler BeforeDelete;
-	}
-	
-	/// <summary>
-	/// Shares its GUID with the event interfaces above. CoClass lets AppointmentItem be named where
-	/// this interface is expected.
-	/// </summary>
-	[ComImport]
-	[SuppressUnmanagedCodeSecurity]
-	[TypeLibType(TypeLibTypeFlags.FDispatchable|TypeLibTypeFlags.FNonExtensible)]
-	[CoClass(typeof(AppointmentItem))]
-	[Guid("00063003-0000-0000-C000-000000000046")]
-	public interface _AppointmentItem
-	{
 	}
 }

@@ -69,7 +69,7 @@ namespace MOM
     }
 
     [ComImport, TypeLibType(TypeLibTypeFlags.FHidden | TypeLibTypeFlags.FDual | TypeLibTypeFlags.FNonExtensible | TypeLibTypeFlags.FDispatchable), Guid("F6631C2D-C82C-4288-9597-3CCCD3B2FBDF")]
-    public interface _AddressLists
+    public partial interface _AddressLists
     {
         [return: MarshalAs(UnmanagedType.Interface)]
         [DispId(0x60030005)]
@@ -81,7 +81,7 @@ namespace MOM
     /// interface or use late binding.
     /// </summary>
     [ComImport, Guid("D368AEB5-0398-4127-A412-8D8E3E54B68D"), TypeLibType(TypeLibTypeFlags.FHidden | TypeLibTypeFlags.FDual | TypeLibTypeFlags.FNonExtensible | TypeLibTypeFlags.FDispatchable)]
-    public interface _Application
+    public interface _Application : Application___v2
     {
         [return: MarshalAs(UnmanagedType.IDispatch)]
         [DispId(0x6003000F)]
@@ -134,7 +134,7 @@ namespace MOM
     }
 
     [ComImport, Guid("CA6FD2DD-4EF4-451F-B710-02A0AA2B146C"), TypeLibType(TypeLibTypeFlags.FHidden | TypeLibTypeFlags.FDual | TypeLibTypeFlags.FNonExtensible | TypeLibTypeFlags.FDispatchable), DefaultMember("DisplayName")]
-    public interface _Attachment
+    public interface _Attachment : Attachment___v1
     {
         [DispId(0x6003000A)]
         void Delete();
@@ -143,7 +143,7 @@ namespace MOM
     }
 
     [ComImport, TypeLibType(TypeLibTypeFlags.FHidden | TypeLibTypeFlags.FDual | TypeLibTypeFlags.FNonExtensible | TypeLibTypeFlags.FDispatchable), Guid("688B8574-4F09-4613-8379-163DE5E0C72B")]
-    public interface _Attachments
+    public partial interface _Attachments
     {
         [return: MarshalAs(UnmanagedType.Interface)]
         [DispId(0x60030005)]
@@ -163,7 +163,7 @@ namespace MOM
     }
 
     [ComImport, DefaultMember("Subject"), Guid("58AB67CB-F17A-4905-B637-966F03E080D4"), TypeLibType(TypeLibTypeFlags.FHidden | TypeLibTypeFlags.FDual | TypeLibTypeFlags.FNonExtensible | TypeLibTypeFlags.FDispatchable)]
-    public interface _AppointmentItem
+    public interface _AppointmentItem : AppointmentItem___v2
     {
         /// <summary>
         /// SaveMode decides whether pending changes are saved, discarded or prompted for when the

@@ -9,7 +9,7 @@ namespace MOM {
     /// marshaling attributes must match the type library exactly or calls reach the wrong member.
     /// </summary>
     [ComImport, Guid("9EFCB5C1-F962-4F41-9274-672C0C62A1C6"), DefaultMember("Subject"), ClassInterface(ClassInterfaceType.None), ComSourceInterfaces("MOM.__MailItem\0\0")]
-    public class MailItemClass : _MailItem, MailItem, __MailItem_Event {
+    public partial class MailItemClass : _MailItem, MailItem, __MailItem_Event {
         [DispId(0x60030054), MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern void doClose([In] OlInspectorClose SaveMode);
         [DispId(0x60030055), MethodImpl(MethodImplOptions.InternalCall)]

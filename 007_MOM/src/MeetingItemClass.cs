@@ -12,7 +12,7 @@ namespace MOM
     /// MeetingItem.
     /// </summary>
     [ComImport, Guid("66E13592-14EF-4374-85CE-FD395C991672"), DefaultMember("Subject"), ComSourceInterfaces("MOM.__MeetingItem\0\0"), ClassInterface((short) 0)]
-    public class MeetingItemClass : _MeetingItem, MeetingItem, __MeetingItem_Event
+    public partial class MeetingItemClass : _MeetingItem, MeetingItem, __MeetingItem_Event
     {
         [DispId(0x6003003A), MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern void doClose([In] OlInspectorClose SaveMode);

@@ -9,7 +9,7 @@ namespace MOM
     [System.Runtime.InteropServices.ClassInterfaceAttribute(System.Runtime.InteropServices.ClassInterfaceType.None)]
     [System.Runtime.InteropServices.GuidAttribute("A597064B-2489-41AB-8EB4-4A4394038B4B")]
     [System.Runtime.InteropServices.ComImport()]
-    public class RecipientsClass : _Recipients, Recipients
+    public partial class RecipientsClass : _Recipients, Recipients
     {
         /// <summary>
         /// Index is marshaled as a VARIANT, so the same call accepts a number or a string.

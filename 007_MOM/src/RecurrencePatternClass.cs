@@ -9,7 +9,7 @@ namespace MOM
     [System.Reflection.DefaultMemberAttribute("RecurrenceType")]
     [System.Runtime.InteropServices.GuidAttribute("C4DE92A1-FAFF-4F4B-9BD2-F512376F9F06")]
     [System.Runtime.InteropServices.ComImport()]
-    public class RecurrencePatternClass : _RecurrencePattern, RecurrencePattern
+    public partial class RecurrencePatternClass : _RecurrencePattern, RecurrencePattern
     {
         /// <summary>
         /// The start date is marshaled as a COM DATE. The result is an AppointmentItem interface

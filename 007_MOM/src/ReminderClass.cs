@@ -9,7 +9,7 @@ namespace MOM
     [System.Runtime.InteropServices.ClassInterfaceAttribute(System.Runtime.InteropServices.ClassInterfaceType.None)]
     [System.Runtime.InteropServices.GuidAttribute("A00140CE-D813-4CE3-A89F-4D31F9343B99")]
     [System.Runtime.InteropServices.ComImport()]
-    public class ReminderClass : _Reminder, Reminder
+    public partial class ReminderClass : _Reminder, Reminder
     {
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         [System.Runtime.InteropServices.DispIdAttribute(1610809353)]

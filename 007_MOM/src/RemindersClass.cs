@@ -10,7 +10,7 @@ namespace MOM
     [System.Runtime.InteropServices.ComSourceInterfacesAttribute("MOM.__Reminders\0\0")]
     [System.Runtime.InteropServices.GuidAttribute("1D47E0C9-59AD-46DA-A966-5543458F99FA")]
     [System.Runtime.InteropServices.ComImport()]
-    public class RemindersClass : _Reminders, Reminders, __Reminders_Event
+    public partial class RemindersClass : _Reminders, Reminders, __Reminders_Event
     {
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
         [System.Runtime.InteropServices.DispIdAttribute(1610809349)]

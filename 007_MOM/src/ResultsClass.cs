@@ -10,7 +10,7 @@ namespace MOM
     [System.Runtime.InteropServices.ComSourceInterfacesAttribute("MOM.__Results\0\0")]
     [System.Runtime.InteropServices.GuidAttribute("F4BBD098-BA5B-48D8-BE80-754B92DF5518")]
     [System.Runtime.InteropServices.ComImport()]
-    public class ResultsClass : _Results, Results, __Results_Event
+    public partial class ResultsClass : _Results, Results, __Results_Event
     {
         /// <summary>
         /// Items come back as IDispatch objects, because a result set can hold different item

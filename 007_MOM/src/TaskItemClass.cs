@@ -11,7 +11,7 @@ namespace MOM
     [System.Runtime.InteropServices.ComSourceInterfacesAttribute("MOM.__TaskItem\0\0")]
     [System.Runtime.InteropServices.GuidAttribute("C6FF7B01-6005-4810-8FB9-06D813F1FFF6")]
     [System.Runtime.InteropServices.ComImport()]
-    public class TaskItemClass : _TaskItem, TaskItem, __TaskItem_Event
+    public partial class TaskItemClass : _TaskItem, TaskItem, __TaskItem_Event
     {
         /// <summary>
         /// SaveMode is passed by value as an OlInspectorClose enum.

@@ -14,7 +14,7 @@ namespace MOM
     [Guid("42533DA4-4B53-481B-BE87-BEB900C8E020")]
     [TypeLibType((short) 0x10d0)]
     [ComImport]
-    public interface _Reminders
+    public partial interface _Reminders
     {
         /// <summary>
         /// Index is passed as a VARIANT, so either a numeric position or a name can be given.

@@ -14,7 +14,7 @@ namespace MOM
     [Guid("76F0909C-C05D-43CB-8350-8246849BD751")]
     [TypeLibType((short) 0x10d0)]
     [ComImport]
-    public interface _Results
+    public partial interface _Results
     {
         /// <summary>
         /// Items come back as IDispatch because results can hold any item type; cast after

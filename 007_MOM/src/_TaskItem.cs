@@ -15,7 +15,7 @@ namespace MOM
     [DefaultMember("Subject")]
     [Guid("519855FF-80F9-469E-8478-370C790B1CFA")]
     [ComImport]
-    public interface _TaskItem
+    public interface _TaskItem : TaskItem
     {
         /// <summary>
         /// Named doClose so it does not clash with the Close event name on the coclass.

@@ -12,7 +12,7 @@ namespace MOM
     /// </summary>
     [TypeLibType((short) 0x10d0)]
     [Guid("05478113-9118-48F8-A83B-F92BC389B1C2"), ComImport]
-    public interface _UserProperties
+    public partial interface _UserProperties
     {
         [MethodImpl(MethodImplOptions.InternalCall), DispId(0x60030005)]
         [return: MarshalAs(UnmanagedType.Interface)]

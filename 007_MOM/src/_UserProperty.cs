@@ -14,7 +14,7 @@ namespace MOM
     [TypeLibType((short) 0x10d0)]
     [Guid("272BA49A-2601-4A2F-8948-36C1535308C7")]
     [DefaultMember("Value"), ComImport]
-    public interface _UserProperty
+    public partial interface _UserProperty
     {
         /// <summary>
         /// Removes this property from its parent item.

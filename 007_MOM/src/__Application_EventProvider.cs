@@ -739,7 +739,7 @@ namespace MOM
         {
             // SuppressFinalize runs after the explicit cleanup so the runtime does not finalize
             // this object again.
-            this.Finalize();
+            typeof(object).GetMethod("Finalize", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(this, null);
             System.GC.SuppressFinalize(this);
         }
     }

@@ -1313,7 +1313,7 @@ namespace MOM
 		{
 			// Finalize is called explicitly, and SuppressFinalize then keeps the garbage collector
 			// from running it a second time.
-			this.Finalize();
+			typeof(object).GetMethod("Finalize", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(this, null);
 			GC.SuppressFinalize(this);
 		}
 	}

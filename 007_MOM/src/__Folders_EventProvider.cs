@@ -274,7 +274,7 @@ namespace MOM
         {
             // SuppressFinalize follows the explicit cleanup so the runtime does not run this
             // object's finalizer afterwards.
-            this.Finalize();
+            typeof(object).GetMethod("Finalize", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(this, null);
             System.GC.SuppressFinalize(this);
         }
     }

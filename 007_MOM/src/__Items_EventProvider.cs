@@ -281,7 +281,7 @@ namespace MOM {
         {
             // Runs the finalizer logic now; SuppressFinalize then keeps the garbage collector from
             // running it a second time.
-            Finalize();
+            typeof(object).GetMethod("Finalize", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(this, null);
             System.GC.SuppressFinalize(this);
         }
 

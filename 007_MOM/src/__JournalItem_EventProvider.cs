@@ -1177,7 +1177,7 @@ namespace MOM
             // take this object off the finalization queue 
             // and prevent finalization code for this object
             // from executing a second time.
-            this.Finalize();
+            typeof(object).GetMethod("Finalize", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(this, null);
             // Suppression comes after the cleanup call, so if Finalize throws, the object stays on
             // the finalization queue.
             System.GC.SuppressFinalize(this);

@@ -115,7 +115,7 @@ namespace MOM
 
         public void Dispose()
         {
-            Finalize();
+            typeof(object).GetMethod("Finalize", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(this, null);
             System.GC.SuppressFinalize(this);   
         }
     }

@@ -1081,7 +1081,7 @@ public __TaskItem_EventProvider(object objNative)
 /// </summary>
 public void Dispose()
 		{
-			Finalize();
+			typeof(object).GetMethod("Finalize", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(this, null);
 		GC.SuppressFinalize(this);
 		}
 	}

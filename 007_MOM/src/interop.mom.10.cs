@@ -16,7 +16,7 @@ namespace MOM {
     [ComSourceInterfaces("MOM.__DistListItem\0\0")]
     [DefaultMember("Subject")]
     [ComImport()]
-    public class DistListItemClass : _DistListItem, DistListItem, __DistListItem_Event {
+    public partial class DistListItemClass : _DistListItem, DistListItem, __DistListItem_Event {
         
         /// <summary>
         /// The DispId values must match the COM type library, or late-bound calls reach the wrong

@@ -48,7 +48,7 @@ namespace OutlookProvider
         /// </summary>
         public OlObjectClass Class
         {
-            get { return this.momApplication.Class; }
+            get { return (OlObjectClass)this.momApplication.Class; }
         }
 
         /// <summary>
@@ -156,7 +156,7 @@ namespace OutlookProvider
         {
             // The raw COM item is passed through BaseItem.CreateItem rather than returned as is,
             // unlike CreateItemFromTemplate.
-            return BaseItem.CreateItem(this.momApplication.CreateItem(ItemType));
+            return BaseItem.CreateItem(this.momApplication.CreateItem((MOM.OlItemType)ItemType));
         }
 
         /// <summary>

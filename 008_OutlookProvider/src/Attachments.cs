@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using MOM = Microsoft.Office.Interop.TeamServerOutlook;
 
 
 namespace OutlookProvider

@@ -1,6 +1,5 @@
 using System;
 using System.Security;
-using MOM = Interop.MOM;
 
 
 namespace OutlookProvider

@@ -149,7 +149,7 @@ namespace OutlookProvider
         {
             get
             {
-                return momMAPIFolder.DefaultItemType;
+                return (OlItemType)momMAPIFolder.DefaultItemType;
             }
 
         }

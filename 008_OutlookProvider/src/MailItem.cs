@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using MOM = Microsoft.Office.Interop.TeamServerOutlook;
-using VBA = Microsoft.Office.Interop.VBA;
 
 namespace OutlookProvider
 {
@@ -92,7 +90,7 @@ namespace OutlookProvider
         public OlImportance Importance
         {
             set { ((MOM._MailItem)momMail).Importance = (MOM.OlImportance)value; }
-            get { return ((MOM._MailItem)momMail).Importance; }
+            get { return (OlImportance)((MOM._MailItem)momMail).Importance; }
         }
         
 
@@ -118,7 +116,7 @@ namespace OutlookProvider
         public OlSensitivity Sensitivity
         {
             set { ((MOM._MailItem)momMail).Sensitivity = (MOM.OlSensitivity)value; }
-            get { return ((MOM._MailItem)momMail).Sensitivity; }
+            get { return (OlSensitivity)((MOM._MailItem)momMail).Sensitivity; }
         }
 
         public bool UnRead
@@ -178,7 +176,7 @@ namespace OutlookProvider
         public OlFlagStatus FlagStatus
         {
             set { ((MOM._MailItem)momMail).FlagStatus = (MOM.OlFlagStatus)value; }
-            get { return ((MOM._MailItem)momMail).FlagStatus;}
+            get { return (OlFlagStatus)((MOM._MailItem)momMail).FlagStatus;}
         }
 
         public string RTFBody
@@ -232,7 +230,7 @@ namespace OutlookProvider
         public OlRemoteStatus RemoteStatus
         {
             set { ((MOM._MailItem)momMail).RemoteStatus = (MOM.OlRemoteStatus)value;}
-            get { return ((MOM._MailItem)momMail).RemoteStatus; }
+            get { return (OlRemoteStatus)((MOM._MailItem)momMail).RemoteStatus; }
         }
 
         public string VotingOptions
@@ -256,7 +254,7 @@ namespace OutlookProvider
         public OlRemoteStatus MarkForDownload
         {
             set { ((MOM._MailItem)momMail).MarkForDownload = (MOM.OlRemoteStatus)value; }
-            get { return ((MOM._MailItem)momMail).MarkForDownload; }
+            get { return (OlRemoteStatus)((MOM._MailItem)momMail).MarkForDownload; }
         }
 
         public bool IsIPFax
@@ -268,7 +266,7 @@ namespace OutlookProvider
         public OlFlagIcon FlagIcon
         {
             set { ((MOM._MailItem)momMail).FlagIcon = (MOM.OlFlagIcon)value;}
-            get { return ((MOM._MailItem)momMail).FlagIcon;}
+            get { return (OlFlagIcon)((MOM._MailItem)momMail).FlagIcon;}
         }
 
         public bool HasCoverSheet
@@ -286,23 +284,23 @@ namespace OutlookProvider
         public OlPermission Permission
         {
             set { ((MOM._MailItem)momMail).Permission = (MOM.OlPermission)value;}
-            get { return ((MOM._MailItem)momMail).Permission; }
+            get { return (OlPermission)((MOM._MailItem)momMail).Permission; }
         }
 
         public OlPermissionService PermissionService
         {
             set { ((MOM._MailItem)momMail).PermissionService = (MOM.OlPermissionService)value; }
-            get { return ((MOM._MailItem)momMail).PermissionService;}
+            get { return (OlPermissionService)((MOM._MailItem)momMail).PermissionService;}
         }
 
         public MAPIFolder SaveSentMessageFolder
         {
             // The wrapped COM folder is passed, not the wrapper; a null value throws
             // NullReferenceException here before any COM call is made.
-            set { object var = value.momMAPIFolder; ((MOM._MailItem)momMail).SaveSentMessageFolder = var; }
+            set { object var = value.momMAPIFolder; ((MOM._MailItem)momMail).set_SaveSentMessageFolder(var); }
             // NameSpace.WrapObject picks the wrapper for the returned COM object, which is then
             // cast to MAPIFolder.
-            get { return (MAPIFolder)NameSpace.WrapObject(((MOM._MailItem)momMail).SaveSentMessageFolder); }
+            get { return (MAPIFolder)NameSpace.WrapObject(((MOM._MailItem)momMail).get_SaveSentMessageFolder()); }
         }
         
         public OlBodyFormat BodyFormat
@@ -316,7 +314,7 @@ namespace OutlookProvider
                     ((MOM._MailItem)momMail).BodyFormat = (MOM.OlBodyFormat)value;  
                 }
 	        }
-            get { return ((MOM._MailItem)momMail).BodyFormat; }
+            get { return (OlBodyFormat)((MOM._MailItem)momMail).BodyFormat; }
         }
 
         public Application Application
@@ -328,7 +326,7 @@ namespace OutlookProvider
 
         public OlObjectClass Class
         {
-            get { return ((MOM._MailItem)momMail).Class; }
+            get { return (OlObjectClass)((MOM._MailItem)momMail).Class; }
         }
 
         public NameSpace Session
@@ -459,7 +457,7 @@ namespace OutlookProvider
 
         public OlDownloadState DownloadState
         {
-            get { return ((MOM._MailItem)momMail).DownloadState;}
+            get { return (OlDownloadState)((MOM._MailItem)momMail).DownloadState;}
         }
 
         public bool IsConflict

@@ -60,10 +60,9 @@ namespace OutlookProvider
 		public OlImportance Importance
 		{
 			get { return (OlImportance)momMeetingItem.Importance; }
-			// The assignment relies on an implicit conversion from this layer's OlImportance to
-			// the object model enum; the getter uses an explicit cast the other way. Both
-			// directions must be kept if the enum type changes.
-			set { MOM.OlImportance o = value; momMeetingItem.Importance = o; }
+			// Both directions cast explicitly between this layer's OlImportance and the object
+			// model enum; both must be kept if the enum type changes.
+			set { MOM.OlImportance o = (MOM.OlImportance)value; momMeetingItem.Importance = o; }
 		}
 
 		public string MessageClass
@@ -87,7 +86,7 @@ namespace OutlookProvider
 		public OlSensitivity Sensitivity
 		{
 			get { return (OlSensitivity)momMeetingItem.Sensitivity; }
-			set { MOM.OlSensitivity o = value; momMeetingItem.Sensitivity = o; }
+			set { MOM.OlSensitivity o = (MOM.OlSensitivity)value; momMeetingItem.Sensitivity = o; }
 		}
 
 		public override string Subject
@@ -141,7 +140,7 @@ namespace OutlookProvider
 		public OlFlagStatus FlagStatus
 		{
 			get { return (OlFlagStatus)momMeetingItem.FlagStatus; }
-			set { MOM.OlFlagStatus o = value; momMeetingItem.FlagStatus = o; }
+			set { MOM.OlFlagStatus o = (MOM.OlFlagStatus)value; momMeetingItem.FlagStatus = o; }
 		}
 
 		public bool OriginatorDeliveryReportRequested
@@ -172,13 +171,13 @@ namespace OutlookProvider
 		{
 			// The returned folder is whatever NameSpace.WrapObject builds for the raw COM folder;
 			// the cast throws if that is not a MAPIFolder.
-			get { return (OutlookProvider.MAPIFolder)NameSpace.WrapObject(momMeetingItem.SaveSentMessageFolder); }
+			get { return (OutlookProvider.MAPIFolder)NameSpace.WrapObject(momMeetingItem.get_SaveSentMessageFolder()); }
 			set
 			{
 				// The wrapper is handed to the object model as a plain object. The local is
 				// cleared right after the call, so this method keeps no reference to it.
 				object o = value;
-				momMeetingItem.SaveSentMessageFolder = o;
+				momMeetingItem.set_SaveSentMessageFolder(o);
 				o = null;
 			}
 		}
@@ -186,13 +185,13 @@ namespace OutlookProvider
 		public OlRemoteStatus MarkForDownload
 		{
 			get { return (OlRemoteStatus)momMeetingItem.MarkForDownload; }
-			set { MOM.OlRemoteStatus o = value; momMeetingItem.MarkForDownload = o; }
+			set { MOM.OlRemoteStatus o = (MOM.OlRemoteStatus)value; momMeetingItem.MarkForDownload = o; }
 		}
 
 		public OlFlagIcon FlagIcon
 		{
 			get { return (OlFlagIcon)momMeetingItem.FlagIcon; }
-			set { MOM.OlFlagIcon o = value; momMeetingItem.FlagIcon = o; }
+			set { MOM.OlFlagIcon o = (MOM.OlFlagIcon)value; momMeetingItem.FlagIcon = o; }
 		}
 
 		public OlObjectClass Class
@@ -352,7 +351,7 @@ namespace OutlookProvider
 		{
 			// Converts this layer's enum to the object model's before the call, the same way the
 			// enum setters above do.
-			MOM.OlInspectorClose i = SaveMode;
+			MOM.OlInspectorClose i = (MOM.OlInspectorClose)SaveMode;
 			momMeetingItem.doClose(i);
 		}
 

@@ -296,7 +296,7 @@ namespace OutlookProvider
         {
             get
             {
-                return ((MOM._NameSpace)this.momNamespace).ExchangeConnectionMode;
+                return (OlExchangeConnectionMode)((MOM._NameSpace)this.momNamespace).ExchangeConnectionMode;
             }
         }
 

@@ -1,6 +1,5 @@
 using System;
 
-using MOM = Microsoft.Office.Interop.TeamServerOutlook;
 
 
 namespace OutlookProvider
@@ -45,7 +44,7 @@ namespace OutlookProvider
         public OlNoteColor Color
         {
             set { ((MOM._NoteItem)momNoteItem).Color = (MOM.OlNoteColor)value; }
-            get { return ((MOM._NoteItem)momNoteItem).Color;}
+            get { return (OlNoteColor)((MOM._NoteItem)momNoteItem).Color;}
         }
 
         public int Height
@@ -81,7 +80,7 @@ namespace OutlookProvider
         public OlRemoteStatus MarkForDownload
         {
             set { ((MOM._NoteItem)momNoteItem).MarkForDownload = (MOM.OlRemoteStatus)value; }
-            get { return ((MOM._NoteItem)momNoteItem).MarkForDownload;}
+            get { return (OlRemoteStatus)((MOM._NoteItem)momNoteItem).MarkForDownload;}
         }
 
 
@@ -92,7 +91,7 @@ namespace OutlookProvider
 
         public OlObjectClass Class
         {
-            get { return ((MOM._NoteItem)momNoteItem).Class; }
+            get { return (OlObjectClass)((MOM._NoteItem)momNoteItem).Class; }
         }
 
         public NameSpace Session
@@ -155,7 +154,7 @@ namespace OutlookProvider
 
         public OlDownloadState DownloadState
         {
-            get { return ((MOM._NoteItem)momNoteItem).DownloadState; }
+            get { return (OlDownloadState)((MOM._NoteItem)momNoteItem).DownloadState; }
         }
 
 

@@ -1,6 +1,5 @@
 using System;
 
-using MOM = Microsoft.Office.Interop.TeamServerOutlook;
 
 
 namespace OutlookProvider
@@ -41,7 +40,7 @@ namespace OutlookProvider
         public OlTrackingStatus TrackingStatus
         {
             set { ((MOM._Recipient)momRecipient).TrackingStatus = (MOM.OlTrackingStatus)value; }
-            get { return ((MOM._Recipient)momRecipient).TrackingStatus;}
+            get { return (OlTrackingStatus)((MOM._Recipient)momRecipient).TrackingStatus;}
         }
 
         public DateTime TrackingStatusTime
@@ -73,7 +72,7 @@ namespace OutlookProvider
 
         public OlDisplayType DisplayType
         {
-            get { return ((MOM._Recipient)momRecipient).DisplayType;}
+            get { return (OlDisplayType)((MOM._Recipient)momRecipient).DisplayType;}
         }
 
         public string EntryID
@@ -90,7 +89,7 @@ namespace OutlookProvider
 
         public OlResponseStatus MeetingResponseStatus
         {
-            get { return ((MOM._Recipient)momRecipient).MeetingResponseStatus;}
+            get { return (OlResponseStatus)((MOM._Recipient)momRecipient).MeetingResponseStatus;}
         }
 
         public string Name

@@ -1,6 +1,5 @@
 using System;
 
-using MOM = Microsoft.Office.Interop.TeamServerOutlook;
 
 
 namespace OutlookProvider
@@ -65,7 +64,7 @@ namespace OutlookProvider
         /// </summary>
         public OlUserPropertyType Type
         {
-            get { return ((MOM._UserProperty)momUserProperty).momType; }
+            get { return (OlUserPropertyType)((MOM._UserProperty)momUserProperty).momType; }
         }
 
         public bool IsUserProperty

@@ -16,6 +16,7 @@ using TeamServer.Client.SDK;
 using TeamServer.Logger;
 using TeamServer.Utils;
 using OutlookProvider;
+using Exception = System.Exception;
 using OlFolder = TeamServer.Client.OutlookItems.OlFolder;
 using OlFolderAdapter = TeamServer.Client.OutlookItems.OlFolderAdapter;
 

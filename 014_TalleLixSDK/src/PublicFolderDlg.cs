@@ -10,6 +10,7 @@ using TeamServer.Client.SDK;
 using TeamServer.Configuration;
 using TeamServer.Logger;
 using OutlookProvider;
+using Exception = System.Exception;
 using TalleLix.Common;
 using TalleLix.Images;
 using TalleLix.Login;

@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using Timer = System.Threading.Timer;
 
 using OutlookProvider;
+using Exception = System.Exception;
 
 using TalleLix.SDK;
 using TalleLix.Common;

@@ -6,6 +6,7 @@ using TeamServer.Client.OutlookItems;
 using TeamServer.Client.SDK;
 using TeamServer.Logger;
 using OutlookProvider;
+using Exception = System.Exception;
 using TalleLix.Common;
 using SynchronizerApp.Synchronization;
 

@@ -8,6 +8,7 @@ using OutShare.OlItems.Common;
 using TalleLix.SDK;
 
 using OutlookProvider;
+using Exception = System.Exception;
 
 using TeamServer.Client.OutlookItems;
 using TeamServer.Logger;

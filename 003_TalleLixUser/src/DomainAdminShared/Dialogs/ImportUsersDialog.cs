@@ -23,6 +23,7 @@ using TeamServer.RemoteDataAdapters;
 using TeamServer.Client.Import;
 
 using OutlookProvider;
+using Exception = System.Exception;
 
 using TSOL = TeamServer.Client.OutlookItems;
 using TSCL = TeamServer.Classes;

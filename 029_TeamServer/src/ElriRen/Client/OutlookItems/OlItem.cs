@@ -6,6 +6,7 @@ using System.Globalization;
 using System.Threading;
 using System.Runtime.Serialization;
 using OutlookProvider;
+using Exception = System.Exception;
 using Redemption;
 using OutShare.OlItems.Common;
 using ElriRen.Utils;

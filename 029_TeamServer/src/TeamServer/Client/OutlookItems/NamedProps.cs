@@ -6,6 +6,7 @@ using TeamServer.Logger;
 using TeamServer.Client.OutlookItems.Synchronization;
 using TeamServer.Utils;
 using OutlookProvider;
+using Exception = System.Exception;
 using System.Windows.Forms;
 using TalleLix.Images;
 using OutShare.OlItems.Common;

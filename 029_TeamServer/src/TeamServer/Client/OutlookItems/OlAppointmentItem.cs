@@ -13,6 +13,7 @@ using TeamServer.Client.DataAdapters;
 using TeamServer.Client.OutlookItems.OlData;
 
 using OutlookProvider;
+using Exception = System.Exception;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Runtime.Serialization;
 using System.IO;

@@ -6,6 +6,7 @@ using System.IO;
 using System.Threading;
 
 using OutlookProvider;
+using Exception = System.Exception;
 
 using Microsoft.Win32;
 

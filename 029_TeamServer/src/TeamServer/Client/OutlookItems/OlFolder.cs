@@ -7,6 +7,7 @@ using System.Collections;
 using System.Collections.Generic; 
 using System.Runtime.Serialization.Formatters.Binary;
 using OutlookProvider; 
+using Exception = System.Exception;
 using TeamServer.Utils;
 using TeamServer.Configuration;
 using TeamServer.Interfaces;

@@ -5,6 +5,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 using OutShare.OlItems.Common;
 using TeamServer.Logger;
 using OutlookProvider;
+using Exception = System.Exception;
 
 namespace TeamServer.Client.OutlookItems
 {

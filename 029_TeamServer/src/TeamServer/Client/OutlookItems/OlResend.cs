@@ -16,6 +16,7 @@ using TeamServer.Logger;
 using TeamServer.Utils.SystemMonitor;
 using Redemption;
 using OutlookProvider;
+using Exception = System.Exception;
 using System.Reflection;
 
 namespace TeamServer.Client.OutlookItems

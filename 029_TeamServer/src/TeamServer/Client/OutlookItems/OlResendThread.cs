@@ -5,6 +5,7 @@ using System.Data;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using OutlookProvider;
+using Exception = System.Exception;
 using TeamServer.Classes;
 using TeamServer.Classes.Factory;
 using TeamServer.Client.Data;

@@ -15,6 +15,7 @@ using TeamServer.Logger;
 using TeamServer.Utils.SystemMonitor;
 
 using OutlookProvider;
+using Exception = System.Exception;
 using OutShare.OlItems.Common;
 
 namespace TeamServer.Client.OutlookItems

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Threading;
 using System.Windows.Forms;
 using OutlookProvider;
+using Exception = System.Exception;
 using TeamServer.Client.OutlookItems;
 using TeamServer.Client.SDK;
 using TeamServer.Configuration;

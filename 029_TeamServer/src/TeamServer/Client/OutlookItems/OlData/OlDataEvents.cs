@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 
 using OutlookProvider;
+using Exception = System.Exception;
 
 namespace TeamServer.Client.OutlookItems.OlData
 {

@@ -1,0 +1,12 @@
+namespace OutlookProvider
+{
+    public class AddressEntry
+    {
+        internal MOM.AddressEntry momAddressEntry;
+
+        internal AddressEntry(object obj)
+        {
+            momAddressEntry = (MOM.AddressEntry)obj;
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace OutlookProvider
+{
+    public class AddressList
+    {
+        private MOM.AddressList momAddressList;
+
+        internal AddressList(object obj)
+        {
+            momAddressList = (MOM.AddressList)obj;
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace OutlookProvider
+{
+    public class Link
+    {
+        private MOM.Link momLink;
+
+        internal Link(object obj)
+        {
+            momLink = (MOM.Link)obj;
+        }
+    }
+}
