@@ -6,7 +6,6 @@ namespace DBProvider
 	using System;
 	using System.Data;
 	using System.IO;
-	using TeamServer.Client.OutlookItems;
 using System.Security.Principal;
     using System.Configuration;
 
@@ -26,7 +25,7 @@ using System.Security.Principal;
 		/// <returns>User DB name.</returns>
 		public override string CreateLocalDB(int userID, string login, string password)
 		{
-			string		storeID		=	OlData.OdSession.Instance.DefaultStoreID;
+			string		storeID		=	DefaultStoreID;
 			string		uDBName		=	localUserDBName + userID.ToString();
 			string		mDBName		=	localUserDBName + ".mdb";
 			string		uDBFile		=	Path.Combine(TSSettings.UserDbDir, uDBName + ".mdb");
@@ -88,12 +87,12 @@ using System.Security.Principal;
 				dbCmd		= dbAdminCon.CreateDBCommand("DELETE FROM " 		+ 
 															TableUsersDBs		+ 
 															" WHERE ItemID <> " + userID.ToString() + 
-															" AND WinUserSID = '" + LocalDBUtils.SqlText(WindowsIdentity.GetCurrent().User.Value) + "'");
+															" AND WinUserSID = '" + LocalDBUtils.SqlText(LocalDBUtils.WinUserSID) + "'");
 				dbCmd.ExecuteNonQuery();
 
 				dbCmd.CommandText	=	"SELECT COUNT(*) FROM "  + TableUsersDBs	+ 
 										" WHERE ItemID = "		+ userID.ToString() + 
-										" AND WinUserSID = '" + LocalDBUtils.SqlText(WindowsIdentity.GetCurrent().User.Value) + "'";
+										" AND WinUserSID = '" + LocalDBUtils.SqlText(LocalDBUtils.WinUserSID) + "'";
 
 				// After the DELETE above, this count is 0 or the number of rows for this user ID
 				// and account; it chooses between UPDATE and INSERT so the row is not duplicated.
@@ -104,12 +103,12 @@ using System.Security.Principal;
 											" SET DBName = '"			+ LocalDBUtils.SqlText(uDBName)	+ 
 											"', OlStoreID = '"			+ LocalDBUtils.SqlText(storeID)	+ 
 											"' WHERE ItemID = "			+ userID.ToString() + 
-											" AND WinUserSID = '" + LocalDBUtils.SqlText(WindowsIdentity.GetCurrent().User.Value) + "'";
+											" AND WinUserSID = '" + LocalDBUtils.SqlText(LocalDBUtils.WinUserSID) + "'";
 				else
 					dbCmd.CommandText	=	"INSERT INTO " + TableUsersDBs	+ 
 											" (ItemID, DBName, WinUserSID, OlStoreID) VALUES ("	+ userID.ToString()	+ 
 											", '"		+ LocalDBUtils.SqlText(uDBName) + "'"	+ 
-											", '"		+ LocalDBUtils.SqlText(WindowsIdentity.GetCurrent().User.Value) + "'"	+ 
+											", '"		+ LocalDBUtils.SqlText(LocalDBUtils.WinUserSID) + "'"	+ 
 											", '"		+ LocalDBUtils.SqlText(storeID) + "')";
 				dbCmd.ExecuteNonQuery();
 
@@ -242,6 +241,19 @@ using System.Security.Principal;
         }
 
         /// <summary>
+        /// SID of the current Windows account; Mono has no SIDs and gives the account name instead.
+        /// </summary>
+        internal static string WinUserSID
+        {
+            get
+            {
+                WindowsIdentity identity = WindowsIdentity.GetCurrent();
+                try { return identity.User.Value; }
+                catch (NotImplementedException) { return identity.Name; }
+            }
+        }
+
+        /// <summary>
         /// Escapes a value for use inside a quoted SQL string literal.
         /// </summary>
         internal static string SqlText(string value)
@@ -265,7 +277,7 @@ using System.Security.Principal;
             {
                 // Reading the default store can throw; that case is reported separately from
                 // database errors.
-                storeID = OlData.OdSession.Instance.DefaultStoreID;
+                storeID = LocalDBAccess.DefaultStoreID;
             }
             catch (Exception ex)
             {
@@ -282,7 +294,7 @@ using System.Security.Principal;
                 dbCon = DBConnection.CreateConnection(TSSettingsEx.AdminConnectionSettings);
 
                 //select count records with current store id and different user id and win user id
-                dbCmd = dbCon.CreateDBCommand("SELECT COUNT(ItemID) FROM " + LocalDBAccess.TableUsersDBs + " WHERE OlStoreID = '" + SqlText(storeID.ToString()) + "'" + " AND ItemID <> " + userID + " AND WinUserSID <> '" + SqlText(WindowsIdentity.GetCurrent().User.Value) + "'");
+                dbCmd = dbCon.CreateDBCommand("SELECT COUNT(ItemID) FROM " + LocalDBAccess.TableUsersDBs + " WHERE OlStoreID = '" + SqlText(storeID.ToString()) + "'" + " AND ItemID <> " + userID + " AND WinUserSID <> '" + SqlText(LocalDBUtils.WinUserSID) + "'");
                 records = Convert.ToInt32(dbCmd.ExecuteScalar());
                 if (records > 0)
                 {
@@ -291,7 +303,7 @@ using System.Security.Principal;
                 }
 
                 //select count record with current user id and different store id and different win user id
-                dbCmd.CommandText = "SELECT COUNT(ItemID) FROM " + LocalDBAccess.TableUsersDBs + " WHERE OlStoreID <> '" + SqlText(storeID.ToString()) + "'" + " AND ItemID = " + userID + " AND WinUserSID <> '" + SqlText(WindowsIdentity.GetCurrent().User.Value) + "'";
+                dbCmd.CommandText = "SELECT COUNT(ItemID) FROM " + LocalDBAccess.TableUsersDBs + " WHERE OlStoreID <> '" + SqlText(storeID.ToString()) + "'" + " AND ItemID = " + userID + " AND WinUserSID <> '" + SqlText(LocalDBUtils.WinUserSID) + "'";
                 records = Convert.ToInt32(dbCmd.ExecuteScalar());
                 if (records > 0)
                 {
@@ -323,7 +335,7 @@ using System.Security.Principal;
         {
             // This read is outside the try, so an error here reaches the caller instead of
             // returning false.
-            string storeID = OlData.OdSession.Instance.DefaultStoreID;
+            string storeID = LocalDBAccess.DefaultStoreID;
 
             DBConnection dbCon = null;
             DBCommand dbCmd = null;
@@ -334,7 +346,7 @@ using System.Security.Principal;
                 dbCon = DBConnection.CreateConnection(TSSettingsEx.AdminConnectionSettings);
 
                 //select count records with current store id and different win user id
-                dbCmd = dbCon.CreateDBCommand("SELECT COUNT(ItemID) FROM " + LocalDBAccess.TableUsersDBs + " WHERE OlStoreID = '" + SqlText(storeID.ToString()) + "'" + " AND WinUserSID <> '" + SqlText(WindowsIdentity.GetCurrent().User.Value) + "'");
+                dbCmd = dbCon.CreateDBCommand("SELECT COUNT(ItemID) FROM " + LocalDBAccess.TableUsersDBs + " WHERE OlStoreID = '" + SqlText(storeID.ToString()) + "'" + " AND WinUserSID <> '" + SqlText(LocalDBUtils.WinUserSID) + "'");
                 records = Convert.ToInt32(dbCmd.ExecuteScalar());
                 if (records > 0)
                 {
@@ -375,7 +387,7 @@ using System.Security.Principal;
 				dbCmd	= dbCon.CreateDBCommand("SELECT OlStoreID FROM " 			+ 
 													LocalDBAccess.TableUsersDBs		+ 
 													" WHERE WinUserSID = '"	+ 
-													SqlText(WindowsIdentity.GetCurrent().User.Value)	+
+													SqlText(LocalDBUtils.WinUserSID)	+
 													"'");
 				// ExecuteScalar returns only the first row. When nothing matches, the null result
 				// becomes an empty string, which is the same value returned on error.

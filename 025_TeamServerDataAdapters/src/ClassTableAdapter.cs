@@ -19,6 +19,15 @@ namespace TeamServer.DataAdapters
 		public const string EDITORID = "EditorID";
 		public const string ITEMSIZE = "ItemSize";
 
+		// Table names and the folder class under the names the adapters below use
+		public const string TABLEITEMS = Tables.ItemTable, TS_ITEMS = Tables.ItemTable, table_items = Tables.ItemTable,
+			TABLEUSERS = Tables.User, TS_USERS = Tables.User, TABLEPERSONS = Tables.Person, TS_PERSONS = Tables.Person,
+			TABLEMAILS = Tables.MailAddress, TABLEACCOUNTS = Tables.Account, TABLETEMPUSERS = "tsTempUsers",
+			TABLEUPDATEDITEMS = "tsUpdatedItems", TABLEUPDATEDFIELDS = Tables.UpdatedField, TS_FOLDERS = Tables.Folder,
+			TS_TREE = Tables.Tree, TS_ACL = Tables.ACL, TS_CUSTOM_PROPERTIES = Tables.CustomProperties,
+			table_custProps = Tables.CustomProperties, table_Classes = Tables.Classes, CP_FOLDER_TYPE = "FolderType";
+		public const int FOLDER = (int)Class.Folder;
+
 		protected string className;
 		
 		protected string tableName;

@@ -322,7 +322,7 @@ namespace TeamServer.DataAdapters
                 Connection.GetNormalizedCommandText(String.Format(@"  SELECT DISTINCT AI.ItemID, CAF.AppFolderGUID
                     FROM {0} CAF, {1} AI
                     WHERE AI.ParentID = ? AND AI.[Name] = CAF.AppFolderGuid",
-                    TeamServer.Controls.TSClientAppFolder.TS_CLIENT_APPFOLDERS,
+                    Tables.ClientAppFolder,
                     TS_ITEMS), "@ParentID")
                 );
             cmd.AddParameter("@ParentID", accountID);
@@ -342,7 +342,7 @@ namespace TeamServer.DataAdapters
                     FROM {0} AS I, {1} AS T, {2} AS CAF
                     WHERE I.ItemID = T.AncestorID AND T.ItemID = ? AND T.AncestorLevel = ? 
 	                    AND I.[Name] = CAF.AppFolderGuid",
-                    TS_ITEMS, TS_TREE, TeamServer.Controls.TSClientAppFolder.TS_CLIENT_APPFOLDERS),
+                    TS_ITEMS, TS_TREE, Tables.ClientAppFolder),
                     "@ItemID,@AncestorLevel")
                 );
             cmd.AddParameter("@ItemID", itemID);

@@ -91,7 +91,7 @@ namespace TeamServer.DataAdapters {
 		}
 
 		protected string sqlPublishItem {
-			get { return Connection.DbClient != DbClient.MSSQL ? "UPDATE tsItemsSET Published = ? WHERE ItemID = ? AND OwnerID = ?" : "UPDATE tsItemsSET Published = @Published WHERE ItemID = @ItemID AND OwnerID = @OwnerID"; }
+			get { return Connection.DbClient != DbClient.MSSQL ? "UPDATE tsItems SET Published = ? WHERE ItemID = ? AND OwnerID = ?" : "UPDATE tsItems SET Published = @Published WHERE ItemID = @ItemID AND OwnerID = @OwnerID"; }
 		}
 
 		protected string sqlLock {

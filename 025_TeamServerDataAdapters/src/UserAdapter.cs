@@ -162,7 +162,7 @@ namespace TeamServer.DataAdapters
                 // The person item must get its parent ID remapped before insert, or it would keep
                 // the placeholder parent sent by the client.
                 foreach (DataRow dr in personTS.Rows)
-                    trigger.ReplaceParentID(dr);
+                    ((BaseTrigger)trigger).ReplaceParentID(dr);
 
                 PersonAdapter personAdapter = new PersonAdapter(Connection);
                 DataSet insertedPersonDS = personAdapter.CreateItem(personDS);
@@ -962,7 +962,7 @@ namespace TeamServer.DataAdapters
             ((IDbDataAdapter)userProfileAdapter).UpdateCommand = (IDbCommand)updateCommand.Command;
 
             userProfileAdapter.UpdateCommand.Transaction =
-                (OleDbTransaction)Connection.Transaction;
+                Connection.Transaction;
 
             return userProfileAdapter;
         }
@@ -1195,7 +1195,7 @@ namespace TeamServer.DataAdapters
         /// <param name="ds"></param>
         protected override void BeforeInsert(DataSet ds)
         {
-            triggers.ReplaceParentID(ds);
+            ((BaseTrigger)trigger).ReplaceParentID(ds);
 
             //let's fix the personID stuff
             DataTable userTable = ds.Tables[TABLEUSERS];

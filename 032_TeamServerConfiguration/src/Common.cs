@@ -452,7 +452,22 @@ namespace TeamServer.Configuration
 		Contact = Person,
 		ClassBuilder = Class,
 		Update = ComponentUpdates,
-		ComponentsUpdate = ComponentUpdates
+		ComponentsUpdate = ComponentUpdates,
+		// Names that the data adapters (025) use
+		tsUser = User,
+		tsFolder = Folder,
+		tsPerson = Person,
+		PersonInfo = Person,
+		Class_User = User,
+		Class_Project = Project,
+		Class_Element = Item,
+		Class_Application = ClientAppFolder,
+		Class_Applications_Folder = ClientAppFolder,
+		// Classes the enum lacks: libraries and source-control items (left out of the folder
+		// sizes) and temporary users
+		Class_Library = 22,
+		Class_SourceControl = 23,
+		TempUserInfo = 24
 	}
 
 	public enum DefaultIDs
@@ -566,7 +581,13 @@ namespace TeamServer.Configuration
 		/// SharedFolder (503) lies outside the 1 to 4 run of the others; stored values must keep
 		/// this number.
 		/// </summary>
-		SharedFolder = 503
+		SharedFolder = 503,
+		// Folders the enum lacks: of the users' personal (person) items and of the users' own
+		// system folders; and the "FolderType" custom property value of a deleted-items folder
+		// (FolderAdapter.GetDeletedItemsFolderID looks for 2)
+		PersonalInfo = 5,
+		EncodedSystemFolder = 6,
+		DeletedItems = 2
 	}
 
 	public enum InstallType
@@ -579,7 +600,8 @@ namespace TeamServer.Configuration
 	{
 		NotAdmin = 0,
 		IsAccountAdmin = 1,
-		IsDepartmentAdmin = 2
+		IsDepartmentAdmin = 2,
+		None = NotAdmin
 	}
 
 	/// <summary>
@@ -591,7 +613,17 @@ namespace TeamServer.Configuration
 		NotFound = 0x1,
 		OK = 0x2,
 		NotAccessible = 0x4,
-		CouldNotLock = 0x8
+		CouldNotLock = 0x8,
+		// Change states of tsUpdatedItems (its Status values, UpdatedItemStatus)
+		DELETED = (int)UpdatedItemStatus.Deleted,
+		NEW = (int)UpdatedItemStatus.New,
+		UPDATED = (int)UpdatedItemStatus.Updated,
+		STOPSYNCH = (int)UpdatedItemStatus.StopSynch,
+		// Whether a submitted row is added or overwrites a stored one (ItemAdapter.Exists)
+		AddRequest = 0x20,
+		OverWriteRequest = 0x40,
+		ACTION_MODIFY = OverWriteRequest,
+		Failed = 0x80
 	}
 
 	public enum MailTypes
@@ -718,7 +750,51 @@ namespace TeamServer.Configuration
 		/// <summary>
 		/// Bitflag to indicate that the permissions level is unknown.
 		/// </summary>
-		ByParent = 0x1000000
+		ByParent = 0x1000000,
+		// Names that the data layer (024) uses for the rights above
+		NONE = None,
+		NoPermissions = None,
+		ReadItem = Read,
+		ReadContainer = View,
+		TreeRead3 = View,
+		EDITTEXT = Modify,
+		EDITSUBITEMS = ModifyOwn,
+		DELETE = Delete,
+		DELETESUBITEMS = DeleteOwn,
+		CREATESUBITEMS = Create,
+		FULLCONTROL = FullControl,
+		AllPermissions = FullControl,
+		PermissionsInherited = ByParent,
+		ReadWrite = Read | Modify,
+		// Meanings the rights above lack: the owner's bit (within FullControl), locating an item
+		// without reading it, the remote view, and the levels the permission adapter requires
+		Ownership = 0x80,
+		LocateItem = 0x200,
+		RemoveView = 0x400,
+		AsOwner = 0x4000,
+		AsSibling = 0x8000,
+		AsSysAdmin = 0x10000,
+		// Names that the data adapters (025) use for the rights above
+		read = Read,
+		READ = Read,
+		GET = Read,
+		AccessPermit_Read = Read,
+		READNAME = View,
+		bits = View,
+		Write = Modify,
+		update = Modify,
+		AccessPermit_Modify = Modify,
+		AccessPermit_Change = Modify,
+		AccessPermit_OwnerModify = ModifyOwn,
+		AccessPermit_OwnerChange = ModifyOwn,
+		CheckinOut = ModifyOwn,
+		ADD = Create,
+		CHANGEACCESS = SetPermissionsLocal,
+		AccessPermit_Parent = ByParent,
+		AccessPermit_ParentRead = ByParent | Read,
+		Private = FullAccess,
+		bindTSPermission = FullAccess,
+		tsDefAllPermissions = FullControl
 	}
 
 	/// <summary>
@@ -807,7 +883,8 @@ namespace TeamServer.Configuration
 		/// <summary>
 		/// Item is in conflict
 		/// </summary>
-		Conflict = 64
+		Conflict = 64,
+		Modified = Updated
 	}
 
 	public enum UserGroupType
@@ -817,7 +894,17 @@ namespace TeamServer.Configuration
 		Limited			= 103,
 		Users			= 104,
 		UpdateSubscribers = 105,
-		Custom			= 106
+		Custom			= 106,
+		// Names that callers use for the group types above; 105 is the group every user joins
+		Administrator	= Administrators,
+		Admin			= Administrators,
+		AccountAdministrator = Administrators,
+		PERSONAL_MODIFY	= Power,
+		PERSONAL_READ	= Limited,
+		Default			= Users,
+		Everyone		= UpdateSubscribers,
+		General			= Custom,
+		Guest			= Limited
 	}
 
 	public enum UserType
@@ -836,6 +923,7 @@ namespace TeamServer.Configuration
 		/// None is 0 and is declared last; the numeric values, not the declaration order, are what
 		/// get stored.
 		/// </summary>
-		None			= 0
+		None			= 0,
+		ValidUser		= Normal
 	}
 }

@@ -6,10 +6,10 @@ namespace DBProvider
 	/// <summary>
 	/// Exposes DBCommand under the DBProvider namespace with no added behavior.
 	/// </summary>
-	public class DBCommandProvider : DBCommand
+	public class DBCommandProviderAccess : DBCommand
 	{
 		///<exclude />
-		public DBCommandProvider(IDbCommand cmd)
+		public DBCommandProviderAccess(IDbCommand cmd)
 			: base(cmd)
 		{
 		}

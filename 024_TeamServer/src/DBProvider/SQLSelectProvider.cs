@@ -6,12 +6,12 @@ namespace DBProvider
 	/// <summary>
 	/// Helper class which is contained in a specified configuration assembly
 	/// </summary>
-	public class SQLSelectProvider : SQLSelect
+	public class SelectProviderAccess : SQLSelect
 	{
 		/// <summary>
 		/// Constructor which calls the base class' constructor
 		/// </summary>
-		public SQLSelectProvider() 
+		public SelectProviderAccess() 
 		{
 		}
 
@@ -21,7 +21,7 @@ namespace DBProvider
 		/// Constructor which  parses SELECT statement 
 		/// </summary>
 		/// <param name="sqlSelect">SQL SELECT statement to be parsed</param>
-		public SQLSelectProvider(string sqlSelect) : base(sqlSelect) 
+		public SelectProviderAccess(string sqlSelect) : base(sqlSelect) 
 		{
 		}
 	}

@@ -572,10 +572,10 @@ namespace TeamServer.Data
 				return DbType.Int16;
 			if (type == Type.GetType("System.String"))
 				return DbType.String;
-			// DateTime maps to AnsiString, and ToOleDbType likewise maps it to VarChar, so dates
-			// are sent as text.
+			// DateTime maps to DateTime, so the provider stores dates in its own format (SQLite
+			// keeps them as ISO 8601 text); ToOleDbType maps it to VarChar.
 			if (type == Type.GetType("System.DateTime"))
-				return DbType.AnsiString;
+				return DbType.DateTime;
 			if (type == Type.GetType("System.Decimal"))
 				return DbType.Decimal;
 			if (type == Type.GetType("System.Double"))

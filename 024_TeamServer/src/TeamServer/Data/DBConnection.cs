@@ -12,6 +12,7 @@ using TeamServer.Logger;
 using TeamServer.Configuration;
 using TeamServer.Classes.Factory;
 using System.Data.Common;
+using FieldInfo = TeamServer.Classes.Factory.FieldInfo;
 
 namespace TeamServer.Data
 {
@@ -351,6 +352,22 @@ namespace TeamServer.Data
 			return new DBConnection(connectionSettings);
 		}
 
+		/// <summary>
+		/// A connection for the given connection string, with the provider of DbConnectionSettings
+		/// (used by ConnectionHash).
+		/// </summary>
+		public static DBConnection CreateNew(string connectionString)
+		{
+			ConnectionStringSettings settings = TSSettingsEx.DbConnectionSettings;
+			return new DBConnection(new ConnectionStringSettings(settings.Name, connectionString, settings.ProviderName));
+		}
+
+		internal void InternalClose()
+		{
+			if (connection != null && (connection.State & ConnectionState.Open) == ConnectionState.Open)
+				connection.Close();
+		}
+
 		public static DBConnection GetConnection()
 		{
             return GetConnection(TSSettingsEx.DbConnectionSettings);
@@ -504,9 +521,8 @@ namespace TeamServer.Data
             if (string.IsNullOrEmpty(tableName))
                 throw new Exception("Table name not specified.");
 
-			// TOP 1 keeps the schema query small. It relies on the TOP syntax, which SQL Server
-			// understands.
-			DBCommand cmd = CreateDBCommand(" SELECT  TOP 1  * FROM " + tableName);
+			// FillSchema reads only the schema, so the query needs no row limit (SQLite has no TOP).
+			DBCommand cmd = CreateDBCommand(" SELECT * FROM " + tableName);
 			adapter.SelectCommand = cmd.Command;
 			
 			DataTable tableDb = new DataTable(tableName);
@@ -1471,6 +1487,8 @@ namespace TeamServer.Data
                     else
                     {
 	                    providerFactory = DbProviderFactories.GetFactory(v0);
+	                    if (v0 == "Mono.Data.Sqlite")
+		                    SqliteSupport.Prepare();
                     }
 				}
 				return providerFactory;
@@ -1593,7 +1611,10 @@ namespace TeamServer.Data
 			if (this.transactionSignature != null)
 				return;
 
-			this.currentTransaction = this.connection.BeginTransaction(level);
+			// SQLite takes only ReadCommitted and Serializable; a level it refuses (ReadUncommitted)
+			// becomes ReadCommitted.
+			try { this.currentTransaction = this.connection.BeginTransaction(level); }
+			catch (ArgumentException) { this.currentTransaction = this.connection.BeginTransaction(IsolationLevel.ReadCommitted); }
 
 			StackTrace st = new StackTrace();
 

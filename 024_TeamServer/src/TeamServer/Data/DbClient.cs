@@ -8,6 +8,9 @@ namespace TeamServer.Data
 	{
 		OleDb,
 		SqlServer,
-		SQLite
+		SQLite,
+		// Names the data adapters (025) use: the SQL Server client, and Access (Jet) through OleDb
+		MSSQL = SqlServer,
+		Access = OleDb
 	}
 }

@@ -3,7 +3,6 @@ using System.Data;
 using System.Collections;
 
 using TeamServer.Configuration;
-using TeamServer.Tree;
 using TeamServer.Utils;
 using TeamServer.Logger;
 using TeamServer.Data;

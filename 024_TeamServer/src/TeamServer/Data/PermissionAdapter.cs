@@ -4,7 +4,6 @@ using System.Collections;
 
 using System.Data.Common; 
 
-using TeamServer.Client.Data.Forms;
 using TeamServer.Configuration;
 using TeamServer.Logger;
 
@@ -23,20 +22,20 @@ namespace TeamServer.Data
 			// Builds the derived table of items a user may see, with the user ID left as {0} for
 			// String.Format. The first branch takes items whose own ACL row for the user grants
 			// ReadItem, ReadContainer or LocateItem. The second branch takes items whose parent's
-			// row grants ReadItem or LocateItem. Each bit is tested with the \ integer-division
-			// and mod operators rather than a bitwise AND. For example, with mask 6 and flag 2, 6
-			// \ 2 = 3 and 3 mod 2 = 1, so the bit is set. This works only while each flag is a
+			// row grants ReadItem or LocateItem. Each bit is tested with integer division and %
+			// rather than a bitwise AND. For example, with mask 6 and flag 2, 6 / 2 = 3 and
+			// 3 % 2 = 1, so the bit is set. This works only while each flag is a
 			// single power of two.
 			SqlDerivedTable = " SELECT DISTINCT ACL.ItemID, ACL.AccessMask, ACL.AllowPermission, ACL.DenyPermission FROM " +
 				"( " +
 				"SELECT I.ItemID, A.AccessMask, A.AccessMask AS AllowPermission, A.DenyAccessMask AS DenyPermission" +
 				" FROM tsItems I, tsACL A " +
 				" WHERE I.ItemID = A.ItemID AND " +
-                " (((ABS(A.AccessMask) \\ " + Convert.ToInt32(TSPermissions.ReadItem) + ") mod 2) = 1" +
+                " (((ABS(A.AccessMask) / " + Convert.ToInt32(TSPermissions.ReadItem) + ") % 2) = 1" +
                 " OR " +
-                " ((ABS(A.AccessMask) \\ " + Convert.ToInt32(TSPermissions.ReadContainer) + ") mod 2) = 1" +
+                " ((ABS(A.AccessMask) / " + Convert.ToInt32(TSPermissions.ReadContainer) + ") % 2) = 1" +
                 " OR " +
-                " ((ABS(A.AccessMask) \\ " + Convert.ToInt32(TSPermissions.LocateItem) + ") mod 2) = 1)" +
+                " ((ABS(A.AccessMask) / " + Convert.ToInt32(TSPermissions.LocateItem) + ") % 2) = 1)" +
                 " AND A.UserID = {0}   " + 
 
 
@@ -44,8 +43,8 @@ namespace TeamServer.Data
 				"SELECT I.ItemID, A.AccessMask, A.AccessMask AS AllowPermission, A.DenyAccessMask AS DenyPermission" +
 				" FROM tsItems I, tsACL A " +
 				" WHERE I.ParentID = A.ItemID AND " +
-			   "(((ABS(A.AccessMask) \\ " + Convert.ToInt32(TSPermissions.ReadItem) + ") mod 2) = 1 "+
-			    " OR ((ABS(A.AccessMask) \\ " + Convert.ToInt32(TSPermissions.LocateItem) + ") mod 2) = " + "1 )" +
+			   "(((ABS(A.AccessMask) / " + Convert.ToInt32(TSPermissions.ReadItem) + ") % 2) = 1 "+
+			    " OR ((ABS(A.AccessMask) / " + Convert.ToInt32(TSPermissions.LocateItem) + ") % 2) = " + "1 )" +
 				" AND A.UserID = {0} and not exists (SELECT II.ItemID " +
 										"FROM tsItems II, tsACL AA " +
 										"WHERE (II.ItemID = I.ItemID and AA.ItemID = I.ItemID) ) " +
@@ -56,8 +55,8 @@ namespace TeamServer.Data
 			// branch joins tsUserInGroups on A.UserID = G.GroupID and filters on the same {0}.
 			SqlDerivedTable_PermittedItems = 
                 "SELECT DISTINCT ItemID FROM ( " +
-                "SELECT A.ItemID FROM tsACL A WHERE (A.UserID = {0}) AND ((abs(A.AccessMask) \\ {1}) mod 2) " +
-                "UNION SELECT A.ItemID FROM tsACL A INNER JOIN tsUserInGroups G ON A.UserID = G.GroupID WHERE A.UserID = {0} AND ((abs(A.AccessMask) \\ {1}) mod 2) ) AS ACL";
+                "SELECT A.ItemID FROM tsACL A WHERE (A.UserID = {0}) AND ((abs(A.AccessMask) / {1}) % 2) " +
+                "UNION SELECT A.ItemID FROM tsACL A INNER JOIN tsUserInGroups G ON A.UserID = G.GroupID WHERE A.UserID = {0} AND ((abs(A.AccessMask) / {1}) % 2) ) AS ACL";
 		}
 
 		#endregion

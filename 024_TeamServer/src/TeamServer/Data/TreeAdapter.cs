@@ -192,7 +192,7 @@ namespace TeamServer.Data
 
 			//delete item's ancestors
 			sqlText = 
-				" DELETE FROM tsTree T WHERE "    +
+				" DELETE FROM tsTree AS T WHERE "    +
 				"T.ItemID in ("                     +
 				"SELECT T1.ItemID  "                     +
 				"FROM tsTree T1 WHERE T1.AncestorID = ?"  +
@@ -213,8 +213,8 @@ namespace TeamServer.Data
 
 			//move an interval
 			string cmdText = 
-				"UPDATE tsTree T SET "  +
-				"T.AncestorLevel = T.AncestorLevel + ? "  +
+				"UPDATE tsTree AS T SET "  +
+				"AncestorLevel = T.AncestorLevel + ? "  +
 				"WHERE T.ItemID in ("                  +
 				"SELECT T1.ItemID  FROM tsTree T1 WHERE T1.AncestorID = ?)"; 
 

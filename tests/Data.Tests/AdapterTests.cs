@@ -1,0 +1,143 @@
+using System;
+using System.Data;
+using System.Threading;
+using DBProvider;
+using TeamServer.Classes.Factory;
+using TeamServer.Configuration;
+using TeamServer.Data;
+using TeamServer.DataAdapters;
+using TeamServer.Interfaces;
+using Xunit;
+
+namespace Data.Tests
+{
+    public class AdapterTests
+    {
+        static bool configured;
+        int user;
+
+        /// <summary>
+        /// Fresh databases with a new user signed in, whose database CreateLocalDB made, and the
+        /// class factory (once) reading the shipped Classes.config and tsClasses.
+        /// </summary>
+        public AdapterTests()
+        {
+            user = Env.FreshDatabases();
+            new TSLocalDB().CreateLocalDB(user, "u", null);
+            DBConnection.RemoveConnection(DBConnection.GetConnection());
+            SignIn(user);
+            if (configured)
+                return;
+            ClassFactory.InitializeClassFactory(true);
+            ClassFactory.WorkDisconnected = false;
+            ClassFactory.ConfigureClasses();
+            configured = true;
+        }
+
+        static void SignIn(int userID)
+        {
+            Thread.SetData(Thread.GetNamedDataSlot("CurrentUserID"), userID);
+            DBConnection.GetConnection().SetCurrentUser();
+        }
+
+        /// <summary>A new folder (a tsItems and a tsFolders row) under parentID, made through the folder adapter.</summary>
+        static int NewFolder(string name, int parentID)
+        {
+            DataSet ds = ClassFactory.GetClassInfo(Class.Folder).DataSet;
+            AddItemRow(ds.Tables["tsItems"], -1, (int)Class.Folder, name, parentID);
+            DataRow folder = ds.Tables["tsFolders"].NewRow();
+            folder["ItemID"] = -1;
+            folder["Revision"] = 1;
+            ds.Tables["tsFolders"].Rows.Add(folder);
+            return NewID(new FolderAdapter().CreateItem(ds));
+        }
+
+        static void AddItemRow(DataTable items, int id, int classID, string name, int parentID)
+        {
+            DataRow row = items.NewRow();
+            row["ItemID"] = id;
+            row["ClassID"] = classID;
+            row["Name"] = name;
+            row["ParentID"] = parentID;
+            row["OwnerID"] = DBConnection.GetConnection().CurrentUserID;
+            row["Revision"] = 1;
+            row["DateModified"] = DateTime.Now;
+            items.Rows.Add(row);
+        }
+
+        static int NewID(DataSet result)
+        {
+            return Convert.ToInt32(result.Tables["tsItems"].Rows[0]["ItemID"]);
+        }
+
+        static string Ancestors(int itemID)
+        {
+            DataTable tree = new DataTable();
+            DBCommand cmd = DBConnection.GetConnection().CreateDBCommand("SELECT AncestorID, AncestorLevel FROM tsTree WHERE ItemID = ? ORDER BY AncestorLevel");
+            cmd.AddParameter("@ItemID", itemID);
+            new DbDataAdapterHelper().FillDataTable(tree, cmd, DBConnection.GetConnection());
+            string result = "";
+            foreach (DataRow row in tree.Rows)
+                result += row[0] + ":" + row[1] + " ";
+            return result.Trim();
+        }
+
+        [Fact]
+        public void FolderAndItemAreCreatedReadTrashedRestoredMovedAndCopied()
+        {
+            int a = NewFolder("A", 503), b = NewFolder("B", 503);
+            DataSet ds = ClassFactory.ItemClassInfo.DataSet;
+            AddItemRow(ds.Tables["tsItems"], -2, (int)Class.Item, "note", a);
+            ItemAdapter items = new ItemAdapter();
+            int item = NewID(items.CreateItem(ds));
+
+            DataTable read = items.GetItem(item);
+            Assert.Equal("note", read.Rows[0]["Name"]);
+            Assert.Equal(a, Convert.ToInt32(read.Rows[0]["ParentID"]));
+            Assert.Equal("B", items.GetItem(b).Rows[0]["Name"]);
+            Assert.Equal(b, Convert.ToInt32(new FolderAdapter().GetItem(b).Rows[0]["ItemID"]));
+
+            items.TrashItem(item, user, 503);
+            int deletedItems = new FolderAdapter().GetDeletedItemsFolderID(user);
+            Assert.NotEqual(0, deletedItems);
+            Assert.Equal(deletedItems, Convert.ToInt32(items.GetItem(item).Rows[0]["ParentID"]));
+            items.RestoreItemFromDeletedItems(item);
+            Assert.Equal(a, Convert.ToInt32(items.GetItem(item).Rows[0]["ParentID"]));
+
+            items.Move(item, b);
+            Assert.Equal(b, Convert.ToInt32(items.GetItem(item).Rows[0]["ParentID"]));
+
+            int copy = items.Copy(item, a);
+            Assert.NotEqual(item, copy);
+            Assert.Equal("note", items.GetItem(copy).Rows[0]["Name"]);
+            Assert.Equal(a, Convert.ToInt32(items.GetItem(copy).Rows[0]["ParentID"]));
+        }
+
+        [Fact]
+        public void PermissionCheckDeniesAUserWithoutRightsAndAllowsTheOwner()
+        {
+            int a = NewFolder("A", 503);
+            ItemAdapter items = new ItemAdapter();
+            Assert.Equal(1, items.GetItem(a).Rows.Count);
+            Assert.True(new PermissionAdapter().CheckPermissions(a, TSPermissions.Modify));
+
+            SignIn(7);
+            Assert.Throws<PermissionException>(() => items.GetItem(a));
+            Assert.False(new PermissionAdapter().CheckPermissions(a, TSPermissions.Read));
+            Assert.Throws<PermissionException>(() => items.TrashItem(a, 7, 503));
+        }
+
+        [Fact]
+        public void MovingAFolderMovesItsSubtreeInTheTree()
+        {
+            int a = NewFolder("A", 503), b = NewFolder("B", 503), c = NewFolder("C", a);
+            Assert.Equal("1:1 503:2 " + a + ":3 " + c + ":4", Ancestors(c));
+
+            new FolderAdapter().Move(a, b);
+
+            Assert.Equal("1:1 503:2 " + b + ":3 " + a + ":4", Ancestors(a));
+            Assert.Equal("1:1 503:2 " + b + ":3 " + a + ":4 " + c + ":5", Ancestors(c));
+            Assert.Throws<CircularDependencyException>(() => new FolderAdapter().Move(b, c));
+        }
+    }
+}
