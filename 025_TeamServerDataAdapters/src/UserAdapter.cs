@@ -509,7 +509,7 @@ namespace TeamServer.DataAdapters
         /// <param name="login">User login</param>
         /// <param name="password">User password</param>
         /// <returns></returns>
-        private UserTypesEnum VerifyByLogin(string domain, string login, byte[] password)
+        protected UserTypesEnum VerifyByLogin(string domain, string login, byte[] password)
         {
             if (login.Length == 0)
                 throw new AuthorizationException(TSResourceManager.GetStringResource("ERR_USERADAPTER_AUTHBYLOGIN"));

@@ -1,0 +1,62 @@
+// Stand-in for the TeamServer server (not part of this code): the remote adapters that are the 025
+// adapters themselves, running on the server's database. The clients create them as remoting proxies
+// (Classes.config remoteAdapter, or new RemoteXxxAdapter()); the server stand-in serves them.
+using System.Data;
+using TeamServer.Configuration;
+using TeamServer.DataAdapters;
+using TeamServer.Interfaces;
+
+namespace TeamServer.RemoteDataAdapters
+{
+	public class RemoteItemAdapter : ItemAdapter { }
+
+	public class RemoteFolderAdapter : FolderAdapter { }
+
+	public class RemoteFileAdapter : FileAdapter { }
+
+	public class RemoteUserGroupAdapter : UserGroupAdapter { }
+
+	public class RemotePersonAdapter : PersonAdapter { }
+
+	public class RemoteClassBuilderAdapter : ClassBuilderAdapter { }
+
+	public class RemoteDictionaryAdapter : DictionaryAdapter { }
+
+	public class RemoteDictionaryBuilderAdapter : DictionaryBuilderAdapter { }
+
+	public class RemoteImportExportAdapter : ImportExportAdapter { }
+
+	public class RemoteSynchronizationAdapter : SynchronizationAdapter { }
+
+	/// <summary>ClassFactory's remote adapter of the classes made with the class builder.</summary>
+	public class RemoteGenericExtensionAdapter : GenericExtensionAdapter { }
+
+	/// <summary>
+	/// Companies: items whose phones, addresses and e-mail addresses are kept like a person's.
+	/// </summary>
+	public class RemoteCompanyAdapter : ItemAdapter, ICompanyAdapter
+	{
+		public DataTable LoadPhones(int companyID)
+		{
+			return new ItemInfoAdapter().FillPhones(companyID);
+		}
+
+		public DataTable LoadAddresses(int companyID)
+		{
+			return new ItemInfoAdapter().FillAddresses(companyID);
+		}
+
+		public DataTable LoadEMails(int companyID)
+		{
+			return new ItemInfoAdapter().FillEMails(companyID);
+		}
+
+		/// <summary>Records the company as the account's (a tsReferences row of type Company).</summary>
+		public void RelateToAccount(int companyID, int accountID)
+		{
+			ServerSql.Execute(Connection, "DELETE FROM tsReferences WHERE ItemID = ? AND ReferenceType = ?", accountID, (int)Class.Company);
+			ServerSql.Execute(Connection, "INSERT INTO tsReferences (ItemID, ReferenceID, ReferenceType) VALUES (?, ?, ?)",
+				accountID, companyID, (int)Class.Company);
+		}
+	}
+}
