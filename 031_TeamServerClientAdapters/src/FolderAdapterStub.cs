@@ -72,6 +72,26 @@ namespace TeamServer.ClientAdapters
 		{
 			return (DataTable) Invoke(_type, "GetApplicationSharedFolders", userID);
 		}
+
+		public int GetPrivateFolderID(int userID)
+		{
+			return (int) Invoke(_type, "GetPrivateFolderID", userID);
+		}
+
+		public int GetDeletedItemsFolderID(int userID)
+		{
+			return (int) Invoke(_type, "GetDeletedItemsFolderID", userID);
+		}
+
+		public int CreateDeletedItemsFolder(int userID, int personalFolderID)
+		{
+			return (int) Invoke(_type, "CreateDeletedItemsFolder", userID, personalFolderID);
+		}
+
+		public void EmptyDeletedItemsFolder(int userID, int personalFolderID)
+		{
+			Invoke(_type, "EmptyDeletedItemsFolder", userID, personalFolderID);
+		}
 		#endregion
 
 	}

@@ -46,6 +46,10 @@ namespace TeamServer.ClientAdapters
 		public void Dispose()
 		{
 		}
+		public int ClassID
+		{
+			get { return classID; }
+		}
 	}
 
 	public class ItemAdapterStub : GenericAdapterStub, IItemAdapter
@@ -239,6 +243,31 @@ namespace TeamServer.ClientAdapters
 			return (DataSet)this.Invoke(_type, "GetItem", itemID, revision, ds);
 		}
 
+		public DataSet GetItem(int itemID, int revision, int classID, DataSet dataSet)
+		{
+			return (DataSet)this.Invoke(_type, "GetItem", itemID, revision, classID, dataSet);
+		}
+
+		public byte[] GetAttachmentBody(int itemID, int attachmentID)
+		{
+			return (byte[])this.Invoke(_type, "GetAttachmentBody", itemID, attachmentID);
+		}
+
+		public string GetTableName()
+		{
+			return (string)this.Invoke(_type, "GetTableName", new object[]{});
+		}
+
+		public void RestoreItemFromDeletedItems(int itemID)
+		{
+			this.Invoke(_type, "RestoreItemFromDeletedItems", itemID);
+		}
+
+		public void TrashItem(int itemID, int userID, int personalFolderID)
+		{
+			this.Invoke(_type, "TrashItem", itemID, userID, personalFolderID);
+		}
+
 		public DataTable Update(DataTable ds)
 		{
 			return (DataTable)this.Invoke(_type, "Update", ds);
@@ -247,6 +276,11 @@ namespace TeamServer.ClientAdapters
 		public bool HasPermissions(int userID, int itemID, Configuration.TSPermissions accessMask)
 		{
 			return Convert.ToBoolean(this.Invoke(_type, "HasPermissions", userID, itemID, accessMask));
+		}
+
+		public bool HasPermissions(int itemID, TSPermissions accessMask, TSPermissions parentMask)
+		{
+			return Convert.ToBoolean(this.Invoke(_type, "HasPermissions", itemID, accessMask, parentMask));
 		}
 
 		public int GetPermissions(int userID, int itemID)

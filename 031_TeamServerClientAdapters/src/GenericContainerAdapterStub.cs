@@ -117,9 +117,10 @@ namespace TeamServer.ClientAdapters
             return (DataTable)Invoke(_type, "GetItems", classID, parentID, dt);
         }
 
+        // GetRootFolders and GetRootFolderID are IFolderAdapter's members (FolderAdapterStub).
         public System.Data.DataTable GetRootFolders(int userID)
         {
-            return (DataTable)Invoke(_type, "GetRootFolders", userID);
+            return (DataTable)Invoke(typeof(IFolderAdapter), "GetRootFolders", userID);
         }
 
         public System.Data.DataSet GetChildrenData(int containerID, int classID)
@@ -132,7 +133,7 @@ namespace TeamServer.ClientAdapters
         /// </summary>
         public int GetRootFolderID()
         {
-            return (int)Invoke(_type, "GetRootFolderID", new object[]{});
+            return (int)Invoke(typeof(IFolderAdapter), "GetRootFolderID", new object[]{});
         }
 
         public System.Data.DataTable GetItemsRecursive(int classID, int parentID)
@@ -143,6 +144,103 @@ namespace TeamServer.ClientAdapters
         public long GetSize(int itemID)
         {
             return (long)Invoke(_type, "GetSize", itemID);
+        }
+        #endregion
+
+        #region Paged overloads
+        /// <summary>
+        /// The paged overloads are found by the caller's own signature (the out totalRowCount cannot
+        /// be told from the values) and the count is read back from its slot after the call.
+        /// </summary>
+        private object InvokePaged(MethodBase caller, object[] parameters, out int totalRowCount)
+        {
+            ParameterInfo[] info = caller.GetParameters();
+            Type[] types = new Type[info.Length];
+            for (int c = 0; c < info.Length; c++)
+                types[c] = info[c].ParameterType;
+            object result = InvokeMethod(_type, _type.GetMethod(caller.Name, types), parameters);
+            totalRowCount = Convert.ToInt32(parameters[Array.FindIndex(info, p => p.IsOut)]);
+            return result;
+        }
+
+        public DataTable GetChildContainers(int ItemID, int startRecord, int maxRecords, bool retrieveTotalRowCount, out int totalRowCount, string sort)
+        {
+            return (DataTable)InvokePaged(MethodBase.GetCurrentMethod(), new object[] { ItemID, startRecord, maxRecords, retrieveTotalRowCount, 0, sort }, out totalRowCount);
+        }
+
+        public DataTable GetChildContainers(int ItemID, string fieldList, int startRecord, int maxRecords, bool retrieveTotalRowCount, out int totalRowCount, string sort)
+        {
+            return (DataTable)InvokePaged(MethodBase.GetCurrentMethod(), new object[] { ItemID, fieldList, startRecord, maxRecords, retrieveTotalRowCount, 0, sort }, out totalRowCount);
+        }
+
+        public DataTable GetChildContainers(int ItemID, string fieldList, string search_pattern, int startRecord, int maxRecords, bool retrieveTotalRowCount, out int totalRowCount, string sort)
+        {
+            return (DataTable)InvokePaged(MethodBase.GetCurrentMethod(), new object[] { ItemID, fieldList, search_pattern, startRecord, maxRecords, retrieveTotalRowCount, 0, sort }, out totalRowCount);
+        }
+
+        public DataTable GetChildItems(int containerID, int startRecord, int maxRecords, bool retrieveTotalRowCount, out int totalRowCount, string sort)
+        {
+            return (DataTable)InvokePaged(MethodBase.GetCurrentMethod(), new object[] { containerID, startRecord, maxRecords, retrieveTotalRowCount, 0, sort }, out totalRowCount);
+        }
+
+        public DataTable GetChildItems(int containerID, string fieldList, int startRecord, int maxRecords, bool retrieveTotalRowCount, out int totalRowCount, string sort)
+        {
+            return (DataTable)InvokePaged(MethodBase.GetCurrentMethod(), new object[] { containerID, fieldList, startRecord, maxRecords, retrieveTotalRowCount, 0, sort }, out totalRowCount);
+        }
+
+        public DataTable GetChildItems(int containerID, string fieldList, SQLFilterStruct[] filterList, int startRecord, int maxRecords, bool retrieveTotalRowCount, out int totalRowCount, string sort)
+        {
+            return (DataTable)InvokePaged(MethodBase.GetCurrentMethod(), new object[] { containerID, fieldList, filterList, startRecord, maxRecords, retrieveTotalRowCount, 0, sort }, out totalRowCount);
+        }
+
+        public DataTable GetChildItems(int containerID, string fieldList, SQLFilterStruct[] filterList, int startRecord, int maxRecords, bool retrieveTotalRowCount, out int totalRowCount, string sort, string where)
+        {
+            return (DataTable)InvokePaged(MethodBase.GetCurrentMethod(), new object[] { containerID, fieldList, filterList, startRecord, maxRecords, retrieveTotalRowCount, 0, sort, where }, out totalRowCount);
+        }
+
+        public DataTable GetChildItems(int container, int[] IDs, string fieldList, int startRecord, int maxRecords, bool retrieveTotalRowCount, out int totalRowCount, string sort)
+        {
+            return (DataTable)InvokePaged(MethodBase.GetCurrentMethod(), new object[] { container, IDs, fieldList, startRecord, maxRecords, retrieveTotalRowCount, 0, sort }, out totalRowCount);
+        }
+
+        public DataTable GetChildren(int containerID, int startRecord, int maxRecords, bool retrieveTotalRowCount, out int totalRowCount, string sort)
+        {
+            return (DataTable)InvokePaged(MethodBase.GetCurrentMethod(), new object[] { containerID, startRecord, maxRecords, retrieveTotalRowCount, 0, sort }, out totalRowCount);
+        }
+
+        public DataTable GetChildren(int containerID, string fieldList, int startRecord, int maxRecords, bool retrieveTotalRowCount, out int totalRowCount, string sort)
+        {
+            return (DataTable)InvokePaged(MethodBase.GetCurrentMethod(), new object[] { containerID, fieldList, startRecord, maxRecords, retrieveTotalRowCount, 0, sort }, out totalRowCount);
+        }
+
+        public DataTable GetChildren(int containerID, int classID, int startRecord, int maxRecords, bool retrieveTotalRowCount, out int totalRowCount, string sort)
+        {
+            return (DataTable)InvokePaged(MethodBase.GetCurrentMethod(), new object[] { containerID, classID, startRecord, maxRecords, retrieveTotalRowCount, 0, sort }, out totalRowCount);
+        }
+
+        public DataTable GetChildren(int containerID, int classID, string fieldList, int startRecord, int maxRecords, bool retrieveTotalRowCount, out int totalRowCount, string sort)
+        {
+            return (DataTable)InvokePaged(MethodBase.GetCurrentMethod(), new object[] { containerID, classID, fieldList, startRecord, maxRecords, retrieveTotalRowCount, 0, sort }, out totalRowCount);
+        }
+
+        public DataTable GetChildren(int containerID, int classID, string fieldList, string searchPattern, int startRecord, int maxRecords, bool retrieveTotalRowCount, out int totalRowCount, string sort)
+        {
+            return (DataTable)InvokePaged(MethodBase.GetCurrentMethod(), new object[] { containerID, classID, fieldList, searchPattern, startRecord, maxRecords, retrieveTotalRowCount, 0, sort }, out totalRowCount);
+        }
+
+        public DataSet GetChildrenData(int containerID, int classID, int startRecord, int maxRecords, bool retrieveTotalRowCount, out int totalRowCount, string sort)
+        {
+            return (DataSet)InvokePaged(MethodBase.GetCurrentMethod(), new object[] { containerID, classID, startRecord, maxRecords, retrieveTotalRowCount, 0, sort }, out totalRowCount);
+        }
+
+        public DataSet GetItems(int parentID, int classID, DataSet ds, int startRecord, int maxRecords, bool retrieveTotalRowCount, out int totalRowCount, string sort)
+        {
+            return (DataSet)InvokePaged(MethodBase.GetCurrentMethod(), new object[] { parentID, classID, ds, startRecord, maxRecords, retrieveTotalRowCount, 0, sort }, out totalRowCount);
+        }
+
+        public DataTable GetItems(int parentID, int classID, DataTable table, int startRecord, int maxRecords, bool retrieveTotalRowCount, out int totalRowCount, string sort)
+        {
+            return (DataTable)InvokePaged(MethodBase.GetCurrentMethod(), new object[] { parentID, classID, table, startRecord, maxRecords, retrieveTotalRowCount, 0, sort }, out totalRowCount);
         }
         #endregion
     }

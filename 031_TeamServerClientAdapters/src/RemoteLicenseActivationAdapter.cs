@@ -42,6 +42,14 @@ namespace TeamServer.ClientAdapters
 		{
 		}
 
+		/// <summary>
+		/// The class ID the licence stubs pass (-1).
+		/// </summary>
+		public int ClassID
+		{
+			get { return -1; }
+		}
+
 		#endregion
 	}
 }

@@ -39,6 +39,38 @@ namespace TeamServer.Configuration
 		/// </summary>
 		public const int PermissionsLength = 25;
 		public const int DefaultDevicesCount = 3;
+		// Table and column names the synchronizer (026) reads and writes
+		public const string cstrTableItems = "tsItems";
+		public const string cstrTableFolders = "tsFolders";
+		public const string cstrTableAttachments = "tsAttachments";
+		public const string cstrTableBodies = "tsBodies";
+		public const string cstrTableCustomProperties = "tsCustomProperties";
+		public const string cstrColumnID = "ID";
+		public const string cstrColumnItemID = "ItemID";
+		public const string cstrColumnParentID = "ParentID";
+		public const string cstrColumnClassID = "ClassID";
+		public const string cstrColumnOwnerID = "OwnerID";
+		public const string cstrColumnName = "Name";
+		public const string cstrColumnEntryID = "EntryID";
+		public const string cstrColumnBodyID = "BodyID";
+		public const string cstrColumnFileName = "FileName";
+		public const string cstrColumnAccessMask = "AccessMask";
+		public const string cstrColumnAccountName = "AccountName";
+		public const string cstrColumnItemState = "ItemState";
+		public const string cstrColumnSynchOn = "SynchOn";
+		public const string cstrColumnSynchDateSC = "SynchDateSC";
+		public const string cstrColumnSynchDateCS = "SynchDateCS";
+		public const string cstrColumnSynchFolderSC = "SynchFolderSC";
+		public const string cstrColumnSCNeeded = "SCNeeded";
+		public const string cstrColumnCSNeeded = "CSNeeded";
+		public const string cstrColumnSkip = "Skip";
+		public const string cstrColumnLastNew = "LastNew";
+		public const string cstrColumnLastDeleted = "LastDeleted";
+		public const string cstrColumnLastChanged = "LastChanged";
+		public const string cstrColumnLastDateOfAnyChange = "LastDateOfAnyChange";
+		public const string cstrColumnTotalChildrenCount = "TotalChildrenCount";
+		public const string cstrColumnNegativeChildrenCount = "NegativeChildrenCount";
+		public const string cstrColumnItemsWithErrorMarkerCount = "ItemsWithErrorMarkerCount";
 		///<summary>
 		///Converts permissions to a short string used for the logging/tracing
 		///</summary>
@@ -453,6 +485,11 @@ namespace TeamServer.Configuration
 		ClassBuilder = Class,
 		Update = ComponentUpdates,
 		ComponentsUpdate = ComponentUpdates,
+		Updatecomponent = ComponentUpdates,
+		Users = User,
+		UserAdapter = User,
+		Container = Folder,
+		folder = Folder,
 		// Names that the data adapters (025) use
 		tsUser = User,
 		tsFolder = Folder,
@@ -467,7 +504,9 @@ namespace TeamServer.Configuration
 		// sizes) and temporary users
 		Class_Library = 22,
 		Class_SourceControl = 23,
-		TempUserInfo = 24
+		TempUserInfo = 24,
+		// Event items, a class the SDK does not offer (030 TSClasses)
+		Event = 25
 	}
 
 	public enum DefaultIDs
@@ -623,7 +662,12 @@ namespace TeamServer.Configuration
 		AddRequest = 0x20,
 		OverWriteRequest = 0x40,
 		ACTION_MODIFY = OverWriteRequest,
-		Failed = 0x80
+		Failed = 0x80,
+		// States of SynchronizationAdapter.Delete that the synchronizer (026) names, and a found
+		// duplicate, which the enum lacks
+		LockCollision = CouldNotLock,
+		DeleteFailed = NotAccessible,
+		DuplicateExists = 0x100
 	}
 
 	public enum MailTypes
@@ -641,7 +685,11 @@ namespace TeamServer.Configuration
 		Mobile = 2,
 		Office = 3,
 		Home = 4,
-		IPPhone = 5
+		IPPhone = 5,
+		// Names that 022 (Active Directory import) uses
+		Tel = General,
+		HomePhone = Home,
+		IpPhone = IPPhone
 	}
 
 	public enum ReferenceTypes
@@ -693,7 +741,18 @@ namespace TeamServer.Configuration
 		Private = 1,
 		Public = 2,
 		Shared = 3,
-		Personal = 4
+		Personal = 4,
+		// Names that the synchronizer (026) uses: a folder of no given kind, the private folder
+		// (synchronized whatever its SynchOn), and the folder kinds of Updater and SyncConfirmationEvents
+		Default = Unknown,
+		Manual = Private,
+		NONE = Unknown,
+		PRIVATE = Private,
+		PUBLIC = Public,
+		SHARED = Shared,
+		stPrivate = Private,
+		stPublic = Public,
+		stShared = Shared
 	}
 
 	[Flags]
@@ -884,7 +943,8 @@ namespace TeamServer.Configuration
 		/// Item is in conflict
 		/// </summary>
 		Conflict = 64,
-		Modified = Updated
+		Modified = Updated,
+		No = None
 	}
 
 	public enum UserGroupType

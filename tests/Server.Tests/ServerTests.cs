@@ -63,10 +63,10 @@ namespace Server.Tests
             foreach (Configuration.RemoteObject item in configuration.RemoteObjects)
             {
                 Type type = Type.GetType(item.Type);
-                if (type != null)
-                    RemotingConfiguration.RegisterWellKnownClientType(type, ServerURL + item.Url);
-                else
+                if (item.Url == "RemoteLicensingAdapter.rem")
                     LicensingUrl = ServerURL + item.Url;
+                else if (type != null)
+                    RemotingConfiguration.RegisterWellKnownClientType(type, ServerURL + item.Url);
             }
         }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using LicenseModeType = TeamServer.Server.Licenses.License.LicenseModeTypeEnum;
 
 namespace TeamServer.Licensing
 {

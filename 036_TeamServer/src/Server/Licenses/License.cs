@@ -28,7 +28,11 @@ namespace TeamServer.Server.Licenses
 			/// <summary>
 			/// Remove assignments when user is disabled / deleted
 			/// </summary>
-			AutoRemove = 4
+			AutoRemove = 4,
+			// Users the admin console (004) auto-assigns by e-mail, by domain and by security layer
+			Email = 8,
+			Domain = 16,
+			SecurityLayer = 32
 		}
 
 		public enum LicenseTypeEnum
@@ -47,7 +51,15 @@ namespace TeamServer.Server.Licenses
 			PerDevice = (int)0x2,
 			PerConnection = (int)0x3,
 			Trial = (int)0x4,
-			PerUserDevice = (int)0x5
+			PerUserDevice = (int)0x5,
+			// Names that the admin console (004) uses
+			User = PerUser,
+			NamedUser = PerUser,
+			Device = PerDevice,
+			UserDevice = PerUserDevice,
+			Mixed = PerUserDevice,
+			PerUserSalePerScheduler = PerUserDevice,
+			TrialMode = Trial
 		}
 
 		#endregion

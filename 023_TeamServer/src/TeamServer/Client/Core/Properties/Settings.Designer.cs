@@ -1,4 +1,4 @@
-namespace eamServer.Client.Core.Properties {
+namespace TeamServer.Client.Core.Properties {
     
     
     internal sealed partial class Settings : global::System.Configuration.ApplicationSettingsBase {

@@ -1,4 +1,4 @@
-namespace eamServer.Client.Core.Properties {
+namespace TeamServer.Client.Core.Properties {
     
     
     /// <summary>
@@ -28,7 +28,7 @@ namespace eamServer.Client.Core.Properties {
         public static global::System.Resources.ResourceManager ResourceManager {
             get {
                 if (object.ReferenceEquals(_resMgr, null)) {
-                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("eamServer.Client.Core.Properties.Resources", typeof(Resources).Assembly);
+                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("TeamServer.Client.Core.Properties.Resources", typeof(Resources).Assembly);
                     _resMgr = temp;
                 }
                 return _resMgr;

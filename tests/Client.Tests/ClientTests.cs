@@ -1,0 +1,102 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using TeamServer.Classes.Factory;
+using TeamServer.ClientAdapters;
+using TeamServer.Client.Core;
+using TeamServer.Configuration;
+using TeamServer.Interfaces;
+using TeamServer.Licensing;
+using Xunit;
+
+namespace Client.Tests
+{
+    /// <summary>
+    /// The server stand-in on a free loopback port with a fresh database, and this process as its client
+    /// through 023's Manager (Remote.config, channels, remote types, class factory) as the programs use it.
+    /// </summary>
+    public class ClientFixture : IDisposable
+    {
+        public readonly string Root = Path.Combine(Path.GetTempPath(), "Client.Tests", Guid.NewGuid().ToString("N"));
+        public readonly Manager Manager;
+        readonly Process server;
+
+        public ClientFixture()
+        {
+            string bin = Path.GetDirectoryName(typeof(ClientFixture).Assembly.Location);
+            Directory.CreateDirectory(Root);
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+
+            // The shipped Remote.config, on the free port, with its tcp channel only.
+            TSCommon.ConfigDir = bin;
+            Configuration configuration = Configuration.Load();
+            configuration.Channels.RemoveAll(c => c.Protocol != "tcp");
+            configuration.Channels[0].Port = port;
+            TSCommon.ConfigDir = Root;
+            configuration.Save();
+            File.Copy(Path.Combine(bin, "Classes.config"), Path.Combine(Root, "Classes.config"));
+            File.WriteAllText(Path.Combine(Root, "Settings.config"), "<configuration><settings><XmlSchemasPath value=\"" + Root + "/DataSets\"/></settings></configuration>");
+
+            server = Process.Start(new ProcessStartInfo("mono", "TeamServer.StandIn.exe -password secret -data " + Root + "/data -config " + Root + "/Remote.config")
+                { WorkingDirectory = bin, UseShellExecute = false, RedirectStandardOutput = true });
+            Assert.StartsWith("TeamServer stand-in ready", server.StandardOutput.ReadLine());
+            Manager = Manager.GetInstance();
+        }
+
+        public string Connect(string password)
+        {
+            string identifier = null;
+            return Manager.ConnectServer("Administrator", password, Guid.NewGuid().ToString(), "1.0", "1.0", ref identifier);
+        }
+
+        public void Dispose()
+        {
+            server.Kill();
+            server.WaitForExit();
+            Directory.Delete(Root, true);
+        }
+    }
+
+    public class ClientTests : IClassFixture<ClientFixture>
+    {
+        readonly ClientFixture fixture;
+
+        public ClientTests(ClientFixture fixture)
+        {
+            this.fixture = fixture;
+        }
+
+        [Fact]
+        public void AdministratorConnectsAndAWrongPasswordIsRefused()
+        {
+            Assert.Throws<AuthorizationException>(() => fixture.Connect("wrong"));
+            Assert.False(string.IsNullOrEmpty(fixture.Connect("secret")));
+            Assert.True(ClassFactory.Online);
+        }
+
+        /// <summary>A [TSServer] call and a [TSGet] call (no local data) of a 031 stub reach the server.</summary>
+        [Fact]
+        public void StubRoutesCallsToTheServer()
+        {
+            fixture.Connect("secret");
+            FolderAdapterStub folders = new FolderAdapterStub();
+            Assert.Equal(1, folders.GetRootFolderID());
+            Assert.Equal(1, folders.GetItem(503).Rows.Count);
+        }
+
+        /// <summary>Activation is refused and the server holds no licence (the check stays in force).</summary>
+        [Fact]
+        public void LicenceActivationIsRefusedAndNoLicenceExists()
+        {
+            fixture.Connect("secret");
+            Assert.Throws<LicenseVerificationFailedException>(() => fixture.Manager.ActivateLicense(Guid.NewGuid().ToString(), new byte[] { 1 }));
+            Assert.Null(AppLicense.GetApplicationLicense(Guid.NewGuid().ToString()));
+            Assert.Equal(0, ((ILicenseAdapter)new RemoteLicensingAdapter()).GetAccLicense().Tables["tsLicenses"].Rows.Count);
+        }
+    }
+}
