@@ -62,7 +62,12 @@ namespace TeamServer.Client.Updates
             /// <summary>
             /// Notification settings are not stored locally.
             /// </summary>
-            None=3
+            None=3,
+
+            // Names the SDK configuration dialog (030 AppConfiguration) uses.
+            ALWAYS=Auto,
+            NEVER=Never,
+            NOTIFY=Notify
         };
 
         #endregion

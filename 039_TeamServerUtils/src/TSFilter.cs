@@ -18,7 +18,9 @@ namespace TeamServer.Utils {
             GreaterThanOrEquals,
             LessThanOrEquals,
             Like,
-            NotLike
+            NotLike,
+            // The name the SDK (030) uses
+            Equal = Equals
         }
         private Hashtable conditionsHash;
         /// <summary>
