@@ -136,6 +136,15 @@ namespace TeamServer.Classes
 			}
 		}
 
+		/// <summary>
+		/// A field of the current row by name (the SDK's items read and write fields so).
+		/// </summary>
+		public object this[string fieldName]
+		{
+			get { return get_property(CurrentRow, fieldName); }
+			set { set_property(CurrentRow, fieldName, value); }
+		}
+
 		[Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public int ItemID
 		{

@@ -25,7 +25,7 @@ CREATE INDEX IX_tsACL_UserID ON tsACL (UserID);
 CREATE TABLE tsClasses (ClassID INT NOT NULL PRIMARY KEY, ClassGUID NVARCHAR(40), BaseClassID INT, OwnerID INT,
 	ClassName NVARCHAR(100), TableName NVARCHAR(100), TableAlias NVARCHAR(100), Builtin BIT DEFAULT 0,
 	AllowRevisions BIT DEFAULT 0, Description NVARCHAR(255), IsContainer BIT DEFAULT 0,
-	IsItemClass BIT DEFAULT 1, IsPrivate BIT DEFAULT 0);
+	IsItemClass BIT DEFAULT 1, IsPrivate BIT DEFAULT 0, CheckIfDuplicated NVARCHAR(255));
 CREATE TABLE tsClassFields (FieldID INT NOT NULL PRIMARY KEY, ClassID INT, Builtin BIT DEFAULT 0,
 	FieldName NVARCHAR(100), FriendlyName NVARCHAR(100), DataTypeID INT, Length NVARCHAR(20),
 	AllowNull BIT DEFAULT 1, DefaultValue NVARCHAR(255), Description NVARCHAR(255));
@@ -42,7 +42,11 @@ CREATE TABLE tsUpdatedItems (ItemID INT NOT NULL, ParentID INT, UserID INT, Stat
 	DateCreated DATETIME, DateModified DATETIME, UserAppGuid NVARCHAR(40), UserDevGuid NVARCHAR(40));
 CREATE INDEX IX_tsUpdatedItems_ItemID ON tsUpdatedItems (ItemID);
 CREATE TABLE tsUpdatedFields (ItemID INT NOT NULL, ParentID INT, Status INT, DateCreated DATETIME,
-	DateModified DATETIME);
+	DateModified DATETIME, Revision INT, FieldName NVARCHAR(255));
+
+-- Synchronisation runs (026 SHistoryAdapter)
+CREATE TABLE tsSynchHistory (SynchID INT NOT NULL PRIMARY KEY, StartTime DATETIME, EndTime DATETIME, SynchStatus INT,
+	FailReason NVARCHAR(4000));
 
 -- Content
 CREATE TABLE tsBodies (EntryID INT NOT NULL PRIMARY KEY, Body IMAGE, Filename IMAGE,
@@ -59,7 +63,7 @@ CREATE TABLE tsCustomPropertiesArchive (EntryID INT NOT NULL, ItemID INT, Name N
 -- Classes of items (one row per item; ItemID is the key of tsItems)
 CREATE TABLE tsFolders (ItemID INT NOT NULL PRIMARY KEY, Revision INT DEFAULT 1, Builtin BIT DEFAULT 0, ItemSize INT DEFAULT 0, EditorID INT,
 	DateCreated DATETIME, SynchOn BIT DEFAULT 0, SynchDateCS DATETIME, SynchDateSC DATETIME,
-	SynchFolderSC INT, AttachmentsShared BIT DEFAULT 0);
+	SynchFolderSC DATETIME, AttachmentsShared BIT DEFAULT 0);
 CREATE TABLE tsFiles (ItemID INT NOT NULL PRIMARY KEY, Revision INT DEFAULT 1, BodyID INT,
 	ItemSize INT DEFAULT 0);
 CREATE TABLE tsUsers (ItemID INT NOT NULL PRIMARY KEY, Revision INT DEFAULT 1, PWD IMAGE,

@@ -39,14 +39,17 @@ INSERT INTO tsClassFields (FieldID, ClassID, Builtin, FieldName, FriendlyName, D
 INSERT INTO tsNextIDs (TableName, NextID, Locked)
 	SELECT name, 999, 0 FROM sqlite_master WHERE type = 'table' AND name IN ('tsItems', 'tsClasses', 'tsClassFields',
 		'tsBodies', 'tsAttachments', 'tsCustomProperties', 'tsUserProfiles', 'tsMailAddresses', 'tsPhones',
-		'tsAddresses', 'tsReminders', 'tsSchedulers', 'tsDictionaries', 'tsLicenses', 'tsLicAssign');
+		'tsAddresses', 'tsReminders', 'tsSchedulers', 'tsDictionaries', 'tsLicenses', 'tsLicAssign', 'tsSynchHistory');
 
--- Fixed items: root folder (account) 1 with the Users folder 2, Shared Folders 503, duplicates 504 and
+-- Fixed items: root folder (account) 1 with the Users folder 2, Public Folders 501, the user's Private
+-- Folder 502 (FolderAdapter finds both by name under 1), Shared Folders 503, duplicates 504 and
 -- conflicts 505; the groups Administrators 101 and Everyone 105 (every user joins 105); user 100.
 INSERT INTO tsItems (ItemID, Revision, ClassID, OwnerID, ParentID, Name, DateModified, DateCreated, Published,
 	Deleted, LockedBy, Indelible) VALUES
 	(1, 1, 3, 100, 0, 'Root Folder', '2000-01-01 00:00:00', '2000-01-01 00:00:00', 1, 0, 0, 1),
 	(2, 1, 3, 100, 1, 'Users', '2000-01-01 00:00:00', '2000-01-01 00:00:00', 1, 0, 0, 1),
+	(501, 1, 3, 100, 1, 'Public Folders', '2000-01-01 00:00:00', '2000-01-01 00:00:00', 1, 0, 0, 1),
+	(502, 1, 3, 100, 1, 'Private Folder', '2000-01-01 00:00:00', '2000-01-01 00:00:00', 1, 0, 0, 1),
 	(503, 1, 3, 100, 1, 'Shared Folders', '2000-01-01 00:00:00', '2000-01-01 00:00:00', 1, 0, 0, 1),
 	(504, 1, 3, 100, 1, 'Duplicates', '2000-01-01 00:00:00', '2000-01-01 00:00:00', 1, 0, 0, 1),
 	(505, 1, 3, 100, 1, 'Conflicts', '2000-01-01 00:00:00', '2000-01-01 00:00:00', 1, 0, 0, 1),

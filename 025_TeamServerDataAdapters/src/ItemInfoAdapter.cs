@@ -214,16 +214,9 @@ namespace TeamServer.DataAdapters
 			DataRow r; 
 			int[] newEntries;
 			
-			DBConnection c = DBConnection.CreateConnection();
-			try
-			{
-				newEntries = c.GetNewID(dbTableName, table, ENTRY, table.Rows.Count);
-			}
-			finally
-			{
-				if (c != null)
-					((IDisposable)c).Dispose();
-			}
+			// On the adapter's own connection: a second connection to the database file waits for
+			// the write lock of the transaction this update runs in.
+			newEntries = Connection.GetNewID(dbTableName, table, ENTRY, table.Rows.Count);
 			
 			int i = 0;
 			foreach (DataRow row in table.Rows)

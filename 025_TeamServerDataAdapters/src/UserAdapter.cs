@@ -1559,7 +1559,7 @@ namespace TeamServer.DataAdapters
         /// </summary>
         /// <param name="email"></param>
         /// <param name="userID"></param>
-        internal void LinkTemporaryUser(string email, int userID)
+        protected internal virtual void LinkTemporaryUser(string email, int userID)
         {
             throw new NotImplementedException("This method may only be called on remote adapter.");
         }

@@ -452,13 +452,13 @@ namespace TeamServer.ImportExport{
 				int cSize = 1024 * 32;						// 32K chunk size to upload
 
 				do {
-					// A full 32 KB buffer is sent even when the last read is shorter, so the
-					// adapter receives the padding bytes as well.
 					byte[] bytes = new byte[cSize];
 					int read = readStream.Read (bytes, 0, cSize);
 
 					if (read == 0)							// we're at the end of the file
 						break;
+					if (read < cSize)						// send only the bytes read
+						Array.Resize (ref bytes, read);
 					
 					// The first call passes a null server name; the adapter returns the name that
 					// the following chunks append to.

@@ -44,9 +44,12 @@ namespace TeamServer.Logger
             }
         }
 
+        /// <summary>
+        /// The log file's full path; the problem report (009 AboutForm) takes its folder from it.
+        /// </summary>
         public string GetFullPath()
         {
-            return targetDir;
+            return GetFullPath_Log();
         }
 
         public string GetFullPath_Log()

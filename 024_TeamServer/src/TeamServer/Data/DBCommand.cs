@@ -807,6 +807,10 @@ namespace TeamServer.Data
 				if (lastException != null)
 					throw lastException;
 
+				// SQLite gives counts and other integer expressions as Int64 where Jet gave the
+				// Int32 the callers cast to.
+				if (value is long && (long)value == (int)(long)value && command is Mono.Data.Sqlite.SqliteCommand)
+					value = (int)(long)value;
 				return value;
 			}
 			finally

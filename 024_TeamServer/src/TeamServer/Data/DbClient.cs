@@ -11,6 +11,8 @@ namespace TeamServer.Data
 		SQLite,
 		// Names the data adapters (025) use: the SQL Server client, and Access (Jet) through OleDb
 		MSSQL = SqlServer,
-		Access = OleDb
+		Access = OleDb,
+		// The name the synchronizer (026) uses
+		SQLSERVER = SqlServer
 	}
 }

@@ -352,8 +352,9 @@ namespace TeamServer.Data
 			DataTable changes = table.GetChanges(DataRowState.Added);
 			int[] newIDs = null;
 			
-			using (DBConnection conn = DBConnection.CreateConnection())
-				newIDs = conn.GetNewID("tsItems", table, "ItemID", changes.Rows.Count);
+			// On the triggers' own connection: a second connection to the database file waits for
+			// the write lock of the transaction this insert runs in.
+			newIDs = Connection.GetNewID("tsItems", table, "ItemID", changes.Rows.Count);
 
 			int j = 0;
 			int parentID =0;

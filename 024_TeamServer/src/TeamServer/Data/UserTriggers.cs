@@ -199,8 +199,6 @@ namespace TeamServer.Data
 			da = null;
 			cmd.Dispose();
 			cmd = null;
-			tabel.Clear();
-			tabel.Dispose();
 			tabel = null;
 			dt.Clear();
 			dt.Dispose();

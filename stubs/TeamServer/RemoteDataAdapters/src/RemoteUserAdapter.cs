@@ -271,6 +271,19 @@ namespace TeamServer.RemoteDataAdapters
 			return userID;
 		}
 
+		/// <summary>
+		/// A temporary user made earlier for the new user's e-mail (content shared with that address)
+		/// hands its permissions to the new user and is deleted.
+		/// </summary>
+		protected override void LinkTemporaryUser(string email, int userID)
+		{
+			object tempUserID = ServerSql.Scalar(Connection, "SELECT T.ItemID FROM tsTempUsers T, tsItems I WHERE I.ItemID = T.ItemID AND I.Name = ?", email);
+			if (tempUserID == null)
+				return;
+			ServerSql.Execute(Connection, "UPDATE tsACL SET UserID = ? WHERE UserID = ?", userID, Convert.ToInt32(tempUserID));
+			Delete(Convert.ToInt32(tempUserID));
+		}
+
 		public new void AddLoginHistory(LoginHistoryTypes loginHistoryType, string sessionID, int userID,
 			string webSessionID, string appGuidS, string productVersion, string appVersion, string comment)
 		{
