@@ -355,8 +355,8 @@ namespace TalleLix.Common
                 string logFolder = TSLogger.Logger.GetFullPath();
                 // Strips the file name from the logger's full path, leaving its folder; the add-in
                 // logs sit in its AddIn subfolder.
-                logFolder = logFolder.Remove(logFolder.LastIndexOf('\\'));
-                string logFolderAddin = logFolder + @"\AddIn";
+                logFolder = Path.GetDirectoryName(logFolder);
+                string logFolderAddin = Path.Combine(logFolder, "AddIn");
 
                 oMsg = CreateReportAProblemMail(forTime);
 
@@ -515,9 +515,9 @@ namespace TalleLix.Common
                 MailItem oMsg = CreateReportAProblemMail(DateTime.MinValue);
 
                 string logFolder = TSLogger.Logger.GetFullPath();
-                logFolder = logFolder.Remove(logFolder.LastIndexOf('\\'));
+                logFolder = Path.GetDirectoryName(logFolder);
 
-                string logFolderAddin = logFolder + @"\AddIn";
+                string logFolderAddin = Path.Combine(logFolder, "AddIn");
 
                 List<string> zippedFolders = new List<string>();
                 AddPathsToList(OutlookProvider.Application.momLogLocation + OutlookProvider.Application.momLogFileName, logFolder, logFolderAddin, LogFilesToSend, zippedFolders);

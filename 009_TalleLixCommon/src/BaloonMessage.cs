@@ -10,5 +10,8 @@ namespace TalleLix.Common
 		MainFormClosed		=	2,
 		SynchCompleted		=	3,
 		SynchStarted		=	4,
+		// Names of the same in other programs
+		TeamServerResend	=	Resend,
+		PreparingToSynchronizeData	=	SynchStarted,
 	}
 }

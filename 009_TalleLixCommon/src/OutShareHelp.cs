@@ -15,7 +15,9 @@ namespace TalleLix.Common
 		{
 			Synchronizer,
 			Manager,
-			AddIn
+			AddIn,
+			// The add-in's name where it runs, in Outlook
+			Outlook = AddIn
 		}
 
 		static ProductType productType;

@@ -9,7 +9,7 @@ using Microsoft.Win32;
 using System.Security.Permissions;
 using System.Security;
 
-using TalleLix.Common.Properties;
+using OutShare.Common.Properties;
 
 namespace TalleLix.Common
 {
@@ -53,7 +53,10 @@ namespace TalleLix.Common
 		{
 			leaveLocal = 0,
 			replaceLocal,
-			saveAsCopy
+			saveAsCopy,
+			// Names of the same in other programs: the client's (local) or the server's version loses
+			ClientLose = replaceLocal,
+			ServerLose = leaveLocal
 		}
 
 		/// <summary>
@@ -63,7 +66,22 @@ namespace TalleLix.Common
 		{
 			immediately = 0,
 			periodically,
-			byRequest
+			byRequest,
+			// What the synchronizer programs synchronize (as TeamServer.Client.SDK.SynchronizationTypeEnum):
+			// everything, a filtered part, the archive, the items without their content, only the
+			// content; and SYNCH_NEW, under which saving folder settings starts no synchronization
+			All = 3,
+			Custom = 4,
+			Archieve = 5,
+			NoContent = 6,
+			OnlyContent = 7,
+			SYNCH_NEW = 8,
+			// Names of the same in other programs
+			Full = All,
+			SynchronizeAll = All,
+			SynchronizeFilteredData = Custom,
+			SelecteByRule = Custom,
+			MetadataSynchOnly = NoContent
 		}
 
 		public static Guid DomainAdminConsoleGuid

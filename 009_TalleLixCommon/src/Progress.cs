@@ -523,7 +523,7 @@ namespace TalleLix.Common
         }
 
 
-        public static ProgressEvents ShowProgressBar(string progressCode, string waitingTxt, bool withDelay, Form form)
+        public static ProgressEvents ShowProgressBar(string progressCode, string waitingTxt, bool withDelay = false, Form form = null)
         {
             // Marquee with 100 as Maximum; IncreaseProgress has no visible effect in this style.
             return SetWaitCursor(progressCode, true, waitingTxt, withDelay, 100, ProgressBarStyle.Marquee, form);
@@ -540,7 +540,7 @@ namespace TalleLix.Common
             return SetWaitCursor(progressCode, true, waitingTxt, withDelay, maxProgress, barStyle, form);
         }
 
-        public static void HideProgressBar(string progressCode, Form form)
+        public static void HideProgressBar(string progressCode, Form form = null)
         {
             SetWaitCursor(progressCode, false, "", false, 100, ProgressBarStyle.Marquee, form);
         }

@@ -497,7 +497,7 @@ namespace TalleLix.Login
                 {
                     c_tbLogin.ReadOnly = true;
                     c_tbLogin.BorderStyle = BorderStyle.FixedSingle;
-                    c_tbLogin.Text = TalleLixSettings.LoginName;
+                    c_tbLogin.Text = OutShareSettings.LoginName;
                 } else {
                     c_tbLogin.ReadOnly = false;
                     c_tbLogin.BorderStyle = BorderStyle.Fixed3D;
@@ -524,7 +524,7 @@ namespace TalleLix.Login
 
         private void c_btn_Help_Click(object sender, System.EventArgs e)
         {
-            TalleLixHelp.ShowHelp(this, "Set_User_Account_Wizard/Forgot_your_password.htm");
+            OutShareHelp.ShowHelp(this, "Set_User_Account_Wizard/Forgot_your_password.htm");
 
         }
 

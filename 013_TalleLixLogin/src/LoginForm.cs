@@ -321,7 +321,7 @@ namespace TalleLix.Login
 
         public static DialogResult ConnectFirst(Form parent)
         {
-            if(!TalleLixSettings.ConnectionMode)
+            if(!OutShareSettings.ConnectionMode)
                 return DialogResult.Cancel;
 
             form = new LoginForm();
@@ -345,7 +345,7 @@ namespace TalleLix.Login
 			try
 			{
 				// trick
-				if(!TalleLixSettings.ConnectionMode)
+				if(!OutShareSettings.ConnectionMode)
 					return ConnectFailed;
 				try
 				{
@@ -366,10 +366,10 @@ namespace TalleLix.Login
 				// end of trick
 				if(!CreateForm()) 
 					return Connecting;
-				form.connectionMode = TalleLixSettings.ConnectionMode ? (TalleLixSettings.TryToReconnect ? ConnectionModeEnum.Online : ConnectionModeEnum.SelectiveOnline) : ConnectionModeEnum.Offline;
-				form.c_tbLogin.Text = TalleLixSettings.LoginName;
-				form.c_cb_RememberPsw.Checked = TalleLixSettings.RememberPassword;
-				if(TalleLixSettings.RememberPassword && form.GetPassword())
+				form.connectionMode = OutShareSettings.ConnectionMode ? (OutShareSettings.TryToReconnect ? ConnectionModeEnum.Online : ConnectionModeEnum.SelectiveOnline) : ConnectionModeEnum.Offline;
+				form.c_tbLogin.Text = OutShareSettings.LoginName;
+				form.c_cb_RememberPsw.Checked = OutShareSettings.RememberPassword;
+				if(OutShareSettings.RememberPassword && form.GetPassword())
 				{
 					form.TopMost = false;
 					form.Hide();
@@ -395,10 +395,10 @@ namespace TalleLix.Login
 				if(bSucceed)
 				{
 					// load license
-					LocalLicenseStorage.TargetPath = TalleLixSettings.UserDir;
+					LocalLicenseStorage.TargetPath = OutShareSettings.UserDir;
 					LocalLicenseStorage.LoadLicense();
-					LocalLicenseStorage.LoadLicense(TalleLixSettings.TalleLixGuid);
-					LocalLicenseStorage.LoadLicense(TalleLixSettings.WebAccessGuid);
+					LocalLicenseStorage.LoadLicense(OutShareSettings.OutShareGuid);
+					LocalLicenseStorage.LoadLicense(OutShareSettings.WebAccessGuid);
 				}
 			}
 		}
@@ -482,13 +482,13 @@ namespace TalleLix.Login
 
 			try
 			{
-				if(TSSession.CurrentSession != null && TalleLixSettings.ConnectionMode) 
+				if(TSSession.CurrentSession != null && OutShareSettings.ConnectionMode) 
                     TSSession.CurrentSession.ConnectServer(password);
 				else
 					TSSession.Connect(login, password, ConnectionModeEnum.Online);
 				if(TSSession.CurrentSession.ConnectionState != ConnectionStateEnum.Connected)
 				{
-					if(!TalleLixSettings.ConnectionMode)
+					if(!OutShareSettings.ConnectionMode)
 						throw new Exception("Local mode is turned on.");
 					else
 						throw new Exception("no server available");
@@ -498,16 +498,16 @@ namespace TalleLix.Login
 					switch (LocalDBUtils.CanCreate(TSSession.CurrentSession.CurrentUserID))
 					{
 						case LocalDBUtils.Status.PSTDedicated:
-							MessageBox.Show(resources.ERR_PST_USED_BY_OTHER_USER, TalleLixSettings.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+							MessageBox.Show(resources.ERR_PST_USED_BY_OTHER_USER, OutShareSettings.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
 							return;
 						case LocalDBUtils.Status.OtherPST:
-							MessageBox.Show(resources.ERR_ANOTHER_PST_USED, TalleLixSettings.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+							MessageBox.Show(resources.ERR_ANOTHER_PST_USED, OutShareSettings.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
 							return;
 						case LocalDBUtils.Status.OutlookLocked:
-							MessageBox.Show(resources.ERR_FROM_OUTLOOK, TalleLixSettings.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+							MessageBox.Show(resources.ERR_FROM_OUTLOOK, OutShareSettings.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
 							return;
 						case LocalDBUtils.Status.UnknownError:
-							MessageBox.Show(resources.ERR_UNKNOWN_ERROR, TalleLixSettings.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+							MessageBox.Show(resources.ERR_UNKNOWN_ERROR, OutShareSettings.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
 							return;
 					}
 					if(c_tbLogin.InvokeRequired)
@@ -537,10 +537,10 @@ namespace TalleLix.Login
 				throw ex;
 			}
 			// load license
-			LocalLicenseStorage.TargetPath = TalleLixSettings.UserDir;
+			LocalLicenseStorage.TargetPath = OutShareSettings.UserDir;
 			LocalLicenseStorage.LoadLicense();
-			LocalLicenseStorage.LoadLicense(TalleLixSettings.TalleLixGuid);
-			LocalLicenseStorage.LoadLicense(TalleLixSettings.WebAccessGuid);			
+			LocalLicenseStorage.LoadLicense(OutShareSettings.OutShareGuid);
+			LocalLicenseStorage.LoadLicense(OutShareSettings.WebAccessGuid);			
 		}
 
 		private void bckgrWrk_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
@@ -557,7 +557,7 @@ namespace TalleLix.Login
 				this.Show();
 				if(e.Error is LicenseVerificationFailedException)
 				{	
-					MessageBox.Show(this, resources.WRN_LICENSEEXPIRED, TalleLixSettings.ProductName , MessageBoxButtons.OK, MessageBoxIcon.Error);
+					MessageBox.Show(this, resources.WRN_LICENSEEXPIRED, OutShareSettings.ProductName , MessageBoxButtons.OK, MessageBoxIcon.Error);
 					if(!c_cb_RememberPsw.Checked)
 						c_tbPassword.Text = "";
 					c_tbPassword.Focus();
@@ -565,27 +565,27 @@ namespace TalleLix.Login
 				}
 				else if (e.Error is AuthorizationException)
 				{	
-					MessageBox.Show(this, resources.WRN_UNAUTHORIZEDLOGIN, TalleLixSettings.ProductName , MessageBoxButtons.OK, MessageBoxIcon.Warning);
+					MessageBox.Show(this, resources.WRN_UNAUTHORIZEDLOGIN, OutShareSettings.ProductName , MessageBoxButtons.OK, MessageBoxIcon.Warning);
 					c_tbPassword.Text = "";
 					c_tbPassword.Focus();
 					return;
 				}
 				else if (e.Error is UnauthorizedAccessException)
 				{
-					MessageBox.Show(this, res.GetString("ERR_AUTHORIZATION"), TalleLixSettings.ProductName , MessageBoxButtons.OK, MessageBoxIcon.Warning);
+					MessageBox.Show(this, res.GetString("ERR_AUTHORIZATION"), OutShareSettings.ProductName , MessageBoxButtons.OK, MessageBoxIcon.Warning);
 					c_tbPassword.Focus();
 					return;
 				}
 				else if (e.Error is ConnectionException)
 				{		
-					MessageBox.Show(this, res.GetString("ERR_LOGIN_SOCKET"), TalleLixSettings.ProductName , MessageBoxButtons.OK, MessageBoxIcon.Error);
+					MessageBox.Show(this, res.GetString("ERR_LOGIN_SOCKET"), OutShareSettings.ProductName , MessageBoxButtons.OK, MessageBoxIcon.Error);
 					return;
 				}
 				else if(e.Error != null)
 				{
 					if(e.Error.Message == "Local mode is turned on.")
 					{
-						MessageBox.Show(this, res.GetString("ERR_LOGIN_OTHER")+e.Error.Message, TalleLixSettings.ProductName , MessageBoxButtons.OK, MessageBoxIcon.Error);
+						MessageBox.Show(this, res.GetString("ERR_LOGIN_OTHER")+e.Error.Message, OutShareSettings.ProductName , MessageBoxButtons.OK, MessageBoxIcon.Error);
 						return;
 					}
 					else
@@ -597,12 +597,12 @@ namespace TalleLix.Login
 					}
 				}
 			}
-			TalleLixSettings.RememberPassword = c_cb_RememberPsw.Checked;
-			TalleLixSettings.LoginName = TSSession.CurrentSession.CurrentUser.LoginString;
+			OutShareSettings.RememberPassword = c_cb_RememberPsw.Checked;
+			OutShareSettings.LoginName = TSSession.CurrentSession.CurrentUser.LoginString;
 			
-			TSSettings.ConnectionMonitoringFrequency = TalleLixSettings.ReconnectionPeriod;
+			TSSettings.ConnectionMonitoringFrequency = OutShareSettings.ReconnectionPeriod;
             
-			TalleLixSettings.Save();
+			OutShareSettings.Save();
 			SetPassword();
 			this.DialogResult = DialogResult.OK;
 			CloseForm();
@@ -640,7 +640,7 @@ namespace TalleLix.Login
 		private bool GetPassword()
 		{
 			c_tbPassword.Text = "";
-			string path = Path.Combine(TalleLixSettings.UserDir,"synch.bin");
+			string path = Path.Combine(OutShareSettings.UserDir,"synch.bin");
 			if(!File.Exists(path))
 				return false;
 			FileStream pswFile = File.OpenRead(path);
@@ -673,7 +673,7 @@ namespace TalleLix.Login
 				initVector,
 				256 );
 			//save password
-			string path = Path.Combine(TalleLixSettings.UserDir, "synch.bin");
+			string path = Path.Combine(OutShareSettings.UserDir, "synch.bin");
 			FileStream pswFile = File.Open(path, FileMode.Create, FileAccess.Write);
 			pswFile.Write(bmsg, 0, bmsg.Length);
 			pswFile.Close();
@@ -681,7 +681,7 @@ namespace TalleLix.Login
 
         private void LoginForm_Load(object sender, System.EventArgs e)
         {
-            c_cb_RememberPsw.Checked = TalleLixSettings.RememberPassword;
+            c_cb_RememberPsw.Checked = OutShareSettings.RememberPassword;
         }
 
 
@@ -803,7 +803,7 @@ namespace TalleLix.Login
 
         private void c_btnHelp_Click(object sender, System.EventArgs e)
         {
-            TalleLixHelp.ShowHelp(this, @"TalleLix_Synchronizer/How_to_log_on_to_TalleLix_Synchronizer.htm");	
+            OutShareHelp.ShowHelp(this, @"TalleLix_Synchronizer/How_to_log_on_to_TalleLix_Synchronizer.htm");	
         }
 
 

@@ -1,6 +1,6 @@
 using TalleLix.Common;
 using TalleLix.Images;
-using TalleLix.OlItems.Common;
+using OutShare.OlItems.Common;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -39,8 +39,8 @@ namespace TalleLix.SDK
 
         public static bool createForm(Form parent)
         {
-            bool result = OshForm.createForm(parent, typeof(PublicFolderDlg));
-            OshForm.invokeForm(true); //dlg launched from Open Folder
+            bool result = OshForm.CreateForm(parent, typeof(PublicFolderDlg));
+            OshForm.InvokeForm(true); //dlg launched from Open Folder
 
             return result;
         }

@@ -7,7 +7,7 @@ using System.Runtime.CompilerServices;
 using TalleLix.Common;
 using TalleLix.Images;
 using TalleLix.User;
-using TalleLix.OlItems.Common;
+using OutShare.OlItems.Common;
 using TeamServer.Logger;
 using TeamServer.Interfaces;
 using TeamServer.Client.SDK;
@@ -121,7 +121,7 @@ namespace TalleLix.SDK
         }
 		public static bool createForm(Form parent)
 		{
-			return OshForm.createForm(parent, typeof(SynchAndSharing));
+			return OshForm.CreateForm(parent, typeof(SynchAndSharing));
 		}
 		public static bool createForm(Form parent, int activeTab, string entryID)
 		{
@@ -129,12 +129,12 @@ namespace TalleLix.SDK
             try
             {
                 OlFolderTree.LastWorkingNodeEntryID = entryID;
-                result = OshForm.createForm(parent, typeof(SynchAndSharing));
+                result = OshForm.CreateForm(parent, typeof(SynchAndSharing));
                 if (!(OshForm.form is SynchAndSharing))
                 {
                     // If the shared form is not this dialog, it is shown without choosing a tab,
                     // and the method returns.
-                    invokeForm(true); // to prevent deadlock make form visible and return
+                    InvokeForm(true); // to prevent deadlock make form visible and return
                     return result;
                 }
 
@@ -149,7 +149,7 @@ namespace TalleLix.SDK
                         ((SynchAndSharing)form).activeTab = ((SynchAndSharing)form).tabPage2;
                         break;
                 }
-                invokeForm(true); // to prevent deadlock make form visible and return
+                InvokeForm(true); // to prevent deadlock make form visible and return
             }
             catch (Exception x)
             {
@@ -174,7 +174,7 @@ namespace TalleLix.SDK
             // twice: once here and once again after `Invoke`.
             if (InvokeRequired)
             {
-                this.Invoke(new OshForm.doaction(PerformActivate));
+                this.Invoke(new OshForm.DoAction(PerformActivate));
                 return;
             }
 
@@ -836,7 +836,7 @@ namespace TalleLix.SDK
                         MessageBox.Show(this, "Prior to sharing the selected folder must be synchronized.\r\n" +
                             "Synchronization with default filters will be turned on automatically.\r\n" +
                             "To change default filters go to \"Synchronization Settings\" tab.",
-                            TalleLixSettings.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                            OutShareSettings.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 }
 
 				bool filterOn = true;
@@ -1189,7 +1189,7 @@ namespace TalleLix.SDK
 			}
 			// With the `SYNCH_NEW` setting, saving closes the dialog without starting a
 			// synchronization.
-			if(TalleLixSettings.SynchronizeDataType == TalleLixSettings.SynchronizeData.SYNCH_NEW)
+			if(OutShareSettings.SynchronizeDataType == OutShareSettings.SynchronizeData.SYNCH_NEW)
 			{
 				DialogResult = DialogResult.OK;
 				Close();
@@ -1197,7 +1197,7 @@ namespace TalleLix.SDK
 			}
 			// With automatic synchronization on, it starts at once. Otherwise the user is asked
 			// first.
-			if(TalleLixSettings.AutoSynch)
+			if(OutShareSettings.AutoSynch)
 			{
 			    StartSynchronization();
 			}
@@ -1528,7 +1528,7 @@ namespace TalleLix.SDK
                 // If a resend is already in progress for this folder, the user can cancel the
                 // resynchronization.
                 if (OlResend.IsResend(folderInfo.ID) &&
-                    DialogResult.Cancel == MessageBox.Show(this, resources.WRN_RESEND_IN_PROCESS, TalleLixSettings.ProductName,
+                    DialogResult.Cancel == MessageBox.Show(this, resources.WRN_RESEND_IN_PROCESS, OutShareSettings.ProductName,
                     MessageBoxButtons.OKCancel, MessageBoxIcon.Warning))
                     return;
 
@@ -1676,7 +1676,7 @@ namespace TalleLix.SDK
 
 		private void buttonHelp_Click(object sender, System.EventArgs e)
 		{
-			TalleLixHelp.ShowHelp(this, "TalleLix_Synchronizer/About_Synchronization_and_Sharing_form.htm");
+			OutShareHelp.ShowHelp(this, "TalleLix_Synchronizer/About_Synchronization_and_Sharing_form.htm");
 		}
 		private void SynchAndSharing_FormClosing_1(object sender, System.Windows.Forms.FormClosingEventArgs e)
 		{

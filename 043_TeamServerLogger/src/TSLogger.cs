@@ -5,13 +5,12 @@ using System.Text;
 namespace TeamServer.Logger
 {
     /// <summary>
-    /// Writes the log file and the error file in its target folder. The static Log* methods
-    /// write through the process-wide Logger, as far as the detail setting allows.
+    /// Writes the day's log file (yyyyMMdd.log) and error file (yyyyMMdd.err) in its target folder,
+    /// the names the problem report (009 AboutForm) looks for. The static Log* methods write
+    /// through the process-wide Logger, as far as the detail setting allows.
     /// </summary>
     public class TSLogger
     {
-        public const string LogFileName = "TSLog.log";
-        public const string ErrFileName = "TSErrors.log";
 
         private static TSLogger logger;
         private readonly object syncObject = new object();
@@ -54,12 +53,12 @@ namespace TeamServer.Logger
 
         public string GetFullPath_Log()
         {
-            return Path.Combine(targetDir, LogFileName);
+            return Path.Combine(targetDir, DateTime.Now.ToString("yyyyMMdd") + ".log");
         }
 
         public string GetFullPath_Err()
         {
-            return Path.Combine(targetDir, ErrFileName);
+            return Path.Combine(targetDir, DateTime.Now.ToString("yyyyMMdd") + ".err");
         }
 
         public void Log(string text)

@@ -33,7 +33,7 @@ namespace TeamServer.Tests
                 TSLogger.LogDebug("Test", "debug line");
                 TSLogger.LogError("Test", new InvalidOperationException("broken"));
 
-                Assert.Equal(Path.Combine(dir, "TSErrors.log"), TSLogger.Logger.GetFullPath_Err());
+                Assert.Equal(Path.Combine(dir, DateTime.Now.ToString("yyyyMMdd") + ".err"), TSLogger.Logger.GetFullPath_Err());
                 Assert.Contains("broken", File.ReadAllText(TSLogger.Logger.GetFullPath_Err()));
                 Assert.DoesNotContain("debug line", File.ReadAllText(TSLogger.Logger.GetFullPath_Log()));
 
