@@ -56,7 +56,7 @@ namespace TalleLix.Images
         /// Positions 0 to 12 hold the same folder kinds in the same order as TSSmallIcons, so one
         /// index from TSIcons.GetOlIconIndex selects matching large and small icons.
         /// </summary>
-        public ImageList ImageList
+        public System.Windows.Forms.ImageList ImageList
         {
             get
             {

@@ -67,7 +67,7 @@ namespace TalleLix.Images
         /// Positions 13 to 25 repeat 0 to 12 as shared variants, so a shared icon sits at the plain
         /// index plus 13; for example, inbox 5 becomes inbox_shared 18.
         /// </summary>
-        public ImageList ImageList
+        public System.Windows.Forms.ImageList ImageList
         {
             get
             {

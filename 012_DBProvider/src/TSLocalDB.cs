@@ -136,15 +136,21 @@ using System.Security.Principal;
 				dbUserCon.BeginTransaction(this, IsolationLevel.ReadUncommitted);				
 
 				dbCmd		= dbUserCon.CreateDBCommand(null);			
-				// Seeds default ACL rows for the new user: items 1 and 503 get mask 25, items 2,
-				// 504 and 505 get mask 14719, and every effective mask starts at 0. The five
-				// inserts run in one transaction, so either all of them are stored or none are.
+				// Seeds default ACL rows for the new user: items 1, 501 and 503 get mask 25, items
+				// 2, 502, 504 and 505 get mask 14719, and every effective mask starts at 0. The
+				// seven inserts run in one transaction, so either all of them are stored or none are.
 				dbCmd.CommandText	=	string.Format("INSERT INTO {0} (ItemID, UserID, AccessMask, EffectiveAccessMask) " + 
 									"VALUES (1, {1}, {2}, 0)", "tsACL", userID, 25);
 				dbCmd.ExecuteNonQuery();
 				
 				dbCmd.CommandText	=	string.Format("INSERT INTO {0} (ItemID, UserID, AccessMask, EffectiveAccessMask) " + 
 									"VALUES (2, {1}, {2}, 0)", "tsACL", userID, 14719);
+				dbCmd.ExecuteNonQuery();
+				dbCmd.CommandText	=	string.Format("INSERT INTO {0} (ItemID, UserID, AccessMask, EffectiveAccessMask) " + 
+									"VALUES (501, {1}, {2}, 0)", "tsACL", userID, 25);
+				dbCmd.ExecuteNonQuery();
+				dbCmd.CommandText	=	string.Format("INSERT INTO {0} (ItemID, UserID, AccessMask, EffectiveAccessMask) " + 
+									"VALUES (502, {1}, {2}, 0)", "tsACL", userID, 14719);
 				dbCmd.ExecuteNonQuery();
 				dbCmd.CommandText	=	string.Format("INSERT INTO {0} (ItemID, UserID, AccessMask, EffectiveAccessMask) " + 
 									"VALUES (503, {1}, {2}, 0)", "tsACL", userID, 25);

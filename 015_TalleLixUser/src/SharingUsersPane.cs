@@ -14,7 +14,7 @@ using TeamServer.Interfaces;
 using TeamServer.Logger;
 using TeamServer.RemoteDataAdapters;
 using TeamServer.Utils;
-using TalleLix.OlItems.Common;
+using OutShare.OlItems.Common;
 using Client = TeamServer.Client;
 
 namespace TalleLix.User

@@ -85,7 +85,9 @@ CREATE TABLE tsAddresses (EntryID INT NOT NULL PRIMARY KEY, ItemID INT, AddrType
 	City NVARCHAR(100), StateID INT, CountryID INT, PostalCode NVARCHAR(20), POBox NVARCHAR(50),
 	HomePage NVARCHAR(255));
 CREATE TABLE tsAccounts (ItemID INT NOT NULL PRIMARY KEY, Revision INT DEFAULT 1, Disabled BIT DEFAULT 0,
-	SelfDisable BIT DEFAULT 0, ExtLinkValidityLimit INT);
+	SelfDisable BIT DEFAULT 0, ExtLinkValidityLimit INT, Type INT, Description NVARCHAR(255), CompanyName NVARCHAR(255),
+	WebPage NVARCHAR(255), AdminMail NVARCHAR(255), AdminPhone NVARCHAR(50), DefaultAdminID INT, BillingUserID INT,
+	DefaultViewType INT, SizeRestriction INT, DisabledDate DATETIME, DisabledReason NVARCHAR(255));
 CREATE TABLE tsClientAppUpdates (ItemID INT NOT NULL PRIMARY KEY, Revision INT DEFAULT 1,
 	VersionAfter NVARCHAR(50));
 CREATE TABLE tsClientAppFolders (ItemID INT NOT NULL PRIMARY KEY, AppFolderGUID NVARCHAR(40), AppGuid NVARCHAR(40));

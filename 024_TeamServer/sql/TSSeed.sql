@@ -8,11 +8,13 @@ INSERT INTO tsDataTypes (EntryID, DataType, SqlType, NETType, AllowLength) VALUE
 	(4, 'Image', 'IMAGE', 'System.Byte[]', 0),
 	(5, 'Boolean', 'BIT', 'System.Boolean', 0);
 
--- Built-in classes (IDs of TeamServer.Configuration.Class, GUIDs of ClassGUID).
+-- Built-in classes (IDs of TeamServer.Configuration.Class, GUIDs of ClassGUID). The aliases prefix the
+-- columns of the class's table in joined selects: items A_ (A_ItemID ...) and folders C_ (C_DateCreated),
+-- the names the data adapters and the SDK read.
 INSERT INTO tsClasses (ClassID, ClassGUID, BaseClassID, OwnerID, ClassName, TableName, TableAlias, Builtin,
 	AllowRevisions, Description, IsContainer, IsItemClass, IsPrivate) VALUES
-	(1, 'f12c0de4-4d3f-4c63-b653-d5275ed0b8ac', 0, 2, 'Item', 'tsItems', 'tsItems', 1, 0, 'Item', 0, 1, 0),
-	(3, '364d6774-0504-428d-8325-58fc5765a5ad', 1, 2, 'Folder', 'tsFolders', 'tsFolders', 1, 0, 'Folder', 1, 1, 0),
+	(1, 'f12c0de4-4d3f-4c63-b653-d5275ed0b8ac', 0, 2, 'Item', 'tsItems', 'A', 1, 0, 'Item', 0, 1, 0),
+	(3, '364d6774-0504-428d-8325-58fc5765a5ad', 1, 2, 'Folder', 'tsFolders', 'C', 1, 0, 'Folder', 1, 1, 0),
 	(4, '48dc9ba8-bd12-4cb9-a38b-11ed16bb0df3', 1, 2, 'File', 'tsFiles', 'tsFiles', 1, 0, 'File', 0, 1, 0),
 	(5, 'a36fd284-2b75-4c2c-817c-107df77d25c6', 1, 2, 'UserGroup', 'tsUserGroups', 'tsUserGroups', 1, 0, 'User group', 0, 1, 0),
 	(6, '3072f49e-2409-4afb-b322-f6af145c19ee', 1, 2, 'User', 'tsUsers', 'tsUsers', 1, 0, 'User', 0, 1, 0),

@@ -2222,7 +2222,7 @@ namespace TeamServer.DataAdapters
 						continue;
 
 					r.AcceptChanges();
-					if((ItemActionsEnums)exist[id] == ItemActionsEnums.DELETED)
+					if((ItemActionsEnums)exist[id] == ItemActionsEnums.AddRequest)
 					    r.SetAdded();
 				    else
 					{

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using TeamServer.Client.OutlookItems;
-using Outshare.OlItems.Common;
+using OutShare.OlItems.Common;
 
 /// <summary>
 /// As a struct, assignment copies the fields, but copies share one attsList.

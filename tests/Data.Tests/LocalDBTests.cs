@@ -68,7 +68,7 @@ namespace Data.Tests
             Assert.Equal("store-A", LocalDBUtils.GetUserStoreID());
             Assert.Equal(1, Convert.ToInt32(Env.Scalar("SELECT COUNT(*) FROM UsersDBs")));
             using (DBConnection conn = DBConnection.CreateConnection(TSSettingsEx.DbConnectionSettings))
-                Assert.Equal(5, Convert.ToInt32(conn.CreateDBCommand("SELECT COUNT(*) FROM tsACL WHERE UserID = " + user).ExecuteScalar()));
+                Assert.Equal(7, Convert.ToInt32(conn.CreateDBCommand("SELECT COUNT(*) FROM tsACL WHERE UserID = " + user).ExecuteScalar()));
         }
 
         [Fact]

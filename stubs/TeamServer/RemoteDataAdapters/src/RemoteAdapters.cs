@@ -8,9 +8,21 @@ using TeamServer.Interfaces;
 
 namespace TeamServer.RemoteDataAdapters
 {
-	public class RemoteItemAdapter : ItemAdapter { }
+	public class RemoteItemAdapter : ItemAdapter
+	{
+		public override DataSet CreateItem(DataSet ds)
+		{
+			return ServerSql.RecordNew(Connection, base.CreateItem(ds));
+		}
+	}
 
-	public class RemoteFolderAdapter : FolderAdapter { }
+	public partial class RemoteFolderAdapter : FolderAdapter
+	{
+		public override DataSet CreateItem(DataSet ds)
+		{
+			return ServerSql.RecordNew(Connection, base.CreateItem(ds));
+		}
+	}
 
 	public class RemoteFileAdapter : FileAdapter { }
 

@@ -3,7 +3,7 @@
 using System;
 using System.IO;
 using System.Text;
-using TeamServer.Interfaces;
+using OutShare.OlItems.Common;
 
 namespace TeamServer.RemoteDataAdapters
 {
@@ -29,7 +29,7 @@ namespace TeamServer.RemoteDataAdapters
 		}
 	}
 
-	public class RemoteMailerAdapter : MarshalByRefObject, IMailerAdapter
+	public class RemoteMailerAdapter : MarshalByRefObject, IOshMailerAdapter
 	{
 		public void SendMail_InviteUser4Transfer(string email)
 		{

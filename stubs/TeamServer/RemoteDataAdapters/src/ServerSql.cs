@@ -33,6 +33,20 @@ namespace TeamServer.RemoteDataAdapters
 			finally { command.Dispose(); }
 		}
 
+		/// <summary>
+		/// Records the items a create made as new (tsUpdatedItems, status New), as the server's data layer
+		/// does for every insert, so that the clients' synchronisation finds them
+		/// (SynchronizationAdapter.GetNewItemsSince); 024's triggers leave out items with server IDs, as a
+		/// client must.
+		/// </summary>
+		public static DataSet RecordNew(DBConnection connection, DataSet created)
+		{
+			foreach (DataRow row in created.Tables["tsItems"].Rows)
+				Execute(connection, "INSERT INTO tsUpdatedItems (UserID, ItemID, ParentID, Status, DateCreated) SELECT ?, ItemID, ParentID, ?, ? FROM tsItems WHERE ItemID = ?",
+					connection.CurrentUserID, (int)TeamServer.Configuration.UpdatedItemStatus.New, DateTime.Now, Convert.ToInt32(row["ItemID"]));
+			return created;
+		}
+
 		public static DataTable Table(DBConnection connection, string tableName, string sql, params object[] values)
 		{
 			DataTable table = new DataTable(tableName);

@@ -1,8 +1,8 @@
 using System;
-using ElriRen.Client.SDK;
-using ElriRen.Configuration;
+using TeamServer.Client.SDK;
+using TeamServer.Configuration;
 
-namespace ElriRen.Client.OutlookItems
+namespace TeamServer.Client.OutlookItems
 {
     /// <summary>
     /// A sharing recipient, which can be a user, group, contact or server contact, with allow and

@@ -9,21 +9,21 @@ using OutlookProvider;
 using Exception = System.Exception;
 using Redemption;
 using OutShare.OlItems.Common;
-using ElriRen.Utils;
-using ElriRen.Utils.SystemMonitor;
-using ElriRen.Logger;
-using ElriRen.Client.OutlookItems.OlData;
-using ElriRen.Client.SDK;
-using ElriRen.Client.DataAdapters;
-using ElriRen.Client.Data;
-using ElriRen.Configuration;
-using ElriRen.Classes.Factory;
-using TSClasses = ElriRen.Classes;
-using ElriRen.Data;
-using ElriRen.DataAdapters;
-using ElriRen.Interfaces;
+using TeamServer.Utils;
+using TeamServer.Utils.SystemMonitor;
+using TeamServer.Logger;
+using TeamServer.Client.OutlookItems.OlData;
+using TeamServer.Client.SDK;
+using TeamServer.Client.DataAdapters;
+using TeamServer.Client.Data;
+using TeamServer.Configuration;
+using TeamServer.Classes.Factory;
+using TSClasses = TeamServer.Classes;
+using TeamServer.Data;
+using TeamServer.DataAdapters;
+using TeamServer.Interfaces;
 
-namespace ElriRen.Client.OutlookItems
+namespace TeamServer.Client.OutlookItems
 {
   [Serializable()] 
   public class OlItem : TSItem
@@ -676,7 +676,7 @@ namespace ElriRen.Client.OutlookItems
           AddAttachment(attachment);
         else
           if (TSSettingsEx.LogEnabled)
-            TSLogger.LogData("ElriRen.Client.OutLookItems.OlItem::SetAttachments(...)",
+            TSLogger.LogData("TeamServer.Client.OutLookItems.OlItem::SetAttachments(...)",
               "Attachment type not set (=\"0\"). ignoring...");
       }
     }
@@ -896,7 +896,7 @@ namespace ElriRen.Client.OutlookItems
           }
           else
           {
-            TSLogger.LogError("ElriRen.Client.OutlookItems.OlData.OdSession.OlDataEvents_ItemResend", e);
+            TSLogger.LogError("TeamServer.Client.OutlookItems.OlData.OdSession.OlDataEvents_ItemResend", e);
             throw e;
           }
         }
@@ -907,7 +907,7 @@ namespace ElriRen.Client.OutlookItems
         }
       }
       if (TSSettingsEx.LogEnabled)
-        TSLogger.LogDebug("ElriRen.Client.OutlookItems::OlItem::SaveLocal",
+        TSLogger.LogDebug("TeamServer.Client.OutlookItems::OlItem::SaveLocal",
           Name + "(" + EntryID + ") in " + parentEntryID + ") - Succeed");
     }
 
@@ -1036,7 +1036,7 @@ namespace ElriRen.Client.OutlookItems
       int classID = 0;
 
       if (TSSettingsEx.LogEnabled)
-        TSLogger.LogDebug("ElriRen.Client.OutlookItems::OlItem:GetItem()",
+        TSLogger.LogDebug("TeamServer.Client.OutlookItems::OlItem:GetItem()",
           "Getting item");
       OlItemAdapter olItemAdapter = new OlItemAdapter(DBConnection.CreateConnection());
       
@@ -1053,7 +1053,7 @@ namespace ElriRen.Client.OutlookItems
         // disposed and the exception rethrown.
         if (it.ClassID != classID)
         {
-          throw new Exception("ElriRen.Client.OutlookItems.OlItem::GetItem: " + it.Name +
+          throw new Exception("TeamServer.Client.OutlookItems.OlItem::GetItem: " + it.Name +
             ", ItemID: " + it.ItemID.ToString() +
             ", item.ClassID: " + it.ClassID +
             ", classID: " + classID +
@@ -1064,7 +1064,7 @@ namespace ElriRen.Client.OutlookItems
         {
           try
           {
-            TSLogger.LogDebug("ElriRen.Client.OutlookItems.OlItem::GetItem ",
+            TSLogger.LogDebug("TeamServer.Client.OutlookItems.OlItem::GetItem ",
               it.Name + ", ItemID: " + it.ItemID.ToString() +
               ", ClassID: " + classID +
               ", Table: " + it.GenItem.DataSet.Tables[1].TableName +
@@ -1192,7 +1192,7 @@ namespace ElriRen.Client.OutlookItems
         {
           try
           {
-            TSLogger.LogError("ElriRen.Client.OutlookItems::OlItem::CreateItem",
+            TSLogger.LogError("TeamServer.Client.OutlookItems::OlItem::CreateItem",
               new Exception("odItem.Folder.EntryID: " + odItem.Folder.EntryID +
               " != parent.EntryID: " + parent.EntryID +
               ", Item.EntryID: " + odItem.EntryID));
@@ -1259,7 +1259,7 @@ namespace ElriRen.Client.OutlookItems
       {
         try
         {
-          TSLogger.LogDebug("ElriRen.Client.OutlookItems::OlItem::CreateItem",
+          TSLogger.LogDebug("TeamServer.Client.OutlookItems::OlItem::CreateItem",
             result.Name + ", ClassID: " + result.ClassID +
             ", Table: " + result.GenItem.DataSet.Tables[1].TableName +
             ", EntryID: " + result.EntryID +
@@ -1285,7 +1285,7 @@ namespace ElriRen.Client.OutlookItems
         if (item == null)
         {
           if (TSSettingsEx.LogEnabled)
-            TSLogger.LogData("ElriRen.Client.OutlookItems::OlItem::CreateAndSave", "CreateItem returned null");
+            TSLogger.LogData("TeamServer.Client.OutlookItems::OlItem::CreateAndSave", "CreateItem returned null");
           return;
         }
 
@@ -1329,7 +1329,7 @@ namespace ElriRen.Client.OutlookItems
             }
             else
             {
-              TSLogger.LogError("ElriRen.Client.OutlookItems::OlItem::CreateAndSave item.Save()", e);
+              TSLogger.LogError("TeamServer.Client.OutlookItems::OlItem::CreateAndSave item.Save()", e);
               throw e;
             }
           }
@@ -1341,7 +1341,7 @@ namespace ElriRen.Client.OutlookItems
         if (item != null)
         {
           if (TSSettingsEx.LogEnabled)
-            TSLogger.LogDebug("ElriRen.Client.OutlookItems::OlItem::CreateAndSave success itemID = ",
+            TSLogger.LogDebug("TeamServer.Client.OutlookItems::OlItem::CreateAndSave success itemID = ",
               item.ItemID.ToString() + " entryID = " + odItem.EntryID);
           item.Dispose();
           item = null;
@@ -1360,7 +1360,7 @@ namespace ElriRen.Client.OutlookItems
       OlItem item = null;
 
       if (TSSettingsEx.LogEnabled)
-        TSLogger.LogDebug("ElriRen.Client.OutlookItems::OlData::OlDataEvents_ItemResend",
+        TSLogger.LogDebug("TeamServer.Client.OutlookItems::OlData::OlDataEvents_ItemResend",
         "Resend " + data.EntryID);
       TSSession.CurrentSession.AttachThreadToSession();
       bool hasChanges = true;
@@ -1383,7 +1383,7 @@ namespace ElriRen.Client.OutlookItems
             alreadySynchronized = " (item already synchronized - remove it)";
           }
           if (TSSettingsEx.LogEnabled)
-            TSLogger.LogData("ElriRen.Client.OutlookItems::OlData::OlDataEvents_ItemResend",
+            TSLogger.LogData("TeamServer.Client.OutlookItems::OlData::OlDataEvents_ItemResend",
             "Resend " + data.EntryID + " - doesn't meet the filter" + alreadySynchronized);
           return null;
         }

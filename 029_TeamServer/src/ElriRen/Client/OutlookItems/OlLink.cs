@@ -1,6 +1,6 @@
 using System;
 
-namespace ElriRen.Client.OutlookItems
+namespace TeamServer.Client.OutlookItems
 {
 	[Serializable]
     public class OlLink

@@ -1,4 +1,4 @@
-namespace ElriRen.Client.OutlookItems
+namespace TeamServer.Client.OutlookItems
 {
     /// <summary>
     /// A value type, so every assignment copies the ID and EntryID pair.

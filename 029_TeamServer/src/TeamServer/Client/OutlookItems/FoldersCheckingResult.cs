@@ -1,6 +1,6 @@
 using TeamServer.Client.Data;
 using Outshare.Providers.Common;
-using Outshare.OlItems.Common;
+using OutShare.OlItems.Common;
 using TeamServer.Client.SDK;
 
 namespace TeamServer.Client.OutlookItems

@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
-using TalleLix.OlItems.Common;
+using OutShare.OlItems.Common;
 
-namespace ElriRen.Client.OutlookItems.Sharing
+namespace TeamServer.Client.OutlookItems.Sharing
 {
     /// <summary>
     /// Serialized with the sharing settings. Every property reads and writes the CalendarFilter
@@ -15,7 +15,7 @@ namespace ElriRen.Client.OutlookItems.Sharing
         /// Typed alias of the base filter. SetFilter must keep it pointing at the same object, or
         /// the base and calendar settings will drift apart.
         /// </summary>
-        private TalleLix.OlItems.Common.OlFilters.Sharing.CalendarFilter calendarFilter;
+        private OutShare.OlItems.Common.OlFilters.Sharing.CalendarFilter calendarFilter;
 
         /// <summary>
         /// Makes the base class hold a CalendarFilter, so the casts in the constructor and
@@ -23,7 +23,7 @@ namespace ElriRen.Client.OutlookItems.Sharing
         /// </summary>
         protected override Filter createFilter()
         {
-            return new TalleLix.OlItems.Common.OlFilters.Sharing.CalendarFilter();
+            return new OutShare.OlItems.Common.OlFilters.Sharing.CalendarFilter();
         }
      
         public bool BirthdaysOfMyContacts
@@ -80,7 +80,7 @@ namespace ElriRen.Client.OutlookItems.Sharing
         public OlCalendarFilter()
             : base()
         {
-            calendarFilter = (TalleLix.OlItems.Common.OlFilters.Sharing.CalendarFilter)this.filter;
+            calendarFilter = (OutShare.OlItems.Common.OlFilters.Sharing.CalendarFilter)this.filter;
 
             calendarFilter.birthdaysOfMyContacts = true;
             calendarFilter.shareCalendarEventsRelated = false;
@@ -211,7 +211,7 @@ namespace ElriRen.Client.OutlookItems.Sharing
         internal override void SetFilter(Filter filter)
         {
             base.SetFilter(filter);
-            this.calendarFilter = (TalleLix.OlItems.Common.OlFilters.Sharing.CalendarFilter)filter;
+            this.calendarFilter = (OutShare.OlItems.Common.OlFilters.Sharing.CalendarFilter)filter;
         }
     }
 }
