@@ -5,7 +5,6 @@ using TeamServer.Classes;
 using TeamServer.Configuration;
 using System.Collections;
 using TeamServer.Logger;
-using TeamServer.Client.DataSynchronization.SourceFilters;
 using TeamServer.Client.DataSynchronization.SAdapters;
 
 namespace TeamServer.Client.DataSynchronization
@@ -247,6 +246,12 @@ namespace TeamServer.Client.DataSynchronization
 	/// </summary>
 	public class SynchronizationEvents :  MarshalByRefObject
 	{
+		/// <summary>
+		/// Decisions OnItemNameConflict returns (dialog results): replace the local item by the
+		/// server's, or keep the local one (Cancel, renamed when the names are equal) beside it.
+		/// </summary>
+		public enum EventResultValue{ReplaceLocal=(int)System.Windows.Forms.DialogResult.OK,LeaveLocal=(int)System.Windows.Forms.DialogResult.Cancel}
+
 		/// <summary>
 		/// Set by OnSynchronizationStarted. It stays 0 if the history call there fails, and later
 		/// history calls then use 0.

@@ -9,6 +9,18 @@ namespace TeamServer.Client.DataSynchronization
 	/// or client to server. 
 	/// </summary>
 	public enum TransferType{ServerClient=1,ClientServer=2}
+
+	/// <summary>
+	/// tsReferences.ReferenceType of conflict and duplicate links, which are also the parents the
+	/// local copies are kept under: the Conflicts and Duplicates folders (ConflictAdapter).
+	/// </summary>
+	public enum TSReferenceTypes{CONFLICT=TeamServer.DataAdapters.ConflictAdapter.ConflictsFolderID,DUPLICATE=TeamServer.DataAdapters.ConflictAdapter.DuplicateFolderID}
+
+	/// <summary>
+	/// tsUpdatedItems.Status the updater gives an item in conflict, one saved beside its duplicate,
+	/// and an item whose download failed (an error marker).
+	/// </summary>
+	public enum TSStatus{Conflicted=(int)TeamServer.Configuration.UpdatedItemStatus.Conflict,Resolved=(int)TeamServer.Configuration.UpdatedItemStatus.Duplicate,Failed=(int)TeamServer.Configuration.ItemActionsEnums.Failed}
 	
 	
 	/// <summary>

@@ -6,7 +6,6 @@ using TeamServer.Classes.Factory;
 using TeamServer.Interfaces;
 using TeamServer.Logger;
 using System.Data;
-using TeamServer.Client.Data;
 using System.Collections;
 using TeamServer.Configuration;
 

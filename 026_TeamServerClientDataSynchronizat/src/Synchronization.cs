@@ -7,13 +7,7 @@ namespace TeamServer.Client.DataSynchronization
     using System.Runtime.Remoting.Channels.Tcp;
     using System.Runtime.Remoting.Metadata;
     using System.Runtime.Serialization.Formatters;
-    using TeamServer.Client.Data;
     using TeamServer.Configuration;
-
-    internal class RemoteSynchronizationAdapter : MarshalByRefObject
-    {
-
-    }
 
     public class Synchronization : object
     {

@@ -4,10 +4,8 @@ using TeamServer.Classes.Factory;
 using TeamServer.Classes;
 using System.Runtime.Remoting;
 using TeamServer.Interfaces;
-using TeamServer.Client.Data;
 using TeamServer.Configuration;
 using TeamServer.Logger;
-using TeamServer.Classes.LogicalStructures;
 
 namespace TeamServer.Client.DataSynchronization
 {
@@ -33,7 +31,7 @@ namespace TeamServer.Client.DataSynchronization
 			{
 				// Items reporting No keep their previous IsChanged value; only changed items are
 				// overwritten.
-				status = adapter.IsItemChanged(item.ItemID,lastSynchUpdatedTime);
+				status = (UpdatedItemStatus)adapter.IsItemChanged(item.ItemID,lastSynchUpdatedTime);
 				if(status != UpdatedItemStatus.No)
 				{
 					item.IsChanged = status;

@@ -14,12 +14,25 @@ namespace TeamServer.Client.SDK
 	{
 		Auto     = 0,
 		Online   = 1,
-		Offline  = 2	
+		Offline  = 2,
+		// Names that the SDK's callers use
+		Autodetect = Auto,
+		SelectiveOnline = Online,
+		tsConnectionTCPIP = Online,
+		LocalDB = Offline
 	}
 
 	public enum ConnectionStateEnum
 	{
 		Online   = 0,
-		Offline  = 1
+		Offline  = 1,
+		// Names that the SDK's callers use
+		Connected = Online,
+		stateOnline = Online,
+		tscs_Connected = Online,
+		tsstConnected = Online,
+		Disconnected = Offline,
+		tsstDisconnected = Offline,
+		Dead = Offline
 	}
 }

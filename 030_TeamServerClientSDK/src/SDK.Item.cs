@@ -8,7 +8,6 @@ using TeamServer.Classes;
 using TeamServer.Classes.Factory;
 using TeamServer.Configuration;
 using TeamServer.Client;
-using TeamServer.Client.Data;
 using TeamServer.Client.Security;
 using TeamServer.DataAdapters;
 using TeamServer.Interfaces;

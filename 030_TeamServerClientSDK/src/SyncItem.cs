@@ -1,7 +1,6 @@
 using System;
 using TeamServer.Interfaces;
 using System.Data;
-using TeamServer.Classes.SDK.Synchronization;
 
 namespace TeamServer.Client.SDK
 {

@@ -10,9 +10,6 @@ using TeamServer.Classes;
 using TeamServer.RemoteDataAdapters;
 
 using TeamServer.Client.Security;
-using TeamServer.Client.Classes;
-using TeamServer.Client.Data;
-using TeamServer.Client.Updates;
 
 using TeamServer.Client.SDK.Synchronization;
 

@@ -132,7 +132,7 @@ namespace TeamServer.Client.SDK
 
 		#region Invokes
 
-		protected override void InvokeItemAdded(TSItem	item)
+		protected override void InvokeItemAdded(TeamServer.Classes.TSItem	item)
 		{
 			try
 			{			
@@ -187,7 +187,7 @@ namespace TeamServer.Client.SDK
 				// Marking the folder new and setting its ItemID to 0 cuts it off from the server
 				// record, so a later save would create a new one.
 				folder.genFolder.SetNew();				
-				folder.genFolder.DataSet.Tables[TSMainTables.tsItems].Rows[0]["ItemID"] = 0;
+				folder.genFolder.DataSet.Tables[Tables.ItemTable].Rows[0]["ItemID"] = 0;
 
 				list.ParentList.RemoveFromList(folder);		
 
@@ -207,7 +207,7 @@ namespace TeamServer.Client.SDK
 				this._OnSynchStopped.Invoke(folder);
 		}
 
-		protected override void InvokeItemIDModified(object sdkItem, TSItem item, DataSet resDS)
+		protected override void InvokeItemIDModified(object sdkItem, TeamServer.Classes.TSItem item, DataSet resDS)
 		{
 			if (sdkItem is TSFolder)
 			{								
@@ -218,12 +218,12 @@ namespace TeamServer.Client.SDK
 					if (resDS != null)						
 						TeamServer.Classes.TSBasic.ApplyIdentifiers(((TSFolder)sdkItem).genFolder.DataSet, resDS);
 					else
-						((TSFolder)sdkItem).genFolder.DataSet.Tables[TSMainTables.tsItems].Rows[0]["ItemID"] = item.ItemID;
+						((TSFolder)sdkItem).genFolder.DataSet.Tables[Tables.ItemTable].Rows[0]["ItemID"] = item.ItemID;
 				}
 			}
 		}
 
-		protected override void InvokeItemModified(object sdkItem, TSItem item, DataSet changes)
+		protected override void InvokeItemModified(object sdkItem, TeamServer.Classes.TSItem item, DataSet changes)
 		{	
 			if (sdkItem is TSFolder)
 			{

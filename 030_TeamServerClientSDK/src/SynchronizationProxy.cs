@@ -1,5 +1,4 @@
 using System;
-using TeamServer.Classes.SDK.Synchronization;
 using TeamServer.Client.Core;
 using TeamServer.Client.DataSynchronization;
 

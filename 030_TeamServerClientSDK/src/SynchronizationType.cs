@@ -21,5 +21,17 @@ namespace TeamServer.Client.SDK
 		Immediate		= 0,
 		Periodically	= 1,
 		UserRequest		= 2,
+		// What the synchronizer programs synchronize, which the enum lacks: everything, a filtered
+		// part, the archive, the items without their content, only the content
+		All				= 3,
+		Custom			= 4,
+		Archieve		= 5,
+		NoContent		= 6,
+		OnlyContent		= 7,
+		// Names of the same in other programs
+		Full			= All,
+		SynchronizeAll	= All,
+		SynchronizeWithFilter = Custom,
+		SynchMetadataOnly = NoContent,
 	}
 }

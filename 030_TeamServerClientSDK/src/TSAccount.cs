@@ -58,7 +58,7 @@ namespace TeamServer.Client.SDK
 		/// </summary>
 		private IGenericContainerAdapter ContainerAdapter
 		{
-			get { return AccAdapter; }
+			get { return (IGenericContainerAdapter)AccAdapter; }
 		}
 
 		/// <summary>
@@ -518,14 +518,14 @@ namespace TeamServer.Client.SDK
 					Application.DoEvents();
 					// Users are fetched for the whole class, not for this account's container as
 					// departments are.
-					ds =  UsersAdapter.GetItems(Class.User, ci.DataSet);
+					ds =  UsersAdapter.GetItems((int)Class.User, ci.DataSet);
 					Application.DoEvents();
 
 					// check if the server returned what we asked for
 					if( ds == null )
 						throw new Exception("Failed to retrieve users from server.");
 
-					dt = ds.Tables[TSDatabaseNames.TableNames.tsItems];
+					dt = ds.Tables[Tables.ItemTable];
 					if( dt == null )
 						throw new Exception("Failed to retrieve users from server.");
 
@@ -550,8 +550,8 @@ namespace TeamServer.Client.SDK
 				DataTable dtPersons = null;
 				DataRow drPerson = null;
 				
-				if( ds != null && ds.Tables.Contains(TSDatabaseNames.TableNames.tsPersons))
-					dtPersons = ds.Tables[TSDatabaseNames.TableNames.tsPersons];
+				if( ds != null && ds.Tables.Contains(Tables.Person))
+					dtPersons = ds.Tables[Tables.Person];
 				
 
 			
@@ -563,7 +563,7 @@ namespace TeamServer.Client.SDK
 					{
 						// Picks the highest revision of the person row for this user; for example
 						// revisions 1 and 3 give revision 3. No match gives a null person.
-						DataRow[] res = dtPersons.Select("ItemID = " + dru[TSDatabaseFields.ItemID], "Revision DESC");
+						DataRow[] res = dtPersons.Select("ItemID = " + dru[TSItemFields.ItemID], "Revision DESC");
 						drPerson =  res.Length > 0 ? res[0] : null;
 					}
 					
@@ -606,11 +606,11 @@ namespace TeamServer.Client.SDK
 			{
 				// Departments are read as child accounts of this account's ID through the
 				// container adapter.
-				dsCont = ContainerAdapter.GetItems( this.ID, Class.Account, ci.DataSet );
+				dsCont = ContainerAdapter.GetItems( this.ID, (int)Class.Account, ci.DataSet );
 				if( dsCont == null )
 					throw new Exception("Failed to retrieve departments from server.");
 
-				DataTable dtCont = dsCont.Tables[TSDatabaseNames.TableNames.tsItems];
+				DataTable dtCont = dsCont.Tables[Tables.ItemTable];
 				if( dtCont == null )
 					throw new Exception("Failed to retrieve departments from server.");
 

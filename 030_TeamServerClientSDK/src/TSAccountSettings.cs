@@ -135,7 +135,7 @@ namespace TeamServer.Client.SDK
 		/// <summary>
 		/// Returns the base TSItem.
 		/// </summary>
-		protected override TSItem						GenericObject				
+		protected override TeamServer.Classes.TSItem						GenericObject				
 		{
 			get { return this.currAccount.GenAccount; }
 		}

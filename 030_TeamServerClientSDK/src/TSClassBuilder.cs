@@ -107,7 +107,7 @@ namespace TeamServer.Client.SDK
 		internal static bool Load(int classID)
 		{
 			// Offline sessions return false without touching either database.
-			if (TSSession.CurrentSession.ConnectionState != TSConnectionState.Online) return false; //just do nothing in "offline" mode
+			if (TSSession.CurrentSession.ConnectionState != ConnectionStateEnum.Online) return false; //just do nothing in "offline" mode
 			TeamServer.Classes.TSClassBuilder builder = new TeamServer.Classes.TSClassBuilder();
 			builder.DataAdapter = ClassRemoteAdapter;
 			builder.GetClass(classID);
@@ -334,7 +334,7 @@ namespace TeamServer.Client.SDK
 			}
 			// A direct child of Item may set AllowRevision either way; deeper descendants must
 			// match their base.
-			if(classs.BaseClass.ID == (int)ClassIDs.Item) return true;
+			if(classs.BaseClass.ID == (int)Class.Item) return true;
 			if(classs.BaseClass.AllowRevision != classs.AllowRevision)
 				throw new Exception(string.Format("AllowRevision value of class '{0}' must correspond to AllowRevision value of it's parent class.", classs.Name));
 			return true;
@@ -373,7 +373,7 @@ namespace TeamServer.Client.SDK
 			classes.Add(ci);
 			// This relies on BaseClasses being ordered root first, so index 0 is the topmost
 			// ancestor. For a base that is Item itself, index 0 is Item once it has been appended.
-			if(classes[0].ClassID != (int)ClassIDs.Item)
+			if(classes[0].ClassID != (int)Class.Item)
 				throw new Exception("Cannot create a class that is not descendant from Item-class.");
 			return true;
 		}

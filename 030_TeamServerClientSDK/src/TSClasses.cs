@@ -3,9 +3,6 @@ using System;
 using TeamServer.Classes;
 using TeamServer.Configuration;
 using TeamServer.Client.Core;
-using TeamServer.Client.Data;
-using Post = TeamServer.Classes.Post;
-using Category = TeamServer.Classes.Category;
 using TeamServer.Classes.Factory;
 using TeamServer.Interfaces;
 

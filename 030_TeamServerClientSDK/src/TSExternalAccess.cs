@@ -9,6 +9,8 @@ using TeamServer.Classes.Factory;
 
 using TalleLix.Common;
 using TeamServer.Client.Security;
+using TeamServerRemoteComponents = TeamServer.Configuration.Class;
+using TSClassType = TeamServer.Configuration.Class;
 
 
 namespace TeamServer.Client.SDK

@@ -8,8 +8,6 @@ using TeamServer.Interfaces;
 using TeamServer.Data;
 using TeamServer.RemoteDataAdapters;
 using TeamServer.Classes.Factory;
-using TeamServer.Classes.SDK;
-using TeamServer.Classes.SDK.Synchronization;
 using System.Reflection;
 using System.Threading;
 using TeamServer.Logger;
@@ -437,7 +435,7 @@ namespace TeamServer.Client.SDK
         /// when none is set. The args choose the constructor, non-public ones included; for example
         /// { id } reads that folder from the server.
         /// </summary>
-        protected internal static TSFolder CreateFolder(object[] args)
+        protected internal static TSFolder CreateFolder(params object[] args)
         {
             if (folderClassInfo == null) folderClassInfo = ClassFactory.FolderClassInfo;
             TypeAndAssembly ti = folderClassInfo.SDKTypeAndAssembly;

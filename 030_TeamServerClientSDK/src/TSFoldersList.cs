@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using TeamServer.Classes.Factory;
-using TeamServer.Client.DataAdapters;
 
 namespace TeamServer.Client.SDK
 {

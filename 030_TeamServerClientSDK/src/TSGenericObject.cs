@@ -2,9 +2,9 @@ using System;
 using System.Runtime.Serialization;
 using System.Security.Permissions;
 using TeamServer.Classes;
-using TeamServer.Client.DataAdapters;
 using TeamServer.Classes.Factory;
 using TeamServer.Interfaces;
+using GenericClasses = TeamServer.Classes;
 
 namespace TeamServer.Client.SDK
 {
@@ -24,7 +24,7 @@ namespace TeamServer.Client.SDK
 		{
 			// Connection failures propagate so the caller can tell an unreachable server from a
 			// refused lock; every other error becomes false.
-			TSItem item = this.GenericObject;
+			GenericClasses.TSItem item = this.GenericObject;
 			if(item == null)
 			{
 				throw new Exception("Object is not initialized.");
@@ -49,7 +49,7 @@ namespace TeamServer.Client.SDK
 		/// <returns>True if checkout operation was successfull, false otherwise.</returns>
 		public virtual bool CheckOut()
 		{
-			TSItem item = this.GenericObject;
+			GenericClasses.TSItem item = this.GenericObject;
 			if(item == null)
 			{
 				throw new Exception("Item is not initialized.");
@@ -74,7 +74,7 @@ namespace TeamServer.Client.SDK
 		/// <returns>True if checkin operation was successfull, false otherwise.</returns>
 		public virtual bool CheckIn()
 		{
-			TSItem item =this.GenericObject;
+			GenericClasses.TSItem item =this.GenericObject;
 			if(item == null)
 			{
 				throw new Exception("Item is not initialized.");
@@ -101,7 +101,7 @@ namespace TeamServer.Client.SDK
 		/// </summary>
 		public virtual bool CheckIn(string revisionComment)
 		{
-			TSItem item =this.GenericObject;
+			GenericClasses.TSItem item =this.GenericObject;
 			if(item == null)
 			{
 				throw new Exception("Item is not initialized.");
@@ -137,7 +137,7 @@ namespace TeamServer.Client.SDK
 		/// </summary>
 		public virtual void Save()
 		{
-			TSItem item=GenericObject;
+			GenericClasses.TSItem item=GenericObject;
 			if(item==null)
 				throw new Exception("Item is not initialized.");
 			item.Save();
@@ -147,14 +147,14 @@ namespace TeamServer.Client.SDK
 		/// </summary>
 		public virtual void Delete()
 		{
-			TSItem item=GenericObject;
+			GenericClasses.TSItem item=GenericObject;
 			if(item==null)
 				throw new Exception("Item is not initialized.");
 			item.Delete();
 		}
 		public static void DeleteItem(int itemID)
 		{
-			TSItem.DeleteItem(itemID);
+			GenericClasses.TSItem.DeleteItem(itemID);
 		}
 
         /// <summary>
@@ -162,7 +162,7 @@ namespace TeamServer.Client.SDK
         /// </summary>
 		public virtual void Save(string revisionComment)
 		{
-			TSItem item=GenericObject;
+			GenericClasses.TSItem item=GenericObject;
 			if(item==null)
 				throw new Exception("Item is not initialized.");
 			// no revison comment for dictionaries but there is an exception
@@ -179,7 +179,7 @@ namespace TeamServer.Client.SDK
 		}
 		public virtual bool RejectChanges()
 		{
-			TSItem item=GenericObject;
+			GenericClasses.TSItem item=GenericObject;
 			if(item==null)
 				throw new Exception("Item is not initialized.");
 			return item.RejectChanges();
@@ -190,7 +190,7 @@ namespace TeamServer.Client.SDK
 		/// </summary>
 		public virtual void Refresh()
 		{
-			TSItem item=GenericObject;
+			GenericClasses.TSItem item=GenericObject;
 			if(item==null)
 				throw new Exception("Item is not initialized.");
 			item.Refresh();
@@ -202,7 +202,7 @@ namespace TeamServer.Client.SDK
 		/// <remarks>This method updates name immediately and does not wait until changes are saved with <see cref="TeamServer.Client.SDK.TSGenericObject.Save()">Save</see> command.</remarks>
 		public virtual void UpdateName(string newName)
 		{
-			TSItem item=GenericObject;
+			GenericClasses.TSItem item=GenericObject;
 			if(item==null)
 				throw new Exception("Item is not initialized.");
 			item.UpdateName(newName);
@@ -231,7 +231,7 @@ namespace TeamServer.Client.SDK
 			this.GenericObject.DropItem();
 		}
 
-		protected abstract TSItem GenericObject
+		protected abstract GenericClasses.TSItem GenericObject
 		{
 			get;
 		}

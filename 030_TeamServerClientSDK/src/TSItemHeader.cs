@@ -169,7 +169,7 @@ namespace TeamServer.Client.SDK
         private void InitAdapter()
         {
             if (TSItemHeader.itemAdapter == null)
-                TSItemHeader.itemAdapter = ClassFactory.GetLocalDataAdapter(DataAdapterIDs.ItemAdapter) as IItemAdapter;
+                TSItemHeader.itemAdapter = ClassFactory.GetLocalDataAdapter(Class.Item) as IItemAdapter;
         }
         private void InitCreationClassID(int cID)
         {
@@ -201,7 +201,7 @@ namespace TeamServer.Client.SDK
         /// constructors are allowed, so args must match some instance constructor of the chosen
         /// type, or creation fails.
         /// </summary>
-        protected internal static TSItem CreateItem(int classID, object[] args)
+        protected internal static TSItem CreateItem(int classID, params object[] args)
         {
             ClassInfo ci = ClassFactory.GetClassInfo(classID);
             TypeAndAssembly taa = null;

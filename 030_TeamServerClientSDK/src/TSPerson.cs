@@ -66,7 +66,7 @@ namespace TeamServer.Client.SDK
 		/// <summary>
 		/// Returns the base TSItem.
 		/// </summary>
-		protected override TSItem GenericObject
+		protected override TeamServer.Classes.TSItem GenericObject
 		{
 			get { return this.genPerson; }
 		}
@@ -706,9 +706,9 @@ namespace TeamServer.Client.SDK
 		/// </summary>
 		private							void							InitAdapters		(										)
 		{										 
-			remoteAdapter		= (IPersonAdapter)ClassFactory.GetRemoteDataAdapter((int)TSItemTypes.ID_PERSON);
+			remoteAdapter		= (IPersonAdapter)ClassFactory.GetRemoteDataAdapter((int)Class.Person);
 			if (ClassFactory.UseLocalData)
-				localAdapter	= (IPersonAdapter)ClassFactory.GetLocalDataAdapter((int)TSItemTypes.ID_PERSON);
+				localAdapter	= (IPersonAdapter)ClassFactory.GetLocalDataAdapter((int)Class.Person);
 		}
 
 		/// <summary>

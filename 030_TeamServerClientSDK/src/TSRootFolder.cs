@@ -44,7 +44,7 @@ namespace TeamServer.Client.SDK
 			get
 			{
 				if (this.folderAdapter == null)
-					folderAdapter = ClassFactory.GetDataAdapter(TSItemTypes.ID_FOLDER) as IFolderAdapter;
+					folderAdapter = ClassFactory.GetDataAdapter(Class.Folder) as IFolderAdapter;
 
 				return folderAdapter;
 			}

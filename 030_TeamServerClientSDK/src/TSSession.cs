@@ -11,17 +11,15 @@ using TeamServer.Configuration;
 
 using TeamServer.Logger;
 using TeamServer.Interfaces;
-using TeamServer.Classes.SDK.Synchronization;
 
 using Manager = TeamServer.Client.Core.Manager;
 using TeamServer.Client.Core;
-using TeamServer.Client.Updates;
 using TeamServer.Client.Security;
 
 using TeamServer.Classes;
-using TeamServer.Client.Data;
 using TeamServer.Classes.Factory;
 using TeamServer.RemoteDataAdapters;
+using TeamServer.ClientAdapters;
 
 namespace TeamServer.Client.SDK
 {
@@ -74,6 +72,17 @@ public class TSSession
 	private int autoReconnect = -1;
 
 	protected static TSSession session = null;
+
+	/// <summary>
+	/// The client adapters report connection faults, licence failures and expired sessions to the
+	/// session through these handlers.
+	/// </summary>
+	static TSSession()
+	{
+		BaseAdapterStub.OnServerConectionFault += new EventHandler(BaseAdapterStub_OnServerConectionFault);
+		BaseAdapterStub.OnLicenseVerificationFailed += new EventHandler(BaseAdapterStub_OnLicenseVerificationFailed);
+		BaseAdapterStub.OnSessionExpired += new SessionExpiredEventHandler(BaseAdapterStub_OnSessionExpired);
+	}
 
 	private Thread autoMonitorThread;
 	private static Manager manager;
@@ -264,7 +273,7 @@ public class TSSession
 				try
 				{
 					IUserAdapter adapter = (IUserAdapter)TeamServer.Classes.Factory.ClassFactory.GetRemoteDataAdapter(Class.User);
-					((TSItem)this.currentUser.GenericUser).DataSet = adapter.GetCurrentUserData();
+					((TeamServer.Classes.TSItem)this.currentUser.GenericUser).DataSet = adapter.GetCurrentUserData();
 					this.currentUser.Password = password;
 					this.currentUser.LoginString = loginString;
 				}
@@ -1072,13 +1081,13 @@ public class TSSession
 		}
     }
 
-    public static TeamServer.Classes.SDK.Synchronization.SynchEvents SynchronizationEvents
+    public static SynchEvents SynchronizationEvents
     {
         get 
         {
             if (synchronizationEvents == null)
             {
-                synchronizationEvents = new TeamServer.Classes.SDK.Synchronization.SynchEvents();
+                synchronizationEvents = new SynchEvents();
             }
             return synchronizationEvents;
         }

@@ -1,13 +1,8 @@
 using System;
-using TeamServer.Classes.Security;
 using System.Data;
 using TeamServer.Classes;
 using TeamServer.Interfaces;
 using TeamServer.Classes.Factory;
-using TeamServer.Utils.Performance;
-using TeamServer.Utils.Debugging;
-using TeamServer.Client.SDK.Classes;
-using TeamServer.Classes.SDK.Synchronization;
 using SysClasses = TeamServer.Classes;
 
 namespace TeamServer.Client.SDK
@@ -47,7 +42,7 @@ namespace TeamServer.Client.SDK
 		private TSUsersInGroupList				usersInGroup;
 
 
-		protected override TSItem GenericObject
+		protected override TeamServer.Classes.TSItem GenericObject
 		{
 			get
 			{
@@ -344,7 +339,7 @@ namespace TeamServer.Client.SDK
 		private void FillUsers()
 		{
 			string toSubstruct;
-			TSClass user = TSSession.CurrentSession.Classes.Get(TeamServer.Configuration.Class.User);
+			TSClassInfo user = TSSession.CurrentSession.Classes.Get(TeamServer.Configuration.Class.User);
 
 			toSubstruct = "";
 			toSubstruct += user.Field("ItemID");

@@ -1,7 +1,5 @@
 using System;
 using TeamServer.Interfaces;
-using TeamServer.Classes.SDK.Synchronization;
-using TeamServer.Client.Data;
 using TeamServer.Client.Core;
 using TeamServer.Client.DataSynchronization;
 

@@ -7,7 +7,6 @@ using TeamServer.Data;
 using TeamServer.Utils;
 
 using TeamServer.Classes;
-using TeamServer.Data.DBSpecific;
 using TeamServer.Classes.Factory;
 
 

@@ -8,9 +8,7 @@ using TeamServer.Data;
 
 
 using TeamServer.Classes.Factory;
-using TeamServer.Data.DBSpecific;
 using TeamServer.DataAdapters;
-using TeamServer.Exceptions;
 
 namespace TeamServer.Client.DataSynchronization.SAdapters
 {

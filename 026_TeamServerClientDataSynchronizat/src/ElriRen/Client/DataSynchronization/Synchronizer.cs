@@ -12,19 +12,20 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 
-using ElriRen.Configuration;
-using ElriRen.Interfaces;
-using ElriRen.Classes;
-using ElriRen.Classes.Factory;
-using ElriRen.DataAdapters;
-using ElriRen.RemoteDataAdapters;
-using ElriRen.Utils;
-using ElriRen.Logger;
-using ElriRen.Utils.SystemMonitor;
-using ElriRen.Data;
-using nsClientCore = ElriRen.Client.Core;
+using TeamServer.Configuration;
+using TeamServer.Interfaces;
+using TeamServer.Classes;
+using TeamServer.Classes.Factory;
+using TeamServer.DataAdapters;
+using TeamServer.RemoteDataAdapters;
+using TeamServer.Utils;
+using TeamServer.Logger;
+using TeamServer.Utils.SystemMonitor;
+using TeamServer.Data;
+using nsClientCore = TeamServer.Client.Core;
+using ClassesID = TeamServer.Configuration.Class;
 
-namespace ElriRen.Client.DataSynchronization
+namespace TeamServer.Client.DataSynchronization
 {
 	/// <summary>
 	/// Class provide possibility to synchronize data between client and server
@@ -242,7 +243,7 @@ namespace ElriRen.Client.DataSynchronization
 		public bool StopSynchronization()
 		{
 			if ( TSSettingsEx.LogEnabled )
-				TSLogger.LogData( "ElriRen.Client.DataSynchronization.Synchronizer.Stop Synchronization", " -> synch stopped" );
+				TSLogger.LogData( "TeamServer.Client.DataSynchronization.Synchronizer.Stop Synchronization", " -> synch stopped" );
 
             if (bw.IsBusy)
 			{
@@ -275,11 +276,11 @@ namespace ElriRen.Client.DataSynchronization
                     bw.CancelAsync();
 				}
 				if ( TSSettingsEx.LogEnabled )
-					TSLogger.LogData( "ElriRen.Client.DataSynchronization.Synchronizer.Abort Synchronization", " -> synch aborted" );
+					TSLogger.LogData( "TeamServer.Client.DataSynchronization.Synchronizer.Abort Synchronization", " -> synch aborted" );
 			} 
 			catch ( Exception exception )
 			{
-				TSLogger.LogError( "ElriRen.Client.DataSynchronization.Synchronizer.Abort", exception );
+				TSLogger.LogError( "TeamServer.Client.DataSynchronization.Synchronizer.Abort", exception );
 			}
 		}
 		#endregion void Abort()
@@ -299,6 +300,8 @@ namespace ElriRen.Client.DataSynchronization
 
             Thread.CurrentThread.Priority = ThreadPriority.Normal;
             Thread.CurrentThread.Name = Functions.GetUniqueThreadName("Synchronizer_");
+            // The local database's connections take the user from this (pool) thread's slot.
+            SyncUpdater.AttachThreadToSession( currentUserID );
 			nextRootFolderID = 0;
 			startSynchEvent = false;
             
@@ -465,7 +468,7 @@ namespace ElriRen.Client.DataSynchronization
 				} 
 				catch ( Exception x )
 				{
-					LogError( x, "ElriRen.Client.DataSynchronization:Synchronizer:SynchronizeFailed event" );
+					LogError( x, "TeamServer.Client.DataSynchronization:Synchronizer:SynchronizeFailed event" );
 				}
 				e.Result = SynchronizationStateEnum.Failed;
 
@@ -479,10 +482,10 @@ namespace ElriRen.Client.DataSynchronization
 				} 
 				catch ( Exception x )
 				{
-					LogError( x, "ElriRen.Client.DataSynchronization:Synchronizer:SynchronizeFailed event" );
+					LogError( x, "TeamServer.Client.DataSynchronization:Synchronizer:SynchronizeFailed event" );
 				}
 				e.Result = SynchronizationStateEnum.Failed;
-				LogError( exception, "ElriRen.Client.DataSynchronization:Synchronizer:SynchronizeFailed event" );
+				LogError( exception, "TeamServer.Client.DataSynchronization:Synchronizer:SynchronizeFailed event" );
 			}
 
 			try
@@ -686,12 +689,30 @@ namespace ElriRen.Client.DataSynchronization
 			}
 			catch ( Exception exception )
 			{
-				LogError( exception, "ElriRen.Client.DataSynchronization::Synchronizer::SynchronizeRoot, userID = " 
+				LogError( exception, "TeamServer.Client.DataSynchronization::Synchronizer::SynchronizeRoot, userID = " 
 					+ userID.ToString() + "rootFolder = " + rootFolder.ToString() );
                 throw exception;
 			}
 		}
 		#endregion void SynchronizeRoot( Hashtable user, int userID, int rootFolderID )
+
+		#region void SynchronizePersonalData( DoWorkEventArgs e )
+		/// <summary>
+		/// Synchronizes the folder that holds the user's personal info (his person item,
+		/// tsUsers.PersonID), persons only; a user without personal info has nothing to synchronize.
+		/// </summary>
+		private void SynchronizePersonalData( DoWorkEventArgs e )
+		{
+			DataSet personalInfo = ((IUserAdapter)ClassFactory.GetLocalDataAdapter( Class.User )).GetPersonalInfo( currentUserID );
+			if ( personalInfo == null )
+			{
+				return;
+			}
+			int folderID = Convert.ToInt32( personalInfo.Tables[ TSCommon.cstrTableItems ].Rows[ 0 ][ TSCommon.cstrColumnParentID ] );
+			personalInfo.Dispose();
+			Synchronize( currentUserID, folderID, SynchronizationType.Personal, false, e );
+		}
+		#endregion void SynchronizePersonalData( DoWorkEventArgs e )
 
 
 		#region synchronize folder from client
@@ -982,7 +1003,7 @@ namespace ElriRen.Client.DataSynchronization
 							} 
 							catch ( Exception ex )
 							{
-          TSLogger.LogError( "ElriRen.Client.DataSynchronization::Synchronizer::TransferItem:Duplicate Name Synch;" + item.ItemID, ex );
+          TSLogger.LogError( "TeamServer.Client.DataSynchronization::Synchronizer::TransferItem:Duplicate Name Synch;" + item.ItemID, ex );
           return false;
 							}
       }//else - not identical
@@ -1019,10 +1040,10 @@ namespace ElriRen.Client.DataSynchronization
      catch ( Exception ex )
      {
       events.OnItemSynchFailed( item, ex );
-      TSLogger.LogError( "ElriRen.Client.DataSynchronization::Synchronizer::TransferItem; " + item.ItemID, ex );
+      TSLogger.LogError( "TeamServer.Client.DataSynchronization::Synchronizer::TransferItem; " + item.ItemID, ex );
      }
     }
-    TSLogger.LogError( "ElriRen.Client.DataSynchronization::Synchronizer::TransferItem;ItemSaveFailed " + item.ItemID, x );
+    TSLogger.LogError( "TeamServer.Client.DataSynchronization::Synchronizer::TransferItem;ItemSaveFailed " + item.ItemID, x );
     throw x;
    }
    // Permissions are stored only for folders coming from the server.
@@ -1784,7 +1805,7 @@ namespace ElriRen.Client.DataSynchronization
 					SyncUpdater.SetErrorMarker( item.ItemID, item.ParentID, null );
 					if ( exception1 is SynchronizationFatalException )
 						throw;
-					TSLogger.LogError( "ElriRen.Client.DataSynchronization::Synchronizer::TransferNewItem", exception1 );
+					TSLogger.LogError( "TeamServer.Client.DataSynchronization::Synchronizer::TransferNewItem", exception1 );
 					return false;
 				}
 			}
@@ -2693,7 +2714,7 @@ namespace ElriRen.Client.DataSynchronization
 					}
 					catch ( Exception exception )
 					{
-						TSLogger.LogError( "ElriRen.Client.DataSynchronization.Synchronizer.SynchronizeServerAdded", exception );
+						TSLogger.LogError( "TeamServer.Client.DataSynchronization.Synchronizer.SynchronizeServerAdded", exception );
 						foreach( int i1 in packetIDs )
 						{
 							SyncUpdater.SetErrorMarker( i1, parentID, null );

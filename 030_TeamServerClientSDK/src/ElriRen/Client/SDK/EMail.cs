@@ -1,6 +1,6 @@
 using System;
-using ElriRen.Classes;
-namespace ElriRen.Client.SDK
+using TeamServer.Classes;
+namespace TeamServer.Client.SDK
 {
 	/// <summary>
 	/// Wraps one entry of a TSMailAddress, picked by index; it holds no values of its own and reads

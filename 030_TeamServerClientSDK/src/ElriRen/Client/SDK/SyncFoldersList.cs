@@ -1,10 +1,10 @@
 using System;
-using ElriRen.Interfaces;
-using ElriRen.Classes;
-using ElriRen.Logger;
+using TeamServer.Interfaces;
+using TeamServer.Classes;
+using TeamServer.Logger;
 using DS = System.Data;
 
-namespace ElriRen.Client.SDK
+namespace TeamServer.Client.SDK
 {
 	internal class SyncFoldersList : ISynchronizable
 	{

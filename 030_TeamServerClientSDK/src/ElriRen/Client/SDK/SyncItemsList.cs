@@ -1,10 +1,10 @@
 using System;
-using ElriRen.Interfaces;
-using ElriRen.Classes;
-using ElriRen.Logger;
+using TeamServer.Interfaces;
+using TeamServer.Classes;
+using TeamServer.Logger;
 using DS = System.Data;
 
-namespace ElriRen.Client.SDK
+namespace TeamServer.Client.SDK
 {
 	internal class SyncItemsList : ISynchronizable
 	{
@@ -53,7 +53,7 @@ namespace ElriRen.Client.SDK
 			// An empty filter accepts everything without building a TSItem.
 			if (ParentList.Parent.ItemFilter.IsEmpty)
 				return true;
-			TSItem ni = new TSItem(new ElriRen.Classes.TSItem(item));
+			TSItem ni = new TSItem(new TeamServer.Classes.TSItem(item));
 			return ni.Matches(ParentList.Parent.ItemFilter);
 		}
 		#endregion

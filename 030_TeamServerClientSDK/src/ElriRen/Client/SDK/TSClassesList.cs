@@ -1,9 +1,9 @@
 using System;
-using ElriRen.Interfaces;
-using ElriRen.Client.DataSynchronization;
+using TeamServer.Interfaces;
+using TeamServer.Client.DataSynchronization;
 using DS = System.Data;
 
-namespace ElriRen.Client.SDK
+namespace TeamServer.Client.SDK
 {
 	public class TSClassesList : TSBaseList<TSClassInfo, TSClassInfo>
 	{

@@ -1,0 +1,150 @@
+using System;
+using System.Collections;
+using System.Data;
+using TeamServer.Classes;
+
+namespace TeamServer.Client.SDK
+{
+	/// <summary>
+	/// A user of the account: a wrapper over the generic user object (TeamServer.Classes.TSUser).
+	/// </summary>
+	public class TSUser : TSGenericObject
+	{
+		private TeamServer.Classes.TSUser genUser;
+		private TSPerson personalInfo;
+		private DataRow personRow;
+
+		protected override TeamServer.Classes.TSItem GenericObject
+		{
+			get { return genUser; }
+		}
+
+		internal TeamServer.Classes.TSUser GenericUser
+		{
+			get { return genUser; }
+		}
+
+		#region Constructors
+		/// <summary>
+		/// Reads the user with the given ID from the server.
+		/// </summary>
+		internal TSUser(int id)
+		{
+			genUser = new TeamServer.Classes.TSUser();
+			genUser.Read(id);
+		}
+
+		/// <summary>
+		/// A user over the rows the account's user list was read with; the person row may be null.
+		/// </summary>
+		internal TSUser(DataRow user, DataRow person)
+		{
+			genUser = new TeamServer.Classes.TSUser();
+			genUser.ImportData(user);
+			personRow = person;
+		}
+
+		/// <summary>
+		/// A user over his data already read (the generic user's ctor takes a parent ID it replaces).
+		/// </summary>
+		internal TSUser(DataSet ds)
+		{
+			genUser = new TeamServer.Classes.TSUser(0, ds);
+		}
+
+		private TSUser(TeamServer.Classes.TSUser user)
+		{
+			genUser = user;
+		}
+
+		/// <summary>
+		/// A new user with the given login, saved with Save.
+		/// </summary>
+		internal static TSUser Create(string login)
+		{
+			TeamServer.Classes.TSUser user = new TeamServer.Classes.TSUser();
+			user.New();
+			user.Login = login;
+			return new TSUser(user);
+		}
+		#endregion
+
+		#region Properties
+		public int ID
+		{
+			get { return genUser.ItemID; }
+		}
+
+		public string Login
+		{
+			get { return genUser.Login; }
+		}
+
+		/// <summary>
+		/// The user's default e-mail address: of the person row he was listed with, else of his
+		/// personal info.
+		/// </summary>
+		public string EMail
+		{
+			get
+			{
+				if (personRow != null)
+					return Convert.ToString(personRow["EAddress"]);
+				EMail mail = PersonalInfo.EMails.GetDefault();
+				return mail == null ? "" : mail.EMailAddress;
+			}
+		}
+
+		/// <summary>
+		/// The user's personal info (his person item).
+		/// </summary>
+		public TSPerson PersonalInfo
+		{
+			get
+			{
+				if (personalInfo == null)
+					personalInfo = new TSPerson(genUser.PersonInfo);
+				return personalInfo;
+			}
+		}
+		#endregion
+
+		/// <summary>
+		/// Saves the user; a new one is created with his personal info, and the account tells of it
+		/// with the groups he is in.
+		/// </summary>
+		public override void Save()
+		{
+			bool created = genUser.ItemID <= 0;
+			if (created)
+				personalInfo = PersonalInfo;
+			base.Save();
+			if (created)
+			{
+				ArrayList groups = new ArrayList();
+				foreach (DataRow row in genUser.GetGroups().Rows)
+					groups.Add(Convert.ToInt32(row["GroupID"]));
+				TSSession.CurrentSession.Administration.OnUserCreated(this, groups);
+			}
+		}
+
+		/// <summary>
+		/// Deletes the user; the account's lists drop him through the deleted event.
+		/// </summary>
+		public override void Delete()
+		{
+			base.Delete();
+			TSSession.CurrentSession.Administration.OnUserDeleted(this);
+		}
+
+		public static string GeneratePassword()
+		{
+			return TeamServer.Classes.TSUser.GeneratePassword();
+		}
+
+		public static string[] SendPassword(TSUser user)
+		{
+			return TeamServer.Classes.TSUser.SendPassword(user.ID);
+		}
+	}
+}

@@ -1,0 +1,170 @@
+using System;
+using System.Configuration;
+using System.Data;
+using TeamServer.Classes.Factory;
+using Configuration = TeamServer.Client.Core.Configuration;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using DBProvider;
+using TeamServer.Client.Core;
+using TeamServer.Client.SDK;
+using TeamServer.Configuration;
+using TeamServer.Data;
+using TeamServer.Interfaces;
+using Xunit;
+
+namespace SDK.Tests
+{
+    /// <summary>
+    /// The server stand-in on a free port with a fresh database (as tests/Server.Tests), and this process
+    /// as a client program with a local database: app.config's folders below Root (the database
+    /// templates of bin/DB in AdminDbPath), Remote.config, Classes.config and a Settings.config naming
+    /// the local database provider, then TSSession.Initialize as programs call it.
+    /// </summary>
+    public class SdkFixture : IDisposable
+    {
+        public const string Root = "/tmp/SDK.Tests";
+        readonly Process server;
+
+        public SdkFixture()
+        {
+            if (Directory.Exists(Root))
+                Directory.Delete(Root, true);
+            string bin = Path.GetDirectoryName(typeof(SdkFixture).Assembly.Location);
+            Directory.CreateDirectory(Path.Combine(Root, "DB"));
+            foreach (string file in Directory.GetFiles(Path.Combine(bin, "DB")))
+                File.Copy(file, Path.Combine(Root, "DB", Path.GetFileName(file)));
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+
+            TSCommon.ConfigDir = bin;
+            Configuration configuration = Configuration.Load();
+            configuration.Channels.RemoveAll(c => c.Protocol != "tcp");
+            configuration.Channels[0].Port = port;
+            TSCommon.ConfigDir = Root;
+            configuration.Save();
+            File.Copy(Path.Combine(bin, "Classes.config"), Path.Combine(Root, "Classes.config"));
+            File.WriteAllText(Path.Combine(Root, "Settings.config"), "<configuration><settings><DbProvider value=\"DBProvider\"/>"
+                + "<XmlSchemasPath value=\"" + Root + "/DataSets\"/><FilesPath value=\"" + Root + "/Files\"/></settings></configuration>");
+
+            server = Process.Start(new ProcessStartInfo("mono", "TeamServer.StandIn.exe -password secret -data " + Root + "/data -config " + Root + "/Remote.config")
+                { WorkingDirectory = bin, UseShellExecute = false, RedirectStandardOutput = true });
+            Assert.StartsWith("TeamServer stand-in ready", server.StandardOutput.ReadLine());
+
+            ConnectionStringSettings admin = TSSettingsEx.ConnectionSettings(TSSettingsEx.AdminConnectionName);
+            TSSettingsEx.AdminConnectionSettings = new ConnectionStringSettings(admin.Name, string.Format(admin.ConnectionString, Root + "/DB/TSMain.mdb"), admin.ProviderName);
+            LocalDBAccess.DefaultStoreID = "store";
+            TSSession.Initialize(Root);
+            TSSession.SetApplicationData(Guid.NewGuid(), "1.0");
+        }
+
+        public void Dispose()
+        {
+            TSSession.CloseSession();
+            server.Kill();
+            server.WaitForExit();
+            Directory.Delete(Root, true);
+        }
+    }
+
+    public class SDKTests : IClassFixture<SdkFixture>
+    {
+        static TSSession Connect()
+        {
+            TSSession session = TSSession.Connect("Administrator", "secret", ConnectionModeEnum.Online);
+            session.AttachThreadToSession();
+            return session;
+        }
+
+        [Fact]
+        public void AdministratorConnectsAndAWrongPasswordIsRefused()
+        {
+            Assert.Throws<AuthorizationException>(() => TSSession.Connect("Administrator", "wrong", ConnectionModeEnum.Online));
+            TSSession session = Connect();
+            Assert.Equal(ConnectionStateEnum.Online, session.ConnectionState);
+            Assert.Equal(100, session.CurrentUserID);
+            Assert.Equal("Administrator", session.CurrentUser.Login);
+        }
+
+        /// <summary>An item made on the server (by another client) through the remote adapter of its class.</summary>
+        static int ServerCreate(Class cls, int parentID, string name)
+        {
+            DataSet ds = ClassFactory.GetClassInfo(cls).DataSet;
+            DataRow item = ds.Tables["tsItems"].NewRow();
+            item["ItemID"] = -1; item["Revision"] = 1; item["ClassID"] = (int)cls; item["Name"] = name;
+            item["ParentID"] = parentID; item["OwnerID"] = 100; item["DateModified"] = DateTime.Now;
+            ds.Tables["tsItems"].Rows.Add(item);
+            if (cls == Class.Folder)
+            {
+                DataRow folder = ds.Tables["tsFolders"].NewRow();
+                folder["ItemID"] = -1; folder["Revision"] = 1; folder["SynchOn"] = true;
+                ds.Tables["tsFolders"].Rows.Add(folder);
+            }
+            IItemAdapter adapter = (IItemAdapter)ClassFactory.GetRemoteDataAdapter(cls);
+            return Convert.ToInt32(adapter.CreateItem(ds).Tables["tsItems"].Rows[0]["ItemID"]);
+        }
+
+        static object Local(string sql)
+        {
+            using (DBConnection conn = DBConnection.CreateConnection(TSSettingsEx.DbConnectionSettings))
+                return conn.CreateDBCommand(sql).ExecuteScalar();
+        }
+
+        /// <summary>One synchronisation, waited for through the session's synchronisation events.</summary>
+        static void SynchronizeOnce()
+        {
+            ManualResetEvent done = new ManualResetEvent(false);
+            Exception failure = null;
+            TeamServer.Client.SDK.Synchronization.SynchEvent complete = () => done.Set();
+            TeamServer.Client.SDK.Synchronization.SynchFailed failed = (id, e) => { failure = e; done.Set(); return false; };
+            TSSession.SynchronizationEvents.OnSynchronizationComplete += complete;
+            TSSession.SynchronizationEvents.OnSynchronizationFailed += failed;
+            SynchronizationManager.SynchronizeOnce();
+            // The synchroniser reports its end through this (UI) thread's messages, as in a program.
+            DateTime end = DateTime.Now.AddMinutes(2);
+            while (!done.WaitOne(100) && DateTime.Now < end)
+                System.Windows.Forms.Application.DoEvents();
+            bool finished = done.WaitOne(0);
+            TSSession.SynchronizationEvents.OnSynchronizationComplete -= complete;
+            TSSession.SynchronizationEvents.OnSynchronizationFailed -= failed;
+            Assert.True(finished);
+            Assert.Null(failure);
+        }
+
+        [Fact]
+        public void ServerChangesReachTheLocalDatabaseAndLocalChangesTheServer()
+        {
+            TSSession session = Connect();
+            Assert.Equal(502, session.RootFolder.PrivateFolderID);
+            int folderID = ServerCreate(Class.Folder, 502, "Projects");
+            int itemID = ServerCreate(Class.Item, folderID, "Plan");
+            SynchronizeOnce();
+            Assert.Equal("Projects", Local("SELECT Name FROM tsItems WHERE ItemID = " + folderID));
+            Assert.Equal("Plan", Local("SELECT Name FROM tsItems WHERE ItemID = " + itemID));
+
+            // The next synchronisation gives the folder the server's permissions; an item made in it
+            // through the SDK reaches the server with the one after.
+            SynchronizeOnce();
+            TSFolder folder = session.RootFolder.PrivateFolder.Folders.GetByID(folderID);
+            folder.Items.Add("Notes", (int)Class.Item).Item.Save();
+            SynchronizeOnce();
+            Assert.NotEqual(0, ((IItemAdapter)ClassFactory.GetRemoteDataAdapter(Class.Item)).Exists(folderID, "Notes", (int)Class.Item));
+        }
+
+        [Fact]
+        public void UserCreatedThroughAdministrationExistsOnTheServer()
+        {
+            TSSession session = Connect();
+            TSUser user = session.Administration.Users.Add("jane");
+            user.Save();
+            session.Administration.ResetPassword(user, "jane's", false);
+            Assert.True(user.ID >= 1000);
+            Assert.True(((IUserAdapter)ClassFactory.GetRemoteDataAdapter(Class.User)).IsUserExists("jane"));
+        }
+    }
+}
