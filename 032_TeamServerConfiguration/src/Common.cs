@@ -853,7 +853,10 @@ namespace TeamServer.Configuration
 		AccessPermit_ParentRead = ByParent | Read,
 		Private = FullAccess,
 		bindTSPermission = FullAccess,
-		tsDefAllPermissions = FullControl
+		tsDefAllPermissions = FullControl,
+		// Names that the Outlook items (029) use for the rights above
+		Add = Create,
+		FreeBusy = ViewFreeBusy
 	}
 
 	/// <summary>

@@ -16,6 +16,8 @@ namespace TeamServer.Logger
         Debug = 0x02,
         Data = 0x04,
         Performance = 0x08,
+        // The Outlook activity of the Outlook items (029)
+        OLActivity = 0x10,
         All = 0xFF
     }
 

@@ -11,7 +11,7 @@ namespace TeamServer.Client.OutlookItems
     public class Contact
     {
         #region public structures
-        public enum ContactType { user, group, contact, server_contact };
+        public enum ContactType { user, group, contact, server_contact, DomainMember = user, ExternalUser = server_contact };
         #endregion
 
         #region private data members

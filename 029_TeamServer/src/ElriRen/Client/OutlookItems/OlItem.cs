@@ -14,8 +14,6 @@ using TeamServer.Utils.SystemMonitor;
 using TeamServer.Logger;
 using TeamServer.Client.OutlookItems.OlData;
 using TeamServer.Client.SDK;
-using TeamServer.Client.DataAdapters;
-using TeamServer.Client.Data;
 using TeamServer.Configuration;
 using TeamServer.Classes.Factory;
 using TSClasses = TeamServer.Classes;

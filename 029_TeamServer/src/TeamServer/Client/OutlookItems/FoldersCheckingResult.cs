@@ -1,5 +1,3 @@
-using TeamServer.Client.Data;
-using Outshare.Providers.Common;
 using OutShare.OlItems.Common;
 using TeamServer.Client.SDK;
 

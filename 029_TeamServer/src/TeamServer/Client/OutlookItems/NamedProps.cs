@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.Serialization.Formatters.Binary;
-using TeamServer.Client.SDK.Enums;
 using TeamServer.Client.SDK;
 using TeamServer.Logger;
 using TeamServer.Client.OutlookItems.Synchronization;

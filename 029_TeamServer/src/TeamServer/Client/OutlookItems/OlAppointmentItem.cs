@@ -8,12 +8,11 @@ using TeamServer.Configuration;
 using TeamServer.Classes;
 using TeamServer.Classes.Factory;
 using TeamServer.Client.SDK;
-using TeamServer.Client.Data;
-using TeamServer.Client.DataAdapters;
 using TeamServer.Client.OutlookItems.OlData;
 
 using OutlookProvider;
 using Exception = System.Exception;
+using Application = System.Windows.Forms.Application;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Runtime.Serialization;
 using System.IO;
@@ -753,7 +752,7 @@ namespace TeamServer.Client.OutlookItems
         /// Creates OlItem from TSItem
         /// </summary>
         /// <param name="GenItem"></param>
-        protected internal OlAppointmentItem(TSItem GenItem)
+        protected internal OlAppointmentItem(TeamServer.Classes.TSItem GenItem)
             : base(GenItem)
         {
         }
@@ -1067,7 +1066,7 @@ namespace TeamServer.Client.OutlookItems
 
                 if (returnedItem == null)
                 {
-                    TSItem genItem = (TSItem)ClassFactory.CreateClass(OlAppointmentItem.classID);
+                    TeamServer.Classes.TSItem genItem = (TeamServer.Classes.TSItem)ClassFactory.CreateClass(OlAppointmentItem.classID);
                     genItem.New();
                     genItem.DataSet.Tables["tsItems"].Rows[0]["ItemID"] = row["ItemID"];
                     genItem.DataSet.Tables["tsItems"].Rows[0]["ParentID"] = parentID;
@@ -1209,7 +1208,7 @@ namespace TeamServer.Client.OutlookItems
             {
                 this.RecurrencePatternStr = NamedProps.GetAppointmentRecurrencePatternStr(appointment);
                 recurrencePattern = appointment.GetRecurrencePattern();
-                this.RecurrenceType = recurrencePattern.RecurrenceType;
+                this.RecurrenceType = (OutShare.OlItems.Common.OutlookRecurrenceType)recurrencePattern.RecurrenceType;
                 this.RecurrenceStartTime = recurrencePattern.PatternStartDate;
                 if (!recurrencePattern.NoEndDate)
                     this.RecurrenceEndTime = recurrencePattern.PatternEndDate;
@@ -1273,9 +1272,9 @@ namespace TeamServer.Client.OutlookItems
         {
             this.ItemType = OutlookItemType.opItemAppointment;
             this.Body = appointment.Body;
-            this.Importance = appointment.Importance;
+            this.Importance = (OutShare.OlItems.Common.OutlookImportance)appointment.Importance;
             this.Categories = GetCategories(appointment.Categories);
-            this.Sensitivity = appointment.Sensitivity;
+            this.Sensitivity = (OutShare.OlItems.Common.OutlookSensitivity)appointment.Sensitivity;
             this.Subject = appointment.Subject;
             this.SubjectPrefix = Convert.ToString(appointment.get_Fields(CDOConstants.PR_SUBJECT_PREFIX));
             this.UnRead = appointment.UnRead;
@@ -1310,13 +1309,13 @@ namespace TeamServer.Client.OutlookItems
 
             this.Duration = appointment.Duration;
             this.Location = appointment.Location;
-            this.MeetingStatus = appointment.MeetingStatus;
+            this.MeetingStatus = (OutShare.OlItems.Common.OutlookMeetingStatus)appointment.MeetingStatus;
             this.IsOnlineMeeting = appointment.IsOnlineMeeting;
             this.NetMeetingAutoStart = appointment.NetMeetingAutoStart;
             this.NetMeetingDocPathName = appointment.NetMeetingDocPathName;
             this.NetMeetingOrganizerAlias = appointment.NetMeetingOrganizerAlias;
             this.NetMeetingServer = appointment.NetMeetingServer;
-            this.NetMeetingType = appointment.NetMeetingType;
+            this.NetMeetingType = (OutShare.OlItems.Common.OutlookNetMeetingType)appointment.NetMeetingType;
             this.NetShowURL = appointment.NetShowURL;
             this.ReminderSet = appointment.ReminderSet;
             this.ReminderMinutesBeforeStart = appointment.ReminderMinutesBeforeStart;
@@ -1362,11 +1361,11 @@ namespace TeamServer.Client.OutlookItems
             this.ResourcesDisplay = resDisp;
 
             this.ResponseRequested = appointment.ResponseRequested;
-            this.ResponseStatus = appointment.ResponseStatus;
-            this.RecurrenceState = appointment.RecurrenceState;            
+            this.ResponseStatus = (OutShare.OlItems.Common.OutlookResponseStatus)appointment.ResponseStatus;
+            this.RecurrenceState = (OutShare.OlItems.Common.OutlookRecurrenceState)appointment.RecurrenceState;            
             this.ReplyTime = appointment.ReplyTime == OlItem.OutlookWrongDate ? DateTime.MaxValue.Date :
                 OlItem.GetDateTimeWithoutMillisecs(appointment.ReplyTime) ;
-            this.BusyStatus = appointment.BusyStatus;
+            this.BusyStatus = (OutShare.OlItems.Common.OutlookBusyStatus)appointment.BusyStatus;
 
 
             this.IsBirthday = false;
@@ -1491,7 +1490,7 @@ namespace TeamServer.Client.OutlookItems
 
                 att.SaveAsFile(sFilePath);
 
-                TSAttachment tsAtt = this.Attachments.Add(sFilePath);
+                TeamServer.Client.SDK.TSAttachment tsAtt = this.Attachments.Add(sFilePath);
                 tsAtt.CustomInfo = att.Position + ";" + (int)att.Type +
                     ";" + exceptionNr;
             }
@@ -1926,20 +1925,20 @@ namespace TeamServer.Client.OutlookItems
 
                             if (this.CustomFields[OlItem.PropsChanged] == true.ToString())
                             {
-                                olItem.Importance = this.Importance;
+                                olItem.Importance = (MOM.OlImportance)this.Importance;
                                 olItem.Categories = this.GetOlCategories();
-                                olItem.Sensitivity = this.Sensitivity;
+                                olItem.Sensitivity = (MOM.OlSensitivity)this.Sensitivity;
 
                                 #region props
 
                                 olItem.Location = this.Location;
-                                olItem.MeetingStatus = this.MeetingStatus;
+                                olItem.MeetingStatus = (MOM.OlMeetingStatus)this.MeetingStatus;
                                 olItem.IsOnlineMeeting = this.IsOnlineMeeting;
                                 olItem.NetMeetingAutoStart = this.NetMeetingAutoStart;
                                 olItem.NetMeetingDocPathName = this.NetMeetingDocPathName;
                                 olItem.NetMeetingOrganizerAlias = this.NetMeetingOrganizerAlias;
                                 olItem.NetMeetingServer = this.NetMeetingServer;
-                                olItem.NetMeetingType = this.NetMeetingType;
+                                olItem.NetMeetingType = (MOM.OlNetMeetingType)this.NetMeetingType;
                                 olItem.NetShowURL = this.NetShowURL;
                                 olItem.ReminderSet = this.ReminderSet;
                                 olItem.ReminderMinutesBeforeStart = this.ReminderMinutesBeforeStart;
@@ -1947,7 +1946,7 @@ namespace TeamServer.Client.OutlookItems
                                 olItem.ResponseRequested = this.ResponseRequested;
                                 olItem.ReplyTime = (this.ReplyTime.Date == DateTime.MaxValue.Date) ?
                                     OlItem.OutlookWrongDate : this.ReplyTime;
-                                olItem.BusyStatus = this.BusyStatus;
+                                olItem.BusyStatus = (MOM.OlBusyStatus)this.BusyStatus;
 								
 
 								

@@ -11,15 +11,12 @@ using Exception = System.Exception;
 using Microsoft.Win32;
 
 using TeamServer.Configuration;
-using TeamServer.Factory;
 using TeamServer.Classes;
 using TeamServer.Classes.Factory;
 using TeamServer.Logger;
 using TeamServer.Utils;
 using TeamServer.Utils.SystemMonitor;
 
-using TeamServer.Client.Data;
-using TeamServer.Client.DataAdapters;
 using TeamServer.Client.SDK;
 using TeamServer.Client.OutlookItems.OlData;
 using TeamServer.Client.OutlookItems.Properties;
@@ -684,7 +681,7 @@ namespace TeamServer.Client.OutlookItems
             InitializeProperties();
         }
 
-        protected internal OlContactItem(TSItem genItem) : base(genItem)
+        protected internal OlContactItem(TeamServer.Classes.TSItem genItem) : base(genItem)
         {
             InitializeProperties();
         }
@@ -754,13 +751,13 @@ namespace TeamServer.Client.OutlookItems
             }
             this.ItemType = OutlookItemType.Contact;
             this.Body = outlookContactItem.Body;
-            this.Importance = outlookContactItem.Importance;
+            this.Importance = (OutShare.OlItems.Common.OutlookImportance)outlookContactItem.Importance;
             this.Categories = this.GetCategories(outlookContactItem.Categories);
-            this.Sensitivity = outlookContactItem.Sensitivity;
+            this.Sensitivity = (OutShare.OlItems.Common.OutlookSensitivity)outlookContactItem.Sensitivity;
             this.Subject = outlookContactItem.Subject;
             // The subject prefix is read by raw property tag, because it is taken from the Fields
             // collection rather than from a typed member.
-            this.SubjectPrefix = Convert.ToString(outlookContactItem.Fields[CDOConstants.PR_SUBJECT_PREFIX]);
+            this.SubjectPrefix = Convert.ToString(outlookContactItem.get_Fields(CDOConstants.PR_SUBJECT_PREFIX));
             this.UnRead = outlookContactItem.UnRead;
             this.OlItemSize = outlookContactItem.Size;
             // Attachments are collected relative to the parent folder, because the folder's synch
@@ -837,13 +834,13 @@ namespace TeamServer.Client.OutlookItems
             this.MailingAddressCountry = outlookContactItem.MailingAddressCountry;
             this.MailingAddress = outlookContactItem.MailingAddress;
 
-            this.FlagIcon = (OutlookFlagIcon)Convert.ToInt32(outlookContactItem.Fields[CDOConstants.PR_FLAG_ICON]);
-            this.FlagStatus = (OutlookFlagStatus)Convert.ToInt32(outlookContactItem.Fields[CDOConstants.PR_FLAG_STATUS]);
+            this.FlagIcon = (OutlookFlagIcon)Convert.ToInt32(outlookContactItem.get_Fields(CDOConstants.PR_FLAG_ICON));
+            this.FlagStatus = (OutlookFlagStatus)Convert.ToInt32(outlookContactItem.get_Fields(CDOConstants.PR_FLAG_STATUS));
             this.FlagDueBy = NamedProps.GetContactFlagDueBy(outlookContactItem);
             this.FlagRequest = NamedProps.GetContactFlagRequest(outlookContactItem);
 
             //---
-            object fld = outlookContactItem.Fields[CDOConstants.PR_FLAG_COMPLETE_TIME];
+            object fld = outlookContactItem.get_Fields(CDOConstants.PR_FLAG_COMPLETE_TIME);
             // A missing PR_FLAG_COMPLETE_TIME is treated like the mail client's empty-date value.
             // Both are stored as DateTime.MaxValue.Date. Any other value is shifted by UTCDiff
             // hours and truncated to whole seconds, so with UTCDiff = 2 a stored 10:00:00.500
@@ -1165,9 +1162,9 @@ namespace TeamServer.Client.OutlookItems
                         // attachments are touched.
                         if (this.CustomFields[OlItem.PropsChanged] == true.ToString())
                         {
-                            outlookContactItem.Importance = this.Importance;
+                            outlookContactItem.Importance = (OutlookProvider.OlImportance)this.Importance;
                             outlookContactItem.Categories = this.GetOlCategories();
-                            outlookContactItem.Sensitivity = this.Sensitivity;
+                            outlookContactItem.Sensitivity = (OutlookProvider.OlSensitivity)this.Sensitivity;
 
                             //---
                             if (outlookContactItem.Title != this.Title)
@@ -1263,17 +1260,17 @@ namespace TeamServer.Client.OutlookItems
 
                             // Flag icon and status go through raw property tags as integers,
                             // mirroring how SetProperties reads them.
-                            outlookContactItem.Fields[CDOConstants.PR_FLAG_ICON] = (int)this.FlagIcon;
-                            outlookContactItem.Fields[CDOConstants.PR_FLAG_STATUS] = (int)this.FlagStatus;
+                            outlookContactItem.set_Fields(CDOConstants.PR_FLAG_ICON, (int)this.FlagIcon);
+                            outlookContactItem.set_Fields(CDOConstants.PR_FLAG_STATUS, (int)this.FlagStatus);
                             NamedProps.SetContactFlagDueBy(outlookContactItem, this.FlagDueBy);
                             NamedProps.SetContactFlagRequest(outlookContactItem, this.FlagRequest);
                             // This is the inverse of the mapping in SetProperties. MaxValue's date
                             // turns back into the empty-date value, and any other time is shifted
                             // back by -UTCDiff hours. Both sides must change together or flag
                             // times drift on every round trip.
-                            outlookContactItem.Fields[CDOConstants.PR_FLAG_COMPLETE_TIME] = 
+                            outlookContactItem.set_Fields(CDOConstants.PR_FLAG_COMPLETE_TIME, 
                                 (this.FlagCompleteTime.Date == DateTime.MaxValue.Date) ? OlItem.OutlookWrongDate
-                                : this.FlagCompleteTime.AddHours(-OlItem.UTCDiff);
+                                : this.FlagCompleteTime.AddHours(-OlItem.UTCDiff));
                             outlookContactItem.BusinessHomePage = this.BusinessHomePage;
                             outlookContactItem.OfficeLocation = this.OfficeLocation;
                             outlookContactItem.Profession = this.Profession;

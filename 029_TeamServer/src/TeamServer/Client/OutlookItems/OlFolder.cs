@@ -585,7 +585,7 @@ namespace TeamServer.Client.OutlookItems
             }
             for (int i = 0; i < pOwners.userGroups.Count; i++)
             {
-                TSUserGroup ug = pOwners.userGroups[i]; 
+                TeamServer.Client.SDK.TSUserGroup ug = pOwners.userGroups[i]; 
                 Contact ou = new Contact(ug.Parent, ug); 
                 ou.Permissions = (TSPermissions)pOwners.userGroupsAccessMasks[i];
                 ou.DenyPermissions = (TSPermissions)pOwners.userGroupsDenyMasks[i];
@@ -635,7 +635,7 @@ namespace TeamServer.Client.OutlookItems
         /// Initialize object being already read from database
         /// </summary>
         /// <param name="tsFolder"></param>
-        public OlFolder(TSItem tsFolder)
+        public OlFolder(TeamServer.Classes.TSItem tsFolder)
             : base(tsFolder)
         {
             InitializeProperties();
@@ -676,7 +676,7 @@ namespace TeamServer.Client.OutlookItems
         /// </summary>
         /// <param name="tsFolder"></param>
         /// <param name="parent"></param>
-        public OlFolder(TSItem tsFolder, OlFolder parent)
+        public OlFolder(TeamServer.Classes.TSItem tsFolder, OlFolder parent)
             : this(tsFolder)
         {}
 
@@ -2044,7 +2044,7 @@ namespace TeamServer.Client.OutlookItems
                 int parentType = OlFolder.GetFolderType(childFolder);
                 if (parentType != -1)
                 {
-                    subFolders.Add(childFolder.Name, childFolder.FolderType);
+                    subFolders.Add(childFolder.Name, ConvertFolderType(childFolder.FolderType));
                     olAdapter.SetEntryIDAndStoreID(childFolder.ID, subFolder.EntryID, subFolder.StoreID);
                 }
             }
@@ -2053,7 +2053,7 @@ namespace TeamServer.Client.OutlookItems
                 try
                 {
                     if ((LoggerSettingsClass.LoggerSettings.Details &
-                            (LogDetailLevels.OLActivity)) != 0)
+                            (LogDetailsEnum.OLActivity)) != 0)
                         TSLogger.Logger.Log(System.DateTime.Now.ToString() + ";" +
                             "TeamServer.Client.OutlookItems::OlFolder::AddFolder;" +
                             ex.ToString());

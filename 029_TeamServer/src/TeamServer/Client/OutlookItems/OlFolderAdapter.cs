@@ -4,15 +4,11 @@ using System.Data;
 
 using TeamServer.Logger;
 using TeamServer.Data;
-using TeamServer.SystemMonitor;
 using TeamServer.DataAdapters;
 using TeamServer.Interfaces;
 using TeamServer.Classes.Factory;
 using TeamServer.Configuration;
 using TeamServer.Client.SDK;
-using TeamServer.Client.Data;
-using TeamServer.Client.SynchManager;
-using TeamServer.Client.OlSharingMonitor;
 
 namespace TeamServer.Client.OutlookItems
 {
@@ -24,6 +20,20 @@ namespace TeamServer.Client.OutlookItems
 	/// </summary>
 	public class OlFolderAdapter:OlItemAdapter
 	{
+		/// <summary>
+		/// The fixed folders of the local database named here (root 1, duplicates 504, conflicts 505 as
+		/// the seed makes them), the folder type of a folder without an Outlook type, and the class
+		/// kinds ContainerAdapter.GetChildItems takes (0 items, 1 containers, else all).
+		/// </summary>
+		private static class Folder
+		{
+			public enum ClassType { ItemClass = 0, ContainerClass = 1, GeneralClass = 2 }
+			public const DefaultIDs RootFolder = DefaultIDs.RootFolder;
+			public const int DuplicateItemsFolder = 504;
+			public const int ConflictItemsFolder = 505;
+			public const int GeneralFolder = (int)OutShare.OlItems.Common.OlFolderType.OlFolderNotDefined;
+		}
+
 		private const string sql_synchronizable = 
 			"SELECT COUNT(*) FROM tsFolders WHERE OlEntryID = ? AND SynchOn = ?";
 

@@ -14,6 +14,7 @@ using TeamServer.Configuration;
 using TeamServer.Classes.Factory;
 
 using OutShare.OlItems.Common;
+using Common = OutShare.OlItems.Common;
 
 namespace TeamServer.Client.OutlookItems
 {
@@ -96,7 +97,7 @@ namespace TeamServer.Client.OutlookItems
             {
                 if (updatedItemsTrigger == null)
                 {
-                    updatedItemsTrigger = new UpdatedItemsTrigger(Classes.Item, null);
+                    updatedItemsTrigger = new UpdatedItemsTrigger((int)Class.Item, null);
                 }
                 // The trigger is also rebound on every access so that it writes through whatever
                 // connection this adapter holds at that moment.
@@ -508,7 +509,7 @@ namespace TeamServer.Client.OutlookItems
                 // still return true without being queued.
                 if (owner == TSSession.CurrentSession.CurrentUserID)
                 {
-                    UpdatedItemsTrigger.SetUpdated(itemID, parentID, TeamServer.Classes.DataAction.New);
+                    UpdatedItemsTrigger.SetUpdated(itemID, parentID, (int)UpdatedItemStatus.New);
                 }
                 return true;
             }
@@ -546,7 +547,7 @@ namespace TeamServer.Client.OutlookItems
                 // return true and are left for the caller.
                 if (owner == TSSession.CurrentSession.CurrentUserID)
                 {
-                    UpdatedItemsTrigger.SetUpdated(itemID, parentID, TeamServer.Classes.DataAction.Delete);
+                    UpdatedItemsTrigger.SetUpdated(itemID, parentID, (int)UpdatedItemStatus.Deleted);
                 }
                 return true;
             }
@@ -573,7 +574,7 @@ namespace TeamServer.Client.OutlookItems
                 owner = GetItemOwner(itemID);
                 if (owner == TSSession.CurrentSession.CurrentUserID)
                 {
-                    UpdatedItemsTrigger.SetUpdated(itemID, parentID, TeamServer.Classes.DataAction.Delete);
+                    UpdatedItemsTrigger.SetUpdated(itemID, parentID, (int)UpdatedItemStatus.Deleted);
                 }
                 return true;
             }

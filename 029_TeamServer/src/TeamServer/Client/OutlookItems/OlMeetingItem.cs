@@ -333,7 +333,7 @@ namespace TeamServer.Client.OutlookItems
 
 		protected internal OlMeetingItem(TSItemHeader header, int revision) : base(header, revision) { }
 
-		protected internal OlMeetingItem(TSItem GenItem) : base(GenItem) { }
+		protected internal OlMeetingItem(TeamServer.Classes.TSItem GenItem) : base(GenItem) { }
 
 		protected internal OlMeetingItem(string name, int classID, TSItemHeader header) : base(name, classID, header) { }
 
@@ -398,9 +398,9 @@ namespace TeamServer.Client.OutlookItems
 			ItemType = OlItem.GetItemType(olMeetingItem.Class);
 			
 			Body = olMeetingItem.Body;
-			Importance = olMeetingItem.Importance;
+			Importance = (OutShare.OlItems.Common.OutlookImportance)olMeetingItem.Importance;
 			Categories = GetCategories(olMeetingItem.Categories);
-			Sensitivity = olMeetingItem.Sensitivity;
+			Sensitivity = (OutShare.OlItems.Common.OutlookSensitivity)olMeetingItem.Sensitivity;
 			Subject = olMeetingItem.Subject;
 			SubjectPrefix = Convert.ToString(olMeetingItem.get_Fields(CDOConstants.PR_SUBJECT_PREFIX));
 			UnRead = olMeetingItem.UnRead;
@@ -429,9 +429,9 @@ namespace TeamServer.Client.OutlookItems
 			ReminderTime = (olMeetingItem.ReminderTime == OutlookWrongDate) ? DateTime.MaxValue.Date : olMeetingItem.ReminderTime;
 			FlagDueBy = (olMeetingItem.FlagDueBy == OutlookWrongDate) ? DateTime.MaxValue.Date : olMeetingItem.FlagDueBy;
 			FlagRequest = olMeetingItem.FlagRequest;
-			FlagStatus = olMeetingItem.FlagStatus;
+			FlagStatus = (OutShare.OlItems.Common.OutlookFlagStatus)olMeetingItem.FlagStatus;
 			// Before Outlook version 11 the icon is always stored as olNoFlagIcon.
-			FlagIcon = (OdSession.Instance.OutlookVersion < 11) ? OutlookFlagIcon.olNoFlagIcon : olMeetingItem.FlagIcon;
+			FlagIcon = (OdSession.Instance.OutlookVersion < 11) ? OutlookFlagIcon.olNoFlagIcon : (OutShare.OlItems.Common.OutlookFlagIcon)olMeetingItem.FlagIcon;
 
 			ReceivedTime = (olMeetingItem.ReceivedTime == OutlookWrongDate) ? DateTime.MaxValue.Date : GetDateTimeWithoutMillisecs(olMeetingItem.ReceivedTime);
 			SenderName = olMeetingItem.SenderName;
@@ -561,7 +561,7 @@ namespace TeamServer.Client.OutlookItems
 					parentEntryID = OdSession.Instance.DeletedItemsEntryID;
 					parentStoreID = OdSession.Instance.DefaultStoreID;
 				}
-				else OlFolderAdapter.GetEntryIDAndStoreID(parentID, out parentEntryID, out parentStoreID);
+				else OlFolderAdapter.GetEntryIDAndStoreID(parentID, ref parentEntryID, ref parentStoreID);
 				// Each Outlook call is followed by a configured pause and a DoEvents call, which
 				// processes pending Windows messages. The same pair recurs throughout this class.
 				System.Threading.Thread.Sleep(TSSystemTimeMonitor.Delay);
@@ -728,9 +728,9 @@ namespace TeamServer.Client.OutlookItems
 
 						if (this.CustomFields[OlItem.PropsChanged] == true.ToString())
 						{
-							olMeetingItem.Importance = Importance;
+							olMeetingItem.Importance = (OutlookProvider.OlImportance)Importance;
 							olMeetingItem.Categories = GetOlCategories();
-							olMeetingItem.Sensitivity = Sensitivity;
+							olMeetingItem.Sensitivity = (OutlookProvider.OlSensitivity)Sensitivity;
 
 							olMeetingItem.ReminderSet = ReminderSet;
 							// This reverses the mapping in SetProperties: DateTime.MaxValue.Date
@@ -738,12 +738,12 @@ namespace TeamServer.Client.OutlookItems
 							olMeetingItem.ReminderTime = (ReminderTime.Date == DateTime.MaxValue.Date) ? OlItem.OutlookWrongDate : ReminderTime;
 							olMeetingItem.FlagDueBy = (FlagDueBy.Date == DateTime.MaxValue.Date) ? OlItem.OutlookWrongDate : FlagDueBy;
 							olMeetingItem.FlagRequest = FlagRequest;
-							olMeetingItem.FlagStatus = FlagStatus;
+							olMeetingItem.FlagStatus = (OutlookProvider.OlFlagStatus)FlagStatus;
 							// This mirrors SetProperties. FlagIcon is only read or written when
 							// OutlookVersion is at least 11.
 							if (OdSession.Instance.OutlookVersion > 10)
 							{
-								olMeetingItem.FlagIcon = FlagIcon;
+								olMeetingItem.FlagIcon = (OutlookProvider.OlFlagIcon)FlagIcon;
 							}
 
 							System.Threading.Thread.Sleep(TSSystemTimeMonitor.Delay);
@@ -1045,7 +1045,7 @@ namespace TeamServer.Client.OutlookItems
 					catch { }
 				}
 
-				OlFolderAdapter.GetEntryIDAndStoreID(Parent.ID, out folderEntryID, out folderStoreID);
+				OlFolderAdapter.GetEntryIDAndStoreID(Parent.ID, ref folderEntryID, ref folderStoreID);
 				System.Threading.Thread.Sleep(TSSystemTimeMonitor.Delay);
 				System.Windows.Forms.Application.DoEvents();
 

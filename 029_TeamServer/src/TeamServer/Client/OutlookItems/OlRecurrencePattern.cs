@@ -180,7 +180,7 @@ namespace TeamServer.Client.OutlookItems
             timeZoneDiff = (int)(DateTime.Now.ToUniversalTime() - DateTime.Now).TotalHours;
 
 			dayOfMonth = rp.DayOfMonth;
-			dayOfWeekMask = rp.DayOfWeekMask;
+			dayOfWeekMask = (OutShare.OlItems.Common.OutlookDaysOfWeek)rp.DayOfWeekMask;
 			duration = rp.Duration;
 			EndTime = (rp.EndTime.Date != OlItem.OutlookWrongDate) ? rp.EndTime : OlItem.OutlookWrongDate;
 			instance = rp.Instance;
@@ -190,7 +190,7 @@ namespace TeamServer.Client.OutlookItems
 			occurrences = rp.Occurrences;
             PatternEndDate = (rp.PatternEndDate != OlItem.OutlookWrongDate) ? rp.PatternEndDate : OlItem.OutlookWrongDate;
             PatternStartDate = (rp.PatternStartDate != OlItem.OutlookWrongDate) ? rp.PatternStartDate : OlItem.OutlookWrongDate;
-			recurrenceType = rp.RecurrenceType;
+			recurrenceType = (OutShare.OlItems.Common.OutlookRecurrenceType)rp.RecurrenceType;
             StartTime = (rp.StartTime != OlItem.OutlookWrongDate) ? rp.StartTime : OlItem.OutlookWrongDate;
 
             Exceptions excs = rp.Exceptions;
@@ -243,7 +243,7 @@ namespace TeamServer.Client.OutlookItems
         {
             try
             {
-                rp.RecurrenceType = RecurrenceType;
+                rp.RecurrenceType = (OutlookProvider.OlRecurrenceType)RecurrenceType;
             }
             catch (Exception ex)
             {
@@ -291,7 +291,7 @@ namespace TeamServer.Client.OutlookItems
                     (RecurrenceType == OutlookRecurrenceType.olWeekly) ||
                     (RecurrenceType == OutlookRecurrenceType.olYearNth))
                 {
-                    rp.DayOfWeekMask = DayOfWeekMask;
+                    rp.DayOfWeekMask = (OutlookProvider.OlDaysOfWeek)DayOfWeekMask;
                 }
             }
             catch (Exception ex)
@@ -362,7 +362,7 @@ namespace TeamServer.Client.OutlookItems
 
             try
             {
-                rp.RecurrenceType = RecurrenceType;
+                rp.RecurrenceType = (OutlookProvider.OlRecurrenceType)RecurrenceType;
             }
             catch (Exception ex)
             {

@@ -1218,7 +1218,7 @@ namespace TeamServer.Client.OutlookItems
                   olItem.Dispose();
                   olItem = null;
                 }
-                olItem = (OlItem)TSItem.GetItem(errorItemID);
+                olItem = (OlItem)TeamServer.Client.SDK.TSItem.GetItem(errorItemID);
                 if (olItem != null)
                 {
                   if (olItem.CreateInOutlook())

@@ -8,7 +8,6 @@ using OutlookProvider;
 using Exception = System.Exception;
 using TeamServer.Classes;
 using TeamServer.Classes.Factory;
-using TeamServer.Client.Data;
 using TeamServer.Client.SDK;
 using TeamServer.Configuration;
 using TeamServer.Data;
@@ -384,7 +383,7 @@ namespace TeamServer.Client.OutlookItems
                 // here on its ItemID is used as the folder ID.
                 if (folder.ID != folderID)
                 {
-                    folderID = ((TSItem)folder.genFolder).ItemID;
+                    folderID = ((TeamServer.Classes.TSItem)folder.genFolder).ItemID;
                     this.CurrentResendFolderID = folderID;
                 }
                 CanSleep();

@@ -7,7 +7,6 @@ using System.Runtime.Serialization.Formatters.Binary;
 
 using TeamServer.Configuration;
 using TeamServer.Client.SDK;
-using TeamServer.Client.Data;
 using TeamServer.Client.OutlookItems.Properties;
 using TeamServer.Client.OutlookItems.OlData;
 using TeamServer.Classes;
@@ -192,7 +191,7 @@ namespace TeamServer.Client.OutlookItems
         protected internal OlTaskItem(int itemID, int revision, int classID) : base(itemID, revision, classID) { }
         protected internal OlTaskItem(TSItemHeader header) : base(header) { }
         protected internal OlTaskItem(TSItemHeader header, int revision) : base(header, revision) { }
-        protected internal OlTaskItem(TSItem GenItem) : base(GenItem) { }
+        protected internal OlTaskItem(TeamServer.Classes.TSItem GenItem) : base(GenItem) { }
         protected internal OlTaskItem(string name, int classID, TSItemHeader header) : base(name, classID, header) { }
         protected internal OlTaskItem(string name, int classID, int parentID) : base(name, classID, parentID) { }
 
@@ -239,9 +238,9 @@ namespace TeamServer.Client.OutlookItems
             try { Body = olItem.Body; }
             catch (Exception) { }
 
-            Importance = olItem.Importance;
+            Importance = (OutShare.OlItems.Common.OutlookImportance)olItem.Importance;
             Categories = GetCategories(olItem.Categories);
-            Sensitivity = olItem.Sensitivity;
+            Sensitivity = (OutShare.OlItems.Common.OutlookSensitivity)olItem.Sensitivity;
             Subject = olItem.Subject;
             SubjectPrefix = Convert.ToString(olItem.get_Fields(CDOConstants.PR_SUBJECT_PREFIX));
             UnRead = olItem.UnRead;
@@ -263,10 +262,10 @@ namespace TeamServer.Client.OutlookItems
             ActualWork = olItem.ActualWork;
             Companies = olItem.Companies;
             Mileage = olItem.Mileage;
-            DelegationState = olItem.DelegationState;
-            Ownership = olItem.Ownership;
-            ResponseState = olItem.ResponseState;
-            Status = olItem.Status;
+            DelegationState = (OutShare.OlItems.Common.OutlookTaskDelegationState)olItem.DelegationState;
+            Ownership = (OutShare.OlItems.Common.OutlookTaskOwnership)olItem.Ownership;
+            ResponseState = (OutShare.OlItems.Common.OutlookTaskResponse)olItem.ResponseState;
+            Status = (OutShare.OlItems.Common.OutlookTaskStatus)olItem.Status;
             StatusOnCompletionRecipients = olItem.StatusOnCompletionRecipients;
             StatusUpdateRecipients = olItem.StatusUpdateRecipients;
             Delegator = olItem.Delegator;
@@ -545,9 +544,9 @@ namespace TeamServer.Client.OutlookItems
 
                         if (CustomFields[OlItem.PropsChanged] == true.ToString())
                         {
-                            olItem.Importance = Importance;
+                            olItem.Importance = (OutlookProvider.OlImportance)Importance;
                             olItem.Categories = GetOlCategories();
-                            olItem.Sensitivity = Sensitivity;
+                            olItem.Sensitivity = (OutlookProvider.OlSensitivity)Sensitivity;
                             olItem.Complete = Complete;
                             olItem.PercentComplete = PercentComplete;
                             olItem.StartDate = (StartDate.Date == DateTime.MaxValue.Date) ? OlItem.OutlookWrongDate.Date : StartDate;
@@ -559,7 +558,7 @@ namespace TeamServer.Client.OutlookItems
                             olItem.ActualWork = ActualWork;
                             olItem.Companies = Companies;
                             olItem.Mileage = Mileage;
-                            olItem.Status = Status;
+                            olItem.Status = (OutlookProvider.OlTaskStatus)Status;
                             olItem.StatusOnCompletionRecipients = StatusOnCompletionRecipients;
                             olItem.StatusUpdateRecipients = StatusUpdateRecipients;
                             olItem.Owner = TaskOwner;

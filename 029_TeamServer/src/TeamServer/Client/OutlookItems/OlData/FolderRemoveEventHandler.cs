@@ -1,6 +1,3 @@
-using TeamServer.Classes.Events;
-using TeamServer.Classes.Enumerators;
-using TeamServer.Classes.Data;
 
 namespace TeamServer.Client.OutlookItems.OlData
 {

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using TeamServer.Client.SDK.Sharing;
-using TeamServer.Client.Interfaces;
 using OutShare.OlItems.Common.OlFilters.Sharing;
 using OutShare.OlItems.Common;
 

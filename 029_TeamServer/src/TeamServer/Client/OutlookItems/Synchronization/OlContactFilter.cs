@@ -3,11 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 
-using TeamServer.Client.SDK.Synchronization;
-using TeamServer.Client.SDK.Sharing;
 using OutShare.OlItems.Common;
-using TeamServer.Client.SDK.Interfaces;
-using TeamServer.Client.SDK.Synchronization.Interfaces;
 
 namespace TeamServer.Client.OutlookItems.Synchronization
 {
