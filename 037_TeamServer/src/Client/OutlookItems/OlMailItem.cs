@@ -594,7 +594,7 @@ namespace TeamServer.Client.OutlookItems
                 // exception. It logs only when the Messagess detail flag is set.
                 try
                 {
-                    if ((LoggerSettingsClass.LoggerSettings.Details & DetailedSettings.Messagess) != 0)
+                    if ((LoggerSettingsClass.LoggerSettings.Details & LogDetailsEnum.Debug) != 0)
                         TSLogger.Logger.Log(DateTime.Now.ToString() + ";TeamServer.Client.OutlookItems::OlMailItem::Save;" + this.Name + ";" + exc.ToString());
                 }
                 catch { }
