@@ -8,5 +8,10 @@ namespace OutlookProvider
         {
             momLink = (MOM.Link)obj;
         }
+
+        public string Name
+        {
+            get { return momLink.Name; }
+        }
     }
 }

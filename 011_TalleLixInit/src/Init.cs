@@ -6,7 +6,7 @@ using System.Runtime.InteropServices;
 using TeamServer.Interfaces;
 using TeamServer.Client.SDK;
 using TeamServer.Client.OutlookItems;
-using TeamServer.Client.Data;
+using TSFolder = TeamServer.Classes.TSFolder;
 using TeamServer.Data;
 using TeamServer.Classes;
 using TeamServer.Classes.Factory;

@@ -285,6 +285,7 @@ namespace TeamServer.Classes
 					attachmentFileAdapter = ClassFactory.GetDataAdapter(Class.File) as IFileAdapter;
 				return attachmentFileAdapter;
 			}
+			set { attachmentFileAdapter = value; }
 		}
 
 		[Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]

@@ -96,6 +96,33 @@ namespace TeamServer.Client.SDK
 		}
 
 		/// <summary>
+		/// The user's first and last name: of the person row he was listed with, else of his
+		/// personal info.
+		/// </summary>
+		public string FullName
+		{
+			get
+			{
+				if (personRow != null)
+					return (Convert.ToString(personRow["FirstName"]) + " " + Convert.ToString(personRow["LastName"])).Trim();
+				return (PersonalInfo.FirstName + " " + PersonalInfo.LastName).Trim();
+			}
+		}
+
+		/// <summary>
+		/// The user's job title, taken like FullName.
+		/// </summary>
+		public string Occupation
+		{
+			get
+			{
+				if (personRow != null)
+					return Convert.ToString(personRow["JobTitle"]);
+				return PersonalInfo.JobTitle;
+			}
+		}
+
+		/// <summary>
 		/// The user's personal info (his person item).
 		/// </summary>
 		public TSPerson PersonalInfo

@@ -6,6 +6,9 @@ using TeamServer.Classes;
 using TeamServer.Client;
 using TeamServer.Logger;
 using TeamServer.Configuration;
+using TeamServer.Client.OutlookItems.OlData;
+using OutlookProvider;
+using Exception = System.Exception;
 
 namespace TeamServer.Client.OutlookItems
 {
@@ -386,6 +389,9 @@ namespace TeamServer.Client.OutlookItems
 
         protected internal OlMailItem(String name, int classID, int parentID)
             : base(name, classID, parentID) { }
+
+        public OlMailItem(OdItem odItem, object outlookItem, string name, OlFolder parent)
+            : base(name, classID, parent) { SetProperties(odItem, outlookItem); }
         #endregion "Construction"
 
         #region "Public Methods"
@@ -599,6 +605,164 @@ namespace TeamServer.Client.OutlookItems
                 }
                 catch { }
                 throw exc;
+            }
+        }
+
+        /// <summary>
+        /// Reads the mail from Outlook: the shared item fields, then sender, recipients by type
+        /// (1 To, 2 Cc, 3 Bcc), flags and dates.
+        /// </summary>
+        public override bool SetProperties(OdItem odItem, object outlookItem)
+        {
+            base.SetProperties(odItem, null);
+
+            MailItem olItem = outlookItem as MailItem; if (olItem == null) return false;
+
+            ItemType = OutlookItemType.olMailItem;
+
+            try { Body = olItem.Body; }
+            catch (Exception) { }
+
+            Importance = (OutlookImportance)olItem.Importance;
+            Categories = GetCategories(olItem.Categories);
+            Sensitivity = (OutlookSensitivity)olItem.Sensitivity;
+            Subject = olItem.Subject;
+            SubjectPrefix = Convert.ToString(olItem.get_Fields(CDOConstants.PR_SUBJECT_PREFIX));
+            UnRead = olItem.UnRead;
+            OlItemSize = olItem.Size;
+
+            SetAttachments(olItem.Attachments, Parent as OlFolder);
+            LastModificationTime = GetDateTimeWithoutMillisecs(olItem.LastModificationTime);
+            CreationTime = GetDateTimeWithoutMillisecs(olItem.CreationTime);
+            Links = GetLinks(olItem.Links);
+
+            string[] emails = { "", "", "" };
+            string[] names = { "", "", "" };
+            for (int i = 1; i <= olItem.Recipients.Count; i++)
+            {
+                Recipient recipient = olItem.Recipients[i];
+                int type = (recipient.Type >= 1 && recipient.Type <= 3) ? recipient.Type - 1 : 0;
+                AddRecipient(recipient, ref emails[type], ref names[type]);
+            }
+            To = emails[0]; ToDisplay = names[0];
+            Cc = emails[1]; CcDisplay = names[1];
+            Bcc = emails[2]; BccDisplay = names[2];
+
+            BodyFormat = (OutlookBodyFormat)olItem.BodyFormat;
+            FlagDueBy = (olItem.FlagDueBy == OlItem.OutlookWrongDate) ? DateTime.MaxValue.Date : olItem.FlagDueBy;
+            FlagIcon = (OutlookFlagIcon)olItem.FlagIcon;
+            FlagRequest = olItem.FlagRequest;
+            FlagStatus = (OutlookFlagStatus)olItem.FlagStatus;
+            // Outlook gives no completion time of a mail flag here.
+            FlagCompleteTime = DateTime.MaxValue.Date;
+            ReceivedTime = (olItem.ReceivedTime == OlItem.OutlookWrongDate) ? DateTime.MaxValue.Date : GetDateTimeWithoutMillisecs(olItem.ReceivedTime);
+            SenderEmailAddress = olItem.SenderEmailAddress;
+            SenderEmailType = olItem.SenderEmailType;
+            SenderName = olItem.SenderName;
+            SentOn = (olItem.SentOn == OlItem.OutlookWrongDate) ? DateTime.MaxValue.Date : GetDateTimeWithoutMillisecs(olItem.SentOn);
+            Sent = olItem.Sent;
+            return true;
+        }
+
+        public override void DeleteFromOutlook()
+        {
+            DeleteFromOutlook(EntryID, StoreID);
+        }
+
+        public new static void DeleteFromOutlook(string EntryID, string StoreID)
+        {
+            try
+            {
+                MailItem olItem = null;
+                try
+                {
+                    olItem = (MailItem)OdSession.OlNS.GetItemFromID(EntryID, StoreID);
+                }
+                catch { return; }
+                try { OdSession.Instance.LockItem(EntryID, StoreID, true); }
+                catch { }
+                olItem.Delete();
+                OdSession.Dispose(olItem); olItem = null;
+            }
+            catch (Exception ex)
+            {
+                TSLogger.LogError("TeamServer.Client.OutlookItems.OlMailItem::DeleteFromOutlook", ex);
+            }
+        }
+
+        public override bool CreateInOutlook()
+        {
+            return CreateInOutlook(false);
+        }
+
+        /// <summary>
+        /// Writes the item's Bin into its parent folder (a temporary item into Deleted Items of the
+        /// default store, not bound to this item), then gives the Outlook mail the recipients of
+        /// To, Cc and Bcc when it has none.
+        /// </summary>
+        public override bool CreateInOutlook(bool temporary)
+        {
+            MailItem olItem = null;
+            try
+            {
+                string entryID = null;
+                string storeID = null;
+                if (temporary)
+                {
+                    entryID = OdSession.Instance.DeletedItemsEntryID;
+                    storeID = OdSession.Instance.DefaultStoreID;
+                }
+                else
+                    OlFolderAdapter.GetEntryIDAndStoreID(GenericObject.ParentID, ref entryID, ref storeID);
+                if (String.IsNullOrEmpty(entryID) || String.IsNullOrEmpty(storeID))
+                    throw new Exception("Parent EntryID or StoreID is empty");
+                if (Bin == null)
+                    throw new Exception("Bin does not exist");
+
+                OdItem odItem = null;
+                if (!temporary && !String.IsNullOrEmpty(EntryID) && !String.IsNullOrEmpty(StoreID))
+                {
+                    odItem = OdSession.Instance.GetOdItemFromID(EntryID, StoreID);
+                    if (odItem != null && (odItem.Folder.EntryID != entryID || odItem.Folder.StoreID != storeID))
+                        odItem = null;
+                }
+                if (odItem != null)
+                {
+                    OdSession.Instance.LockItem(odItem.EntryID, odItem.StoreID, true);
+                    odItem.Update(Bin);
+                }
+                else
+                {
+                    odItem = OdSession.Instance.Folders.Find(null, entryID, storeID).CreateItem(Bin, null);
+                    odItem.Submit();
+                }
+                if (!temporary)
+                {
+                    OlItemAdapter.SetEntryIDAndStoreID(ItemID, odItem.EntryID, odItem.StoreID);
+                    EntryID = odItem.EntryID;
+                    StoreID = odItem.StoreID;
+                }
+
+                olItem = (MailItem)OdSession.OlNS.GetItemFromID(odItem.EntryID, odItem.StoreID);
+                if (olItem.Recipients.Count == 0)
+                {
+                    string[] lists = { To, Cc, Bcc };
+                    for (int type = 1; type <= 3; type++)
+                        foreach (string address in (lists[type - 1] ?? "").Split(new string[] { "; " }, StringSplitOptions.RemoveEmptyEntries))
+                            olItem.Recipients.Add(address).Type = type;
+                    olItem.Save();
+                }
+                return true;
+            }
+            catch (Exception ex)
+            {
+                TSLogger.LogError("TeamServer.Client.OutlookItems.OlMailItem::CreateInOutlook", ex);
+                return false;
+            }
+            finally
+            {
+                if (olItem != null)
+                    OdSession.Dispose(olItem);
             }
         }
 

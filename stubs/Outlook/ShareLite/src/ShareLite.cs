@@ -258,6 +258,8 @@ namespace shareLite
         object Stream { get; set; }
         void Submit();
         object GetProperty(uint PropTag);
+        /// <summary>MAPI property tags the Stream leaves out from now on.</summary>
+        void SetExcludedProps(ref Array Props);
         Folder Folder { get; }
     }
 
@@ -267,6 +269,7 @@ namespace shareLite
         readonly MapiStore.Item it;
         readonly MapiStore.Folder folder;
         byte[] stream;
+        Array excluded = new object[0];
 
         internal Item(Session2 session, MapiStore.Item it, MapiStore.Folder folder = null)
         {
@@ -282,7 +285,15 @@ namespace shareLite
 
         public object Stream
         {
-            get { return stream ?? Encoding.UTF8.GetBytes(Visible(it.Props).ToXml("Item").ToString()); }
+            get
+            {
+                if (stream != null)
+                    return stream;
+                Bag b = Visible(it.Props);
+                foreach (object tag in excluded)
+                    b.Remove(Tags.Key(unchecked((int)Convert.ToUInt32(tag))));
+                return Encoding.UTF8.GetBytes(b.ToXml("Item").ToString());
+            }
             set { stream = (byte[])value; }
         }
 
@@ -298,6 +309,11 @@ namespace shareLite
         {
             object v = Tags.Get(it.Props, unchecked((int)PropTag));
             return v is DateTime ? ((DateTime)v).ToOADate() : v;
+        }
+
+        public void SetExcludedProps(ref Array Props)
+        {
+            excluded = Props;
         }
 
         static Bag Visible(Bag b)

@@ -1647,7 +1647,7 @@ namespace TeamServer.Client.OutlookItems
             
             try
             {
-                parentID = ((TSGenericObject)this).GenericObject.ParentID;
+                parentID = this.GenericObject.ParentID;
                 if (TSSettingsEx.LogEnabled)
                     TSLogger.LogData("TeamServer.Client.OutlookItems.OlAppointmentItem::CreateInOutlook",
                         this.ItemID.ToString() + ", parentID = " + parentID);

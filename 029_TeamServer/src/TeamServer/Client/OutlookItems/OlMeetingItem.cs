@@ -552,7 +552,7 @@ namespace TeamServer.Client.OutlookItems
 
 			try
 			{
-				parentID = ((TSGenericObject)this).GenericObject.ParentID;
+				parentID = this.GenericObject.ParentID;
 				if (TeamServer.Configuration.TSSettingsEx.LogEnabled) TSLogger.LogData("TeamServer.Client.OutlookItems.OlMeetingItem::CreateInOutlook", ItemID.ToString() + ", parentID = " + parentID);
 				// A temporary item goes to the Deleted Items folder of the default store and is
 				// never bound to this item's EntryID and StoreID.

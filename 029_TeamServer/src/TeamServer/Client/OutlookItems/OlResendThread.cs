@@ -646,13 +646,13 @@ namespace TeamServer.Client.OutlookItems
                                         // class changes, the collected rows are sent with an
                                         // adapter for the new class, and the batch starts again
                                         // with k set to 0.
-                                        if (intLastClassID != 0 && intLastClassID != ((TSGenericObject)olItem).ClassID)
+                                        if (intLastClassID != 0 && intLastClassID != olItem.ClassID)
                                         {
                                             if (itemAdapter != null)
                                             {
                                                 itemAdapter.Dispose();
                                             }
-                                            itemAdapter = (ItemAdapter)ClassFactory.GetLocalDataAdapter(((TSGenericObject)olItem).ClassID);
+                                            itemAdapter = (ItemAdapter)ClassFactory.GetLocalDataAdapter(olItem.ClassID);
                                             itemAdapter.Connection = conn;
                                             itemAdapter.DoNotCheckPermissions = true;
 
@@ -693,8 +693,8 @@ namespace TeamServer.Client.OutlookItems
                                             TSSystemMemory.FreePhysicalMemory();
                                         }
                                         
-                                        intLastClassID = ((TSGenericObject)olItem).ClassID;
-                                        DataSet newDataSet = ((TSGenericObject)olItem).GetDataSetAndPrepare(fileAdapter);
+                                        intLastClassID = olItem.ClassID;
+                                        DataSet newDataSet = olItem.GetDataSetAndPrepare(fileAdapter);
 
                                         DataRow tsItem = newDataSet.Tables["tsItems"].Rows[0];
                                         // Item rows that are still unsaved get unique negative
@@ -707,7 +707,7 @@ namespace TeamServer.Client.OutlookItems
                                             tsItem.AcceptChanges();
                                             tsItem.SetAdded();
 
-                                            ClassInfo classInfo = ClassFactory.GetClassInfo(((TSGenericObject)olItem).ClassID);
+                                            ClassInfo classInfo = ClassFactory.GetClassInfo(olItem.ClassID);
                                             // The class-specific row must carry the same temporary
                                             // ID as its tsItems row so that the two stay linked.
                                             if (newDataSet.Tables.Contains(classInfo.TableName))

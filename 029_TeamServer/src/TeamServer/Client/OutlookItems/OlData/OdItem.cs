@@ -116,6 +116,14 @@ namespace TeamServer.Client.OutlookItems.OlData
 		}
 
 		/// <summary>
+		/// Sets the MAPI properties the Bin leaves out.
+		/// </summary>
+		public void SetExcludedProps(ref System.Array props)
+		{
+			item.SetExcludedProps(ref props);
+		}
+
+		/// <summary>
 		/// Submit the changes made in Item.
 		/// </summary>
 		public void Submit()
