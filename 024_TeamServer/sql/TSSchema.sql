@@ -63,7 +63,9 @@ CREATE TABLE tsCustomPropertiesArchive (EntryID INT NOT NULL, ItemID INT, Name N
 -- Classes of items (one row per item; ItemID is the key of tsItems)
 CREATE TABLE tsFolders (ItemID INT NOT NULL PRIMARY KEY, Revision INT DEFAULT 1, Builtin BIT DEFAULT 0, ItemSize INT DEFAULT 0, EditorID INT,
 	DateCreated DATETIME, SynchOn BIT DEFAULT 0, SynchDateCS DATETIME, SynchDateSC DATETIME,
-	SynchFolderSC DATETIME, AttachmentsShared BIT DEFAULT 0);
+	SynchFolderSC DATETIME, AttachmentsShared BIT DEFAULT 0, OlEntryID NVARCHAR(255), OlStoreID NVARCHAR(255),
+	SharingOn BIT DEFAULT 0, BodyShared BIT DEFAULT 0, ResendCondition NVARCHAR, LastResend DATETIME,
+	NoStartSyncAfterResend BIT DEFAULT 0);
 CREATE TABLE tsFiles (ItemID INT NOT NULL PRIMARY KEY, Revision INT DEFAULT 1, BodyID INT,
 	ItemSize INT DEFAULT 0);
 CREATE TABLE tsUsers (ItemID INT NOT NULL PRIMARY KEY, Revision INT DEFAULT 1, PWD IMAGE,
@@ -91,6 +93,74 @@ CREATE TABLE tsAccounts (ItemID INT NOT NULL PRIMARY KEY, Revision INT DEFAULT 1
 CREATE TABLE tsClientAppUpdates (ItemID INT NOT NULL PRIMARY KEY, Revision INT DEFAULT 1,
 	VersionAfter NVARCHAR(50));
 CREATE TABLE tsClientAppFolders (ItemID INT NOT NULL PRIMARY KEY, AppFolderGUID NVARCHAR(40), AppGuid NVARCHAR(40));
+
+-- Outlook items (029 TeamServer.Client.OutlookItems; classes 22..27): tsOlItem holds what every Outlook item has
+-- and the Outlook IDs (OlEntryID, OlStoreID) of its copy in the local store; each kind adds its own table.
+CREATE TABLE tsOlItem (ItemID INT NOT NULL PRIMARY KEY, Revision INT DEFAULT 1, DateCreated DATETIME,
+	Body NVARCHAR, Categories NVARCHAR(255), OlItemSize INT, Importance INT, ItemType INT, Sensitivity INT,
+	Subject NVARCHAR(255), UnRead BIT, ItemBin IMAGE, CreationTime DATETIME, LastModificationTime DATETIME,
+	Links NVARCHAR, Shared BIT DEFAULT 1, SubjectPrefix NVARCHAR(255), OlEntryID NVARCHAR(255),
+	OlStoreID NVARCHAR(255));
+CREATE TABLE tsOlContactItem (ItemID INT NOT NULL PRIMARY KEY, Revision INT DEFAULT 1, Title NVARCHAR(255),
+	Initials NVARCHAR(255), FirstName NVARCHAR(255), MiddleName NVARCHAR(255), LastName NVARCHAR(255),
+	Suffix NVARCHAR(255), JobTitle NVARCHAR(255), CompanyName NVARCHAR(255), Department NVARCHAR(255),
+	FileAs NVARCHAR(255), Email1Address NVARCHAR(255), Email2Address NVARCHAR(255), Email3Address NVARCHAR(255),
+	Email1DisplayName NVARCHAR(255), Email2DisplayName NVARCHAR(255), Email3DisplayName NVARCHAR(255),
+	WebPage NVARCHAR(255), ImAddress NVARCHAR(255), AssistantTelephoneNumber NVARCHAR(255),
+	BusinessTelephoneNumber NVARCHAR(255), Business2TelephoneNumber NVARCHAR(255),
+	BusinessFaxNumber NVARCHAR(255), CallbackTelephoneNumber NVARCHAR(255), CarTelephoneNumber NVARCHAR(255),
+	CompanyMainTelephoneNumber NVARCHAR(255), HomeTelephoneNumber NVARCHAR(255),
+	Home2TelephoneNumber NVARCHAR(255), HomeFaxNumber NVARCHAR(255), IsdnNumber NVARCHAR(255),
+	MobileTelephoneNumber NVARCHAR(255), OtherTelephoneNumber NVARCHAR(255), OtherFaxNumber NVARCHAR(255),
+	PagerNumber NVARCHAR(255), PrimaryTelephoneNumber NVARCHAR(255), RadioTelephoneNumber NVARCHAR(255),
+	TelexNumber NVARCHAR(255), TtytddTelephoneNumber NVARCHAR(255), BusinessAddress NVARCHAR(255),
+	BusinessAddressStreet NVARCHAR(255), BusinessAddressCity NVARCHAR(255), BusinessAddressState NVARCHAR(255),
+	BusinessAddressPostalCode NVARCHAR(255), BusinessAddressPostOfficeBox NVARCHAR(255),
+	BusinessAddressCountry NVARCHAR(255), HomeAddress NVARCHAR(255), HomeAddressStreet NVARCHAR(255),
+	HomeAddressCity NVARCHAR(255), HomeAddressState NVARCHAR(255), HomeAddressPostalCode NVARCHAR(255),
+	HomeAddressPostOfficeBox NVARCHAR(255), HomeAddressCountry NVARCHAR(255), OtherAddress NVARCHAR(255),
+	OtherAddressStreet NVARCHAR(255), OtherAddressCity NVARCHAR(255), OtherAddressState NVARCHAR(255),
+	OtherAddressPostalCode NVARCHAR(255), OtherAddressPostOfficeBox NVARCHAR(255),
+	OtherAddressCountry NVARCHAR(255), MailingAddressStreet NVARCHAR(255), MailingAddressCity NVARCHAR(255),
+	MailingAddressState NVARCHAR(255), MailingAddressPostalCode NVARCHAR(255),
+	MailingAddressPostOfficeBox NVARCHAR(255), MailingAddressCountry NVARCHAR(255), MailingAddress NVARCHAR(255),
+	FlagStatus INT, FlagDueBy DATETIME, FlagRequest NVARCHAR(255), FlagCompleteTime DATETIME, FlagIcon INT,
+	BusinessHomePage NVARCHAR(255), OfficeLocation NVARCHAR(255), Profession NVARCHAR(255),
+	ManagerName NVARCHAR(255), AssistantName NVARCHAR(255), NickName NVARCHAR(255), Spouse NVARCHAR(255),
+	Anniversary DATETIME, NetMeetingServer NVARCHAR(255), NetMeetingAlias NVARCHAR(255),
+	InternetFreeBusyAddress NVARCHAR(255), Birthday DATETIME);
+CREATE TABLE tsOlAppointmentItem (ItemID INT NOT NULL PRIMARY KEY, Revision INT DEFAULT 1, AllDayEvent BIT,
+	StartTime DATETIME, EndTime DATETIME, Duration INT, IsRecurring BIT, Location NVARCHAR(255),
+	MeetingStatus INT, IsOnlineMeeting BIT, NetMeetingAutoStart BIT, NetMeetingDocPathName NVARCHAR(255),
+	NetMeetingOrganizerAlias NVARCHAR(255), NetMeetingServer NVARCHAR(255), NetMeetingType INT,
+	NetShowURL NVARCHAR(255), ReminderSet BIT, ReminderMinutesBeforeStart INT, RequiredAttendees NVARCHAR(255),
+	OptionalAttendees NVARCHAR(255), Resources NVARCHAR(255), ResponseRequested BIT, ResponseStatus INT,
+	RecurrenceState INT, ReplyTime DATETIME, BusyStatus INT, IsBirthday BIT, LabelNr NVARCHAR(255),
+	RecurrencePatternStr NVARCHAR(255), RecurrencePattern IMAGE, RecurrenceStartTime DATETIME,
+	RecurrenceEndTime DATETIME, RecurrenceType INT, RequiredAttendeesDisplay NVARCHAR(255),
+	OptionalAttendeesDisplay NVARCHAR(255), ResourcesDisplay NVARCHAR(255), Organizer NVARCHAR(255));
+CREATE TABLE tsOlMeetingItem (ItemID INT NOT NULL PRIMARY KEY, Revision INT DEFAULT 1, AllDayEvent BIT,
+	StartTime DATETIME, EndTime DATETIME, Duration INT, IsRecurring BIT, Location NVARCHAR(255),
+	MeetingStatus INT, ReminderSet BIT, ReminderTime DATETIME, FlagDueBy DATETIME, FlagRequest NVARCHAR(255),
+	FlagStatus INT, FlagIcon INT, ReceivedTime DATETIME, SenderName NVARCHAR(255),
+	SenderEmailAddress NVARCHAR(255), SenderEmailType NVARCHAR(255), Sent BIT, SentOn DATETIME, Submitted BIT,
+	ToAddress NVARCHAR(255), Cc NVARCHAR(255), Bcc NVARCHAR(255), ToDisplay NVARCHAR(255),
+	CcDisplay NVARCHAR(255), BccDisplay NVARCHAR(255));
+CREATE TABLE tsOlTaskItem (ItemID INT NOT NULL PRIMARY KEY, Revision INT DEFAULT 1, PercentComplete INT,
+	Complete BIT, StartDate DATETIME, DueDate DATETIME, ReminderSet BIT, ReminderTime DATETIME,
+	DateCompleted DATETIME, TotalWork INT, ActualWork INT, Companies NVARCHAR(255), Mileage NVARCHAR(255),
+	DelegationState INT, Ownership INT, ResponseState INT, TaskStatus INT,
+	StatusOnCompletionRecipients NVARCHAR(255), StatusUpdateRecipients NVARCHAR(255), Delegator NVARCHAR(255),
+	IsRecurring BIT, ToAddress NVARCHAR(255), Owner NVARCHAR(255), BillingInformation NVARCHAR(255),
+	RecurrencePattern NVARCHAR(255), ToDisplay NVARCHAR(255));
+CREATE TABLE tsOlMailItem (ItemID INT NOT NULL PRIMARY KEY, Revision INT DEFAULT 1, Bcc NVARCHAR(255),
+	BodyFormat INT, Cc NVARCHAR(255), FlagDueBy DATETIME, FlagIcon INT, FlagRequest NVARCHAR(255), FlagStatus INT,
+	FlagCompleteTime DATETIME, ReceivedTime DATETIME, SenderEmailAddress NVARCHAR(255),
+	SenderEmailType NVARCHAR(255), SenderName NVARCHAR(255), SentOn DATETIME, ToAddress NVARCHAR(255), Sent BIT,
+	BodyPreview NVARCHAR, ToDisplay NVARCHAR(255), CcDisplay NVARCHAR(255), BccDisplay NVARCHAR(255));
+-- Outlook items that failed to be written to or read from Outlook, retried later (029 OlFolderAdapter).
+CREATE TABLE tsErrorItems (ItemID INT, FolderID INT, OlEntryID NVARCHAR(255), OlStoreID NVARCHAR(255), ErrorType INT,
+	TryCount INT DEFAULT 0, DateToRetry DATETIME, LastErrorDate DATETIME);
 
 -- Events
 CREATE TABLE tsReminders (EntryID INT NOT NULL PRIMARY KEY, OwnerID INT, RecipientID INT, ReferenceID INT,

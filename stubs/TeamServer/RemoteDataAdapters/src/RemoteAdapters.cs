@@ -24,6 +24,46 @@ namespace TeamServer.RemoteDataAdapters
 		}
 	}
 
+	public class RemoteOlMailAdapter : OlMailAdapter
+	{
+		public override DataSet CreateItem(DataSet ds)
+		{
+			return ServerSql.RecordNew(Connection, base.CreateItem(ds));
+		}
+	}
+
+	public class RemoteOlCalendarAdapter : OlCalendarAdapter
+	{
+		public override DataSet CreateItem(DataSet ds)
+		{
+			return ServerSql.RecordNew(Connection, base.CreateItem(ds));
+		}
+	}
+
+	public class RemoteOlContactAdapter : OlContactAdapter
+	{
+		public override DataSet CreateItem(DataSet ds)
+		{
+			return ServerSql.RecordNew(Connection, base.CreateItem(ds));
+		}
+	}
+
+	public class RemoteOlMeetingAdapter : OlMeetingAdapter
+	{
+		public override DataSet CreateItem(DataSet ds)
+		{
+			return ServerSql.RecordNew(Connection, base.CreateItem(ds));
+		}
+	}
+
+	public class RemoteOlTaskAdapter : OlTaskAdapter
+	{
+		public override DataSet CreateItem(DataSet ds)
+		{
+			return ServerSql.RecordNew(Connection, base.CreateItem(ds));
+		}
+	}
+
 	public class RemoteFileAdapter : FileAdapter { }
 
 	public class RemoteUserGroupAdapter : UserGroupAdapter { }
