@@ -131,7 +131,9 @@ namespace AccessControl
             _Email,
             _number,
             _phonenumber,
-            _phoneareacode
+            _phoneareacode,
+            // Name that 004 UserDetailsViewDialog uses (a login: letters and digits, as OwnLogin)
+            Valid_Login = _stringNumber
         }
 
         /// <summary>

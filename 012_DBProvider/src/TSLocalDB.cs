@@ -243,7 +243,11 @@ using System.Security.Principal;
             /// <summary>
             /// Error while loads data from outlook
             /// </summary>
-            ErrorFromOutlook
+            ErrorFromOutlook,
+            // Names that 013 LoginForm uses
+            PSTDedicated = PSTUsedByOtherUser,
+            OtherPST = AnotherPSTUsed,
+            OutlookLocked = ErrorFromOutlook
         }
 
         /// <summary>

@@ -13,7 +13,11 @@ namespace TeamServer.Interfaces
 			CorporateWeb = 11,
 			CorporateEmail = 12,
 			DomainName = 13,
-			Licensing = 14
+			Licensing = 14,
+			// Names that 001 AccessControl uses
+			CompanyEmail = CorporateEmail,
+			Domain = DomainName,
+			IsTrial = 44
 		}
 		#endregion
 
@@ -24,7 +28,9 @@ namespace TeamServer.Interfaces
 			City = 16,
 			Country = 17,
 			State = 18,
-			Zip = 19
+			Zip = 19,
+			// Name that 001 AccessControl uses
+			Address = StreetAddress
 		}
 		#endregion
 
@@ -38,7 +44,11 @@ namespace TeamServer.Interfaces
 			Country = 29,
 			Code = 20,
 			Number = 21,
-			Extention = 22
+			Extention = 22,
+			// Names that 001 AccessControl uses
+			CountryCode = Country,
+			AreaCode = Code,
+			Ext = Extention
 		}
 
 		public enum MobilePhone
@@ -46,7 +56,11 @@ namespace TeamServer.Interfaces
 			Country = 30,
 			Code = 23,
 			Number = 24,
-			Extention = 25
+			Extention = 25,
+			// Names that 001 AccessControl uses
+			CountryCode = Country,
+			AreaCode = Code,
+			Ext = Extention
 		}
 
 		public enum CompanyFax
@@ -54,7 +68,11 @@ namespace TeamServer.Interfaces
 			Country = 31,
 			Code = 26,
 			Number = 27,
-			Extention = 28
+			Extention = 28,
+			// Names that 001 AccessControl uses
+			CountryCode = Country,
+			AreaCode = Code,
+			Ext = Extention
 		}
 
 		public enum AdminPhone
@@ -62,7 +80,11 @@ namespace TeamServer.Interfaces
 			Country = 32,
 			Code = 33,
 			Number = 34,
-			Extention = 35
+			Extention = 35,
+			// Names that 001 AccessControl uses
+			CountryCode = Country,
+			AreaCode = Code,
+			Ext = Extention
 		}
 
 		public enum AdminFax
@@ -70,7 +92,10 @@ namespace TeamServer.Interfaces
 			Country = 36,
 			Code = 37,
 			Number = 38, 
-			Extention = 39
+			Extention = 39,
+			// Names that 001 AccessControl uses
+			CountryCode = Country,
+			AreaCode = Code
 		}
 
 		public enum AdminMobile
@@ -78,7 +103,10 @@ namespace TeamServer.Interfaces
 			Country = 40,
 			Code = 41,
 			Number = 42,
-			Extention = 43
+			Extention = 43,
+			// Names that 001 AccessControl uses
+			CountryCode = Country,
+			AreaCode = Code
 		}
 		#endregion
 
@@ -99,7 +127,12 @@ namespace TeamServer.Interfaces
 			/// AdminEmail shares value 40 with AdminMobile.Country; the two are told apart only by
 			/// enum type.
 			/// </summary>
-			AdminEmail = 40
+			AdminEmail = 40,
+			// Names that 001 AccessControl uses
+			OwnLogin = Login,
+			JobTitle = Occuation,
+			Answer = SecreteAnswer,
+			Email = AdminEmail
 		}		
 
 		#endregion

@@ -1,0 +1,186 @@
+using System;
+using System.Collections.Generic;
+using System.Configuration;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Resources;
+using System.Threading;
+using System.Windows.Forms;
+using DBProvider;
+using TalleLix.Common;
+using TalleLix.Login;
+using TeamServer.Client.SDK;
+using TeamServer.Configuration;
+using TeamServer.Data;
+using Xunit;
+using Configuration = TeamServer.Client.Core.Configuration;
+
+namespace Login.Tests
+{
+    /// <summary>
+    /// The server stand-in on a free port with a fresh database and this process as the Synchronizer
+    /// with its local database, as tests/SDK.Tests sets them up; the user's folders (XDG_CONFIG_HOME)
+    /// below Root. The Administrator is named by his address admin@example.com (as users are named
+    /// by their addresses on import); user 900 (ann@example.com) is the one who forgets her password.
+    /// </summary>
+    public class LoginFixture : IDisposable
+    {
+        public const string Root = "/tmp/Login.Tests";
+        readonly Process server;
+
+        public LoginFixture()
+        {
+            if (Directory.Exists(Root))
+                Directory.Delete(Root, true);
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Root, "config"));
+            string bin = Path.GetDirectoryName(typeof(LoginFixture).Assembly.Location);
+            Directory.CreateDirectory(Path.Combine(Root, "DB"));
+            foreach (string file in Directory.GetFiles(Path.Combine(bin, "DB")))
+                File.Copy(file, Path.Combine(Root, "DB", Path.GetFileName(file)));
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+
+            TSCommon.ConfigDir = bin;
+            Configuration configuration = Configuration.Load();
+            configuration.Channels.RemoveAll(c => c.Protocol != "tcp");
+            configuration.Channels[0].Port = port;
+            TSCommon.ConfigDir = Root;
+            configuration.Save();
+            File.Copy(Path.Combine(bin, "Classes.config"), Path.Combine(Root, "Classes.config"));
+            File.WriteAllText(Path.Combine(Root, "Settings.config"), "<configuration><settings><DbProvider value=\"DBProvider\"/>"
+                + "<XmlSchemasPath value=\"" + Root + "/DataSets\"/><FilesPath value=\"" + Root + "/Files\"/></settings></configuration>");
+
+            server = Process.Start(new ProcessStartInfo("mono", "TeamServer.StandIn.exe -password secret -data " + Root + "/data -config " + Root + "/Remote.config")
+                { WorkingDirectory = bin, UseShellExecute = false, RedirectStandardOutput = true });
+            Assert.StartsWith("TeamServer stand-in ready", server.StandardOutput.ReadLine());
+            using (DBConnection conn = DBConnection.CreateConnection(new ConnectionStringSettings("server", "Data Source=" + Root + "/data/TeamServer.db", "Mono.Data.Sqlite")))
+                foreach (string sql in new[] { "UPDATE tsUsers SET PersonID = 800 WHERE ItemID = 100",
+                    "UPDATE tsItems SET Name = 'admin@example.com' WHERE ItemID = 100",
+                    "INSERT INTO tsMailAddresses (EntryID, ItemID, EAddress, Active) VALUES (800, 800, 'admin@example.com', 1), (901, 901, 'ann@example.com', 1)",
+                    "INSERT INTO tsItems (ItemID, Revision, ClassID, OwnerID, ParentID, Name) VALUES (900, 1, 6, 100, 2, 'ann')",
+                    "INSERT INTO tsUsers (ItemID, Revision, AccountDisabled, PersonID) VALUES (900, 1, 0, 901)" })
+                    conn.CreateDBCommand(sql).ExecuteNonQuery();
+
+            ConnectionStringSettings admin = TSSettingsEx.ConnectionSettings(TSSettingsEx.AdminConnectionName);
+            TSSettingsEx.AdminConnectionSettings = new ConnectionStringSettings(admin.Name, string.Format(admin.ConnectionString, Root + "/DB/TSMain.mdb"), admin.ProviderName);
+            LocalDBAccess.DefaultStoreID = "store";
+            TSSession.Initialize(Root);
+            TSSession.SetApplicationData(Guid.NewGuid(), "1.0");
+        }
+
+        public void Dispose()
+        {
+            TSSession.CloseSession();
+            server.Kill();
+            server.WaitForExit();
+            Directory.Delete(Root, true);
+        }
+    }
+
+    public class LoginTests : IClassFixture<LoginFixture>, IDisposable
+    {
+        readonly List<string> shown = new List<string>();
+        static readonly ResourceManager strings = new ResourceManager("TalleLix.Login.resources", typeof(LoginForm).Assembly);
+        readonly System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer { Interval = 200, Enabled = true };
+
+        public LoginTests()
+        {
+            // The forms' background workers report back to this thread, through its message loop;
+            // the texts of message boxes are kept and the boxes closed.
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            closer.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(f => f.GetType().DeclaringType == typeof(MessageBox))
+                .ToList().ForEach(f => { shown.Add((string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f)); f.Close(); });
+            TSSession.CloseSession();
+            OutShareSettings.LoginName = "admin@example.com";
+            OutShareSettings.RememberPassword = false;
+        }
+
+        public void Dispose()
+        {
+            closer.Dispose();
+        }
+
+        static T Find<T>(Form form, string name) where T : Control
+        {
+            return (T)form.Controls.Find(name, true).Single();
+        }
+
+        /// <summary>Runs the message loop until done or a minute passed.</summary>
+        static void Pump(Func<bool> done)
+        {
+            DateTime end = DateTime.Now.AddMinutes(1);
+            while (!done() && DateTime.Now < end)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+            Assert.True(done());
+        }
+
+        static LoginForm Type(string password)
+        {
+            Assert.Equal(LoginForm.Connecting, LoginForm.Connect());
+            LoginForm form = Application.OpenForms.OfType<LoginForm>().Single();
+            Find<TextBox>(form, "c_tbPassword").Text = password;
+            return form;
+        }
+
+        /// <summary>Signs in, remembers the password (encrypted in synch.bin), and signs in with it alone.</summary>
+        [Fact]
+        public void AdministratorLogsInAndTheRememberedPasswordLogsInAgain()
+        {
+            File.Delete(Path.Combine(OutShareSettings.UserDir, "synch.bin"));
+            LoginForm form = Type("secret");
+            Find<CheckBox>(form, "c_cb_RememberPsw").Checked = true;
+            Find<Button>(form, "c_btnLogin").PerformClick();
+            Pump(() => form.IsDisposed);
+            Assert.Equal(DialogResult.OK, form.DialogResult);
+            Assert.Equal(100, TSSession.CurrentSession.CurrentUserID);
+            Assert.DoesNotContain("secret", File.ReadAllText(Path.Combine(OutShareSettings.UserDir, "synch.bin")));
+
+            TSSession.CloseSession();
+            Assert.Equal(LoginForm.Connecting, LoginForm.Connect());
+            Pump(() => TSSession.CurrentSession != null);
+            Assert.Equal(100, TSSession.CurrentSession.CurrentUserID);
+            Assert.Empty(shown);
+        }
+
+        [Fact]
+        public void WrongPasswordIsToldAndClearedAndTheFormStays()
+        {
+            LoginForm form = Type("wrong");
+            Find<Button>(form, "c_btnLogin").PerformClick();
+            Pump(() => shown.Count == 1);
+            Assert.Equal(strings.GetString("WRN_UNAUTHORIZEDLOGIN"), shown[0]);
+            Assert.Equal("", Find<TextBox>(form, "c_tbPassword").Text);
+            Assert.True(form.Visible);
+            Assert.Null(TSSession.CurrentSession);
+            form.Close();
+        }
+
+        [Fact]
+        public void SendPasswordMailsANewPasswordToTheUsersAddress()
+        {
+            string outbox = Path.Combine(LoginFixture.Root, "data", "Outbox");
+            ForgetPswForm form = new ForgetPswForm(null, false);
+            form.Show();
+            Find<TextBox>(form, "c_tbLogin").Text = "ann";
+            Button ok = Find<Button>(form, "c_btn_OK");
+            Assert.Equal("Send", ok.Text);
+            ok.PerformClick();
+            Pump(() => shown.Count == 1);
+            Assert.Equal(new[] { "Log In", strings.GetString("FPF_PASSWORSENT") }, new[] { ok.Text, shown[0] });
+            string mail = File.ReadAllText(Directory.GetFiles(outbox, "*.eml").Single());
+            Assert.Contains("To: ann@example.com", mail);
+            Assert.Contains("Your password: ", mail);
+            Assert.Contains("ann@example.com", Find<Label>(form, "c_lblGreeting2").Text);
+            form.Close();
+        }
+    }
+}
