@@ -68,7 +68,7 @@ INSERT INTO tsFolders (ItemID, Revision, Builtin, DateCreated)
 	SELECT ItemID, 1, 1, DateCreated FROM tsItems WHERE ClassID = 3;
 INSERT INTO tsUsers (ItemID, Revision, Description, DateCreated, AccountDisabled, PersonID) VALUES
 	(100, 1, 'Administrator', '2000-01-01 00:00:00', 0, 0);
-INSERT INTO tsUserGroups (ItemID, Revision, ParentID, GroupType) VALUES (101, 1, 1, 101), (105, 1, 1, 105);
+INSERT INTO tsUserGroups (ItemID, Revision, GroupType) VALUES (101, 1, 101), (105, 1, 105);
 INSERT INTO tsUserInGroups (UserID, GroupID) VALUES (100, 101), (100, 105);
 
 -- Tree: every item is its own ancestor; AncestorLevel is the depth of the ancestor (root = 1).

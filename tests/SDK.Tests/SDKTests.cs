@@ -166,5 +166,25 @@ namespace SDK.Tests
             Assert.True(user.ID >= 1000);
             Assert.True(((IUserAdapter)ClassFactory.GetRemoteDataAdapter(Class.User)).IsUserExists("jane"));
         }
+
+        [Fact]
+        public void GroupCreatedThroughAdministrationExistsOnTheServer()
+        {
+            TSSession session = Connect();
+            TSUserGroup group = session.Administration.UserGroups.Add("Editors");
+            Assert.True(group.ID > 0);
+            Assert.True(TSUserGroup.Exists("Editors", session.Administration.ID));
+        }
+
+        [Fact]
+        public void AdministratorGrantsAnotherUserReadOnAFolder()
+        {
+            TSSession session = Connect();
+            TSUser user = session.Administration.Users.Add("bob");
+            user.Save();
+            int folderID = ServerCreate(Class.Folder, 502, "Shared");
+            session.AccessControl.SetPermissions(user.ID, folderID, TSPermissions.Read);
+            Assert.Equal(TSPermissions.Read, session.AccessControl.GetPermissions(user.ID, folderID, PermissionType.Access) & TSPermissions.Read);
+        }
     }
 }

@@ -71,8 +71,8 @@ namespace TeamServer.Data
 		public override DataRow BeforeInsert(DataRow row, DataTable updatedTable)
 		{
 			DataRow dataRow = base.BeforeInsert(row, updatedTable);
-			int num = Convert.ToInt32(row["GroupType"]);
-			// A GroupType outside 101 to 106 is coerced to General on both the source row and the
+			int num = row["GroupType"] == DBNull.Value ? 0 : Convert.ToInt32(row["GroupType"]);
+			// A missing GroupType or one outside 101 to 106 is coerced to General on both the source row and the
 			// returned row.
 			if (num < 101 || num > 106)
 			{

@@ -8,11 +8,30 @@ using TeamServer.Interfaces;
 
 namespace TeamServer.RemoteDataAdapters
 {
-	public class RemoteItemAdapter : ItemAdapter
+	/// <summary>
+	/// The server sets and reads the permissions of any user (the administrator's AccessControl), where
+	/// the client-side PermissionAdapter lets a user change and read only their own.
+	/// </summary>
+	public class RemoteItemAdapter : ItemAdapter, IItemAdapter
 	{
 		public override DataSet CreateItem(DataSet ds)
 		{
 			return ServerSql.RecordNew(Connection, base.CreateItem(ds));
+		}
+
+		public new void SetPermissions(int userID, int itemID, TSPermissions accessMask)
+		{
+			PermissionAdapter.SetPermissions(userID, itemID, accessMask, 0, true);
+		}
+
+		public new void SetPermissions(int userID, int itemID, TSPermissions accessMask, TSPermissions denyMask)
+		{
+			PermissionAdapter.SetPermissions(userID, itemID, accessMask, denyMask, true);
+		}
+
+		public new int GetPermissions(int userID, int itemID)
+		{
+			return PermissionAdapter.GetFullPermissions(userID, itemID)[(int)TeamServer.Data.PermissionAdapter.FullPermissionsIndices.Access];
 		}
 	}
 
