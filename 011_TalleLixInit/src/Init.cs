@@ -94,10 +94,10 @@ namespace TalleLix.Init
 					DBCommand command = null;
 					try {
 						command = cn.CreateDBCommand(sql);
-						command.AddParameter("SynchDateSC", DbType.String, lastSyncDate);
-						command.AddParameter("SynchDateCS", DbType.String, lastSyncDate);
-						command.AddParameter("SynchFolderSC", DbType.String, lastSyncDate);
-						command.AddParameter("LastResend", DbType.String, lastSyncDate);
+						command.AddParameter("SynchDateSC", DbType.DateTime, lastSyncDate);
+						command.AddParameter("SynchDateCS", DbType.DateTime, lastSyncDate);
+						command.AddParameter("SynchFolderSC", DbType.DateTime, lastSyncDate);
+						command.AddParameter("LastResend", DbType.DateTime, lastSyncDate);
 						command.AddParameter("ItemID", DbType.Int32, source.ItemID);
 						command.ExecuteNonQuery();
 					}

@@ -137,12 +137,13 @@ namespace TeamServer.Classes
 		}
 
 		/// <summary>
-		/// A field of the current row by name (the SDK's items read and write fields so).
+		/// A field by name through Get/SetProperty, so a generic class reaches its class row too
+		/// (the SDK's items read and write fields so).
 		/// </summary>
 		public object this[string fieldName]
 		{
-			get { return get_property(CurrentRow, fieldName); }
-			set { set_property(CurrentRow, fieldName, value); }
+			get { return GetProperty(fieldName); }
+			set { SetProperty(fieldName, value); }
 		}
 
 		[Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]

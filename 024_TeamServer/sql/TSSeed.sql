@@ -27,7 +27,7 @@ INSERT INTO tsClasses (ClassID, ClassGUID, BaseClassID, OwnerID, ClassName, Tabl
 	(20, 'bfd16e80-b7e3-48a6-89ba-0070d3b8b833', 3, 2, 'ClientAppFolder', 'tsClientAppFolders', 'tsClientAppFolders', 1, 0, 'Client application folder', 1, 1, 0),
 	(21, '0dc0ff28-71ac-4da1-b35d-79f180995ec8', 3, 2, 'Account', 'tsAccounts', 'tsAccounts', 1, 0, 'Account', 1, 1, 0),
 	(22, '6a7e713e-709c-476a-83a6-e8e847cffddb', 1, 2, 'OlItem', 'tsOlItem', 'A7', 1, 0, 'Outlook item', 0, 1, 0),
-	(23, '6a7e713e-709c-476a-83a6-e8e847cffddb', 22, 2, 'OlMailItem', 'tsOlMailItem', 'A8', 1, 0, 'Outlook mail', 0, 1, 0),
+	(23, '0ffbd530-856d-4ef2-8c79-8d17e64e596c', 22, 2, 'OlMailItem', 'tsOlMailItem', 'A8', 1, 0, 'Outlook mail', 0, 1, 0),
 	(24, '5c24a2c6-e651-4710-8e9b-0a4e389e2874', 22, 2, 'OlAppointmentItem', 'tsOlAppointmentItem', 'A9', 1, 0, 'Outlook appointment', 0, 1, 0),
 	(25, 'a445bbac-8678-448e-9d67-d409392df238', 22, 2, 'OlContactItem', 'tsOlContactItem', 'A10', 1, 0, 'Outlook contact', 0, 1, 0),
 	(26, '6b1a6b6b-500a-4e67-9742-931aee6cabe7', 22, 2, 'OlMeetingItem', 'tsOlMeetingItem', 'A11', 1, 0, 'Outlook meeting', 0, 1, 0),

@@ -15,6 +15,8 @@ using TeamServer.Configuration;
 using TeamServer.Data;
 using TeamServer.Interfaces;
 using TalleLix.Init;
+using TeamServer.Client.OutlookItems;
+using TeamServer.Client.OutlookItems.OlData;
 using Xunit;
 using Outlook = OutlookProvider;
 
@@ -47,7 +49,9 @@ namespace OutlookItems.Tests
             configuration.Channels[0].Port = port;
             TSCommon.ConfigDir = Root;
             configuration.Save();
-            File.Copy(Path.Combine(bin, "Classes.config"), Path.Combine(Root, "Classes.config"));
+            // The add-in's folders are 029 OlFolders (OlFolder.GetFolder casts what TSFolder.CreateFolder makes).
+            File.WriteAllText(Path.Combine(Root, "Classes.config"), File.ReadAllText(Path.Combine(bin, "Classes.config"))
+                .Replace("TeamServer.Client.SDK.TSFolder, TeamServer.Client.SDK", "TeamServer.Client.OutlookItems.OlFolder, TeamServer.Client.OutlookItems"));
             File.WriteAllText(Path.Combine(Root, "Settings.config"), "<configuration><settings><DbProvider value=\"DBProvider\"/>"
                 + "<XmlSchemasPath value=\"" + Root + "/DataSets\"/><FilesPath value=\"" + Root + "/Files\"/></settings></configuration>");
 
@@ -92,24 +96,138 @@ namespace OutlookItems.Tests
                 return conn.CreateDBCommand(sql).ExecuteScalar();
         }
 
+        static TSSession session;
+        static int team, mine;
+        static bool initialized;
+
+        /// <summary>One session for the class; the first call makes two server folders and runs
+        /// Init.InitializeDatabase, as the first start of the add-in does.</summary>
+        static void Start()
+        {
+            if (session == null)
+            {
+                session = TSSession.Connect("Administrator", "secret", ConnectionModeEnum.Online);
+                session.AttachThreadToSession();
+                team = ServerFolder(501, "Team");
+                mine = ServerFolder(502, "Mine");
+                initialized = Init.InitializeDatabase(session);
+                // As the Synchronizer does at start-up: the mapped folder is registered with shareLite.
+                OdSession.Instance.AddFolderToEvents(TeamFolder().EntryID, TeamFolder().StoreID);
+            }
+            session.AttachThreadToSession();
+        }
+
+        static Outlook.MAPIFolder TeamFolder()
+        {
+            return OdSession.OlNS.Folders["OutShare Folders"].Folders["Public Folders"].Folders["Team"];
+        }
+
+        /// <summary>As OlSaveItemThread saves an added Outlook item: shareLite import, then
+        /// OlItem.CreateAndSave into the mapped folder; returns the local item read back by its ids.</summary>
+        static OlItem ToLocal(object olItem, string entryID)
+        {
+            string storeID = TeamFolder().StoreID;
+            OdSession.Instance.InitializeShareLite();
+            using (DBConnection conn = DBConnection.CreateConnection())
+            {
+                OlFolderAdapter folders = new OlFolderAdapter(conn);
+                OdItem odItem = new OlResendHelper().ImportShareLite(folders, entryID, storeID, team, false);
+                OlItem.CreateAndSave(odItem, OlFolder.GetFolder(team, conn), olItem, new OlItemAdapter(conn), folders);
+            }
+            return OlItem.GetItem(entryID, storeID);
+        }
+
+        /// <summary>The other way: the Outlook copy is removed and made again from the local item.</summary>
+        static object BackToOutlook(OlItem item)
+        {
+            item.DeleteFromOutlook();
+            Assert.True(item.CreateInOutlook());
+            return OdSession.OlNS.GetItemFromID(item.EntryID, item.StoreID);
+        }
+
         /// <summary>First run: the server's private and public trees reach the local database, and the
         /// public tree is made in the "OutShare Folders" store, each folder linked to its Outlook copy.</summary>
         [Fact]
         public void InitializeDatabaseCopiesTheServerTreesAndMakesTheOutShareStore()
         {
-            TSSession session = TSSession.Connect("Administrator", "secret", ConnectionModeEnum.Online);
-            session.AttachThreadToSession();
-            int team = ServerFolder(501, "Team");
-            int mine = ServerFolder(502, "Mine");
-            Assert.True(Init.InitializeDatabase(session));
+            Start();
+            Assert.True(initialized);
             Assert.Equal("Mine", Local("SELECT Name FROM tsItems WHERE ItemID = " + mine));
             string entryID = Convert.ToString(Local("SELECT OlEntryID FROM tsFolders WHERE ItemID = " + team));
+            Assert.Equal(TeamFolder().EntryID, entryID);
+        }
 
-            Outlook.NameSpace ns = new Outlook.Application().GetNamespace("MAPI");
-            ns.Logon(System.Reflection.Missing.Value, System.Reflection.Missing.Value, false, true);
-            Outlook.MAPIFolder store = ns.Folders["OutShare Folders"];
-            Outlook.MAPIFolder copy = store.Folders["Public Folders"].Folders["Team"];
-            Assert.Equal(copy.EntryID, entryID);
+        [Fact]
+        public void ContactConvertsToALocalItemAndBack()
+        {
+            Start();
+            Outlook.ContactItem contact = (Outlook.ContactItem)TeamFolder().Items.Add(Outlook.OlItemType.olContactItem);
+            contact.FirstName = "Ann"; contact.LastName = "Lee"; contact.Email1Address = "ann@example.org";
+            contact.Save();
+            OlItem item = ToLocal(contact, contact.EntryID);
+            Assert.IsType<OlContactItem>(item);
+            Assert.Equal("ann@example.org", Local("SELECT Email1Address FROM tsOlContactItem WHERE ItemID = " + item.ItemID));
+            Assert.Equal("Lee", Local("SELECT LastName FROM tsOlContactItem WHERE ItemID = " + item.ItemID));
+            Outlook.ContactItem back = (Outlook.ContactItem)BackToOutlook(item);
+            Assert.Equal("Ann", back.FirstName);
+            Assert.Equal("ann@example.org", back.Email1Address);
+        }
+
+        /// <summary>A weekly appointment keeps its recurrence in the local item and gets it back in Outlook.</summary>
+        [Fact]
+        public void RecurringAppointmentConvertsToALocalItemAndBack()
+        {
+            Start();
+            Outlook.AppointmentItem appointment = (Outlook.AppointmentItem)TeamFolder().Items.Add(Outlook.OlItemType.olAppointmentItem);
+            appointment.Subject = "Weekly"; appointment.Start = new DateTime(2030, 1, 7, 9, 0, 0); appointment.End = appointment.Start.AddHours(1);
+            Outlook.RecurrencePattern pattern = appointment.GetRecurrencePattern();
+            pattern.RecurrenceType = Outlook.OlRecurrenceType.olRecursWeekly; pattern.PatternEndDate = new DateTime(2030, 3, 25);
+            appointment.Save();
+            OlItem item = ToLocal(appointment, appointment.EntryID);
+            Assert.IsType<OlAppointmentItem>(item);
+            Assert.Equal(1L, Convert.ToInt64(Local("SELECT IsRecurring FROM tsOlAppointmentItem WHERE ItemID = " + item.ItemID)));
+            Assert.Equal(1L, Convert.ToInt64(Local("SELECT RecurrenceType FROM tsOlAppointmentItem WHERE ItemID = " + item.ItemID)));
+            Assert.Equal(new DateTime(2030, 3, 25), Convert.ToDateTime(Local("SELECT RecurrenceEndTime FROM tsOlAppointmentItem WHERE ItemID = " + item.ItemID)).Date);
+            Outlook.AppointmentItem back = (Outlook.AppointmentItem)BackToOutlook(item);
+            Assert.True(back.IsRecurring);
+            Assert.Equal(Outlook.OlRecurrenceType.olRecursWeekly, back.GetRecurrencePattern().RecurrenceType);
+        }
+
+        /// <summary>A mail's recipients go by type into To and Cc of the local item and come back as recipients.</summary>
+        [Fact]
+        public void MailRecipientsConvertToALocalItemAndBack()
+        {
+            Start();
+            Outlook.MailItem mail = (Outlook.MailItem)TeamFolder().Items.Add(Outlook.OlItemType.olMailItem);
+            mail.Subject = "Hello";
+            mail.Recipients.Add("bob@example.org").Type = 1;
+            mail.Recipients.Add("carol@example.org").Type = 2;
+            mail.Save();
+
+            OlItem item = ToLocal(mail, mail.EntryID);
+            Assert.IsType<OlMailItem>(item);
+            Assert.Contains("bob@example.org", Convert.ToString(Local("SELECT ToAddress FROM tsOlMailItem WHERE ItemID = " + item.ItemID)));
+            Assert.Contains("carol@example.org", Convert.ToString(Local("SELECT Cc FROM tsOlMailItem WHERE ItemID = " + item.ItemID)));
+            Outlook.MailItem back = (Outlook.MailItem)BackToOutlook(item);
+            Assert.Equal("Hello", back.Subject);
+            Assert.Equal(2, back.Recipients.Count);
+            Assert.Equal("bob@example.org", back.Recipients[1].Address);
+        }
+
+        [Fact]
+        public void TaskConvertsToALocalItemAndBack()
+        {
+            Start();
+            Outlook.TaskItem task = (Outlook.TaskItem)TeamFolder().Items.Add(Outlook.OlItemType.olTaskItem);
+            task.Subject = "Report"; task.DueDate = new DateTime(2030, 2, 1); task.PercentComplete = 40;
+            task.Save();
+            OlItem item = ToLocal(task, task.EntryID);
+            Assert.IsType<OlTaskItem>(item);
+            Assert.Equal(40L, Convert.ToInt64(Local("SELECT PercentComplete FROM tsOlTaskItem WHERE ItemID = " + item.ItemID)));
+            Assert.Equal(new DateTime(2030, 2, 1), Convert.ToDateTime(Local("SELECT DueDate FROM tsOlTaskItem WHERE ItemID = " + item.ItemID)).Date);
+            Outlook.TaskItem back = (Outlook.TaskItem)BackToOutlook(item);
+            Assert.Equal("Report", back.Subject);
+            Assert.Equal(40, back.PercentComplete);
         }
     }
 }

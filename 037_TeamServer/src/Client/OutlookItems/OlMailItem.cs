@@ -366,6 +366,12 @@ namespace TeamServer.Client.OutlookItems
             InitializeProperties();
         }
 
+        protected internal OlMailItem(int id, int revision, int classID)
+            : base(id, revision, classID)
+        {
+            InitializeProperties();
+        }
+
         protected internal OlMailItem(TSItemHeader header)
             : base(header) 
         {
