@@ -16,49 +16,33 @@ using TalleLix.Login;
 using TeamServer.Client.SDK;
 using TeamServer.Configuration;
 using TeamServer.Data;
+using Shared.Tests;
 using Xunit;
 using Configuration = TeamServer.Client.Core.Configuration;
 
 namespace Login.Tests
 {
     /// <summary>
-    /// The server stand-in on a free port with a fresh database and this process as the Synchronizer
-    /// with its local database, as tests/SDK.Tests sets them up; the user's folders (XDG_CONFIG_HOME)
-    /// below Root. The Administrator is named by his address admin@example.com (as users are named
-    /// by their addresses on import); user 900 (ann@example.com) is the one who forgets her password.
+    /// The stand-in and this process as the Synchronizer with its local database (StandInSession);
+    /// the user's folders (XDG_CONFIG_HOME) below Root. The Administrator is named by his address
+    /// admin@example.com (as users are named by their addresses on import); user 900
+    /// (ann@example.com) is the one who forgets her password.
     /// </summary>
-    public class LoginFixture : IDisposable
+    public class LoginFixture : StandInSession
     {
         public const string Root = "/tmp/Login.Tests";
-        readonly Process server;
 
-        public LoginFixture()
+        public LoginFixture() : base(Root)
         {
-            if (Directory.Exists(Root))
-                Directory.Delete(Root, true);
+        }
+
+        protected override void Prepare()
+        {
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Root, "config"));
-            string bin = Path.GetDirectoryName(typeof(LoginFixture).Assembly.Location);
-            Directory.CreateDirectory(Path.Combine(Root, "DB"));
-            foreach (string file in Directory.GetFiles(Path.Combine(bin, "DB")))
-                File.Copy(file, Path.Combine(Root, "DB", Path.GetFileName(file)));
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+        }
 
-            TSCommon.ConfigDir = bin;
-            Configuration configuration = Configuration.Load();
-            configuration.Channels.RemoveAll(c => c.Protocol != "tcp");
-            configuration.Channels[0].Port = port;
-            TSCommon.ConfigDir = Root;
-            configuration.Save();
-            File.Copy(Path.Combine(bin, "Classes.config"), Path.Combine(Root, "Classes.config"));
-            File.WriteAllText(Path.Combine(Root, "Settings.config"), "<configuration><settings><DbProvider value=\"DBProvider\"/>"
-                + "<XmlSchemasPath value=\"" + Root + "/DataSets\"/><FilesPath value=\"" + Root + "/Files\"/></settings></configuration>");
-
-            server = Process.Start(new ProcessStartInfo("mono", "TeamServer.StandIn.exe -password secret -data " + Root + "/data -config " + Root + "/Remote.config")
-                { WorkingDirectory = bin, UseShellExecute = false, RedirectStandardOutput = true });
-            Assert.StartsWith("TeamServer stand-in ready", server.StandardOutput.ReadLine());
+        protected override void ServerStarted()
+        {
             using (DBConnection conn = DBConnection.CreateConnection(new ConnectionStringSettings("server", "Data Source=" + Root + "/data/TeamServer.db", "Mono.Data.Sqlite")))
                 foreach (string sql in new[] { "UPDATE tsUsers SET PersonID = 800 WHERE ItemID = 100",
                     "UPDATE tsItems SET Name = 'admin@example.com' WHERE ItemID = 100",
@@ -66,20 +50,6 @@ namespace Login.Tests
                     "INSERT INTO tsItems (ItemID, Revision, ClassID, OwnerID, ParentID, Name) VALUES (900, 1, 6, 100, 2, 'ann')",
                     "INSERT INTO tsUsers (ItemID, Revision, AccountDisabled, PersonID) VALUES (900, 1, 0, 901)" })
                     conn.CreateDBCommand(sql).ExecuteNonQuery();
-
-            ConnectionStringSettings admin = TSSettingsEx.ConnectionSettings(TSSettingsEx.AdminConnectionName);
-            TSSettingsEx.AdminConnectionSettings = new ConnectionStringSettings(admin.Name, string.Format(admin.ConnectionString, Root + "/DB/TSMain.mdb"), admin.ProviderName);
-            LocalDBAccess.DefaultStoreID = "store";
-            TSSession.Initialize(Root);
-            TSSession.SetApplicationData(Guid.NewGuid(), "1.0");
-        }
-
-        public void Dispose()
-        {
-            TSSession.CloseSession();
-            server.Kill();
-            server.WaitForExit();
-            Directory.Delete(Root, true);
         }
     }
 

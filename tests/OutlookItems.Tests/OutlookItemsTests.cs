@@ -17,61 +17,31 @@ using TeamServer.Interfaces;
 using TalleLix.Init;
 using TeamServer.Client.OutlookItems;
 using TeamServer.Client.OutlookItems.OlData;
+using Shared.Tests;
 using Xunit;
 using Outlook = OutlookProvider;
 
 namespace OutlookItems.Tests
 {
-    public class Fixture : IDisposable
+    public class Fixture : StandInSession
     {
         public const string Root = "/tmp/OutlookItems.Tests";
-        readonly Process server;
 
-        public Fixture()
+        public Fixture() : base(Root)
         {
-            if (Directory.Exists(Root))
-                Directory.Delete(Root, true);
-            string bin = Path.GetDirectoryName(typeof(Fixture).Assembly.Location);
-            Directory.CreateDirectory(Path.Combine(Root, "DB"));
-            foreach (string file in Directory.GetFiles(Path.Combine(bin, "DB")))
-                File.Copy(file, Path.Combine(Root, "DB", Path.GetFileName(file)));
+        }
+
+        // The add-in's folders are 029 OlFolders (OlFolder.GetFolder casts what TSFolder.CreateFolder makes).
+        protected override string ClassesConfig(string shipped)
+        {
+            return shipped.Replace("TeamServer.Client.SDK.TSFolder, TeamServer.Client.SDK", "TeamServer.Client.OutlookItems.OlFolder, TeamServer.Client.OutlookItems");
+        }
+
+        protected override void Prepare()
+        {
             OutlookHost.Host.Register(Path.Combine(Root, "Outlook"));
             // As the programs do at start-up (Init logs through TSLogger.Logger).
             TeamServer.Logger.TSLogger.Logger = new TeamServer.Logger.TSLogger(Root);
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-
-            TSCommon.ConfigDir = bin;
-            Configuration configuration = Configuration.Load();
-            configuration.Channels.RemoveAll(c => c.Protocol != "tcp");
-            configuration.Channels[0].Port = port;
-            TSCommon.ConfigDir = Root;
-            configuration.Save();
-            // The add-in's folders are 029 OlFolders (OlFolder.GetFolder casts what TSFolder.CreateFolder makes).
-            File.WriteAllText(Path.Combine(Root, "Classes.config"), File.ReadAllText(Path.Combine(bin, "Classes.config"))
-                .Replace("TeamServer.Client.SDK.TSFolder, TeamServer.Client.SDK", "TeamServer.Client.OutlookItems.OlFolder, TeamServer.Client.OutlookItems"));
-            File.WriteAllText(Path.Combine(Root, "Settings.config"), "<configuration><settings><DbProvider value=\"DBProvider\"/>"
-                + "<XmlSchemasPath value=\"" + Root + "/DataSets\"/><FilesPath value=\"" + Root + "/Files\"/></settings></configuration>");
-
-            server = Process.Start(new ProcessStartInfo("mono", "TeamServer.StandIn.exe -password secret -data " + Root + "/data -config " + Root + "/Remote.config")
-                { WorkingDirectory = bin, UseShellExecute = false, RedirectStandardOutput = true });
-            Assert.StartsWith("TeamServer stand-in ready", server.StandardOutput.ReadLine());
-
-            ConnectionStringSettings admin = TSSettingsEx.ConnectionSettings(TSSettingsEx.AdminConnectionName);
-            TSSettingsEx.AdminConnectionSettings = new ConnectionStringSettings(admin.Name, string.Format(admin.ConnectionString, Root + "/DB/TSMain.mdb"), admin.ProviderName);
-            LocalDBAccess.DefaultStoreID = "store";
-            TSSession.Initialize(Root);
-            TSSession.SetApplicationData(Guid.NewGuid(), "1.0");
-        }
-
-        public void Dispose()
-        {
-            TSSession.CloseSession();
-            server.Kill();
-            server.WaitForExit();
-            Directory.Delete(Root, true);
         }
     }
 

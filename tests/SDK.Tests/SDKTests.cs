@@ -14,61 +14,17 @@ using TeamServer.Client.SDK;
 using TeamServer.Configuration;
 using TeamServer.Data;
 using TeamServer.Interfaces;
+using Shared.Tests;
 using Xunit;
 
 namespace SDK.Tests
 {
-    /// <summary>
-    /// The server stand-in on a free port with a fresh database (as tests/Server.Tests), and this process
-    /// as a client program with a local database: app.config's folders below Root (the database
-    /// templates of bin/DB in AdminDbPath), Remote.config, Classes.config and a Settings.config naming
-    /// the local database provider, then TSSession.Initialize as programs call it.
-    /// </summary>
-    public class SdkFixture : IDisposable
+    public class SdkFixture : StandInSession
     {
         public const string Root = "/tmp/SDK.Tests";
-        readonly Process server;
 
-        public SdkFixture()
+        public SdkFixture() : base(Root)
         {
-            if (Directory.Exists(Root))
-                Directory.Delete(Root, true);
-            string bin = Path.GetDirectoryName(typeof(SdkFixture).Assembly.Location);
-            Directory.CreateDirectory(Path.Combine(Root, "DB"));
-            foreach (string file in Directory.GetFiles(Path.Combine(bin, "DB")))
-                File.Copy(file, Path.Combine(Root, "DB", Path.GetFileName(file)));
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-
-            TSCommon.ConfigDir = bin;
-            Configuration configuration = Configuration.Load();
-            configuration.Channels.RemoveAll(c => c.Protocol != "tcp");
-            configuration.Channels[0].Port = port;
-            TSCommon.ConfigDir = Root;
-            configuration.Save();
-            File.Copy(Path.Combine(bin, "Classes.config"), Path.Combine(Root, "Classes.config"));
-            File.WriteAllText(Path.Combine(Root, "Settings.config"), "<configuration><settings><DbProvider value=\"DBProvider\"/>"
-                + "<XmlSchemasPath value=\"" + Root + "/DataSets\"/><FilesPath value=\"" + Root + "/Files\"/></settings></configuration>");
-
-            server = Process.Start(new ProcessStartInfo("mono", "TeamServer.StandIn.exe -password secret -data " + Root + "/data -config " + Root + "/Remote.config")
-                { WorkingDirectory = bin, UseShellExecute = false, RedirectStandardOutput = true });
-            Assert.StartsWith("TeamServer stand-in ready", server.StandardOutput.ReadLine());
-
-            ConnectionStringSettings admin = TSSettingsEx.ConnectionSettings(TSSettingsEx.AdminConnectionName);
-            TSSettingsEx.AdminConnectionSettings = new ConnectionStringSettings(admin.Name, string.Format(admin.ConnectionString, Root + "/DB/TSMain.mdb"), admin.ProviderName);
-            LocalDBAccess.DefaultStoreID = "store";
-            TSSession.Initialize(Root);
-            TSSession.SetApplicationData(Guid.NewGuid(), "1.0");
-        }
-
-        public void Dispose()
-        {
-            TSSession.CloseSession();
-            server.Kill();
-            server.WaitForExit();
-            Directory.Delete(Root, true);
         }
     }
 

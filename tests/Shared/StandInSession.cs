@@ -1,0 +1,85 @@
+using System;
+using System.Configuration;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using DBProvider;
+using TeamServer.Client.SDK;
+using TeamServer.Configuration;
+using Xunit;
+using Configuration = TeamServer.Client.Core.Configuration;
+
+namespace Shared.Tests
+{
+    /// <summary>
+    /// The server stand-in on a free port with a fresh database, and this process as a client
+    /// program with a local database: app.config's folders below root (the database templates of
+    /// bin/DB in AdminDbPath), Remote.config, Classes.config and a Settings.config naming the local
+    /// database provider, then TSSession.Initialize as programs call it. Prepare runs before the
+    /// server starts, ServerStarted before the session is initialised.
+    /// </summary>
+    public class StandInSession : IDisposable
+    {
+        readonly string root;
+        readonly Process server;
+
+        public StandInSession(string root)
+        {
+            this.root = root;
+            if (Directory.Exists(root))
+                Directory.Delete(root, true);
+            string bin = Path.GetDirectoryName(typeof(StandInSession).Assembly.Location);
+            Directory.CreateDirectory(Path.Combine(root, "DB"));
+            foreach (string file in Directory.GetFiles(Path.Combine(bin, "DB")))
+                File.Copy(file, Path.Combine(root, "DB", Path.GetFileName(file)));
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+
+            TSCommon.ConfigDir = bin;
+            Configuration configuration = Configuration.Load();
+            configuration.Channels.RemoveAll(c => c.Protocol != "tcp");
+            configuration.Channels[0].Port = port;
+            TSCommon.ConfigDir = root;
+            configuration.Save();
+            File.WriteAllText(Path.Combine(root, "Classes.config"), ClassesConfig(File.ReadAllText(Path.Combine(bin, "Classes.config"))));
+            File.WriteAllText(Path.Combine(root, "Settings.config"), "<configuration><settings><DbProvider value=\"DBProvider\"/>"
+                + "<XmlSchemasPath value=\"" + root + "/DataSets\"/><FilesPath value=\"" + root + "/Files\"/></settings></configuration>");
+            Prepare();
+
+            server = Process.Start(new ProcessStartInfo("mono", "TeamServer.StandIn.exe -password secret -data " + root + "/data -config " + root + "/Remote.config")
+                { WorkingDirectory = bin, UseShellExecute = false, RedirectStandardOutput = true });
+            Assert.StartsWith("TeamServer stand-in ready", server.StandardOutput.ReadLine());
+            ServerStarted();
+
+            ConnectionStringSettings admin = TSSettingsEx.ConnectionSettings(TSSettingsEx.AdminConnectionName);
+            TSSettingsEx.AdminConnectionSettings = new ConnectionStringSettings(admin.Name, string.Format(admin.ConnectionString, root + "/DB/TSMain.mdb"), admin.ProviderName);
+            LocalDBAccess.DefaultStoreID = "store";
+            TSSession.Initialize(root);
+            TSSession.SetApplicationData(Guid.NewGuid(), "1.0");
+        }
+
+        protected virtual string ClassesConfig(string shipped)
+        {
+            return shipped;
+        }
+
+        protected virtual void Prepare()
+        {
+        }
+
+        protected virtual void ServerStarted()
+        {
+        }
+
+        public void Dispose()
+        {
+            TSSession.CloseSession();
+            server.Kill();
+            server.WaitForExit();
+            Directory.Delete(root, true);
+        }
+    }
+}
