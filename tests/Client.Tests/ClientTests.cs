@@ -9,6 +9,7 @@ using TeamServer.Client.Core;
 using TeamServer.Configuration;
 using TeamServer.Interfaces;
 using TeamServer.Licensing;
+using Shared.Tests;
 using Xunit;
 
 namespace Client.Tests
@@ -25,26 +26,9 @@ namespace Client.Tests
 
         public ClientFixture()
         {
-            string bin = Path.GetDirectoryName(typeof(ClientFixture).Assembly.Location);
-            Directory.CreateDirectory(Root);
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-
-            // The shipped Remote.config, on the free port, with its tcp channel only.
-            TSCommon.ConfigDir = bin;
-            Configuration configuration = Configuration.Load();
-            configuration.Channels.RemoveAll(c => c.Protocol != "tcp");
-            configuration.Channels[0].Port = port;
-            TSCommon.ConfigDir = Root;
-            configuration.Save();
-            File.Copy(Path.Combine(bin, "Classes.config"), Path.Combine(Root, "Classes.config"));
-            File.WriteAllText(Path.Combine(Root, "Settings.config"), "<configuration><settings><XmlSchemasPath value=\"" + Root + "/DataSets\"/></settings></configuration>");
-
-            server = Process.Start(new ProcessStartInfo("mono", "TeamServer.StandIn.exe -password secret -data " + Root + "/data -config " + Root + "/Remote.config")
-                { WorkingDirectory = bin, UseShellExecute = false, RedirectStandardOutput = true });
-            Assert.StartsWith("TeamServer stand-in ready", server.StandardOutput.ReadLine());
+            Configuration configuration;
+            server = StandIn.Start(Root, "<XmlSchemasPath value=\"" + Root + "/DataSets\"/>", out configuration);
+            int port = configuration.Channels[0].Port;
             Manager = Manager.GetInstance();
         }
 

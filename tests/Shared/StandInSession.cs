@@ -2,12 +2,9 @@ using System;
 using System.Configuration;
 using System.Diagnostics;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using DBProvider;
 using TeamServer.Client.SDK;
 using TeamServer.Configuration;
-using Xunit;
 using Configuration = TeamServer.Client.Core.Configuration;
 
 namespace Shared.Tests
@@ -16,8 +13,8 @@ namespace Shared.Tests
     /// The server stand-in on a free port with a fresh database, and this process as a client
     /// program with a local database: app.config's folders below root (the database templates of
     /// bin/DB in AdminDbPath), Remote.config, Classes.config and a Settings.config naming the local
-    /// database provider, then TSSession.Initialize as programs call it. Prepare runs before the
-    /// server starts, ServerStarted before the session is initialised.
+    /// database provider (StandIn.Start), then TSSession.Initialize as programs call it. Prepare
+    /// runs before the server starts, ServerStarted before the session is initialised.
     /// </summary>
     public class StandInSession : IDisposable
     {
@@ -33,25 +30,10 @@ namespace Shared.Tests
             Directory.CreateDirectory(Path.Combine(root, "DB"));
             foreach (string file in Directory.GetFiles(Path.Combine(bin, "DB")))
                 File.Copy(file, Path.Combine(root, "DB", Path.GetFileName(file)));
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-
-            TSCommon.ConfigDir = bin;
-            Configuration configuration = Configuration.Load();
-            configuration.Channels.RemoveAll(c => c.Protocol != "tcp");
-            configuration.Channels[0].Port = port;
-            TSCommon.ConfigDir = root;
-            configuration.Save();
-            File.WriteAllText(Path.Combine(root, "Classes.config"), ClassesConfig(File.ReadAllText(Path.Combine(bin, "Classes.config"))));
-            File.WriteAllText(Path.Combine(root, "Settings.config"), "<configuration><settings><DbProvider value=\"DBProvider\"/>"
-                + "<XmlSchemasPath value=\"" + root + "/DataSets\"/><FilesPath value=\"" + root + "/Files\"/></settings></configuration>");
             Prepare();
-
-            server = Process.Start(new ProcessStartInfo("mono", "TeamServer.StandIn.exe -password secret -data " + root + "/data -config " + root + "/Remote.config")
-                { WorkingDirectory = bin, UseShellExecute = false, RedirectStandardOutput = true });
-            Assert.StartsWith("TeamServer stand-in ready", server.StandardOutput.ReadLine());
+            Configuration configuration;
+            server = StandIn.Start(root, "<DbProvider value=\"DBProvider\"/><XmlSchemasPath value=\"" + root + "/DataSets\"/><FilesPath value=\"" + root
+                + "/Files\"/>", out configuration, ClassesConfig);
             ServerStarted();
 
             ConnectionStringSettings admin = TSSettingsEx.ConnectionSettings(TSSettingsEx.AdminConnectionName);
