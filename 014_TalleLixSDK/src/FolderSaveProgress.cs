@@ -84,7 +84,7 @@ namespace TalleLix.SDK
 					}
 							
 					lbl_Progress.Text = "Synchronizing " + (sender as OlFolder).Name;
-					OlFolder.OlAdapter.ResetSynchronizationTime((sender as OlFolder).ID);
+					new OlFolderAdapter().ResetSynchronizationTime((sender as OlFolder).ID);
 					TSLogger.LogData("Synchronize Once folder with ID ", (sender as OlFolder).ID.ToString());
 					SynchronizationManager.SynchronizeOnce((sender as OlFolder).ID);
 					FillProgressBarToTheEnd();

@@ -294,7 +294,7 @@ namespace TalleLix.SDK
 				// can stay at their old values when restoring throws first.
 				olFolder.SynchronizationOn = val;
 				node.ForeColor = olFolder.SynchronizationOn ? Color.Black : Color.Gray;
-                OlFolder.OlAdapter.SetSynchronizable(olFolder.ID, val);
+                new OlFolderAdapter().SetSynchronizable(olFolder.ID, val);
 
                 // Now we have to switch sync status of all sudfolders
                 if (olFolder.FolderType == OlFolderType.olPublicFolder  || olFolder.FolderType ==OlFolderType.olSecondaryStore)
@@ -324,7 +324,7 @@ namespace TalleLix.SDK
 				olFolder= (OlFolder)nd.Tag;
 				olFolder.SynchronizationOn= val;
 				nd.ForeColor = val ? Color.Black : Color.Gray;
-                OlFolder.OlAdapter.SetSynchronizable(olFolder.ID, val);
+                new OlFolderAdapter().SetSynchronizable(olFolder.ID, val);
 
 				// When switching on, each folder is restored right after being flagged, so parents
 				// exist locally before their children are created.

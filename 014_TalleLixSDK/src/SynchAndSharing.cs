@@ -1645,7 +1645,7 @@ namespace TalleLix.SDK
 					} while (!olFolder.ApplySettingsToChildren);
 	                // The ancestor keeps "apply to children" while any other child still inherits
 	                // from it.
-	                if (!TeamServer.Client.OutlookItems.OlFolder.OlAdapter.HasInheritedChildren(olFolder.ID))
+	                if (!new TeamServer.Client.OutlookItems.OlFolderAdapter().HasInheritedChildren(olFolder.ID))
                     {
                         olFolder.ApplySettingsToChildren = false;
                         olFolder.Save();

@@ -64,7 +64,7 @@ namespace SynchronizerApp
             }
             else
             {
-                OlFolder.OlAdapter.SetSynchronizable(folder.ID, true);
+                new OlFolderAdapter().SetSynchronizable(folder.ID, true);
             }
             // A delete is only honoured when the user has also stopped synchronization. Otherwise
             // the request is cleared and the folder is restored.
@@ -88,7 +88,7 @@ namespace SynchronizerApp
                 {
                     string parentEntryID = null;
                     string parentStoreID = null;
-                    OlFolder.OlAdapter.GetEntryIDAndStoreID(folder.ParentID, ref parentEntryID, ref parentStoreID);
+                    new OlFolderAdapter().GetEntryIDAndStoreID(folder.ParentID, ref parentEntryID, ref parentStoreID);
                     MAPIFolder parent = OlData.OdSession.OlNS.GetFolderFromID(parentEntryID, parentStoreID);
                     // The folder still exists (for example in Deleted Items), so moving it back is
                     // enough.
@@ -162,12 +162,12 @@ namespace SynchronizerApp
 
         private static int isPublic(string EntryID, string StoreID)
         {
-            return OlFolder.OlAdapter.IsFolderPublic(EntryID, StoreID, "Public Folders");
+            return new OlFolderAdapter().IsFolderPublic(EntryID, StoreID, "Public Folders");
         }
 
         private static int isShared(string EntryID, string StoreID)
         {
-            return OlFolder.OlAdapter.IsFolderPublic(EntryID, StoreID, "Shared Folders");
+            return new OlFolderAdapter().IsFolderPublic(EntryID, StoreID, "Shared Folders");
         }
 
         /// <summary>
@@ -177,7 +177,7 @@ namespace SynchronizerApp
         /// </summary>
         private static int getPublicShared(int id)
         {
-            string ps = OlFolder.OlAdapter.IsFolderPublic(id);
+            string ps = new OlFolderAdapter().IsFolderPublic(id);
 
             if (ps == "Public Folders") { return 1; }
             if (ps == "Shared Folders") { return 2; }
@@ -187,7 +187,7 @@ namespace SynchronizerApp
 
         private static string getOwner(int itemID)
         {
-            return OlFolder.OlAdapter.GetOwner(itemID);
+            return new OlFolderAdapter().GetOwner(itemID);
         }
 
         private static bool CheckPermissions(int ID, TeamServer.Configuration.TSPermissions perm, TeamServer.Configuration.TSPermissions perm2)
@@ -371,9 +371,9 @@ namespace SynchronizerApp
                     try
                     {
                         parent = (MAPIFolder)folder.Parent;
-                        if (OlFolder.OlAdapter.ItemExists(parent.EntryID, parent.StoreID))
+                        if (new OlFolderAdapter().ItemExists(parent.EntryID, parent.StoreID))
                         {
-                            parentID = OlFolder.OlAdapter.GetItemID(parent.EntryID, parent.StoreID);
+                            parentID = new OlFolderAdapter().GetItemID(parent.EntryID, parent.StoreID);
                             synchFolder = OlFolder.GetFolder(parentID);
                             // A subfolder of the same name already exists on the server, so this
                             // event is the echo of a server-side creation.
@@ -386,7 +386,7 @@ namespace SynchronizerApp
                         }
                         if (synchFolder == null)
                         {
-                            parentID = OlFolder.OlAdapter.GetItemID(parent.EntryID, parent.StoreID);
+                            parentID = new OlFolderAdapter().GetItemID(parent.EntryID, parent.StoreID);
                             if (parentID == 0)
                             {
                                 //the folder was added in a not synchronized folder
@@ -411,7 +411,7 @@ namespace SynchronizerApp
                                 tmpFolder.Save();
                                 // Entry and store IDs are bound only after Save, because
                                 // tmpFolder.ID is assigned by the save.
-                                OlFolder.OlAdapter.SetEntryIDAndStoreID(tmpFolder.ID, folder.EntryID, folder.StoreID);
+                                new OlFolderAdapter().SetEntryIDAndStoreID(tmpFolder.ID, folder.EntryID, folder.StoreID);
                                 OlData.OdSession.Instance.AddFolderToEvents(folder.EntryID, folder.StoreID);
                                 SynchEventsHandler.RegistryFolderForSynchEvents(tmpFolder);
                             }
@@ -426,7 +426,7 @@ namespace SynchronizerApp
 
                             if (pubf != 0)
                             {
-                                OlFolder.OlAdapter.SetEntryIDAndStoreID(pubf, folder.EntryID, folder.StoreID);
+                                new OlFolderAdapter().SetEntryIDAndStoreID(pubf, folder.EntryID, folder.StoreID);
                                 return;
                             }
                             // The second Delete is wrapped in an empty catch, so a failure on that
@@ -472,8 +472,8 @@ namespace SynchronizerApp
                         {
                             newFolder.Lock(false);
                         }
-                        OlFolder.OlAdapter.SetSynchronizable(newFolder.ID, synchFolder.SynchronizationOn);
-                        OlFolder.OlAdapter.SetEntryIDAndStoreID(newFolder.ID, folder.EntryID, folder.StoreID);
+                        new OlFolderAdapter().SetSynchronizable(newFolder.ID, synchFolder.SynchronizationOn);
+                        new OlFolderAdapter().SetEntryIDAndStoreID(newFolder.ID, folder.EntryID, folder.StoreID);
                         OlData.OdSession.Instance.AddFolderToEvents(folder.EntryID, folder.StoreID);
                         SynchEventsHandler.RegistryFolderForSynchEvents(newFolder);
                         // Only reached when the parent is public or shared and the user has write
@@ -527,9 +527,9 @@ namespace SynchronizerApp
                         }
                         TSLogger.LogData("SynchronizerApp::OlEventsHandler::OnFolderChange", "Name: " + folder.Name + ", EntryID - " + folder.EntryID + " - event recieved");
 
-                        if (!OlFolder.OlAdapter.CompareNames(folder.EntryID, folder.StoreID, folder.Name))
+                        if (!new OlFolderAdapter().CompareNames(folder.EntryID, folder.StoreID, folder.Name))
                         {
-                            synchFolder = OlFolder.GetFolder(OlFolder.OlAdapter.GetItemID(folder.EntryID, folder.StoreID));
+                            synchFolder = OlFolder.GetFolder(new OlFolderAdapter().GetItemID(folder.EntryID, folder.StoreID));
                             TSLogger.LogData("SynchronizerApp::OlEventsHandler::OnFolderChange", "Folder '" + synchFolder.Name + "' name was changed to '" + folder.Name + "'");
                             synchFolder.Name = folder.Name;
                             synchFolder.Dispose(true);
@@ -570,7 +570,7 @@ namespace SynchronizerApp
                         parentFolder = OlData.OdSession.OlNS.GetFolderFromID(parentEntryID, parentStoreID);
 
                         int synchParentID = 0;
-                        synchParentID = OlFolder.OlAdapter.GetItemID(parentEntryID, parentStoreID);
+                        synchParentID = new OlFolderAdapter().GetItemID(parentEntryID, parentStoreID);
                         if (synchParentID == 0)
                         {
                             if (parentFolder.Name == "OutShare Folders")
@@ -645,7 +645,7 @@ namespace SynchronizerApp
                                 // dropped.
                                 if (ps > 0 && !CheckPermissions(of.ID, TeamServer.Configuration.TSPermissions.delete))
                                 {
-                                    OlFolder.OlAdapter.SetSynchronizable(of.ID, false);
+                                    new OlFolderAdapter().SetSynchronizable(of.ID, false);
                                     // The folder object is handed to the timer, but the finally
                                     // block below disposes only the parent synchFolder.
                                     new System.Threading.Timer(new TimerCallback(timerEvent_deleteFolder), of, 0, -1);
@@ -715,7 +715,7 @@ namespace SynchronizerApp
                         classID = 0;
                         // odItem.StoreID is used with the folder's entry ID on the assumption that
                         // an item and its folder share a store.
-                        OlFolder.OlAdapter.GetItemIDAndClassID(odItem.Folder.EntryID, odItem.StoreID, ref foldID, ref classID);
+                        new OlFolderAdapter().GetItemIDAndClassID(odItem.Folder.EntryID, odItem.StoreID, ref foldID, ref classID);
                         if (foldID == 0)
                         {
                             TSLogger.LogData("SynchronizerApp::OlEventsHandler::OnItemAdded", "Parent not exists");
@@ -730,7 +730,7 @@ namespace SynchronizerApp
                             return;
                         }
                         TSLogger.LogData("SynchronizerApp::OlEventsHandler::OnItemAdded", "Item EntryID: " + odItem.EntryID + ", Folder EntryID: " + odItem.Folder.EntryID);
-                        OlFolder.OlAdapter.UpdateResendError(odItem.EntryID, odItem.StoreID, foldID, OlFolderAdapter.OlItemAddedNr);
+                        new OlFolderAdapter().UpdateResendError(odItem.EntryID, odItem.StoreID, foldID, OlFolderAdapter.OlItemAddedNr);
                         OlResend.ActivateSaveItemThread();
                     }
                     catch (Exception exc)
@@ -788,7 +788,7 @@ namespace SynchronizerApp
                         itemID = 0;
                         classID = 0;
                         foldID = 0;
-                        OlFolder.OlAdapter.GetItemIDAndClassID(odItem.Folder.EntryID, odItem.StoreID, ref foldID, ref classID);
+                        new OlFolderAdapter().GetItemIDAndClassID(odItem.Folder.EntryID, odItem.StoreID, ref foldID, ref classID);
                         if (foldID == 0)
                         {
                             TSLogger.LogData("SynchronizerApp::OlEventsHandler::OnItemChanged", "Parent not exists");
@@ -843,7 +843,7 @@ namespace SynchronizerApp
                             return;
                         }
                         TSLogger.LogData("SynchronizerApp::OlEventsHandler::OnItemChanged", "Item EntryID: " + odItem.EntryID + ", Folder EntryID: " + odItem.Folder.EntryID);
-                        OlFolder.OlAdapter.UpdateResendError(odItem.EntryID, odItem.StoreID, foldID, OlFolderAdapter.OlItemAddedNr);
+                        new OlFolderAdapter().UpdateResendError(odItem.EntryID, odItem.StoreID, foldID, OlFolderAdapter.OlItemAddedNr);
                         OlResend.ActivateSaveItemThread();
 
                     }
@@ -911,13 +911,13 @@ namespace SynchronizerApp
                             TSLogger.LogDebug("getting item id");
                             itemID = OlItem.OlAdapter.GetItemID(odItem.EntryID, odItem.StoreID);
                             TSLogger.LogDebug("itemid = " + itemID);
-                            int parentID = OlFolder.OlAdapter.GetItemID(odItem.Folder.EntryID, odItem.Folder.StoreID);
+                            int parentID = new OlFolderAdapter().GetItemID(odItem.Folder.EntryID, odItem.Folder.StoreID);
                             TSLogger.LogDebug("pid = " + parentID);
                             if (itemID == 0 || parentID == 0)
                             {
                                 // Without a server item or parent there is nothing to delete on
                                 // the server. Only a pending resend entry is cleared.
-                                OlFolder.OlAdapter.DeleteResendError(odItem.EntryID, odItem.StoreID);
+                                new OlFolderAdapter().DeleteResendError(odItem.EntryID, odItem.StoreID);
                                 TSLogger.LogDebug("Item or parent not found in DB");
                                 return;
                             }

@@ -459,6 +459,11 @@ namespace TeamServer.Client.OutlookItems
     /// <summary>
     /// A folder counts as resending if a worker holds it now or the database has it queued.
     /// </summary>
+    public static bool IsResend(int folderID)
+    {
+      return IsResend(folderID, null);
+    }
+
     public static bool IsResend(int folderID, DBConnection conn)
     {
       if (ResendThread1.CurrentResendFolderID == folderID || 
