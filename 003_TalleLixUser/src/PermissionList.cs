@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using TeamServer.Logger;
 using TeamServer.Configuration;
 using TalleLix.User;
-using TeamServer.SDK.OutlookItems;
 using TeamServer.Interfaces;
 
 namespace TalleLix.User

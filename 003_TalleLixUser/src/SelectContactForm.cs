@@ -18,7 +18,7 @@ namespace TalleLix.User
 	public class SelectContactForm : Form
 	{
 
-		protected OutShareUsersPane userPane;
+		protected TalleLixUsersPane userPane;
 		protected bool				isAdmin;
 		public static bool			SelfShow = false;
 	    private EventStateChangedHandler  event_connectionStateChanged;
@@ -37,10 +37,10 @@ namespace TalleLix.User
 
 		public static Hashtable SelectContacts(Form parentForm, bool isAdmin)
 		{
-			return SelectContacts(parentForm, isAdmin, OutShareUsersPane.ViewType.view_both);
+			return SelectContacts(parentForm, isAdmin, TalleLixUsersPane.ViewType.view_both);
 		}
 
-		public static Hashtable SelectContacts(Form parentForm, bool isAdmin, OutShareUsersPane.ViewType viewType)
+		public static Hashtable SelectContacts(Form parentForm, bool isAdmin, TalleLixUsersPane.ViewType viewType)
 		{
 			return SelectContacts(parentForm, isAdmin, SelectContactForm.SelfShow, viewType);
 		}
@@ -49,7 +49,7 @@ namespace TalleLix.User
 		/// Returns the collected contacts only when the dialog ends with OK; Cancel or closing
 		/// returns null.
 		/// </summary>
-		public static Hashtable SelectContacts(Form parentForm, bool isAdmin, bool SelfShow, OutShareUsersPane.ViewType viewType)
+		public static Hashtable SelectContacts(Form parentForm, bool isAdmin, bool SelfShow, TalleLixUsersPane.ViewType viewType)
 		{
 			SelectContactForm sc = new SelectContactForm(isAdmin, SelfShow, viewType);
 			if (sc.ShowDialog(parentForm) == DialogResult.OK)
@@ -62,15 +62,15 @@ namespace TalleLix.User
 
 		public static Hashtable SelectContacts(Form parentForm, bool isAdmin, TSAccount account)
 		{
-			return SelectContacts(parentForm, isAdmin, account, OutShareUsersPane.ViewType.view_both);
+			return SelectContacts(parentForm, isAdmin, account, TalleLixUsersPane.ViewType.view_both);
 		}
 
-		public static Hashtable SelectContacts(Form parentForm, bool isAdmin, TSAccount account, OutShareUsersPane.ViewType viewType)
+		public static Hashtable SelectContacts(Form parentForm, bool isAdmin, TSAccount account, TalleLixUsersPane.ViewType viewType)
 		{
 			return SelectContacts(parentForm, isAdmin, SelfShow, account, viewType);
 		}
 
-		public static Hashtable SelectContacts(Form parentForm, bool isAdmin, bool SelfShow, TSAccount account, OutShareUsersPane.ViewType viewType)
+		public static Hashtable SelectContacts(Form parentForm, bool isAdmin, bool SelfShow, TSAccount account, TalleLixUsersPane.ViewType viewType)
 		{
 			SelectContactForm	sc = new SelectContactForm(isAdmin, viewType, account);
 			// The account constructor chain passes the static SelfShow, so the caller's value is
@@ -97,14 +97,14 @@ namespace TalleLix.User
 		{
 		}
 
-		protected SelectContactForm(bool isAdmin, OutShareUsersPane.ViewType viewType) : this(isAdmin, SelfShow, viewType) {}
+		protected SelectContactForm(bool isAdmin, TalleLixUsersPane.ViewType viewType) : this(isAdmin, SelfShow, viewType) {}
 
-		protected SelectContactForm(bool isAdmin, bool selfShow, OutShareUsersPane.ViewType viewType)
+		protected SelectContactForm(bool isAdmin, bool selfShow, TalleLixUsersPane.ViewType viewType)
 		{
 			InitializeComponent();
 
 			this.isAdmin = isAdmin;
-			userPane = new OutShareUsersPane();
+			userPane = new TalleLixUsersPane();
 			userPane.AdminMode = isAdmin;
 			userPane.SelfShow = selfShow;
 			userPane.viewType = viewType;
@@ -129,9 +129,9 @@ namespace TalleLix.User
 			c_btnOK.Enabled = IsConnected;
 		}
 
-		protected SelectContactForm(bool isAdmin, OutShareUsersPane.ViewType viewType, TSAccount account) : this(isAdmin, SelfShow, viewType, account) {}
+		protected SelectContactForm(bool isAdmin, TalleLixUsersPane.ViewType viewType, TSAccount account) : this(isAdmin, SelfShow, viewType, account) {}
 
-		protected SelectContactForm(bool isAdmin, bool selfShow, OutShareUsersPane.ViewType viewType, TSAccount account) : this(isAdmin, selfShow, viewType)
+		protected SelectContactForm(bool isAdmin, bool selfShow, TalleLixUsersPane.ViewType viewType, TSAccount account) : this(isAdmin, selfShow, viewType)
 		{
 			// With a null account, the user-source combo stays enabled and no account is
 			// preselected.

@@ -17,13 +17,13 @@ namespace TalleLix.User
         private Button b_importUsers;
         private System.ComponentModel.IContainer components;
 
-        protected SelectContactForm_withImport(bool isAdmin, OutShareUsersPane.ViewType viewType) : base(isAdmin, viewType) {}
-        protected SelectContactForm_withImport(bool isAdmin, bool selfShow, OutShareUsersPane.ViewType viewType) : base(isAdmin, selfShow, viewType) { }
+        protected SelectContactForm_withImport(bool isAdmin, TalleLixUsersPane.ViewType viewType) : base(isAdmin, viewType) {}
+        protected SelectContactForm_withImport(bool isAdmin, bool selfShow, TalleLixUsersPane.ViewType viewType) : base(isAdmin, selfShow, viewType) { }
 
-        protected SelectContactForm_withImport(bool isAdmin, OutShareUsersPane.ViewType viewType, TSAccount account) : base(isAdmin, viewType, account) {}
-        protected SelectContactForm_withImport(bool isAdmin, bool selfShow, OutShareUsersPane.ViewType viewType, TSAccount account) : base(isAdmin, selfShow, viewType, account) { }
+        protected SelectContactForm_withImport(bool isAdmin, TalleLixUsersPane.ViewType viewType, TSAccount account) : base(isAdmin, viewType, account) {}
+        protected SelectContactForm_withImport(bool isAdmin, bool selfShow, TalleLixUsersPane.ViewType viewType, TSAccount account) : base(isAdmin, selfShow, viewType, account) { }
 
-        public static Hashtable SelectContacts(Form parentForm, bool isAdmin, bool SelfShow, OutShareUsersPane.ViewType viewType)
+        public static Hashtable SelectContacts(Form parentForm, bool isAdmin, bool SelfShow, TalleLixUsersPane.ViewType viewType)
 		{
             SelectContactForm_withImport sc = new SelectContactForm_withImport(isAdmin, SelfShow, viewType);
             // Must run after construction and before ShowDialog, while the designer layout is in
@@ -37,7 +37,7 @@ namespace TalleLix.User
 				return null;
 		}
 
-        public static Hashtable SelectContacts(Form parentForm, bool isAdmin, bool SelfShow, TSAccount account, OutShareUsersPane.ViewType viewType)
+        public static Hashtable SelectContacts(Form parentForm, bool isAdmin, bool SelfShow, TSAccount account, TalleLixUsersPane.ViewType viewType)
 		{
             SelectContactForm_withImport sc = new SelectContactForm_withImport(isAdmin, viewType, account);
 			sc.userPane.SelfShow = SelfShow;

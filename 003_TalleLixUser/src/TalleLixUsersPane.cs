@@ -16,7 +16,9 @@ using TeamServer.Client.SDK;
 using TeamServer.Client.ActiveDirectory;
 using System.Reflection;
 using TeamServer.Classes;
-using TeamServer.Client.SDK.Exceptions;
+using TSAccount = TeamServer.Client.SDK.TSAccount;
+using TSUser = TeamServer.Client.SDK.TSUser;
+using TSUserGroup = TeamServer.Client.SDK.TSUserGroup;
 
 namespace TalleLix.User
 {
@@ -32,7 +34,9 @@ namespace TalleLix.User
             /// <summary>
             /// view_both is 3, both flags set.
             /// </summary>
-            view_both = view_users | view_contact
+            view_both = view_users | view_contact,
+            // Name that the console's licence dialog (004) uses
+            AllUsers = view_users
         }
         private TSAccount selectedAccount = null;
         public bool AdminMode = false;
@@ -725,9 +729,9 @@ namespace TalleLix.User
             try
             {
                 c_userList.SelectedIndices.Clear();
+                c_userList.VirtualMode = false;
                 c_userList.Items.Clear();
                 c_userList.Columns.Clear();
-                c_userList.VirtualMode = false;
 
                 c_userList.Columns.Add("Full Name", c_userList.Width / 3);
                 c_userList.Columns.Add("Display Name", c_userList.Width / 3);

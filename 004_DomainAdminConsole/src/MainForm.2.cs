@@ -6,8 +6,6 @@ using System.Linq;
 using System.Windows.Forms;
 
 using TalleLix.Common;
-using TalleLix.Common.DataExchange;
-using TalleLix.Common.OlItems;
 
 namespace DomainAdminConsole
 {

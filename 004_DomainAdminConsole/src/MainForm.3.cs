@@ -220,12 +220,6 @@ namespace DomainAdminConsole
 		#endregion
 
 		#region Variables
-		public enum CustomStartActionsEnum
-		{
-			None,
-			NewDom,
-			JoinDom
-		}
 		private DataOperationsEnum dataOperation = DataOperationsEnum.None;
 		ArrayList depTypeCompareArr = new ArrayList();
 		ArrayList dataTypeCompareArr = new ArrayList();

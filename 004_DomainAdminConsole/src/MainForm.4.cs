@@ -149,7 +149,7 @@ namespace DomainAdminConsole
                 }
                 else
                 {
-                    this.WriteError(string.Format("Could not lock item (ID: {0}) for saving.", olItem.ItemID));
+                    MainForm.WriteError(string.Format("Could not lock item (ID: {0}) for saving.", olItem.ItemID));
                     return;
                 }
             }
@@ -176,7 +176,7 @@ namespace DomainAdminConsole
                 }
                 else
                 {
-                    this.WriteError(string.Format("Could not lock account/department (ID: {0}) for saving.", ts.ID));
+                    MainForm.WriteError(string.Format("Could not lock account/department (ID: {0}) for saving.", ts.ID));
                     return;
                 }
             }
@@ -202,7 +202,7 @@ namespace DomainAdminConsole
                 }
                 else
                 {
-                    this.WriteError(string.Format("Could not lock user group (ID: {0}) for saving.", ug.ID));
+                    MainForm.WriteError(string.Format("Could not lock user group (ID: {0}) for saving.", ug.ID));
                 }
             }
         }

@@ -16,12 +16,6 @@ using TeamServer.Client.SDK;
 using TeamServer.Configuration;
 using TeamServer.Utils;
 using TeamServer.Interfaces;
-using TeamServer.Interfaces.Client;
-using TeamServer.Interfaces.Client.Items;
-using TeamServer.Interfaces.Client.SDK;
-using TeamServer.Interfaces.Listings;
-using TeamServer.Interfaces.Enums;
-using TeamServer.Interfaces.Instanciation;
 using TeamServer.Classes.Factory;
 
 

@@ -16,7 +16,6 @@ using TeamServer.Logger;
 using TeamServer.Utils;
 
 using User = TeamServer.Client.SDK.TSUser;
-using Licenses = TeamServer.Client.SDK.TSLicenses;
 using TeamServer.Interfaces;
 using System.Drawing;
 
@@ -958,7 +957,7 @@ namespace DomainAdminConsole
                     LockedByField = string.Format("{0}_LockedBy", ClassFactory.GetClassInfo(TeamServer.Configuration.Class.clUser).TableAlias);
                     SubjectField = string.Format("{0}_Subject", ClassFactory.GetClassInfo(TeamServer.Configuration.Class.clMessage).TableAlias);
 
-                    PublicFolder.SetItemFields(LockedByField, SubjectField);
+                    PublicFolder.SetItemFields(new string[] { LockedByField, SubjectField });
                     Node_PublicFolders.Tag = PublicFolder;
                     // A collapsed node gets a placeholder child, so the expand arrow shows and the
                     // real folders load on expand.

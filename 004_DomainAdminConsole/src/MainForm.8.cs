@@ -14,11 +14,8 @@ using AccessControl;
 using OutShare.OlItems;
 using TeamServer.Client.SDK;
 using TalleLix.User;
-using OutShare.Easyvista;
 using System.Reflection;
 using TeamServer.Licensing;
-using TeamServer.DBAdapters;
-using TeamServer.Import;
 using TalleLix.Common;
 
 
@@ -81,7 +78,8 @@ namespace DomainAdminConsole
             Domain = 0,
             DepsAndUsers = 1,
             Licenses = 2,
-            EmptyNode = 3
+            EmptyNode = 3,
+            NotSpecial = 4
         }
 
         /// <summary>

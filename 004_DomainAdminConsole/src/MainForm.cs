@@ -274,13 +274,9 @@ namespace DomainAdminConsole {
 		private HistoryClass history = null;
 
 		/// <summary>
-		/// The enum has only the none member, so CustomStartAction can hold no other named value
-		/// and defaults to none.
+		/// The start action Program passes (CustomStartActionsEnum of MainForm.8); None by default.
 		/// </summary>
-		private enum CustomStartActionsEnum {
-			none
-		}
-		private CustomStartActionsEnum CustomStartAction = CustomStartActionsEnum.none;
+		private CustomStartActionsEnum CustomStartAction = CustomStartActionsEnum.None;
 		#endregion
 
 		/// <summary>

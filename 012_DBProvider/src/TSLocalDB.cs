@@ -444,6 +444,16 @@ using System.Security.Principal;
 		}
 
 		/// <summary>
+		/// Connection string of the user's database (TSUser{id}.mdb in UserDbDir), made from the
+		/// UserDbConnectionString template as the programs make it.
+		/// </summary>
+		public static string GetUserConnString(int userID)
+		{
+			ConnectionStringSettings settings = TSSettingsEx.ConnectionSettings(TSSettingsEx.UserConnectionName);
+			return string.Format(settings.ConnectionString, Path.Combine(TSSettings.UserDbDir, LocalDBAccess.localUserDBName + userID + ".mdb"), TSSettings.DbAdminPsw);
+		}
+
+		/// <summary>
 		/// Checks if user database exists.
 		/// </summary>
 		/// <param name="userID">Registered user ID.</param>

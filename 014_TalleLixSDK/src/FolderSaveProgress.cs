@@ -7,6 +7,7 @@ using TeamServer.Classes.Factory;
 using TeamServer.Client.OutlookItems;
 using TeamServer.Client.SDK;
 using TeamServer.Logger;
+using Synchronization = TeamServer.Client.SDK.Synchronization;
 
 namespace TalleLix.SDK
 {

@@ -16,7 +16,7 @@ using TalleLix.Images;
 using TalleLix.Login;
 using OutShare.OlItems.Common;
 using TalleLix.User;
-using TeamServer.Classes.SDK.Synchronization;
+using TeamServer.Client.SDK.Synchronization;
 
 
 namespace TalleLix.SDK
@@ -346,11 +346,11 @@ namespace TalleLix.SDK
             MAPIFolder oFolder = null;
             // Lookup failure is expected when the folder is not yet local; a null here leads to
             // the lookup again after the restore.
-            try { oFolder = OlData.OdSession.OlNS.GetFolderFromID(folder.EntryID, folder.StoreID); }
+            try { oFolder = TeamServer.Client.OutlookItems.OlData.OdSession.OlNS.GetFolderFromID(folder.EntryID, folder.StoreID); }
             catch { }
 
             p.Init(String.Format(resources.IDD_PUBLIC_RESTOREFOLDER, folder.Name), (folder as TSFolder).Items.Count+1);
-            OlData.OdSession.Instance.RestoreFolderInOutlook(folder);
+            TeamServer.Client.OutlookItems.OlData.OdSession.Instance.RestoreFolderInOutlook(folder);
             
             if (oFolder != null)
             {
@@ -367,7 +367,7 @@ namespace TalleLix.SDK
                 }
             }
             else
-                oFolder = OlData.OdSession.OlNS.GetFolderFromID(folder.EntryID, folder.StoreID);
+                oFolder = TeamServer.Client.OutlookItems.OlData.OdSession.OlNS.GetFolderFromID(folder.EntryID, folder.StoreID);
 
             p.IncreaseProgress();
 

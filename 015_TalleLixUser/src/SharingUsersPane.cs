@@ -15,6 +15,9 @@ using TeamServer.Logger;
 using TeamServer.RemoteDataAdapters;
 using TeamServer.Utils;
 using OutShare.OlItems.Common;
+using TSFolder = TeamServer.Client.SDK.TSFolder;
+using TSUser = TeamServer.Client.SDK.TSUser;
+using TSUserGroup = TeamServer.Client.SDK.TSUserGroup;
 using Client = TeamServer.Client;
 
 namespace TalleLix.User

@@ -15,7 +15,7 @@ using TalleLix.Common;
 using OutShare.OlItems.Common;
 
 // Client
-using TeamServer.Client.Access;
+using OlData = TeamServer.Client.OutlookItems.OlData;
 using TeamServer.Client.SDK;
 using TeamServer.Data;
 using TeamServer.Client.OutlookItems;

@@ -233,6 +233,9 @@ namespace SynchronizerApp
                 if (!CheckDlls())
                     return;
 
+                // The local databases (DBProvider) record the user's Outlook store, which Outlook gives.
+                LocalDBAccess.DefaultStoreID = OutlookItems.OlData.OdSession.Instance.DefaultStoreID;
+
                 bool isFormShown = false;
                 try
                 {
@@ -252,6 +255,9 @@ namespace SynchronizerApp
                     // Must follow the replacement of AdminConnectionSettings, so the session
                     // starts with the expanded connection string and not the template.
                     TSSession.Initialize();
+                    // The Synchronizer's folders are Outlook folders (029 OlFolder), whatever folder type the
+                    // programs' shared Classes.config names.
+                    ClassFactory.FolderClassInfo.SDKTypeAndAssemblyInfo = "TeamServer.Client.OutlookItems.OlFolder, TeamServer.Client.OutlookItems";
 
                     TSSession.SetApplicationData(OutShareSettings.OutShareGuid, OshMainForm.ApplicationVersion, OutShareSettings.OutShareVersion);
 
@@ -546,7 +552,7 @@ namespace SynchronizerApp
         static bool CheckDlls()
         {
             string systemFolderName = System.Environment.GetFolderPath(System.Environment.SpecialFolder.System);
-            if (!File.Exists(systemFolderName + @"\Redemption.dll"))
+            if (!File.Exists(Path.Combine(systemFolderName, "Redemption.dll")))
             {
                 TSLogger.LogData("CheckDlls()", "Cannot find Redemption.dll file.");
                 MessageBox.Show("Cannot find Redemption.dll file. " + SynchResources.WRN_REINSTALL,

@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using TeamServer.Client.OutlookItems;
+using OlData = TeamServer.Client.OutlookItems.OlData;
 using TeamServer.Client.SDK;
 using TeamServer.Logger;
 using OutlookProvider;

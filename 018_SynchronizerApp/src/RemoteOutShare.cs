@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using System.Windows.Forms;
 using TalleLix.Common;
-using OutShare.LocalDB;
 using System.IO;
 using TeamServer.Client.OutlookItems;
 using TeamServer.Client.SDK;
@@ -57,7 +56,7 @@ namespace SynchronizerApp
 			SetCurrentUser();
 			// A result of 0 means the folder is not known locally. In that case nothing is shown
 			// and no synchronization starts.
-			int folderID = ((OlItemAdapter)OlFolder.OlAdapter).GetItemID(EntryID, storeID);
+			int folderID = new OlFolderAdapter().GetItemID(EntryID, storeID);
 
 			if (folderID != 0)
 			{
@@ -115,11 +114,11 @@ namespace SynchronizerApp
 			{
 				// The ID is tried as a folder first and then as a single item. Any result of 0 or
 				// below means no link can be made.
-				_folderID = ((OlItemAdapter)OlFolder.OlAdapter).GetItemID(folderID, storeID);
+				_folderID = new OlFolderAdapter().GetItemID(folderID, storeID);
 				if (_folderID == 0)
 				{
 					// maybe this is an email
-					_folderID = OlItem.OlAdapter.GetItemID(folderID, storeID);
+					_folderID = new OlItemAdapter().GetItemID(folderID, storeID);
 				}
 				if (_folderID <= 0)
 				{					
@@ -194,7 +193,7 @@ namespace SynchronizerApp
 			this.CancelSynchronization();
 			SynchronizationManager.Abort();
 
-			oshMainForm.Exit();
+			OshMainForm.Exit();
 		}
 
 		
@@ -249,7 +248,7 @@ namespace SynchronizerApp
 		{
 			SetCurrentUser();
 
-			oshMainForm oshMainForm = oshMainForm.Start();
+			OshMainForm oshMainForm = OshMainForm.Start();
 			// Remoting calls are not on the UI thread, so the click handler is marshalled onto the
 			// form's thread when needed.
 			if (oshMainForm.InvokeRequired)

@@ -624,6 +624,15 @@ namespace SynchronizerApp
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Starting....
+        /// </summary>
+        internal static string PROGRESS_SYNCHRONIZER_STARTING {
+            get {
+                return ResourceManager.GetString("PROGRESS_SYNCHRONIZER_STARTING", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Warning, the PST &quot;%s&quot; has been changed since the PRODUCT_NAME was closed.
         ///It will be treated as a new one.
         ///During the synchronization PST free space might not be enough because of the duplicates in Outlook.
@@ -929,6 +938,24 @@ namespace SynchronizerApp
                 // A missing key returns null rather than throwing. The text has no placeholders,
                 // so it is shown as returned.
                 return ResourceManager.GetString("WRN_LINK_CANNOT_BE_CREATED", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Please reinstall the application..
+        /// </summary>
+        internal static string WRN_REINSTALL {
+            get {
+                return ResourceManager.GetString("WRN_REINSTALL", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Please restart Outlook and the Synchronizer..
+        /// </summary>
+        internal static string WRN_RESTART_OUTL_AND_SYNCHR {
+            get {
+                return ResourceManager.GetString("WRN_RESTART_OUTL_AND_SYNCHR", resourceCulture);
             }
         }
     }

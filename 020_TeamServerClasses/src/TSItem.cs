@@ -846,11 +846,12 @@ namespace TeamServer.Classes
 		}
 
 		/// <summary>
-		/// One field of the item as the adapter of its class reads it, or null when it is empty.
+		/// One field of the item's last revision as the adapter of its class reads it (revision 0:
+		/// the class's own fields, not only tsItems'), or null when it is empty.
 		/// </summary>
 		public static object GetItemProperty(int itemID, Class itemClass, string name)
 		{
-			DataTable dt = ((IItemAdapter)ClassFactory.GetDataAdapter(itemClass)).GetItem(itemID, name);
+			DataTable dt = ((IItemAdapter)ClassFactory.GetDataAdapter(itemClass)).GetItem(itemID, 0, name);
 			if (dt == null || dt.Rows.Count == 0 || dt.Rows[0].IsNull(name))
 				return null;
 			return dt.Rows[0][name];

@@ -457,7 +457,7 @@ namespace TeamServer.Client.ActiveDirectory
 			/// <returns>LDAP path</returns>
 			private static string GetPath(string query)
 			{
-				if( query.StartsWith("LDAP://") )
+				if( query.StartsWith("LDAP://", StringComparison.OrdinalIgnoreCase) )
 					return query;
 
 				return "LDAP://"+query;
@@ -765,10 +765,10 @@ namespace TeamServer.Client.ActiveDirectory
 				// Get the Entry by member's path and convert it into the TSUser object
 				for(int i=0; i<pvc.Count; i++)
 				{
-					// Each member is bound with default credentials, not those used for the group
-					// entry. Members that are not person users, such as nested groups, are dropped
-					// because GetUser returns null for them.
-					DirectoryEntry de = GetObject(pvc[i].ToString());
+					// Each member is bound on the group entry's server (its path up to the DN), with
+					// default credentials, not those used for the group entry. Members that are not
+					// person users, such as nested groups, are dropped because GetUser returns null for them.
+					DirectoryEntry de = GetObject(entry.Path.Substring(0, entry.Path.IndexOf('/', 7) + 1) + pvc[i]);
 					
 					TSUser user = GetUser(de);
 					if( user != null ){users.Add(user);}
@@ -863,9 +863,9 @@ namespace TeamServer.Client.ActiveDirectory
 				// Get the Entry by users path and convert it into the TSUserGroup objct
 				for(int i=0; i<pvc.Count; i++)
 				{
-					// Each group is bound with default credentials, not those used for the user
-					// entry.
-					DirectoryEntry de = GetObject(pvc[i].ToString());
+					// Each group is bound on the user entry's server (its path up to the DN), with
+					// default credentials, not those used for the user entry.
+					DirectoryEntry de = GetObject(entry.Path.Substring(0, entry.Path.IndexOf('/', 7) + 1) + pvc[i]);
 					
 					TSUserGroup group = GetUserGroup(de);
 					if( group != null ){groups.Add(group);}
@@ -982,6 +982,7 @@ namespace TeamServer.Client.ActiveDirectory
 							for(int i=0; i<groups.Length; i++)
 							{
 								TSUserGroup group = groups[i];
+								group.ParentID = accountID;
 
 								ret = group.Exists();
 								if(ret != 0){group.Read(ret);}
@@ -1068,6 +1069,7 @@ namespace TeamServer.Client.ActiveDirectory
 				if( group == null || users == null )
 					return null;								
 
+				group.ParentID = accountID;
 				int parent = group.Exists();
 				if( parent == 0 )
 				{

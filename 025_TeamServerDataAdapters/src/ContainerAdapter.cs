@@ -256,12 +256,20 @@ namespace TeamServer.DataAdapters
                 {
                     updateDataSet.Tables[table_items].ImportRow(item);
 
-                    rowTable = ds.Tables[classes[classes.Count - 1].TableName];
-                    containerRows = item.GetChildRows(rowTable.TableName);
-
-                    foreach (DataRow row in containerRows)
+                    // The row of each class table below tsItems (an account's tsFolders and tsAccounts
+                    // rows, not only the last class's), found by the item's ID.
+                    containerRows = new DataRow[0];
+                    foreach (ClassInfo info in classes)
                     {
-                        updateDataSet.Tables[rowTable.TableName].ImportRow(row);
+                        if (info.TableName == table_items)
+                            continue;
+                        rowTable = ds.Tables[info.TableName];
+                        containerRows = rowTable.Select(ITEM + " = " + item[ITEM]);
+
+                        foreach (DataRow row in containerRows)
+                        {
+                            updateDataSet.Tables[rowTable.TableName].ImportRow(row);
+                        }
                     }
 
                     rowTable = ds.Tables[table_custProps];

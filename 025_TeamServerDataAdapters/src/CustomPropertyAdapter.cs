@@ -826,12 +826,10 @@ namespace TeamServer.DataAdapters
 					DataRow[] drAl = table.Select("", ENTRY, DataViewRowState.Added);
 
 					int [] temp = null;
-					// New IDs come from a separate connection, one per added row, handed out in
-					// EntryID order.
-					using(DBConnection conn = DBConnection.CreateConnection())
-					{
-						temp = conn.GetNewID(this.TableName,table3,ENTRY, drAl.Length);
-					}
+					// New IDs, one per added row, handed out in EntryID order; taken on this
+					// adapter's connection, inside the item update's transaction (a second
+					// connection would wait on that transaction's lock).
+					temp = Connection.GetNewID(this.TableName,table3,ENTRY, drAl.Length);
 					int num5 = 0;
 					foreach (DataRow dro in drAl)
 					{
@@ -930,12 +928,9 @@ namespace TeamServer.DataAdapters
 				"@EntryID,@ItemID,@RevisionFrom,@RevisionTill,@Name,@CPValue,@DateCreated"));
 			
 			int[] IDs = null;
-			using(DBConnection conn = DBConnection.CreateConnection())
-			{
-				// New EntryIDs overwrite whatever IDs the rows carried, and DateCreated is set to
-				// the current time.
-				IDs = conn.GetNewID(this.TableName, dt, ENTRY, dt.Rows.Count);
-			}
+			// New EntryIDs overwrite whatever IDs the rows carried, and DateCreated is set to
+			// the current time.
+			IDs = Connection.GetNewID(this.TableName, dt, ENTRY, dt.Rows.Count);
 			int j = 0;
 			foreach(DataRow dr in dt.Rows)
 			{

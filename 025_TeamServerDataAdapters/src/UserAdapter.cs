@@ -872,10 +872,9 @@ namespace TeamServer.DataAdapters
             UserGroupTriggers triggers = (UserGroupTriggers)Connection.GetTrigger((int)TeamServer.Configuration.Class.UserGroup, "");
 
             IsAdminTypes isAdmin = IsAdminTypes.None;
+            if (triggers.UserBelongsToGroup(userID, Connection.CurrentAccount, UserGroupType.Administrators))
+                isAdmin = IsAdminTypes.IsAccountAdmin;
 
-
-            // isAdmin is always written as None here; the fetched triggers object does not affect
-            // it.
             tsUsers.Rows[0]["isAdmin"] = (int)isAdmin;
 
             GetUserAdditionalInfo(ds);

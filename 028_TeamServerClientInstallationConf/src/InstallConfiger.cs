@@ -4,6 +4,8 @@ using System.ComponentModel;
 using System.Configuration.Install;
 using System.IO;
 using System.Xml;
+// The remoting configuration model is 023's (Load/Save by path, SetChannel).
+using RemotingConfiguration = TeamServer.Client.Core;
 
 namespace TeamServer.Client.InstallationConfiger
 {

@@ -81,7 +81,8 @@ namespace TeamServer.Client.SDK
 				{
 					return;
 				}
-				if(type==SynchronizationTypeEnum.Periodically)
+				// Periodic, and so is each kind of data the synchronizer programs choose (All ... OnlyContent).
+				if(type!=SynchronizationTypeEnum.Immediate)
 				{
 					// SynchronizationTimeout is in minutes, e.g. 15 gives 900000 ms.
 					synchTimer.Interval=SynchronizationTimeout*60*1000;

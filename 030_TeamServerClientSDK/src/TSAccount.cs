@@ -23,6 +23,8 @@ namespace TeamServer.Client.SDK
 		{
 			Domain = 1,
 			Department = 2,
+			// Name that the console (004) uses for the service account itself
+			Perconal = Domain,
 		}
 			
 		#region Runtime Variables

@@ -150,7 +150,9 @@ namespace TeamServer.Client.SDK
 			GenericClasses.TSItem item=GenericObject;
 			if(item==null)
 				throw new Exception("Item is not initialized.");
+			// The generic item only marks its rows deleted; saving sends the deletion.
 			item.Delete();
+			item.Save();
 		}
 		public static void DeleteItem(int itemID)
 		{

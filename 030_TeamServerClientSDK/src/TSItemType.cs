@@ -15,6 +15,7 @@ namespace TeamServer.Client.SDK
 		Deny      = 1,  // find Denied
 		Access    = 0, // find Allowed
 		Effective = 2,  // find Effective, i.e. combined Allowed minus Denied
+		Allow     = Access,
 	}
 
 	/// <summary>

@@ -36,12 +36,18 @@ namespace TeamServer.Client.SDK
 
 		/// <summary>
 		/// A user over the rows the account's user list was read with; the person row may be null.
+		/// The person row is copied, as the list's data set is cleared once the list is filled.
 		/// </summary>
 		internal TSUser(DataRow user, DataRow person)
 		{
 			genUser = new TeamServer.Classes.TSUser();
 			genUser.ImportData(user);
-			personRow = person;
+			if (person != null)
+			{
+				DataTable persons = person.Table.Clone();
+				persons.ImportRow(person);
+				personRow = persons.Rows[0];
+			}
 		}
 
 		/// <summary>
@@ -123,6 +129,61 @@ namespace TeamServer.Client.SDK
 		}
 
 		/// <summary>
+		/// The user's last name, taken like FullName.
+		/// </summary>
+		public string LastName
+		{
+			get
+			{
+				if (personRow != null)
+					return Convert.ToString(personRow["LastName"]);
+				return PersonalInfo.LastName;
+			}
+		}
+
+		/// <summary>
+		/// Setting it disables or enables the user on the server at once (which refuses to disable
+		/// the last administrator: LastAdminException).
+		/// </summary>
+		public bool Disabled
+		{
+			get { return genUser.Disabled; }
+			set
+			{
+				genUser.UserAdapter.DisableUser(ID, value);
+				genUser.Disabled = value;
+			}
+		}
+
+		public string Description
+		{
+			get { return genUser.Description; }
+			set { genUser.Description = value; }
+		}
+
+		public DateTime ExpirationDate
+		{
+			get { return genUser.ExpirationDate; }
+			set { genUser.ExpirationDate = value; }
+		}
+
+		/// <summary>
+		/// The size of the user's data (-1 when not read).
+		/// </summary>
+		public double Size
+		{
+			get { return genUser.Size; }
+		}
+
+		/// <summary>
+		/// Drops the changes not saved yet.
+		/// </summary>
+		public void Restore()
+		{
+			RejectChanges();
+		}
+
+		/// <summary>
 		/// The user's personal info (his person item).
 		/// </summary>
 		public TSPerson PersonalInfo
@@ -162,6 +223,30 @@ namespace TeamServer.Client.SDK
 		{
 			base.Delete();
 			TSSession.CurrentSession.Administration.OnUserDeleted(this);
+		}
+
+		/// <summary>
+		/// True when the account has no expiration date (the date the generic user reads for none);
+		/// setting true clears the date, a date is set through the generic user's ExpirationDate.
+		/// </summary>
+		public bool NeverExpires
+		{
+			get { return genUser.ExpirationDate >= NoExpirationDate; }
+			set { if (value) genUser.ExpirationDate = NoExpirationDate; }
+		}
+
+		private static readonly DateTime NoExpirationDate = new DateTime(9998, 12, 31);
+
+		/// <summary>
+		/// The account's user for a generic user created outside its lists (directory import);
+		/// null when the account does not hold him even after its users are read again.
+		/// </summary>
+		public static TSUser ConvertToSDKUser(TeamServer.Classes.TSUser user)
+		{
+			TSAccount account = TSSession.CurrentSession.Administration;
+			if (account.Users.GetByID(user.ItemID) == null)
+				account.ReloadUsers();
+			return account.Users.GetByID(user.ItemID);
 		}
 
 		public static string GeneratePassword()

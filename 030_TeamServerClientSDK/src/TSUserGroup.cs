@@ -490,7 +490,17 @@ namespace TeamServer.Client.SDK
 			Power			= 102,
 			Limited			= 103,
 			Users			= 104,
-			Custom			= 106
+			Custom			= 106,
+			// Names that the user library (003/015) uses
+			AdministratorsGroup = Administrators,
+			ADMINISTRATORS_UG = Administrators,
+			// The group every member of an account is in (the enum lacks it), and the names the
+			// console (004) uses for it and for the groups administrators make
+			Everyone		= 105,
+			All				= Everyone,
+			Department		= Everyone,
+			AdministratorsUserGroupType = Everyone,
+			UsersUserGroupType = Custom
 		}
 	}
 }

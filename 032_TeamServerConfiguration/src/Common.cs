@@ -380,7 +380,9 @@ namespace TeamServer.Configuration
 	{
 		General = 0,
 		Office = 1,
-		Home = 2
+		Home = 2,
+		// Name that the console (004) uses
+		Business = Office
 	}
 
 	public enum Channels
@@ -506,7 +508,11 @@ namespace TeamServer.Configuration
 		Class_SourceControl = 23,
 		TempUserInfo = 24,
 		// Event items, a class the SDK does not offer (030 TSClasses)
-		Event = 25
+		Event = 25,
+		// Names that the console (004) uses: the class of user items (tsItems, with LockedBy) and
+		// the Outlook item class (22, tsOlItem, with Subject) the enum lacks
+		clUser = Item,
+		clMessage = 22
 	}
 
 	public enum DefaultIDs
@@ -553,7 +559,9 @@ namespace TeamServer.Configuration
 	{
 		General = 0,
 		Private = 1,
-		Corporate = 2
+		Corporate = 2,
+		// Name that the console (004) uses for the first (general) address
+		Primary = General
 	}
 
 	public enum EmailExistStateEnum
@@ -689,7 +697,9 @@ namespace TeamServer.Configuration
 		// Names that 022 (Active Directory import) uses
 		Tel = General,
 		HomePhone = Home,
-		IpPhone = IPPhone
+		IpPhone = IPPhone,
+		// Name that the console (004) uses
+		Business = Office
 	}
 
 	public enum ReferenceTypes
@@ -856,7 +866,54 @@ namespace TeamServer.Configuration
 		tsDefAllPermissions = FullControl,
 		// Names that the Outlook items (029) use for the rights above
 		Add = Create,
-		FreeBusy = ViewFreeBusy
+		FreeBusy = ViewFreeBusy,
+		// Names that the Synchronizer (017) uses for the rights above: adding to a folder, changing,
+		// and the parent's full control a deletion may rest on
+		WRITE = Create,
+		MODIFY = Modify,
+		ADMIN = FullControl,
+		// Names that the user library (003/015) uses for the rights above
+		tsp_none = None,
+		tsp_read = Read,
+		tsp_modify = Modify,
+		tsp_create = Create,
+		tsp_delete = Delete,
+		tsp_modify_own = ModifyOwn,
+		tsp_delete_own = DeleteOwn,
+		tsp_modify_dpt = SetPermissionsLocal,
+		tsp_add_dpt_user = SetPermissionsGlobal,
+		tsp_ins_net = SetPermissionsExternal,
+		tsp_FoLder_visible = ViewFreeBusy,
+		tsp_inherit = ByParent,
+		OL_ReadItems = Read,
+		OL_FreeBusyDetails = ViewFreeBusy,
+		OL_DetailsRoomRead = View,
+		// Names that the synchronization and sharing dialogs (014) use for the rights above;
+		// FlagsSet is any of the set-permissions rights
+		NonePerm = None,
+		GrantedRead = Read,
+		GrantedModify = Modify,
+		GrantedCreate = Create,
+		GrantedDelete = Delete,
+		GrantedModifyForeign = ModifyOwn,
+		GrantedDeleteForeign = DeleteOwn,
+		GrantedFreeBusy = ViewFreeBusy,
+		GrantedSetServiceAccountPermissions = SetPermissionsLocal,
+		GrantedSetPermissions = SetPermissionsGlobal,
+		GrantedSetWebAccess = SetPermissionsExternal,
+		FlagsSet = SetPermissionsLocal | SetPermissionsGlobal | SetPermissionsExternal,
+		// Names that the console's user details dialog (004) uses for the rights above
+		View_FreeBusy = ViewFreeBusy,
+		Delete_Own = DeleteOwn,
+		Change_Permissions_Department = SetPermissionsLocal,
+		Change_Permissions_ServiceAccount = SetPermissionsGlobal,
+		SetWebAccess = SetPermissionsExternal,
+		// Names that the synchronization and sharing wizard (042) uses for the rights above
+		TSRead = Read,
+		TSModify = Modify,
+		TSDelete = Delete,
+		TSCreate = Create,
+		TSViewFreeBusyInfo = ViewFreeBusy
 	}
 
 	/// <summary>

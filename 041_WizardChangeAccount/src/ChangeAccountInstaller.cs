@@ -6,9 +6,8 @@ using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Channels.Ipc;
 using System.Threading;
 using System.Windows.Forms;
-using OutlookConnector;
 using TalleLix.Common;
-using ElriRen.Logger;
+using TeamServer.Logger;
 using System.Diagnostics;
 using System.IO;
 using System.Reflection;
@@ -131,7 +130,7 @@ namespace WizardChangeAccount
 						// Because of the well-known client registration above, this creates a
 						// proxy to the running synchronizer over the IPC URL rather than a local
 						// object.
-						IRemoteOutShare remoteOutShare = new OutShareRemoteClass();
+						IRemoteOutShare remoteOutShare = (IRemoteOutShare)new OutShareRemoteClass();
 						try
 						{
 							remoteOutShare.Close();

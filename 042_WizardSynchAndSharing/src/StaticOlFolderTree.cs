@@ -29,7 +29,7 @@ namespace WizardSynchAndSharing
 		/// be initialized before any page activates and is null after release.
 		/// </summary>
 		public static OlFolderTree TreeView		= null;
-		public static OutShareUsersPane UsersPane = null;
+		public static TalleLixUsersPane UsersPane = null;
 
 		#region public static void InitializeTree ()
 		/// <summary>

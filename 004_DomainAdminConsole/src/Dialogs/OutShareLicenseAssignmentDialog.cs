@@ -8,13 +8,13 @@ using System.Windows.Forms;
 using TeamServer.Licensing;
 using TeamServer.Client.SDK;
 using TalleLix.Common;
-using TalleLix.Common.OlItems;
 using TeamServer.Server.Licenses;
 using TeamServer.Logger;
 using TeamServer.Client.OutlookItems;
 using TeamServer.Utils;
 using TeamServer.Interfaces;
 using TalleLix.User;
+using License = TeamServer.Server.Licenses.License;
 
 namespace DomainAdminConsole.Dialogs
 {
@@ -960,7 +960,7 @@ namespace DomainAdminConsole.Dialogs
         {
             SelectContactForm.SelfShow = true;
 
-            Hashtable dict = SelectContactForm.SelectContacts(this, false, SelectedAccount, OutShareUsersPane.ViewType.AllUsers);
+            Hashtable dict = SelectContactForm.SelectContacts(this, false, SelectedAccount, TalleLixUsersPane.ViewType.AllUsers);
 	        int deptGroupID = 0;
 	        bool tryAdd = true;
 

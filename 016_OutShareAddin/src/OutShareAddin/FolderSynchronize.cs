@@ -49,7 +49,7 @@ namespace OutShareAddin
          get
          {
             if (synchronizer == null) {
-               synchronizer = new OutShareRemoteClass();
+               synchronizer = (IRemoteOutShare)new OutShareRemoteClass();
             }
             // The process check runs on every access, not only the first, so a synchronizer
             // process that has exited is started again the next time this property is read; any
@@ -210,6 +210,125 @@ namespace OutShareAddin
          RemoteAsyncDelegate del = (RemoteAsyncDelegate) ((AsyncResult) ar).AsyncDelegate;
          del.EndInvoke(ar);
          TSLogger.LogDebug("AddIn.FolderSynchronize::sasCallback", "End Sub");
+      }
+
+      /// <summary>
+      /// The dialogs the Synchronizer opens are modal there, so these calls go out asynchronously
+      /// and Outlook goes on while the dialog is open.
+      /// </summary>
+      public static void SynchAndSharing(string folderID, string storeID, int tab)
+      {
+         TSLogger.LogDebug("AddIn.FolderSynchronize::SynchAndSharing", "Start Sub");
+         RemoteAsyncDelegate del = new RemoteAsyncDelegate(Synchronizer.SynchAndSharing);
+         del.BeginInvoke(folderID, storeID, tab, new AsyncCallback(sasCallback), null);
+         TSLogger.LogDebug("AddIn.FolderSynchronize::SynchAndSharing", "End Sub");
+      }
+
+      public static void PublicFldProperties(string folderID, string storeID)
+      {
+         TSLogger.LogDebug("AddIn.FolderSynchronize::PublicFldProperties", "Start Sub");
+         RemoteFidAsyncDelegate del = new RemoteFidAsyncDelegate(Synchronizer.PublicFolderProperties);
+         del.BeginInvoke(folderID, storeID, null, null);
+         TSLogger.LogDebug("AddIn.FolderSynchronize::PublicFldProperties", "End Sub");
+      }
+
+      public static void SetWebAccess(string folderID, string storeID, string name, string path)
+      {
+         TSLogger.LogDebug("AddIn.FolderSynchronize::SetWebAccess", "Start Sub");
+         RemoteSWAAsyncDelegate del = new RemoteSWAAsyncDelegate(Synchronizer.SetWebAccess);
+         del.BeginInvoke(folderID, storeID, name, path, null, null);
+         TSLogger.LogDebug("AddIn.FolderSynchronize::SetWebAccess", "End Sub");
+      }
+
+      public static void WebAccessMng()
+      {
+         TSLogger.LogDebug("AddIn.FolderSynchronize::WebAccessMng", "Start Sub");
+         RemoteWAMAsyncDelegate del = new RemoteWAMAsyncDelegate(Synchronizer.WebAccessManagment);
+         del.BeginInvoke(null, null);
+         TSLogger.LogDebug("AddIn.FolderSynchronize::WebAccessMng", "End Sub");
+      }
+
+      public static void SynchWizard()
+      {
+         TSLogger.LogDebug("AddIn.FolderSynchronize::SynchWizard", "Start Sub");
+         RemoteEmptyAsyncDelegate del = new RemoteEmptyAsyncDelegate(Synchronizer.StartSynchronizationWizard);
+         del.BeginInvoke(null, null);
+         TSLogger.LogDebug("AddIn.FolderSynchronize::SynchWizard", "End Sub");
+      }
+
+      public static void Activate()
+      {
+         TSLogger.LogDebug("AddIn.FolderSynchronize::Activate", "Start Sub");
+         RemoteActivateAsyncDelegate del = new RemoteActivateAsyncDelegate(Synchronizer.Activate);
+         del.BeginInvoke(null, null);
+         TSLogger.LogDebug("AddIn.FolderSynchronize::Activate", "End Sub");
+      }
+
+      public static void ReportBug()
+      {
+         TSLogger.LogDebug("AddIn.FolderSynchronize::ReportBug", "Start Sub");
+         RemoteEmptyAsyncDelegate del = new RemoteEmptyAsyncDelegate(Synchronizer.ReportABug);
+         del.BeginInvoke(null, null);
+         TSLogger.LogDebug("AddIn.FolderSynchronize::ReportBug", "End Sub");
+      }
+
+      /// <summary>
+      /// The tabs of the Synchronizer's settings dialog the Settings menu items open.
+      /// </summary>
+      private const int TabMyProfile = 0;
+      private const int TabMyUsers = 1;
+      private const int TabSynchronization = 2;
+      private const int TabAdvanced = 3;
+
+      private static void ShowSettings(int tab)
+      {
+         RemoteTabAsyncDelegate del = new RemoteTabAsyncDelegate(Synchronizer.OutShareSettings);
+         del.BeginInvoke(tab, null, null);
+      }
+
+      public static void EditMyProfile()
+      {
+         TSLogger.LogDebug("AddIn.FolderSynchronize::EditMyProfile", "Start Sub");
+         ShowSettings(TabMyProfile);
+         TSLogger.LogDebug("AddIn.FolderSynchronize::EditMyProfile", "End Sub");
+      }
+
+      public static void MyUsers()
+      {
+         TSLogger.LogDebug("AddIn.FolderSynchronize::MyUsers", "Start Sub");
+         ShowSettings(TabMyUsers);
+         TSLogger.LogDebug("AddIn.FolderSynchronize::MyUsers", "End Sub");
+      }
+
+      public static void SynchProc()
+      {
+         TSLogger.LogDebug("AddIn.FolderSynchronize::SynchProc", "Start Sub");
+         ShowSettings(TabSynchronization);
+         TSLogger.LogDebug("AddIn.FolderSynchronize::SynchProc", "End Sub");
+      }
+
+      public static void AdvancedSettings()
+      {
+         TSLogger.LogDebug("AddIn.FolderSynchronize::AdvancedSettings", "Start Sub");
+         ShowSettings(TabAdvanced);
+         TSLogger.LogDebug("AddIn.FolderSynchronize::AdvancedSettings", "End Sub");
+      }
+
+      /// <summary>
+      /// The Synchronizer is told when the first explorer opens and the last one closes.
+      /// </summary>
+      public static void OutlookExplorerOpened()
+      {
+         TSLogger.LogDebug("AddIn.FolderSynchronize::OutlookExplorerOpened", "Start Sub");
+         Synchronizer.OutlookExplorerOpened();
+         TSLogger.LogDebug("AddIn.FolderSynchronize::OutlookExplorerOpened", "End Sub");
+      }
+
+      public static void OutlookExplorerClosed()
+      {
+         TSLogger.LogDebug("AddIn.FolderSynchronize::OutlookExplorerClosed", "Start Sub");
+         Synchronizer.OutlookExplorerClosed();
+         TSLogger.LogDebug("AddIn.FolderSynchronize::OutlookExplorerClosed", "End Sub");
       }
 
       public static void ServiceAccountAdm()

@@ -1,6 +1,6 @@
 using System;
 using System.Data;
-using System.Data.OleDb;
+using System.Data.Common;
 
 using TalleLix.Common;
 using TeamServer.Logger;
@@ -24,7 +24,7 @@ namespace OutShareAddin
 		/// </summary>
 		private const string SelectIsLinked = "SELECT SynchOn, T.ItemID FROM tsFolders F left join tsTree T on (F.ItemID = T.ItemID and T.AncestorID = 503) WHERE F.OlEntryID = ? AND F.OlStoreID = ?";
 		#endregion //Queries
-		private OleDbConnection conn;
+		private DbConnection conn;
 		/// <summary>
 		/// Static, so the ten-minute interval is shared by all adapters.
 		/// </summary>
@@ -33,7 +33,9 @@ namespace OutShareAddin
 
 		public LocalDBAdapter(string connStr)
 		{
-			conn = new OleDbConnection(connStr);
+			// The Synchronizer's local database is SQLite here (no Jet): its provider instead of OleDb.
+			conn = DbProviderFactories.GetFactory("Mono.Data.Sqlite").CreateConnection();
+			conn.ConnectionString = connStr;
 		}
 
 		/// <summary>
@@ -65,7 +67,7 @@ namespace OutShareAddin
 		public bool IsItemSynchronizable(string entryID, string storeID)
 		{
 			TSLogger.LogDebug("AddIn.LocalDBAdapter::IsItemSynchronizable", "Start Sub");
-			OleDbCommand cmd = null;
+			DbCommand cmd = null;
 			try
 			{
 				cmd = this.conn.CreateCommand();
@@ -113,7 +115,7 @@ namespace OutShareAddin
 		public bool IsFolderSynchronizable(string entryID, string storeID)
 		{
 			TSLogger.LogDebug("AddIn.LocalDBAdapter::IsFolderSynchronizable", "Start Sub");
-			OleDbCommand cmd = null;
+			DbCommand cmd = null;
 			try
 			{
 				cmd = this.conn.CreateCommand();
@@ -156,8 +158,8 @@ namespace OutShareAddin
 		public bool IsFolderLinked(string entryID, string storeID)
 		{
             TSLogger.LogDebug("AddIn.LocalDBAdapter::IsFolderLinked", "Start Sub");
-			OleDbCommand cmd = null;
-			OleDbDataReader reader = null;
+			DbCommand cmd = null;
+			DbDataReader reader = null;
 			try
 			{
 				cmd = this.conn.CreateCommand();
@@ -218,7 +220,7 @@ namespace OutShareAddin
 		public bool IsFolderAbleToSynchronizeAndNotSet(string entryID, string storeID)
 		{
             TSLogger.LogDebug("AddIn.LocalDBAdapter::IsFolderAbleToSynchronizeAndNotSet", "Start Sub");
-			OleDbCommand cmd = null;
+			DbCommand cmd = null;
 			try
 			{
 				cmd = this.conn.CreateCommand();
@@ -265,7 +267,7 @@ namespace OutShareAddin
 		{
 
             TSLogger.LogDebug("AddIn.LocalDBAdapter::IsFolderAbleToSynchronize", "Start Sub");
-			OleDbCommand cmd = null;
+			DbCommand cmd = null;
 			try
 			{
 				cmd = this.conn.CreateCommand();

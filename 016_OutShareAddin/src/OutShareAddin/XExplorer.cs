@@ -78,6 +78,189 @@ namespace OutShareAddin
         private Office.CommandBarButton ReportBugMainMenu;
         private Office.CommandBarButton BuyOnlineMainMenu;
         private Office.CommandBarButton ActivateMainMenu;
+        private Office.CommandBarButton AdvancedSettingsMainMenu;
+
+        /// <summary>
+        /// The last ID given to an explorer; each new one gets the next.
+        /// </summary>
+        private static int lastID;
+        /// <summary>
+        /// How long after the explorer opens the Synchronizer is first asked for its state, so
+        /// Outlook finishes starting first.
+        /// </summary>
+        private const int SynchronizerInitDelay = 2000;
+
+        /// <summary>
+        /// Adds the OutShare toolbar and the OutShare menu to the explorer and wires their clicks.
+        /// The toolbar opens where left, rowIndex, top and position say (-1: where Office puts it).
+        /// The commands that need the Synchronizer stay disabled until TimerInitSynchronizer has
+        /// asked it for its state.
+        /// </summary>
+        public XExplorer(Outlook.Explorer explorer, int left, int rowIndex, int top, int position)
+        {
+            TSLogger.LogDebug("AddIn.XExplorer::XExplorer", "Start Sub");
+            this.myExplorer = (Outlook.ExplorerClass)explorer;
+            this.myID = Interlocked.Increment(ref lastID);
+            this.left = left;
+            this.rowIndex = rowIndex;
+            this.top = top;
+            this.position = (Office.MsoBarPosition)position;
+
+            ((Outlook.ExplorerEvents_10_Event)this.myExplorer).Close += new Outlook.ExplorerEvents_10_CloseEventHandler(this.myExplorer_Close);
+            this.myExplorer.BeforeFolderSwitch += new Outlook.ExplorerEvents_10_BeforeFolderSwitchEventHandler(this.Connect_BeforeFolderSwitch);
+            try
+            {
+                ((Outlook.ApplicationEvents_11_Event)this.myExplorer.Application).OptionsPagesAdd += new Outlook.ApplicationEvents_11_OptionsPagesAddEventHandler(this.applicationObject_OptionsPagesAdd);
+                ((Outlook.NameSpaceEvents_Event)this.myExplorer.Application.Session).OptionsPagesAdd += new Outlook.NameSpaceEvents_OptionsPagesAddEventHandler(this.Connect_OptionsPagesAdd);
+            }
+            catch (Exception ex)
+            {
+                TSLogger.LogError("AddIn.XExplorer::XExplorer OptionsPagesAdd", ex);
+            }
+
+            this.commandBars = this.myExplorer.CommandBars;
+
+            #region Toolbar
+            try
+            {
+                this.newOlCommmandbar = this.commandBars["OutShare"];
+            }
+            catch (Exception)
+            {
+                this.newOlCommmandbar = this.commandBars.Add("OutShare", this.position, false, true);
+            }
+            if (this.left != -1)
+            {
+                this.newOlCommmandbar.Left = this.left;
+                this.newOlCommmandbar.RowIndex = this.rowIndex;
+                this.newOlCommmandbar.Top = this.top;
+            }
+            this.newOlCommmandbar.Position = this.position;
+            this.newOlCommmandbar.Visible = true;
+
+            this.SynchronizeAll = AddButton(this.newOlCommmandbar, "Synchronize All", Resources.TOOLTIP_SYNCH_ALL,
+                ResourcesHash.GetBitmap("Synchronize_all2"), ResourcesHash.GetBitmap("Synchronize_all2Mask"));
+            this.SynchCurrFold = AddButton(this.newOlCommmandbar, "Synchronize Folder", Resources.TOOLTIP_SYNCH_CURR,
+                ResourcesHash.GetBitmap("Synchronize__folder2"), ResourcesHash.GetBitmap("Synchronize__folder2Mask"));
+            this.SynchAndSharing = AddButton(this.newOlCommmandbar, "Synchronization and Sharing", Resources.TOOLTIP_SET,
+                ResourcesHash.GetBitmap("Synchronization_settings2"), ResourcesHash.GetBitmap("Synchronization_settings2Mask"));
+            this.ShareFolder = AddButton(this.newOlCommmandbar, "Share Folder", Resources.TOOLTIP_SHARE,
+                ResourcesHash.GetBitmap("btn_share_8bit"), ResourcesHash.GetBitmap("btn_share_8bit_mask"));
+            this.SetWebAccess = AddButton(this.newOlCommmandbar, "Web Link", Resources.TOOLTIP_LINK,
+                ResourcesHash.GetBitmap("Set_web_access"), ResourcesHash.GetBitmap("Set_web_accessMask"));
+            this.PublicFoldProp = AddButton(this.newOlCommmandbar, "Public Folder Properties", null,
+                ResourcesHash.GetBitmap("Public_folder_properties2"), ResourcesHash.GetBitmap("Public_folder_properties2Mask"));
+            #endregion
+
+            #region Main menu
+            this.mainMenu = this.commandBars.ActiveMenuBar;
+            this.OutShareMainMenuPopup = (Office.CommandBarPopup)this.mainMenu.Controls.Add(Office.MsoControlType.msoControlPopup,
+                myMissing, myMissing, myMissing, true);
+            this.OutShareMainMenuPopup.Caption = "&OutShare";
+
+            this.OutShareMainMenuPopup1 = AddPopup(this.OutShareMainMenuPopup, "Synchronization", this.OutShareMainMenuPopup.Controls.Count + 1);
+            this.SynchronizeAllMainMenu = AddButton(this.OutShareMainMenuPopup1, "Synchronize All",
+                ResourcesHash.GetBitmap("Synchronize_all2"), ResourcesHash.GetBitmap("Synchronize_all2Mask"));
+            this.SynchCurrFoldMainMenu = AddButton(this.OutShareMainMenuPopup1, "Synchronize Current Folder",
+                ResourcesHash.GetBitmap("Synchronize__folder2"), ResourcesHash.GetBitmap("Synchronize__folder2Mask"));
+            this.CancelSynchMainMenu = AddButton(this.OutShareMainMenuPopup1, "Cancel Synchronization",
+                ResourcesHash.GetBitmap("Stop_synchronization4"), ResourcesHash.GetBitmap("Stop_synchronization4Mask"));
+            this.SynchronizationWizard = AddButton(this.OutShareMainMenuPopup1, "Synchronization Wizard...",
+                ResourcesHash.GetBitmap("wizard2"), ResourcesHash.GetBitmap("wizard2Mask"));
+
+            this.SynchAndSharingMainMenu = AddButton(this.OutShareMainMenuPopup, "Synchronization and Sharing...",
+                ResourcesHash.GetBitmap("Synchronization_settings2"), ResourcesHash.GetBitmap("Synchronization_settings2Mask"));
+            this.SetWebAccessMainMenu = AddButton(this.OutShareMainMenuPopup, "Set Web Access...",
+                ResourcesHash.GetBitmap("Set_web_access"), ResourcesHash.GetBitmap("Set_web_accessMask"));
+            this.WebAccessManag = AddButton(this.OutShareMainMenuPopup, "Web Access Management...", null, null);
+
+            this.OutShareMainMenuPopup2 = AddPopup(this.OutShareMainMenuPopup, "Settings", this.OutShareMainMenuPopup.Controls.Count + 1);
+            this.EditMyProfileMainMenu = AddButton(this.OutShareMainMenuPopup2, "My Profile...", null, null);
+            this.MyUsersMainMenu = AddButton(this.OutShareMainMenuPopup2, "My Users...", null, null);
+            this.SynchProcMainMenu = AddButton(this.OutShareMainMenuPopup2, "Synchronization Process...", null, null);
+            this.AdvancedSettingsMainMenu = AddButton(this.OutShareMainMenuPopup2, "Advanced Settings...", null, null);
+
+            this.ServiceAccountAdm = AddButton(this.OutShareMainMenuPopup, "Service Account Administration...", null, null);
+
+            this.OutShareMainMenuPopup3 = AddPopup(this.OutShareMainMenuPopup, "Help", this.OutShareMainMenuPopup.Controls.Count + 1);
+            this.OutshareHelpMainMenu = AddButton(this.OutShareMainMenuPopup3, "OutShare Help", null, null);
+            this.AboutOutShareMainMenu = AddButton(this.OutShareMainMenuPopup3, "About OutShare...", null, null);
+            this.ReportBugMainMenu = AddButton(this.OutShareMainMenuPopup3, "Report a Bug...", null, null);
+            this.BuyOnlineMainMenu = AddButton(this.OutShareMainMenuPopup3, "Buy Online...", null, null);
+            this.ActivateMainMenu = AddButton(this.OutShareMainMenuPopup3, "Activate...", null, null);
+            #endregion
+
+            #region Clicks
+            this.SynchronizeAll.Click += new Office._CommandBarButtonEvents_ClickEventHandler(this.SynchronizeAll_Click);
+            this.SynchCurrFold.Click += new Office._CommandBarButtonEvents_ClickEventHandler(this.SynchCurrFoldMainMenu_Click);
+            this.SynchAndSharing.Click += new Office._CommandBarButtonEvents_ClickEventHandler(this.SynchAndSharing_Click);
+            this.ShareFolder.Click += new Office._CommandBarButtonEvents_ClickEventHandler(this.ShareFolder_Click);
+            this.SetWebAccess.Click += new Office._CommandBarButtonEvents_ClickEventHandler(this.SetWebAccess_Click);
+            this.PublicFoldProp.Click += new Office._CommandBarButtonEvents_ClickEventHandler(this.PublicFoldProp_Click);
+            this.SynchronizeAllMainMenu.Click += new Office._CommandBarButtonEvents_ClickEventHandler(this.SynchronizeAllMainMenu_Click);
+            this.SynchCurrFoldMainMenu.Click += new Office._CommandBarButtonEvents_ClickEventHandler(this.SynchCurrFoldMainMenu_Click);
+            this.CancelSynchMainMenu.Click += new Office._CommandBarButtonEvents_ClickEventHandler(this.CancelSynchMainMenu_Click);
+            this.SynchronizationWizard.Click += new Office._CommandBarButtonEvents_ClickEventHandler(this.SynchronizationWizard_Click);
+            this.SynchAndSharingMainMenu.Click += new Office._CommandBarButtonEvents_ClickEventHandler(this.SynchAndSharing_Click);
+            this.SetWebAccessMainMenu.Click += new Office._CommandBarButtonEvents_ClickEventHandler(this.SetWebAccess_Click);
+            this.WebAccessManag.Click += new Office._CommandBarButtonEvents_ClickEventHandler(this.WebAccessManag_Click);
+            this.EditMyProfileMainMenu.Click += new Office._CommandBarButtonEvents_ClickEventHandler(this.EditMyProfileMainMenu_Click);
+            this.MyUsersMainMenu.Click += new Office._CommandBarButtonEvents_ClickEventHandler(this.MyUsersMainMenu_Click);
+            this.SynchProcMainMenu.Click += new Office._CommandBarButtonEvents_ClickEventHandler(this.SynchProcMainMenu_Click);
+            this.AdvancedSettingsMainMenu.Click += new Office._CommandBarButtonEvents_ClickEventHandler(this.AdvancedSettingsMainMenu_Click);
+            this.ServiceAccountAdm.Click += new Office._CommandBarButtonEvents_ClickEventHandler(this.ServiceAccountAdm_Click);
+            this.OutshareHelpMainMenu.Click += new Office._CommandBarButtonEvents_ClickEventHandler(this.OutshareHelpMainMenu_Click);
+            this.AboutOutShareMainMenu.Click += new Office._CommandBarButtonEvents_ClickEventHandler(this.AboutOutShareMainMenu_Click);
+            this.ReportBugMainMenu.Click += new Office._CommandBarButtonEvents_ClickEventHandler(this.ReportBugMainMenu_Click);
+            this.BuyOnlineMainMenu.Click += new Office._CommandBarButtonEvents_ClickEventHandler(this.BuyOnlineMainMenu_Click);
+            this.ActivateMainMenu.Click += new Office._CommandBarButtonEvents_ClickEventHandler(this.ActivateMainMenu_Click);
+            #endregion
+
+            // Enabled again, each as the Synchronizer's state allows, by TimerInitSynchronizer.
+            foreach (Office.CommandBarButton button in new Office.CommandBarButton[] {
+                this.SynchronizeAll, this.SynchCurrFold, this.SynchAndSharing, this.ShareFolder, this.SetWebAccess,
+                this.PublicFoldProp, this.SynchAndSharingMainMenu, this.SetWebAccessMainMenu, this.EditMyProfileMainMenu,
+                this.MyUsersMainMenu, this.SynchProcMainMenu, this.SynchronizeAllMainMenu, this.SynchCurrFoldMainMenu,
+                this.CancelSynchMainMenu, this.SynchronizationWizard, this.WebAccessManag })
+            {
+                ((Office._CommandBarButton)button).Enabled = false;
+            }
+            this.timer = new System.Threading.Timer(new TimerCallback(this.TimerInitSynchronizer), null, SynchronizerInitDelay, Timeout.Infinite);
+            TSLogger.LogDebug("AddIn.XExplorer::XExplorer", "End Sub");
+        }
+
+        /// <summary>
+        /// Keeps the toolbar's place for ActiveExplorers to save, tells the Synchronizer when the
+        /// last explorer closes, and raises Explorer_Closed.
+        /// </summary>
+        private void myExplorer_Close()
+        {
+            TSLogger.LogDebug("AddIn.XExplorer::myExplorer_Close", "Start Sub");
+            try
+            {
+                this.left = this.newOlCommmandbar.Left;
+                this.rowIndex = this.newOlCommmandbar.RowIndex;
+                this.top = this.newOlCommmandbar.Top;
+                this.position = this.newOlCommmandbar.Position;
+            }
+            catch (Exception ex)
+            {
+                TSLogger.LogError("AddIn.XExplorer::myExplorer_Close toolbar position", ex);
+            }
+            try
+            {
+                if (Connect.myActiveExplorers.ExplorersCount <= 1)
+                {
+                    FolderSynchronize.OutlookExplorerClosed();
+                }
+            }
+            catch (Exception ex)
+            {
+                TSLogger.LogError("AddIn.XExplorer::myExplorer_Close OutlookExplorerClosed", ex);
+            }
+            OnExplorer_Closed(EventArgs.Empty);
+            TSLogger.LogDebug("AddIn.XExplorer::myExplorer_Close", "End Sub");
+        }
 
         #region members
 
@@ -153,7 +336,7 @@ namespace OutShareAddin
                 if (synchronizer == null)
                 {
                     TSLogger.LogDebug("AddIn.XExplorer::Synchronizer.get", "new synchronizer");
-                    synchronizer = new OutShareRemoteClass();
+                    synchronizer = (TalleLix.Common.IRemoteOutShare)new OutShareRemoteClass();
                 }
                 TSLogger.LogDebug("AddIn.XExplorer::Synchronizer.get", "End Sub");
                 return synchronizer;

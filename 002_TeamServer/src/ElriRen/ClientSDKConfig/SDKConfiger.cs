@@ -6,15 +6,18 @@ using Win32 = Microsoft.Win32;
 using System.IO;
 using System.Xml;
 using System.Windows.Forms;
-using System.Data.OleDb;
+using System.Data.Common;
+using System.Configuration;
+using TeamServer.Configuration;
+using TeamServer.Data;
 using System.Diagnostics;
 using System.Reflection;
 using System.Security.AccessControl;
 using System.Security.Principal;
-using ElriRen.Logger;
+using TeamServer.Logger;
 using System.Collections.Generic;
 
-namespace ElriRen.ClientSDKConfig
+namespace TeamServer.ClientSDKConfig
 {
     /// <summary>
     /// Runs both as an installer class invoked by setup and as a standalone executable through
@@ -262,14 +265,14 @@ namespace ElriRen.ClientSDKConfig
                 {
                     string filePath = Path.Combine(installDir, remotingFileName);
                     if (!File.Exists(filePath)) throw new FileNotFoundException("Remoting configuration file does not exists.");
-                    ElriRen.ClientSDKConfig.Configuration conf = ElriRen.ClientSDKConfig.Configuration.Load(filePath);
+                    TeamServer.Client.Core.Configuration conf = TeamServer.Client.Core.Configuration.Load(filePath);
                     conf.ServerAddress = serverAddress;
-                    ElriRen.ClientSDKConfig.Configuration.Channel ch = new ElriRen.ClientSDKConfig.Configuration.Channel();
+                    TeamServer.Client.Core.Configuration.Channel ch = new TeamServer.Client.Core.Configuration.Channel();
                     ch.Protocol = "tcp";
                     ch.Port = portTCP;
                     ch.Active = isTCP;
                     conf.SetChannel(ch);
-                    ch = new ElriRen.ClientSDKConfig.Configuration.Channel();
+                    ch = new TeamServer.Client.Core.Configuration.Channel();
                     ch.Protocol = "http";
                     ch.Port = portHTTP;
                     ch.Active = isHTTP;
@@ -597,16 +600,16 @@ namespace ElriRen.ClientSDKConfig
         /// </summary>
         public bool ExecScript(string scriptPath, string connStr)
         {
-            OleDbConnection conn = null;
-            OleDbTransaction trans = null;
+            DbConnection conn = null;
+            DbTransaction trans = null;
             try
             {
-                conn = new OleDbConnection(connStr);
+                conn = DBConnection.CreateNew(connStr).Connection;
                 conn.Open();
 
                 trans = conn.BeginTransaction();
 
-                OleDbCommand command = conn.CreateCommand();
+                DbCommand command = conn.CreateCommand();
                 command.Transaction = trans;
                 command.CommandText = "";
 
@@ -658,11 +661,10 @@ namespace ElriRen.ClientSDKConfig
 
         private string GetConnStr(string dbPath)
         {
-            // The Jet 4.0 provider is only available to 32-bit processes.
-            return "Provider=Microsoft.Jet.OLEDB.4.0"
-            + ";Data Source=" + dbPath + ";"
-            + "Jet OLEDB:Database Password=DB_PASSWORD_PLACEHOLDER;"
-            + "User ID=Admin;";
+            // The local databases open through the provider of the user database connection
+            // (the program's config), as TSLocalDB opens them.
+            ConnectionStringSettings csettings = TSSettingsEx.ConnectionSettings(TSSettingsEx.UserConnectionName);
+            return String.Format(csettings.ConnectionString, dbPath, TSSettings.DbAdminPsw);
         }
 
         /// <summary>
@@ -672,13 +674,13 @@ namespace ElriRen.ClientSDKConfig
         /// </summary>
         private int GetDBVersion(string sourcePath)
         {
-            OleDbConnection conn = null;
+            DbConnection conn = null;
             try
             {
-                conn = new OleDbConnection(GetConnStr(sourcePath));
+                conn = DBConnection.CreateNew(GetConnStr(sourcePath)).Connection;
                 conn.Open();
 
-                OleDbCommand command = conn.CreateCommand();
+                DbCommand command = conn.CreateCommand();
                 command.CommandText = @"SELECT ParamValue FROM tsDBInfo WHERE ParamName = 'DBVersion'";
                 string strVersion = Convert.ToString(command.ExecuteScalar());
 
@@ -789,14 +791,14 @@ namespace ElriRen.ClientSDKConfig
             string path = Path.Combine(setupPath, "Updater");
             string remotingFilePath = Path.Combine(path, remotingFileName);
             if (!File.Exists(remotingFilePath)) throw new FileNotFoundException("Remoting configuration file does not exists.");
-            ElriRen.ClientSDKConfig.Configuration conf = ElriRen.ClientSDKConfig.Configuration.Load(remotingFilePath);
-            ElriRen.ClientSDKConfig.Configuration.RemoteObject ro = new ElriRen.ClientSDKConfig.Configuration.RemoteObject();
-            ro.Type = "ElriRen.Client.Updater.RemoteAdapter, ElriRen.Client.Updater";
+            TeamServer.Client.Core.Configuration conf = TeamServer.Client.Core.Configuration.Load(remotingFilePath);
+            TeamServer.Client.Core.Configuration.RemoteObject ro = new TeamServer.Client.Core.Configuration.RemoteObject();
+            ro.Type = "TeamServer.Client.Updater.RemoteAdapter, TeamServer.Client.Updater";
             ro.Url = "FileAdapter.rem";
             conf.RemoteObjects.Add(ro);
             conf.Save(remotingFilePath);
 
-            path = Path.Combine(path, "ElriRen.Client.UpdateApp.exe");
+            path = Path.Combine(path, "TeamServer.Client.UpdateApp.exe");
             if (!File.Exists(path))
             {
                 MessageBox.Show("Some installation files could not be found!", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);

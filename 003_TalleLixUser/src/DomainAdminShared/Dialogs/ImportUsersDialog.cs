@@ -14,16 +14,15 @@ using TeamServer.Client.ActiveDirectory;
 using TeamServer.Classes.Factory;
 using TeamServer.Utils;
 using TeamServer.Interfaces;
-using TeamServer.Client.ExceptionHandler;
 using TalleLix.Common;
 using TalleLix.User;
-using OutShare.ExceptionsHandling;
 using TeamServer.Configuration;
 using TeamServer.RemoteDataAdapters;
 using TeamServer.Client.Import;
 
 using OutlookProvider;
 using Exception = System.Exception;
+using Application = System.Windows.Forms.Application;
 
 using TSOL = TeamServer.Client.OutlookItems;
 using TSCL = TeamServer.Classes;
@@ -38,7 +37,7 @@ namespace DomainAdminShared.Dialogs
         /// </summary>
         const string res_ERR_IMPORTING_USER = @"Error importing users.{0}{0}";
 
-        OutShareUsersPane userPane = null;
+        TalleLixUsersPane userPane = null;
 
         private bool needRefresh;
         private Form mainForm = null;
@@ -168,10 +167,10 @@ namespace DomainAdminShared.Dialogs
             if (TSSession.CurrentSession == null || TSSession.CurrentSession.ConnectionState == ConnectionStateEnum.Offline || TSSession.CurrentSession.Administration == null)
                 throw new Exception("Cannot use import dialog in the offline mode.");
 
-            userPane = new OutShareUsersPane();
+            userPane = new TalleLixUsersPane();
             userPane.AdminMode = true;
             userPane.SelfShow = true;
-            userPane.viewType = OutShareUsersPane.ViewType.view_contact;
+            userPane.viewType = TalleLixUsersPane.ViewType.view_contact;
 
             userPanel.Controls.Add(userPane);
             userPane.Dock = DockStyle.Fill;
@@ -1103,7 +1102,7 @@ namespace DomainAdminShared.Dialogs
         /// break.
         /// </summary>
         private void HandleUserCreationException(Exception exc)
-        {
+        {Console.WriteLine("DBG " + exc);
             if (exc is TeamServer.Interfaces.LicenseVerificationFailedException)
                 MessageBox.Show(this, string.Format(exc.Message, "\r\n"), IconResources.ERR_CAPTION, MessageBoxButtons.OK, MessageBoxIcon.Stop);
             else

@@ -6,7 +6,7 @@ namespace TeamServer.Data
 {
 	/// <summary>
 	/// What the given SQL needs of SQLite (Mono.Data.Sqlite): the T-SQL functions getDate() and
-	/// LEN(), and one shared cache for all connections of the process. The data layer opens
+	/// LEN(), Jet's Now() and DateAdd(), and one shared cache for all connections of the process. The data layer opens
 	/// second connections to the same file (new IDs, see GetNewID) while its own connection holds
 	/// a read transaction, as Jet allowed; with the shared cache their commits need only table
 	/// locks instead of the whole file.
@@ -29,6 +29,8 @@ namespace TeamServer.Data
 			sqlite3_enable_shared_cache(1);
 			SqliteFunction.RegisterFunction(typeof(GetDate));
 			SqliteFunction.RegisterFunction(typeof(Len));
+			SqliteFunction.RegisterFunction(typeof(JetNow));
+			SqliteFunction.RegisterFunction(typeof(DateAdd));
 		}
 
 		[SqliteFunction(Name = "getdate", Arguments = 0, FuncType = FunctionType.Scalar)]
@@ -37,6 +39,40 @@ namespace TeamServer.Data
 			public override object Invoke(object[] args)
 			{
 				return DateTime.Now;
+			}
+		}
+
+		[SqliteFunction(Name = "now", Arguments = 0, FuncType = FunctionType.Scalar)]
+		internal class JetNow : SqliteFunction
+		{
+			public override object Invoke(object[] args)
+			{
+				return DateTime.Now;
+			}
+		}
+
+		/// <summary>
+		/// Jet's DateAdd(interval, number, date): yyyy years, q quarters, m months, y/d/w days,
+		/// ww weeks, h hours, n minutes, s seconds.
+		/// </summary>
+		[SqliteFunction(Name = "dateadd", Arguments = 3, FuncType = FunctionType.Scalar)]
+		internal class DateAdd : SqliteFunction
+		{
+			public override object Invoke(object[] args)
+			{
+				DateTime date = Convert.ToDateTime(args[2]);
+				int n = Convert.ToInt32(args[1]);
+				switch (Convert.ToString(args[0]).ToLower())
+				{
+					case "yyyy": return date.AddYears(n);
+					case "q": return date.AddMonths(3 * n);
+					case "m": return date.AddMonths(n);
+					case "ww": return date.AddDays(7 * n);
+					case "h": return date.AddHours(n);
+					case "n": return date.AddMinutes(n);
+					case "s": return date.AddSeconds(n);
+					default: return date.AddDays(n);
+				}
 			}
 		}
 

@@ -336,8 +336,9 @@ namespace TeamServer.Data {
 			// any single character.
 			string filter = "ItemID = " + itemID + " AND FieldName LIKE '{0}'";
 			foreach(DataColumn col in row.Table.Columns) {
-				// The row and the stored row are matched by column name, so every column of the
-				// row must exist in the stored table.
+				// The row and the stored row are matched by column name; a column the stored
+				// table lacks (a client's extra column) records no change.
+				if (!oldRow.Table.Columns.Contains(col.ColumnName)) continue;
 				bool eq = 	row[col].Equals(oldRow[col.ColumnName])	;
                 if (!eq
                     && row[col].GetType() == typeof(byte[]))

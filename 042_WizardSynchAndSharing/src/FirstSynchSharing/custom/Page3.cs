@@ -7,7 +7,6 @@ using TeamServer.Client.SDK;
 using TeamServer.Logger;
 using TeamServer.Client.OutlookItems;
 using TalleLix.Common;
-using TeamServer.Client.Exceptions;
 using TeamServer.Interfaces;
 using TalleLix.Login;
 using TeamServer.Configuration;

@@ -24,7 +24,7 @@ namespace WizardSynchAndSharing.SubsequentSynchSharing.Custom
         private IContainer components = null;
         private TextBox textBox1;
         private Label label1;
-        private TalleLix.User.OutShareUsersPane outShareUsersPane1;
+        private TalleLix.User.TalleLixUsersPane outShareUsersPane1;
         private Button Add;
         private ListBox c_listContacts;
         private Button ClearAll;
@@ -74,7 +74,7 @@ namespace WizardSynchAndSharing.SubsequentSynchSharing.Custom
             this.ClearAll = new System.Windows.Forms.Button();
             this.groupBox4 = new System.Windows.Forms.GroupBox();
             this.Btn_Remove = new System.Windows.Forms.Button();
-            this.outShareUsersPane1 = new TalleLix.User.OutShareUsersPane();
+            this.outShareUsersPane1 = new TalleLix.User.TalleLixUsersPane();
             this.SuspendLayout();
             // 
             // textBox1

@@ -71,10 +71,18 @@ namespace TeamServer.Client.Core
 		/// </summary>
 		public static Configuration Load()
 		{
-			if (!File.Exists(TSCommon.RemotingConfigurationFile))
+			return Load(TSCommon.RemotingConfigurationFile);
+		}
+
+		/// <summary>
+		/// The same for the remoting configuration file at path (the setup programs 002 and 028).
+		/// </summary>
+		public static Configuration Load(string path)
+		{
+			if (!File.Exists(path))
 				throw new FileNotFoundException("Remoting configuration error.");
 
-			TextReader reader = new StreamReader(TSCommon.RemotingConfigurationFile);
+			TextReader reader = new StreamReader(path);
 			XmlSerializer serializer = new XmlSerializer(typeof(Configuration));
 			Configuration configure = (Configuration)serializer.Deserialize(reader);
 			reader.Close();
@@ -84,7 +92,12 @@ namespace TeamServer.Client.Core
 
 		public void Save()
 		{
-			TextWriter writer = new StreamWriter(TSCommon.RemotingConfigurationFile);
+			Save(TSCommon.RemotingConfigurationFile);
+		}
+
+		public void Save(string path)
+		{
+			TextWriter writer = new StreamWriter(path);
 			XmlSerializer serializer = new XmlSerializer(typeof(Configuration));
 			serializer.Serialize(writer, this);
 			writer.Close();

@@ -11,7 +11,11 @@ namespace TeamServer.Client.OutlookItems
     public class Contact
     {
         #region public structures
-        public enum ContactType { user, group, contact, server_contact, DomainMember = user, ExternalUser = server_contact };
+        public enum ContactType { user, group, contact, server_contact, DomainMember = user, ExternalUser = server_contact,
+            TS_USER = user, TS_GROUP = group, OUTSIDE_USER = server_contact, BAD_EMAIL = contact,
+            // Names that the synchronization and sharing wizard (042) uses: a user of the server
+            // directory, an Outlook contact not (yet) known on the server, a group, an external user
+            Local = user, User = user, Outsource = contact, Pending = contact, Group = group, External = server_contact };
         #endregion
 
         #region private data members

@@ -11,6 +11,8 @@ namespace TeamServer.Client.OutlookItems
 		Validated = 0,
 		NotValidated = 1,
 		AllFailed = 2,
-		HasErrors = 3
+		HasErrors = 3,
+		// Name the Synchronizer (017) uses
+		Failed = AllFailed
 	}
 }

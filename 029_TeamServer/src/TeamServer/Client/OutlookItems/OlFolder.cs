@@ -117,7 +117,9 @@ namespace TeamServer.Client.OutlookItems
         public enum FolderSavingState
         {
             Free,
-            Busy
+            Busy,
+            // The name the synchronization dialog (014) uses: a resend is pending
+            Resending = Busy
         }
 
         protected internal TeamServer.Classes.TSFolder genFolder
@@ -993,9 +995,11 @@ namespace TeamServer.Client.OutlookItems
                         {
                             // in case we cannot save it with generated ItemID,
                             // then remove ID, recreate it in the root folder, then save
+                            // under the parent's new ID
                             ((OlFolder)Parent).genFolder.DataSet.Tables["tsItems"].Rows[0]["ItemID"] = 0;
                             ((OlFolder)Parent).SimpleSave(true);
                             genFolder.SetNew();
+                            genFolder.ParentID = Parent.ID;
                             Save();
                         }
                         finally

@@ -1629,7 +1629,7 @@ inner join tsItems IPr
 					+ "LastErrorDate = Now(), "
 					+ "FolderID = ?, "
 					+ "ErrorType = ? "
-					+ "WHERE OlEntryID = ?"
+					+ "WHERE OlEntryID = ? "
 					+ "AND OlStoreID = ?";
 			cmdUpdateResendError = Connection.CreateDBCommand(sql);
 			cmdUpdateResendError.AddParameter("FolderID", System.Data.DbType.Int32);

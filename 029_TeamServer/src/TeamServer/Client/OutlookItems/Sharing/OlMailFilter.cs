@@ -43,4 +43,15 @@ namespace TeamServer.Client.OutlookItems.Sharing
             mailFilter = (MailFilter)filter;
         }
     }
+
+    /// <summary>
+    /// The sensitivity codes the mail sharing filters keep in Sensitivity: Outlook's numbers.
+    /// </summary>
+    public static class OlSensitivityLevels
+    {
+        public const int Normal = (int)OutlookSensitivity.olNormal;
+        public const int Personal = (int)OutlookSensitivity.olPersonal;
+        public const int Private = (int)OutlookSensitivity.olPrivate;
+        public const int Confidential = (int)OutlookSensitivity.olConfidential;
+    }
 }

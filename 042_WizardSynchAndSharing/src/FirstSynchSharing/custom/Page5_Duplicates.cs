@@ -9,7 +9,7 @@ using System.Runtime.Remoting.Messaging;
 using TalleLix.Common;
 using TreeNodeTag = TalleLix.SDK.OlFolderTree.TreeNodeTag;
 
-namespace WizardSynchAndSharing
+namespace WizardSynchAndSharing.FirstSynchSharing.custom
 {
     public partial class Page5_Duplicates : Wizard.WizardPage
     {
@@ -40,8 +40,8 @@ namespace WizardSynchAndSharing
                 TreeNode node = new TreeNode();
                 // The node name is the folder ID.
                 node.Name = tag.folderInfo.ID.ToString();
-                node.Tag = tag.folderInfo;
-                node.Text = ((TSFolder)tag.folderInfo).Name + "(" + ((TSFolder)tag.folderInfo).CompleteFolderName + ")";
+                node.Tag = tag;
+                node.Text = ((TSFolder)tag.folderInfo).Name + "(" + ((TSFolder)tag.folderInfo).FolderPath + ")";
                 treeView.Nodes.Add(node);                
             }
 

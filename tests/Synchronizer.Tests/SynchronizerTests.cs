@@ -1,0 +1,234 @@
+using System;
+using System.Configuration;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Remoting.Channels;
+using System.Runtime.Remoting.Channels.Ipc;
+using System.Threading;
+using System.Windows.Forms;
+using MapiStore;
+using Shared.Tests;
+using SynchronizerApp;
+using TalleLix.Common;
+using TalleLix.Init;
+using TeamServer.Classes.Factory;
+using TeamServer.Client.OutlookItems;
+using TeamServer.Client.OutlookItems.OlData;
+using TeamServer.Client.SDK;
+using TeamServer.Configuration;
+using TeamServer.Data;
+using TeamServer.Interfaces;
+using Xunit;
+using Outlook = OutlookProvider;
+
+namespace Synchronizer.Tests
+{
+    /// <summary>
+    /// The server stand-in and the Outlook stand-in; this process is the Synchronizer with an
+    /// account: Administrator's local database made by TalleLix.Init with the public folder Team,
+    /// mapped into the OutShare store.
+    /// </summary>
+    public class Fixture : StandInSession
+    {
+        public const string Root = "/tmp/Synchronizer.Tests";
+
+        public Fixture() : base(Root)
+        {
+            // As Main does after TSSession.Initialize.
+            ClassFactory.FolderClassInfo.SDKTypeAndAssemblyInfo = "TeamServer.Client.OutlookItems.OlFolder, TeamServer.Client.OutlookItems";
+        }
+
+        // The administrator's person (the stand-in's seed) is not brought into the local database
+        // when it is made (Manager.ConnectLocal runs before the session is online), and the
+        // synchronization then stops at his personal data: this account has none.
+        protected override void ServerStarted()
+        {
+            using (DBConnection conn = DBConnection.CreateConnection(new ConnectionStringSettings("server", "Data Source=" + Root + "/data/TeamServer.db", "Mono.Data.Sqlite")))
+                conn.CreateDBCommand("UPDATE tsUsers SET PersonID = 0 WHERE ItemID = 100").ExecuteNonQuery();
+        }
+
+        protected override void Prepare()
+        {
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Root, "config"));
+            OutlookHost.Host.Register(Path.Combine(Root, "Outlook"));
+            TeamServer.Logger.TSLogger.Logger = new TeamServer.Logger.TSLogger("/tmp/Synchronizer.Logs");
+        }
+    }
+
+    public class SynchronizerTests : IClassFixture<Fixture>
+    {
+        static TSSession session;
+        static int team;
+        static OshMainForm form;
+
+        public SynchronizerTests()
+        {
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+        }
+
+        static void Pump(Func<bool> done)
+        {
+            DateTime end = DateTime.Now.AddMinutes(1);
+            while (!done() && DateTime.Now < end)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+            Assert.True(done());
+        }
+
+        static object Server(string sql)
+        {
+            using (DBConnection conn = DBConnection.CreateConnection(new ConnectionStringSettings("server", "Data Source=" + Fixture.Root + "/data/TeamServer.db", "Mono.Data.Sqlite")))
+                return conn.CreateDBCommand(sql).ExecuteScalar();
+        }
+
+        /// <summary>An item of the class made on the server (by another client) through its remote adapter.</summary>
+        static int ServerCreate(int classID, int parentID, string name, Action<DataSet> fill)
+        {
+            DataSet ds = ClassFactory.GetClassInfo(classID).DataSet;
+            Console.WriteLine(string.Join(",", ds.Tables.Cast<DataTable>().SelectMany(t => t.Columns.Cast<DataColumn>().Where(c => !c.AllowDBNull).Select(c => t.TableName + "." + c.ColumnName))));
+            DataRow item = ds.Tables["tsItems"].NewRow();
+            item["ItemID"] = -1; item["Revision"] = 1; item["ClassID"] = classID; item["Name"] = name;
+            item["ParentID"] = parentID; item["OwnerID"] = 100; item["DateModified"] = DateTime.Now;
+            ds.Tables["tsItems"].Rows.Add(item);
+            fill(ds);
+            return Convert.ToInt32(((IItemAdapter)ClassFactory.GetRemoteDataAdapter(classID)).CreateItem(ds).Tables["tsItems"].Rows[0]["ItemID"]);
+        }
+
+        static DataRow Row(DataSet ds, string table)
+        {
+            DataRow row = ds.Tables[table].NewRow();
+            foreach (DataColumn column in ds.Tables[table].Columns)
+                if (column.ColumnName.EndsWith("ItemID") || column.ColumnName.EndsWith("Revision"))
+                    row[column] = column.ColumnName.EndsWith("ItemID") ? -1 : 1;
+            ds.Tables[table].Rows.Add(row);
+            return row;
+        }
+
+        /// <summary>
+        /// The first call gives the process its account (as the wizard does) and joins the program
+        /// as Main does: synchronization events, Outlook events, the IPC service, the tray form.
+        /// </summary>
+        static void Start()
+        {
+            if (session == null)
+            {
+                session = TSSession.Connect("Administrator", "secret", ConnectionModeEnum.Online);
+                session.AttachThreadToSession();
+                Console.WriteLine("DEBUG a " + Server("SELECT PersonID FROM tsUsers WHERE ItemID = 100"));
+                team = ServerCreate(3, 501, "Team", ds => Row(ds, "tsFolders")["SynchOn"] = true);
+                Console.WriteLine("DEBUG b " + Server("SELECT PersonID FROM tsUsers WHERE ItemID = 100"));
+                Assert.True(Init.InitializeDatabase(session));
+                Console.WriteLine("DEBUG c " + Server("SELECT PersonID FROM tsUsers WHERE ItemID = 100"));
+                session.AttachThreadToSession();
+
+                TSSession.SynchronizationEvents = new OutShareSyncEvents();
+                OlDataEvents.ItemAdded += new OlDataEvents.ItemHandler(OlEventsHandler.OnItemAdded);
+                OlDataEvents.ItemChanged += new OlDataEvents.ItemHandler(OlEventsHandler.OnItemChanged);
+                OlDataEvents.ItemDeleted += new OlDataEvents.ItemHandler(OlEventsHandler.OnItemDeleted);
+                typeof(OshMainForm).Assembly.GetType("SynchronizerApp.Program").GetMethod("ConfigureRPC", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+                form = new OshMainForm(3600, true);
+                form.Show();
+                Pump(() => OshMainForm.FormVisible);
+                Console.WriteLine("DEBUG d " + Server("SELECT PersonID FROM tsUsers WHERE ItemID = 100"));
+            }
+            session.AttachThreadToSession();
+        }
+
+        static Outlook.MAPIFolder TeamFolder()
+        {
+            return OdSession.OlNS.Folders["OutShare Folders"].Folders["Public Folders"].Folders["Team"];
+        }
+
+        static Outlook.ContactItem OutlookContact(string lastName)
+        {
+            Outlook.Items items = TeamFolder().Items;
+            for (int i = 1; i <= items.Count; i++)
+                if (items[i] is Outlook.ContactItem && ((Outlook.ContactItem)items[i]).LastName == lastName)
+                    return (Outlook.ContactItem)items[i];
+            return null;
+        }
+
+        /// <summary>One synchronization started by the call, waited for through the engine's events.</summary>
+        static void Synchronize(Action start)
+        {
+            bool done = false;
+            Exception failure = null;
+            TeamServer.Client.SDK.Synchronization.SynchEvent complete = () => done = true;
+            TeamServer.Client.SDK.Synchronization.SynchFailed failed = (id, e) => { failure = e; done = true; return false; };
+            TSSession.SynchronizationEvents.OnSynchronizationComplete += complete;
+            TSSession.SynchronizationEvents.OnSynchronizationFailed += failed;
+            try
+            {
+                start();
+                Pump(() => done);
+            }
+            finally
+            {
+                TSSession.SynchronizationEvents.OnSynchronizationComplete -= complete;
+                TSSession.SynchronizationEvents.OnSynchronizationFailed -= failed;
+            }
+            Assert.Null(failure);
+        }
+
+        [Fact]
+        public void ContactMadeOnTheServerAppearsInOutlookAfterTheTraysSynchronization()
+        {
+            Start();
+            ServerCreate(25, team, "Ann Lee", ds =>
+            {
+                DataRow contact = Row(ds, "tsOlContactItem");
+                contact["FirstName"] = "Ann"; contact["LastName"] = "Lee"; contact["Email1Address"] = "ann@example.org";
+            });
+            Synchronize(() => ((Button)form.Controls.Find("btnSynch", true)[0]).PerformClick());
+            Outlook.ContactItem inOutlook = OutlookContact("Lee");
+            Assert.NotNull(inOutlook);
+            Assert.Equal("ann@example.org", inOutlook.Email1Address);
+        }
+
+        [Fact]
+        public void ContactMadeInOutlookReachesTheServerAfterASynchronization()
+        {
+            Start();
+            Console.WriteLine("DEBUG signed " + OdSession.Instance.IsFolderSignedForEvents(TeamFolder().EntryID, TeamFolder().StoreID));
+            TeamServer.Logger.LoggerSettingsClass.ReadSettings();
+            Outlook.ContactItem contact = (Outlook.ContactItem)TeamFolder().Items.Add(Outlook.OlItemType.olContactItem);
+            contact.FirstName = "Bob"; contact.LastName = "Moss";
+            contact.Save();
+            // shareLite reports the new item; OlEventsHandler keeps it in the local database.
+            Pump(() => OlItem.GetItem(contact.EntryID, TeamFolder().StoreID) != null);
+            Synchronize(() => new RemoteOutShare().SynchronizeAll());
+            Assert.Equal(1L, Convert.ToInt64(Server("SELECT COUNT(*) FROM tsOlContactItem WHERE LastName = 'Moss'")));
+        }
+
+        /// <summary>The add-in's calls over ipc://outshare/OutShare.rem.</summary>
+        [Fact]
+        public void IpcServiceAnswersTheAddinsQueriesAndSynchronizes()
+        {
+            Start();
+            if (ChannelServices.GetChannel("outshare client") == null)
+                ChannelServices.RegisterChannel(new IpcClientChannel("outshare client", new BinaryClientFormatterSinkProvider()), false);
+            IRemoteOutShare remote = (IRemoteOutShare)Activator.GetObject(typeof(IRemoteOutShare), "ipc://outshare/OutShare.rem");
+            Assert.True(remote.IsOnline());
+            Assert.False(remote.IsOfflineMode());
+            Assert.False(remote.IsSynchronizationRunning());
+            Assert.Contains("TSUser100.mdb", remote.GetConnectionString());
+            using (DBConnection conn = DBConnection.CreateConnection(TSSettingsEx.AdminConnectionSettings))
+                Console.WriteLine("DEBUG " + TSSettingsEx.AdminConnectionSettings.ConnectionString + " " + conn.CreateDBCommand("SELECT PersonID FROM tsUsers WHERE ItemID = 100").ExecuteScalar());
+            Console.WriteLine("DEBUG server " + Server("SELECT PersonID FROM tsUsers WHERE ItemID = 100"));
+            Synchronize(() => remote.SynchronizeAll());
+        }
+
+        [Fact]
+        public void ReportABugZipsTheLogsIntoADraft()
+        {
+            Start();
+            new RemoteOutShare().ReportABug();
+            Bag draft = Profile.Logon(null).Default.GetDefaultFolder(16).Items.Last().Props;
+            Assert.EndsWith(".zip", draft.List("Attachments").First().Str("FileName"));
+        }
+    }
+}

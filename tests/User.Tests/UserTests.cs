@@ -1,0 +1,180 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using DomainAdminShared.Dialogs;
+using TalleLix.User;
+using TeamServer.Client.SDK;
+using TeamServer.Configuration;
+using Shared.Tests;
+using Xunit;
+
+namespace User.Tests
+{
+    /// <summary>
+    /// The server stand-in on a free port for this process as the admin console (online, without a
+    /// local database), signed in as Administrator; the Outlook stand-in registered in-process.
+    /// </summary>
+    public class Fixture : IDisposable
+    {
+        public const string Root = "/tmp/User.Tests";
+        readonly Process server;
+
+        public Fixture()
+        {
+            if (Directory.Exists(Root))
+                Directory.Delete(Root, true);
+            OutlookHost.Host.Register(Path.Combine(Root, "Outlook"));
+            TeamServer.Logger.TSLogger.Logger = new TeamServer.Logger.TSLogger(Root);
+            TeamServer.Client.Core.Configuration configuration;
+            server = StandIn.Start(Root, "<DbProvider value=\"\"/>", out configuration);
+            TSSession.Initialize(Root);
+            TSSession.SetApplicationData(Guid.NewGuid(), "1.0");
+            TSSession.Connect("Administrator", "secret", ConnectionModeEnum.Online).AttachThreadToSession();
+        }
+
+        public void Dispose()
+        {
+            TSSession.CloseSession();
+            server.Kill();
+            server.WaitForExit();
+        }
+    }
+
+    public class UserTests : IClassFixture<Fixture>, IDisposable
+    {
+        readonly List<string> shown = new List<string>();
+        readonly System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer { Interval = 200, Enabled = true };
+
+        /// <summary>Message boxes are kept and closed.</summary>
+        public UserTests()
+        {
+            closer.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(f => f.GetType().DeclaringType == typeof(MessageBox))
+                .ToList().ForEach(f => { shown.Add((string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f)); f.Close(); });
+        }
+
+        public void Dispose()
+        {
+            closer.Dispose();
+        }
+
+        static object Call(object target, string method, params object[] args)
+        {
+            return target.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, args);
+        }
+
+        static T Field<T>(object target, string name)
+        {
+            return (T)target.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
+        }
+
+        /// <summary>A .csv listed on the file tab is imported with the Import button: its users are made on the server.</summary>
+        [Fact]
+        public void CsvFileImportedThroughTheDialogCreatesTheUsersOnTheServer()
+        {
+            string file = Path.Combine(Fixture.Root, "users.csv");
+            File.WriteAllText(file, "\"First Name\",\"Last Name\",\"E-mail Address\"\r\nCarl,Moss,carl@example.com\r\nDora,Finch,dora@example.com\r\n");
+            using (ImportUsersDialog dialog = new ImportUsersDialog())
+            {
+                dialog.Show();
+                Application.DoEvents();
+                Type fileOrFolder = dialog.GetType().GetNestedType("FileOrFolder", BindingFlags.NonPublic);
+                Call(dialog, "AddPathToFilesList", file, Enum.Parse(fileOrFolder, "File"));
+                Call(dialog, "b_import_file_or_folder_Click", null, EventArgs.Empty);
+                Assert.Empty(Field<ListView>(dialog, "lv_import_from_file_or_folder").Items);
+            }
+            TSAccount account = TSSession.CurrentSession.Administration;
+            account.ReloadUsers();
+            Assert.Equal("Carl Moss", account.Users["carl@example.com"].FullName);
+            Assert.Equal("Dora Finch", account.Users["dora@example.com"].FullName);
+        }
+    
+        static void Shot(string name)
+        {
+            if (Environment.GetEnvironmentVariable("SHOTS") != null)
+                Process.Start("import", "-window root /tmp/User.Shots/" + name + ".png").WaitForExit();
+        }
+
+        /// <summary>Runs the message loop until done or a minute passed.</summary>
+        static void Pump(Func<bool> done)
+        {
+            DateTime end = DateTime.Now.AddMinutes(1);
+            while (!done() && DateTime.Now < end)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+            Assert.True(done());
+        }
+
+        /// <summary>The contact picker with its import button opens the import dialog; the skip and
+        /// domain dialogs open and give their answers.</summary>
+        [Fact]
+        public void FormsOpen()
+        {
+            List<string> opened = new List<string>();
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 1500, Enabled = true };
+            timer.Tick += (s, e) =>
+            {
+                Form top = Application.OpenForms.Cast<Form>().Last();
+                opened.Add(top.GetType().Name);
+                Shot(top.GetType().Name);
+                if (top is SelectContactForm_withImport && opened.Count == 1)
+                {
+                    timer.Enabled = false;
+                    top.BeginInvoke(new Action(() => top.Controls.Find("b_importUsers", true).Cast<Button>().Single().PerformClick()));
+                    timer.Enabled = true;
+                }
+                else if (top is SkipDlg)
+                    top.Controls.Find("c_btnSkipAll", true).Cast<Button>().Single().PerformClick();
+                else
+                    top.Close();
+            };
+            Assert.Null(SelectContactForm_withImport.SelectContacts(null, true, true, TalleLixUsersPane.ViewType.view_both));
+            Assert.Equal(new[] { "SelectContactForm_withImport", "ImportUsersDialog", "SelectContactForm_withImport" }, opened);
+            Assert.Equal(DialogResult.No, SkipDlg.Show(null, "Skip?"));
+            using (DomainConnectFailedDialog dialog = new DomainConnectFailedDialog("example.com"))
+            {
+                Assert.Equal(DialogResult.Cancel, dialog.ShowDialog());
+                Assert.Null(dialog.Domain);
+            }
+            timer.Dispose();
+        }
+    
+        /// <summary>An Outlook contact picked on the Outlook tab is imported: a user with its names and
+        /// address is made on the server and listed as imported.</summary>
+        [Fact]
+        public void OutlookContactImportedThroughTheDialogCreatesTheUserOnTheServer()
+        {
+            OutlookProvider.NameSpace ns = new OutlookProvider.Application().GetNamespace("MAPI");
+            OutlookProvider.ContactItem contact = (OutlookProvider.ContactItem)ns.GetDefaultFolder(OutlookProvider.OlDefaultFolders.olFolderContacts).Items.Add(OutlookProvider.OlItemType.olContactItem);
+            contact.FirstName = "Eve";
+            contact.LastName = "Hart";
+            contact.Email1Address = "eve@example.com";
+            contact.Save();
+            using (ImportUsersDialog dialog = new ImportUsersDialog())
+            {
+                dialog.Show();
+                ListView contacts = dialog.Controls.Find("c_userList", true).Cast<ListView>().Single();
+                DateTime end = DateTime.Now.AddSeconds(8); while (DateTime.Now < end) { Application.DoEvents(); Thread.Sleep(20); }
+                ComboBox combo = dialog.Controls.Find("c_combo_userSource", true).Cast<ComboBox>().Single();
+                Console.WriteLine("vm=" + contacts.VirtualMode + " size=" + contacts.VirtualListSize + " count=" + contacts.Items.Count + " combo=" + string.Join("|", combo.Items.Cast<object>()) + " sel=" + combo.SelectedIndex);
+                Console.WriteLine("default contacts count=" + ns.GetDefaultFolder(OutlookProvider.OlDefaultFolders.olFolderContacts).Items.Count + " restricted=" + ns.GetDefaultFolder(OutlookProvider.OlDefaultFolders.olFolderContacts).Items.Restrict("[pairs][and][MessageClass,=,and]'IPM.Contact'").Count + " class=" + contact.MessageClass);
+                Pump(() => contacts.Items.Count == 1);
+                contacts.SelectedIndices.Add(0);
+                Application.DoEvents();
+                Call(dialog, "b_import_outlook_contact_Click", null, EventArgs.Empty);
+                Console.WriteLine(string.Join("\n", shown));
+                ListViewItem imported = Field<ListView>(dialog, "lv_imported_users").Items.Cast<ListViewItem>().Single();
+                Assert.Equal(new[] { "Eve Hart", "eve@example.com" }, new[] { imported.Text, imported.SubItems[1].Text });
+                TSUser user = (TSUser)imported.Tag;
+                TSSession.CurrentSession.Administration.ReloadUsers();
+                Assert.Equal("Eve Hart", TSSession.CurrentSession.Administration.Users.GetByID(user.ID).FullName);
+            }
+        }
+    }
+}

@@ -1,0 +1,194 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using DBProvider;
+using Shared.Tests;
+using TalleLix.Common;
+using TalleLix.Init;
+using TalleLix.Login;
+using TeamServer.Client.OutlookItems;
+using TeamServer.Client.SDK;
+using TeamServer.Configuration;
+using TeamServer.Data;
+using TeamServer.Interfaces;
+using Wizard;
+using WizardSynchAndSharing;
+using Xunit;
+
+namespace Wizard.Tests
+{
+    /// <summary>
+    /// The server stand-in (ann, user 900, to share with) and the Outlook stand-in; this process is
+    /// the Synchronizer on its first run (no login name).
+    /// </summary>
+    public class Fixture : StandInSession
+    {
+        public const string Root = "/tmp/Wizard.Tests";
+
+        public Fixture() : base(Root)
+        {
+        }
+
+        // The Synchronizer's folders are 029 OlFolders (OlFolderTree casts the private folder).
+        protected override string ClassesConfig(string shipped)
+        {
+            return shipped.Replace("TeamServer.Client.SDK.TSFolder, TeamServer.Client.SDK", "TeamServer.Client.OutlookItems.OlFolder, TeamServer.Client.OutlookItems");
+        }
+
+        protected override void Prepare()
+        {
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Root, "config"));
+            OutlookHost.Host.Register(Path.Combine(Root, "Outlook"));
+            TeamServer.Logger.TSLogger.Logger = new TeamServer.Logger.TSLogger(Root + "-logs");
+        }
+
+        protected override void ServerStarted()
+        {
+            using (DBConnection conn = DBConnection.CreateConnection(new System.Configuration.ConnectionStringSettings("server", "Data Source=" + Root + "/data/TeamServer.db", "Mono.Data.Sqlite")))
+                foreach (string sql in new[] { "UPDATE tsUsers SET PersonID = 800 WHERE ItemID = 100",
+                    "UPDATE tsItems SET Name = 'admin@example.com' WHERE ItemID = 100",
+                    "INSERT INTO tsMailAddresses (EntryID, ItemID, EAddress, Active) VALUES (800, 800, 'admin@example.com', 1), (901, 901, 'ann@example.com', 1)",
+                    "INSERT INTO tsItems (ItemID, Revision, ClassID, OwnerID, ParentID, Name) VALUES (900, 1, 6, 100, 2, 'ann')",
+                    "INSERT INTO tsUsers (ItemID, Revision, AccountDisabled, PersonID) VALUES (900, 1, 0, 901)" })
+                    conn.CreateDBCommand(sql).ExecuteNonQuery();
+        }
+    }
+
+    public class WizardTests : IClassFixture<Fixture>, IDisposable
+    {
+        readonly List<string> shown = new List<string>();
+        readonly System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer { Interval = 200, Enabled = true };
+
+        public WizardTests()
+        {
+            // The texts of message boxes are kept and the boxes closed.
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            closer.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(f => f.GetType().DeclaringType == typeof(MessageBox))
+                .ToList().ForEach(f => { shown.Add((string)f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f)); f.Close(); });
+        }
+
+        public void Dispose()
+        {
+            closer.Dispose();
+        }
+
+        static T Find<T>(Control form, string name) where T : Control
+        {
+            return (T)form.Controls.Find(name, true).First();
+        }
+
+        /// <summary>Runs the message loop until done or a minute passed.</summary>
+        static void Pump(Func<bool> done)
+        {
+            DateTime end = DateTime.Now.AddMinutes(1);
+            while (!done() && DateTime.Now < end)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+            Assert.True(done());
+        }
+
+        /// <summary>While a modal dialog of type T is up, fills it once and clicks its button.</summary>
+        static System.Windows.Forms.Timer Answer<T>(Action<T> fill) where T : Form
+        {
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 200, Enabled = true };
+            timer.Tick += (s, e) =>
+            {
+                T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                if (form != null)
+                {
+                    timer.Stop();
+                    fill(form);
+                }
+            };
+            return timer;
+        }
+
+        /// <summary>First run: as Program.RunWizard does, the account wizard's first page is advanced
+        /// in code; the sign-in dialog logs in, the local database is initialized, Finish ends the
+        /// wizard and the Synchronizer finds the user and his database.</summary>
+        [Fact]
+        public void AccountWizardSignsInAndInitializesTheLocalDatabase()
+        {
+            TSSession.CloseSession();
+            OutShareSettings.LoginName = "";
+            WizardPage page = new SynchronizerApp.Registration.Page1();
+            WizardTemplate wizard = WizardTemplate.StartWizard(page);
+            OutShareSettings.ConnectionMode = true;
+            using (Answer<LoginForm>(f =>
+            {
+                Find<TextBox>(f, "c_tbLogin").Text = "admin@example.com";
+                Find<TextBox>(f, "c_tbPassword").Text = "secret";
+                Find<Button>(f, "c_btnLogin").PerformClick();
+            }))
+                wizard.btnNext_Click(wizard, null);
+            Assert.True(page.loginSuccess);
+            Assert.Equal("admin@example.com", OutShareSettings.LoginName);
+            Button next = Find<Button>(wizard, "btnNext");
+            Assert.True(next.Enabled);
+            wizard.btnNext_Click(wizard, null);
+            Assert.Equal(DialogResult.OK, wizard.DialogResult);
+            int userID = ((LocalDBAccess)new TSLocalDB()).GetUserID(OutShareSettings.LoginName);
+            Assert.Equal(100, userID);
+            Assert.True(LocalDBUtils.UserDBExists(userID));
+            Assert.Empty(shown);
+        }
+
+        static void SignedInAndInitialized()
+        {
+            if (TSSession.CurrentSession == null || TSSession.CurrentSession.ConnectionState != ConnectionStateEnum.Connected)
+            {
+                TSSession.Connect("admin@example.com", "secret", ConnectionModeEnum.Online);
+                Assert.True(Init.InitializeDatabase(TSSession.CurrentSession));
+            }
+            TSSession.CurrentSession.AttachThreadToSession();
+        }
+
+        /// <summary>The synchronisation and sharing wizard from its first page: the default folders
+        /// are picked, the first-synchronization filters set, the calendar shared with ann (Read),
+        /// and the folders saved: on the server the calendar exists and ann may read it.</summary>
+        [Fact]
+        public void SynchAndSharingWizardPicksFoldersSharesTheCalendarWithAUserAndSaves()
+        {
+            SignedInAndInitialized();
+            OutlookProvider.ContactItem ann = (OutlookProvider.ContactItem)new OutlookProvider.Application().GetNamespace("MAPI")
+                .GetDefaultFolder(OutlookProvider.OlDefaultFolders.olFolderContacts).Items.Add(OutlookProvider.OlItemType.olContactItem);
+            ann.FirstName = "Ann";
+            ann.Email1Address = "ann@example.com";
+            ann.Save();
+            WizardPage first = WizardStart.GetFirstPage();
+            Assert.IsType<WizardSynchAndSharing.SubsequentSynchSharing.Page2>(first);
+            WizardTemplate wizard = WizardTemplate.StartWizard(first);
+            wizard.Show();
+            wizard.btnNext_Click(wizard, null);                          // -> folders (Page3)
+            wizard.btnNext_Click(wizard, null);                          // -> first-synch filters
+            wizard.btnNext_Click(wizard, null);                          // -> folders to share
+            TreeView tree = Find<TreeView>(StaticOlFolderTree.TreeView, "treeView1");
+            TreeNode calendar = tree.Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == "Calendar");
+            calendar.Checked = true;
+            OlFolder calendarFolder = ((TalleLix.SDK.OlFolderTree.TreeNodeTag)calendar.Tag).folderInfo;
+            wizard.btnNext_Click(wizard, null);                          // -> users
+            ListView users = Find<ListView>(StaticOlFolderTree.UsersPane, "c_userList");  // ann, from Outlook's contacts
+            Pump(() => users.Items.Count == 1);
+            users.SelectedIndices.Add(0);
+            Find<Button>(wizard, "Add").PerformClick();
+            wizard.btnNext_Click(wizard, null);                          // -> permissions
+            Find<CheckBox>(wizard, "ch_Read").Checked = true;
+            wizard.btnNext_Click(wizard, null);                          // -> selected folders
+            wizard.btnNext_Click(wizard, null);                          // -> save
+            Button next = Find<Button>(wizard, "btnNext");
+            Pump(() => next.Enabled);
+            wizard.btnNext_Click(wizard, null);
+            Assert.Equal(DialogResult.OK, wizard.DialogResult);
+            Assert.NotEqual(0, calendarFolder.ID);
+            Assert.Empty(shown);
+            Assert.Equal(TSPermissions.Read, TSSession.CurrentSession.AccessControl.GetPermissions(900, calendarFolder.ID, PermissionType.Access) & TSPermissions.Read);
+        }
+    }
+}
