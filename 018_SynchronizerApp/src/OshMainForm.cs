@@ -164,6 +164,16 @@ namespace SynchronizerApp
 			Application.Exit();
 		}
 
+		/// <summary>
+		/// The tray icon goes with the form.
+		/// </summary>
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing)
+				oshTray.Dispose();
+			base.Dispose(disposing);
+		}
+
 		public void ActivateWindowForm()
 		{
 			Show();

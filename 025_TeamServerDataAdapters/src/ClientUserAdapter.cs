@@ -218,7 +218,7 @@ namespace TeamServer.DataAdapters
 			if (personalInfoID == 0)
 				return null;
 			DataSet ds = null;
-			using (PersonAdapter pa = new PersonAdapter(AdminConnection)) 
+			using (PersonAdapter pa = new PersonAdapter(Connection)) 
 			{
 				ds = pa.GetItem(personalInfoID, TeamServer.Classes.Factory.ClassFactory.GetClassInfo(TeamServer.Configuration.Class.tsPerson).DataSet);
 			}	

@@ -55,7 +55,7 @@ namespace TeamServer.DataAdapters
 
                     if( ciTable != null)
                     {
-                        ds.Merge(ciTable);
+                        result.Merge(ciTable);
                         ciTable.Clear();
                         ciTable.Dispose();
                         ciTable = null;
@@ -63,7 +63,8 @@ namespace TeamServer.DataAdapters
                 }
             }
 
-            result.EnforceConstraints = true;
+            // Constraints stay off: the joined columns of base classes (an account's C_ folder
+            // columns) are not filled here.
             return result;
         }
 

@@ -150,9 +150,10 @@ namespace TeamServer.Client.SDK
 			GenericClasses.TSItem item=GenericObject;
 			if(item==null)
 				throw new Exception("Item is not initialized.");
-			// The generic item only marks its rows deleted; saving sends the deletion.
+			// The generic item only marks its rows deleted; the server deletes the item by its ID.
+			int itemID = item.ItemID;
 			item.Delete();
-			item.Save();
+			GenericClasses.TSItem.DeleteItem(itemID);
 		}
 		public static void DeleteItem(int itemID)
 		{

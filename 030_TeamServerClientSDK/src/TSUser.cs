@@ -207,6 +207,10 @@ namespace TeamServer.Client.SDK
 			if (created)
 				personalInfo = PersonalInfo;
 			base.Save();
+			// Saving gives the person's new detail rows their IDs, so his wrappers are rebuilt
+			// (as TSPerson.Save does).
+			if (personalInfo != null)
+				personalInfo.Refresh();
 			if (created)
 			{
 				ArrayList groups = new ArrayList();

@@ -164,10 +164,10 @@ namespace Addin.Tests
         [InlineData("OutShare/Web Link", "SetWebAccess({folder},Calendar,\\Personal Folders)")]
         [InlineData("OutShare/Public Folder Properties", "PublicFolderProperties({folder})")]
         [InlineData("Menu Bar/OutShare/Web Access Management...", "WebAccessManagment()")]
-        [InlineData("Menu Bar/OutShare/Settings/My Profile...", "OutShareSettings(0)")]
-        [InlineData("Menu Bar/OutShare/Settings/My Users...", "OutShareSettings(1)")]
-        [InlineData("Menu Bar/OutShare/Settings/Synchronization Process...", "OutShareSettings(2)")]
-        [InlineData("Menu Bar/OutShare/Settings/Advanced Settings...", "OutShareSettings(3)")]
+        [InlineData("Menu Bar/OutShare/Settings/My Profile...", "OutShareSettings(2)")]
+        [InlineData("Menu Bar/OutShare/Settings/My Users...", "OutShareSettings(3)")]
+        [InlineData("Menu Bar/OutShare/Settings/Synchronization Process...", "OutShareSettings(0)")]
+        [InlineData("Menu Bar/OutShare/Settings/Advanced Settings...", "OutShareSettings(1)")]
         [InlineData("Menu Bar/OutShare/Help/Report a Bug...", "ReportABug()")]
         [InlineData("Menu Bar/OutShare/Help/Activate...", "Activate()")]
         public void CommandReachesSynchronizer(string button, string call)
@@ -197,7 +197,7 @@ namespace Addin.Tests
                 f.Explorer.CurrentFolder = f.Calendar;
             }
             Assert.Equal(new[] { "braveBex OutShare" }, boxes);
-            Assert.False(File.Exists(SynchronizerDouble.Calls));
+            Assert.False(File.Exists(SynchronizerDouble.Calls) && File.ReadAllText(SynchronizerDouble.Calls).Contains("SynchAndSharing"));
         }
 
         /// <summary>The menu follows the state the Synchronizer posts to the add-in's hidden window

@@ -230,7 +230,6 @@ namespace Console.Tests
             account.ReloadUserGroups();
             Assert.NotNull(account.UserGroups.Cast<TSUserGroup>().Single(g => g.Name == "Editors"));
 
-            { var g = (TSUserGroup)List("lv_departments").SelectedItems[0].Tag; Assert.Equal("Editors", g.Name); Assert.NotNull(g.Parent); Assert.Equal(-2, g.Parent.UserGroups.IndexOf(g)); }
             Click("tsmi_domainList_delete_Click");
             account.ReloadUserGroups();
             Assert.Equal(new[] { "Are you sure you want to delete the user group Editors?" }, answers.Messages);

@@ -1,24 +1,31 @@
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.Data;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
-using DBProvider;
 using TalleLix.Init;
 using TalleLix.SDK;
+using TalleLix.User;
+using TeamServer.Classes.Factory;
 using TeamServer.Client.OutlookItems;
-using TeamServer.Client.OutlookItems.OlData;
 using TeamServer.Client.SDK;
 using TeamServer.Configuration;
 using TeamServer.Data;
+using TeamServer.Interfaces;
 using Shared.Tests;
 using Xunit;
 
 namespace SDKForms.Tests
 {
+    /// <summary>
+    /// The stand-in and this process as the Synchronizer beside the Outlook stand-in
+    /// (StandInSession; folders are 029 OlFolders as the Synchronizer's Classes.config makes them),
+    /// the user folders (XDG_CONFIG_HOME) below Root. User 900 (ann) is the one folders are shared with.
+    /// </summary>
     public class Fixture : StandInSession
     {
         public const string Root = "/tmp/SDKForms.Tests";
@@ -38,12 +45,34 @@ namespace SDKForms.Tests
             OutlookHost.Host.Register(Path.Combine(Root, "Outlook"));
             TeamServer.Logger.TSLogger.Logger = new TeamServer.Logger.TSLogger(Root);
         }
+
+        protected override void ServerStarted()
+        {
+            foreach (string sql in new[] { "INSERT INTO tsItems (ItemID, Revision, ClassID, OwnerID, ParentID, Name) VALUES (900, 1, 6, 100, 2, 'ann')",
+                "INSERT INTO tsUsers (ItemID, Revision, AccountDisabled) VALUES (900, 1, 0)" })
+                SDKFormsTests.Server(sql);
+        }
     }
 
     public class SDKFormsTests : IClassFixture<Fixture>
     {
         static TSSession session;
+        static int team;
 
+        public static object Server(string sql)
+        {
+            using (DBConnection conn = DBConnection.CreateConnection(new ConnectionStringSettings("server", "Data Source=" + Fixture.Root + "/data/TeamServer.db", "Mono.Data.Sqlite")))
+                return conn.CreateDBCommand(sql).ExecuteScalar();
+        }
+
+        static object Local(string sql)
+        {
+            using (DBConnection conn = DBConnection.CreateConnection(TSSettingsEx.DbConnectionSettings))
+                return conn.CreateDBCommand(sql).ExecuteScalar();
+        }
+
+        /// <summary>One session for the class; the first call makes the public folder "Team" on the
+        /// server and runs Init.InitializeDatabase, as the Synchronizer's first start does.</summary>
         static void Start()
         {
             SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
@@ -51,19 +80,28 @@ namespace SDKForms.Tests
             {
                 session = TSSession.Connect("Administrator", "secret", ConnectionModeEnum.Online);
                 session.AttachThreadToSession();
+                DataSet ds = ClassFactory.GetClassInfo(Class.Folder).DataSet;
+                DataRow item = ds.Tables["tsItems"].NewRow();
+                item["ItemID"] = -1; item["Revision"] = 1; item["ClassID"] = (int)Class.Folder; item["Name"] = "Team";
+                item["ParentID"] = 501; item["OwnerID"] = 100; item["DateModified"] = DateTime.Now;
+                ds.Tables["tsItems"].Rows.Add(item);
+                DataRow folder = ds.Tables["tsFolders"].NewRow();
+                folder["ItemID"] = -1; folder["Revision"] = 1; folder["SynchOn"] = true;
+                ds.Tables["tsFolders"].Rows.Add(folder);
+                team = Convert.ToInt32(((IItemAdapter)ClassFactory.GetRemoteDataAdapter(Class.Folder)).CreateItem(ds).Tables["tsItems"].Rows[0]["ItemID"]);
                 Assert.True(Init.InitializeDatabase(session));
             }
             session.AttachThreadToSession();
         }
 
-        static object Call(object target, string method, params object[] args)
-        {
-            return target.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public).Invoke(target, args);
-        }
-
         static T Field<T>(object target, string name)
         {
             return (T)target.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
+        }
+
+        static T Find<T>(Control form, string name) where T : Control
+        {
+            return (T)form.Controls.Find(name, true).Single();
         }
 
         static void Pump(Func<bool> done)
@@ -93,12 +131,8 @@ namespace SDKForms.Tests
             return timer;
         }
 
-        static T Find<T>(Control form, string name) where T : Control
-        {
-            return (T)form.Controls.Find(name, true).Single();
-        }
-
-        /// <summary>Answers every message box with its button of the given text; keeps their texts.</summary>
+        /// <summary>Answers every message box with its button of the given text (else closes it) and
+        /// keeps their texts.</summary>
         static System.Windows.Forms.Timer Boxes(List<string> shown, string answer)
         {
             System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 200, Enabled = true };
@@ -111,10 +145,14 @@ namespace SDKForms.Tests
             return timer;
         }
 
-        static object Local(string sql)
+        /// <summary>The SetPermissionsDlg answer: ann gets the rights in its users pane, then OK.</summary>
+        static System.Windows.Forms.Timer GiveAnn(TSPermissions rights)
         {
-            using (DBConnection conn = DBConnection.CreateConnection(TSSettingsEx.DbConnectionSettings))
-                return conn.CreateDBCommand(sql).ExecuteScalar();
+            return Answer<SetPermissionsDlg>(d =>
+            {
+                Field<SharingUsersPane>(d, "c_usersPane").SetUser(session.Administration.Users.GetByID(900), rights, TSPermissions.None);
+                Find<Button>(d, "c_btnOK").PerformClick();
+            });
         }
 
         /// <summary>The dialog as createForm makes it, shown, its Outlook folder tree filled and the
@@ -123,8 +161,8 @@ namespace SDKForms.Tests
         {
             SynchAndSharing form = (SynchAndSharing)Activator.CreateInstance(typeof(SynchAndSharing), true);
             OlFolderTree tree = Field<OlFolderTree>(form, "olFolderTree1");
-            // Mono: the tree's expanding scroll waits for an X event the progress window's thread
-            // may take; the tree is not drawn while it fills.
+            // Mono: the tree's expanding scroll waits for an X event that the progress window's
+            // thread may take; the tree is not drawn while it fills.
             TreeView view = Field<TreeView>(tree, "treeView1");
             view.BeginUpdate();
             form.Show();
@@ -135,61 +173,88 @@ namespace SDKForms.Tests
             return form;
         }
 
-        static void Dump(TreeNode node, string indent)
+        static OlFolder Selected(SynchAndSharing form)
         {
-            Console.WriteLine(indent + node.Text);
-            foreach (TreeNode n in node.Nodes) Dump(n, indent + "  ");
+            return Field<OlFolderTree>(form, "olFolderTree1").CurrentlySelectedFolder();
         }
 
         /// <summary>Synchronization on: Apply asks the first-synchronization filter and saves the
-        /// folder to the server and the local database; off again: the folder leaves synchronization.</summary>
+        /// folder, linked to its Outlook folder, in the local database; off again (confirmed): the
+        /// folder leaves synchronization.</summary>
         [Fact]
         public void SynchAndSharingTurnsSynchronizationOnAndOff()
         {
             Start();
             List<string> shown = new List<string>();
             SynchAndSharing form = OpenSynchAndSharing("Tasks");
-            OlFolder folder = Field<OlFolderTree>(form, "olFolderTree1").CurrentlySelectedFolder();
+            OlFolder folder = Selected(form);
             using (Boxes(shown, "Yes"))
             using (Answer<FirstSynchronization>(f => Find<Button>(f, "buttonOK").PerformClick()))
             {
                 Find<CheckBox>(form, "checkBoxSynchronize").Checked = true;
-                OlFolder rootF = ((OlFolderTree.TreeNodeTag)Field<OlFolderTree>(form, "olFolderTree1").ReturnNode(0).Tag).folderInfo;
-                Console.WriteLine("root " + rootF.ID + " parent " + (rootF.Parent == null ? "null" : rootF.Parent.ID.ToString()));
-                try { rootF.SimpleSave(false); } catch (Exception x) { Console.WriteLine(x); }
-                Console.WriteLine("root " + rootF.ID + " " + Local("SELECT count(*) FROM tsItems WHERE ItemID < 0"));
                 Find<Button>(form, "buttonSynchApply").PerformClick();
-                Console.WriteLine("tx after: " + (DBConnection.GetConnection().Transaction != null));
-                foreach (string q in new[] { "SELECT group_concat(ItemID || ':' || ParentID || ':' || OwnerID || ':' || Name, ' ; ') FROM tsItems WHERE ItemID < 1000",
-                    "SELECT group_concat(UserID || ':' || ItemID || ':' || AccessMask || ':' || EffectiveAccessMask, ' ; ') FROM tsACL" })
-                    Console.WriteLine(Local(q));
-                foreach (string f in Directory.GetFiles(Fixture.Root, "*.err")) File.Copy(f, "/tmp/sdk.err", true);
-                Console.WriteLine("ID " + folder.ID + " synch " + folder.SynchronizationOn + " boxes: " + string.Join(" | ", shown));
-                Assert.True(folder.ID > 0);
                 Assert.Equal(1L, Convert.ToInt64(Local("SELECT SynchOn FROM tsFolders WHERE ItemID = " + folder.ID)));
                 Assert.Equal(folder.EntryID, Convert.ToString(Local("SELECT OlEntryID FROM tsFolders WHERE ItemID = " + folder.ID)));
                 Assert.True(folder.FirstSynchFilter.DontSynchronize);
 
                 Find<CheckBox>(form, "checkBoxSynchronize").Checked = false;
                 Find<Button>(form, "buttonSynchApply").PerformClick();
-                Console.WriteLine(string.Join(" | ", shown));
-                Console.WriteLine(Local("SELECT SynchOn FROM tsFolders WHERE ItemID = " + folder.ID));
             }
+            Assert.Contains(shown, s => s.StartsWith("Disable Synchronization"));
+            Assert.False(folder.SynchronizationOn);
+            Assert.NotEqual(1L, Convert.ToInt64(Local("SELECT SynchOn FROM tsFolders WHERE ItemID = " + folder.ID)));
             form.Close();
         }
 
+        /// <summary>The synchronization filter is changed in SynchFilters (private calendar items
+        /// left out), shown on the form and saved with the folder.</summary>
         [Fact]
-        public void Explore()
+        public void SynchAndSharingEditsTheSynchronizationFilter()
         {
             Start();
-            SynchAndSharing form = (SynchAndSharing)Activator.CreateInstance(typeof(SynchAndSharing), true);
-            form.WindowState = FormWindowState.Minimized;
-            form.Show();
-            OlFolderTree tree = Field<OlFolderTree>(form, "olFolderTree1");
-            Pump(() => tree.fillTreeThread != null && !tree.fillTreeThread.IsAlive);
-            Pump(() => tree.ReturnNode(0) != null);
-            Dump(tree.ReturnNode(0), "");
-            Console.WriteLine("selected: " + (tree.CurrentlySelectedFolder() == null ? "none" : tree.CurrentlySelectedFolder().Name));
+            SynchAndSharing form = OpenSynchAndSharing("Calendar");
+            using (Answer<FirstSynchronization>(f => Find<Button>(f, "buttonOK").PerformClick()))
+            using (Answer<SynchFilters>(f => { Find<CheckBox>(f, "checkBoxPrivateItems").Checked = true; Find<Button>(f, "buttonOK").PerformClick(); }))
+            {
+                Find<CheckBox>(form, "checkBoxSynchronize").Checked = true;
+                Find<Button>(form, "buttonSynchChange").PerformClick();
+                Assert.Contains("rivate", Find<TextBox>(form, "textBoxSynchronizationFilters").Text);
+                Find<Button>(form, "buttonSynchApply").PerformClick();
+            }
+            OlFolder saved = OlFolder.GetFolder(Selected(form).ID, DBConnection.CreateConnection());
+            Console.WriteLine("ids " + saved.ID + " " + Selected(form).ID + " " + Selected(form).SynchronizationOn + " " + Local("SELECT SynchOn FROM tsFolders WHERE ItemID = " + saved.ID));
+            Console.WriteLine("filters " + Selected(form).SynchFilter.GetType() + " " + Selected(form).SynchFilter + " / " + saved.SynchFilter.GetType() + " " + saved.SynchFilter + " cp " + Local("SELECT count(*) FROM tsCustomProperties WHERE ItemID = " + saved.ID));
+            Assert.True(saved.SynchronizationOn);
+            Assert.True(((TeamServer.Client.OutlookItems.Synchronization.OlCalendarFilter)saved.SynchFilter).PrivateItems);
+            form.Close();
+        }
+
+        /// <summary>Sharing on (which turns synchronization on), ann given rights in SetPermissionsDlg,
+        /// Apply: the folder is on the server with ann's rights; sharing off (confirmed) takes them away.</summary>
+        [Fact]
+        public void SynchAndSharingSharesAFolderWithPermissionsAndStops()
+        {
+            Start();
+            List<string> shown = new List<string>();
+            SynchAndSharing form = OpenSynchAndSharing("Contacts");
+            OlFolder folder = Selected(form);
+            using (Boxes(shown, "Yes"))
+            using (GiveAnn(TSPermissions.Read | TSPermissions.Modify))
+            {
+                Find<CheckBox>(form, "checkBoxSharingPermitAccess").Checked = true;
+                Console.WriteLine("share " + folder.SharingOn + " synch " + folder.SynchronizationOn + " box " + Find<CheckBox>(form, "checkBoxSynchronize").Checked + " " + Find<CheckBox>(form, "checkBoxSharingPermitAccess").Checked + " " + string.Join("|", shown));
+                Assert.True(Find<CheckBox>(form, "checkBoxSynchronize").Checked);
+                Find<Button>(form, "buttonSharingSetPermissions").PerformClick();
+                Find<Button>(form, "buttonSharingApply").PerformClick();
+                Console.WriteLine("after " + folder.ID + " share " + folder.SharingOn + " users " + (folder.SharedUsers == null ? "null" : folder.SharedUsers.Count.ToString()) + " " + string.Join("|", shown) + Server("SELECT group_concat(UserID || ':' || ItemID || ':' || AccessMask, ' ; ') FROM tsACL WHERE UserID = 900"));
+                Assert.True(folder.ID >= DBConnection.CLIENT_POOL_END);
+                Assert.Equal((long)(TSPermissions.Read | TSPermissions.Modify), Convert.ToInt64(Server("SELECT AccessMask FROM tsACL WHERE UserID = 900 AND ItemID = " + folder.ID)));
+
+                Find<CheckBox>(form, "checkBoxSharingPermitAccess").Checked = false;
+                Find<Button>(form, "buttonSharingApply").PerformClick();
+            }
+            Assert.Contains(shown, s => s.StartsWith("Stop Sharing"));
+            Assert.Null(Server("SELECT AccessMask FROM tsACL WHERE UserID = 900 AND ItemID = " + folder.ID));
             form.Close();
         }
     }

@@ -30,7 +30,7 @@ namespace Synchronizer.Tests
     /// account: Administrator's local database made by TalleLix.Init with the public folder Team,
     /// mapped into the OutShare store.
     /// </summary>
-    public class Fixture : StandInSession
+    public class Fixture : StandInSession, IDisposable
     {
         public const string Root = "/tmp/Synchronizer.Tests";
 
@@ -40,13 +40,15 @@ namespace Synchronizer.Tests
             ClassFactory.FolderClassInfo.SDKTypeAndAssemblyInfo = "TeamServer.Client.OutlookItems.OlFolder, TeamServer.Client.OutlookItems";
         }
 
-        // The administrator's person (the stand-in's seed) is not brought into the local database
-        // when it is made (Manager.ConnectLocal runs before the session is online), and the
-        // synchronization then stops at his personal data: this account has none.
-        protected override void ServerStarted()
+        /// <summary>The program ends (its Exit) before the stand-ins.</summary>
+        public new void Dispose()
         {
-            using (DBConnection conn = DBConnection.CreateConnection(new ConnectionStringSettings("server", "Data Source=" + Root + "/data/TeamServer.db", "Mono.Data.Sqlite")))
-                conn.CreateDBCommand("UPDATE tsUsers SET PersonID = 0 WHERE ItemID = 100").ExecuteNonQuery();
+            if (OshMainForm.Start() != null)
+            {
+                OshMainForm.Exit();
+                OshMainForm.Start().Dispose();
+            }
+            base.Dispose();
         }
 
         protected override void Prepare()
@@ -89,7 +91,6 @@ namespace Synchronizer.Tests
         static int ServerCreate(int classID, int parentID, string name, Action<DataSet> fill)
         {
             DataSet ds = ClassFactory.GetClassInfo(classID).DataSet;
-            Console.WriteLine(string.Join(",", ds.Tables.Cast<DataTable>().SelectMany(t => t.Columns.Cast<DataColumn>().Where(c => !c.AllowDBNull).Select(c => t.TableName + "." + c.ColumnName))));
             DataRow item = ds.Tables["tsItems"].NewRow();
             item["ItemID"] = -1; item["Revision"] = 1; item["ClassID"] = classID; item["Name"] = name;
             item["ParentID"] = parentID; item["OwnerID"] = 100; item["DateModified"] = DateTime.Now;
@@ -118,11 +119,8 @@ namespace Synchronizer.Tests
             {
                 session = TSSession.Connect("Administrator", "secret", ConnectionModeEnum.Online);
                 session.AttachThreadToSession();
-                Console.WriteLine("DEBUG a " + Server("SELECT PersonID FROM tsUsers WHERE ItemID = 100"));
                 team = ServerCreate(3, 501, "Team", ds => Row(ds, "tsFolders")["SynchOn"] = true);
-                Console.WriteLine("DEBUG b " + Server("SELECT PersonID FROM tsUsers WHERE ItemID = 100"));
                 Assert.True(Init.InitializeDatabase(session));
-                Console.WriteLine("DEBUG c " + Server("SELECT PersonID FROM tsUsers WHERE ItemID = 100"));
                 session.AttachThreadToSession();
 
                 TSSession.SynchronizationEvents = new OutShareSyncEvents();
@@ -133,7 +131,6 @@ namespace Synchronizer.Tests
                 form = new OshMainForm(3600, true);
                 form.Show();
                 Pump(() => OshMainForm.FormVisible);
-                Console.WriteLine("DEBUG d " + Server("SELECT PersonID FROM tsUsers WHERE ItemID = 100"));
             }
             session.AttachThreadToSession();
         }
@@ -193,8 +190,6 @@ namespace Synchronizer.Tests
         public void ContactMadeInOutlookReachesTheServerAfterASynchronization()
         {
             Start();
-            Console.WriteLine("DEBUG signed " + OdSession.Instance.IsFolderSignedForEvents(TeamFolder().EntryID, TeamFolder().StoreID));
-            TeamServer.Logger.LoggerSettingsClass.ReadSettings();
             Outlook.ContactItem contact = (Outlook.ContactItem)TeamFolder().Items.Add(Outlook.OlItemType.olContactItem);
             contact.FirstName = "Bob"; contact.LastName = "Moss";
             contact.Save();
@@ -216,9 +211,6 @@ namespace Synchronizer.Tests
             Assert.False(remote.IsOfflineMode());
             Assert.False(remote.IsSynchronizationRunning());
             Assert.Contains("TSUser100.mdb", remote.GetConnectionString());
-            using (DBConnection conn = DBConnection.CreateConnection(TSSettingsEx.AdminConnectionSettings))
-                Console.WriteLine("DEBUG " + TSSettingsEx.AdminConnectionSettings.ConnectionString + " " + conn.CreateDBCommand("SELECT PersonID FROM tsUsers WHERE ItemID = 100").ExecuteScalar());
-            Console.WriteLine("DEBUG server " + Server("SELECT PersonID FROM tsUsers WHERE ItemID = 100"));
             Synchronize(() => remote.SynchronizeAll());
         }
 

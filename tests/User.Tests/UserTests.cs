@@ -160,15 +160,11 @@ namespace User.Tests
             {
                 dialog.Show();
                 ListView contacts = dialog.Controls.Find("c_userList", true).Cast<ListView>().Single();
-                DateTime end = DateTime.Now.AddSeconds(8); while (DateTime.Now < end) { Application.DoEvents(); Thread.Sleep(20); }
-                ComboBox combo = dialog.Controls.Find("c_combo_userSource", true).Cast<ComboBox>().Single();
-                Console.WriteLine("vm=" + contacts.VirtualMode + " size=" + contacts.VirtualListSize + " count=" + contacts.Items.Count + " combo=" + string.Join("|", combo.Items.Cast<object>()) + " sel=" + combo.SelectedIndex);
-                Console.WriteLine("default contacts count=" + ns.GetDefaultFolder(OutlookProvider.OlDefaultFolders.olFolderContacts).Items.Count + " restricted=" + ns.GetDefaultFolder(OutlookProvider.OlDefaultFolders.olFolderContacts).Items.Restrict("[pairs][and][MessageClass,=,and]'IPM.Contact'").Count + " class=" + contact.MessageClass);
                 Pump(() => contacts.Items.Count == 1);
                 contacts.SelectedIndices.Add(0);
                 Application.DoEvents();
                 Call(dialog, "b_import_outlook_contact_Click", null, EventArgs.Empty);
-                Console.WriteLine(string.Join("\n", shown));
+                Assert.Empty(shown);
                 ListViewItem imported = Field<ListView>(dialog, "lv_imported_users").Items.Cast<ListViewItem>().Single();
                 Assert.Equal(new[] { "Eve Hart", "eve@example.com" }, new[] { imported.Text, imported.SubItems[1].Text });
                 TSUser user = (TSUser)imported.Tag;

@@ -273,12 +273,13 @@ namespace OutShareAddin
       }
 
       /// <summary>
-      /// The tabs of the Synchronizer's settings dialog the Settings menu items open.
+      /// The tabs of the Synchronizer's settings dialog (TalleLix.SDK Settings: synchronization,
+      /// duplicates and conflicts, connection) the Settings menu items open.
       /// </summary>
-      private const int TabMyProfile = 0;
-      private const int TabMyUsers = 1;
-      private const int TabSynchronization = 2;
-      private const int TabAdvanced = 3;
+      private const int TabSynchronization = 0;
+      private const int TabAdvanced = 1;
+      private const int TabMyProfile = 2;
+      private const int TabMyUsers = 3;
 
       private static void ShowSettings(int tab)
       {

@@ -236,6 +236,12 @@ namespace OutShareAddin
         private void myExplorer_Close()
         {
             TSLogger.LogDebug("AddIn.XExplorer::myExplorer_Close", "Start Sub");
+            // An explorer closed before its first call to the Synchronizer makes none.
+            System.Threading.Timer initTimer = this.timer;
+            if (initTimer != null)
+            {
+                initTimer.Dispose();
+            }
             try
             {
                 this.left = this.newOlCommmandbar.Left;

@@ -1102,7 +1102,7 @@ namespace DomainAdminShared.Dialogs
         /// break.
         /// </summary>
         private void HandleUserCreationException(Exception exc)
-        {Console.WriteLine("DBG " + exc);
+        {
             if (exc is TeamServer.Interfaces.LicenseVerificationFailedException)
                 MessageBox.Show(this, string.Format(exc.Message, "\r\n"), IconResources.ERR_CAPTION, MessageBoxButtons.OK, MessageBoxIcon.Stop);
             else
