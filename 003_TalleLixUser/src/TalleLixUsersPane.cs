@@ -475,10 +475,10 @@ namespace TalleLix.User
 
                 // The contact view leaves the list in virtual mode. Virtual size and mode are
                 // cleared here before Items.Clear, which a virtual ListView does not accept.
-                c_userList.Clear();
                 c_userList.SelectedIndices.Clear();
                 c_userList.VirtualListSize = 0;
                 c_userList.VirtualMode = false;
+                c_userList.Clear();
                 c_combo_groupSource.Enabled = true;
 
                 c_userList.Columns.Clear();

@@ -63,11 +63,17 @@ namespace TeamServer.Classes
 			table.Rows.Add(row);
 		}
 
+		/// <summary>
+		/// Sets the value of the property; one the item does not have yet is added (the folders'
+		/// filters are written this way, 029 OlFolder.SetCustomProps).
+		/// </summary>
 		public void Change(string name, string value)
 		{
 			DataRow row = Find(name);
 			if (row != null)
 				row["CPValue"] = value;
+			else if (value != null)
+				Add(name, value);
 		}
 
 		public void Remove(string name)

@@ -63,8 +63,26 @@ namespace TeamServer.DataAdapters
                 }
             }
 
-            // Constraints stay off: the joined columns of base classes (an account's C_ folder
-            // columns) are not filled here.
+            // A base class joined into the class's own table (an account's tsFolders columns, C_)
+            // fills its prefixed columns there.
+            DataTable joined = result.Tables[classInfo.TableName];
+            int baseCount;
+            foreach(ClassInfo ci in classes)
+            {
+                if(joined == null || result.Tables.Contains(ci.TableName) || !joined.Columns.Contains(ci.ColumnPrefix + ITEM))
+                    continue;
+                DataTable ciTable = FillTable(parentID, classID, ci, startRecord, maxRecords, false, out baseCount, sort);
+                foreach(DataRow row in ciTable.Rows)
+                    foreach(DataRow target in joined.Select(ITEM + " = " + row[ITEM]))
+                    {
+                        foreach(DataColumn col in ciTable.Columns)
+                            if(joined.Columns.Contains(ci.ColumnPrefix + col.ColumnName))
+                                target[ci.ColumnPrefix + col.ColumnName] = row[col];
+                        target.AcceptChanges();
+                    }
+            }
+
+            result.EnforceConstraints = true;
             return result;
         }
 

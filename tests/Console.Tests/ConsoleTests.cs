@@ -50,7 +50,7 @@ namespace Console.Tests
     public class Answers : IDisposable
     {
         readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100, Enabled = true };
-        readonly List<Func<Form, bool>> queue = new List<Func<Form, bool>>();
+        readonly List<KeyValuePair<Type, Action<Form>>> queue = new List<KeyValuePair<Type, Action<Form>>>();
         readonly HashSet<Form> done = new HashSet<Form>();
         public readonly List<string> Messages = new List<string>();
         public string Button = "Yes";
@@ -69,17 +69,21 @@ namespace Console.Tests
                             ?? form.Controls.OfType<Button>().First(b => b.Text.Replace("&", "") == "OK");
                         button.PerformClick();
                     }
-                    else if (queue.Count > 0 && queue[0](form))
+                    else if (queue.Count > 0 && queue[0].Key.IsInstanceOfType(form))
                     {
+                        // The answer runs from the dialog's own message loop, so dialogs it opens
+                        // are answered too.
                         done.Add(form);
+                        Action<Form> answer = queue[0].Value;
                         queue.RemoveAt(0);
+                        form.BeginInvoke(answer, form);
                     }
             };
         }
 
         public void Add<T>(Action<T> answer) where T : Form
         {
-            queue.Add(f => { if (!(f is T)) return false; answer((T)f); return true; });
+            queue.Add(new KeyValuePair<Type, Action<Form>>(typeof(T), f => answer((T)f)));
         }
 
         public bool Empty { get { return queue.Count == 0; } }
@@ -172,7 +176,7 @@ namespace Console.Tests
             form = new MainForm(login);
             form.Show();
             Pump(() => answers.Empty && Field(form, "Node_DepsAndUsers") != null);
-            Pump(() => TSSession.CurrentSession == null || ((TreeNode)Field(form, "Node_DepsAndUsers")).Tag is TSAccount);
+            Pump(() => !MainForm.IsOnline() || ((TreeNode)Field(form, "Node_DepsAndUsers")).Tag is TSAccount);
         }
 
         [Fact]
@@ -234,6 +238,76 @@ namespace Console.Tests
             account.ReloadUserGroups();
             Assert.Equal(new[] { "Are you sure you want to delete the user group Editors?" }, answers.Messages);
             Assert.DoesNotContain("Editors", account.UserGroups.Cast<TSUserGroup>().Select(g => g.Name));
+        }
+
+        static string[] Outbox(string to)
+        {
+            string folder = Path.Combine(ConsoleFixture.Root, "data", "Outbox");
+            return Directory.Exists(folder) ? Directory.GetFiles(folder).Select(File.ReadAllText).Where(m => m.StartsWith("To: " + to)).ToArray() : new string[0];
+        }
+
+        /// <summary>Makes a user through the window's New User dialog (password "pw", mailed to him).</summary>
+        TSUser NewUser(string email, string first, string last)
+        {
+            Answer<NewUserDialog>("b_ok", "tb_email", email, "tb_first_name", first, "tb_last_name", last, "tb_password", "pw", "tb_confirm", "pw");
+            Click("addUserNewToolStripMenuItem_Click");
+            TSUser user = TSSession.CurrentSession.Administration.Users[email];
+            Assert.NotNull(user);
+            return user;
+        }
+
+        [Fact]
+        public void UsersAreMadeDisabledAndGetNewPasswordsByMail()
+        {
+            Start("Administrator", "secret");
+            TSUser user = NewUser("ann@example.com", "Ann", "Lee");
+            Assert.Single(Outbox("ann@example.com"));
+            Row("lv_users", "Ann Lee");
+            Click("tsmi_user_disableUser_Click");
+            Assert.True(TSSession.CurrentSession.Administration.Users["ann@example.com"].Disabled);
+            Click("tsmi_user_enableUser_Click");
+            Assert.Equal("Enabled", Row("lv_users", "Ann Lee").SubItems[4].Text);
+
+            Answer<ResetPasswordDialog>("b_ok", "tb_password", "new", "tb_confirm", "new");
+            Click("tsmi_user_resetPassword_Click");
+            Assert.Equal(2, Outbox("ann@example.com").Length);
+            Assert.Empty(answers.Messages);
+        }
+
+        [Fact]
+        public void NonAdministratorIsRefused()
+        {
+            Start("Administrator", "secret");
+            NewUser("bob@example.com", "Bob", "Ray");
+            form.Dispose();
+            TSSession.CloseSession();
+            Start("bob@example.com", "pw");
+            Assert.Equal(new[] { "Only administrators are allowed to use Service Account Administration Console." }, answers.Messages);
+            Assert.False(MainForm.IsOnline());
+        }
+
+        [Fact]
+        public void UserDetailsAreShownOnEveryTabSavedAndThePasswordSent()
+        {
+            Start("Administrator", "secret");
+            NewUser("cy@example.com", "Cy", "Dee");
+            Row("lv_users", "Cy Dee");
+            answers.Add<UserDetailsViewDialog>(d =>
+            {
+                TabControl tabs = Find<TabControl>(d, "tabControl1");
+                for (int i = tabs.TabCount - 1; i >= 0; i--)
+                    tabs.SelectedIndex = i;
+                Find<TextBox>(d, "tb_occupation").Text = "Sales";
+                Find<Button>(d, "b_send_psw").PerformClick();
+                Find<Button>(d, "b_ok").PerformClick();
+            });
+            Click("tsmi_user_openToolStripMenuItem_Click");
+            Pump(() => !Application.OpenForms.OfType<UserDetailsViewDialog>().Any());
+            TSAccount account = TSSession.CurrentSession.Administration;
+            account.ReloadUsers();
+            Assert.Equal("Sales", account.Users["cy@example.com"].Occupation);
+            Assert.Equal(2, Outbox("cy@example.com").Length);
+            Assert.Single(answers.Messages);
         }
     }
 }

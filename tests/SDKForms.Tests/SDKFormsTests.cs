@@ -222,8 +222,6 @@ namespace SDKForms.Tests
                 Find<Button>(form, "buttonSynchApply").PerformClick();
             }
             OlFolder saved = OlFolder.GetFolder(Selected(form).ID, DBConnection.CreateConnection());
-            Console.WriteLine("ids " + saved.ID + " " + Selected(form).ID + " " + Selected(form).SynchronizationOn + " " + Local("SELECT SynchOn FROM tsFolders WHERE ItemID = " + saved.ID));
-            Console.WriteLine("filters " + Selected(form).SynchFilter.GetType() + " " + Selected(form).SynchFilter + " / " + saved.SynchFilter.GetType() + " " + saved.SynchFilter + " cp " + Local("SELECT count(*) FROM tsCustomProperties WHERE ItemID = " + saved.ID));
             Assert.True(saved.SynchronizationOn);
             Assert.True(((TeamServer.Client.OutlookItems.Synchronization.OlCalendarFilter)saved.SynchFilter).PrivateItems);
             form.Close();
@@ -238,15 +236,14 @@ namespace SDKForms.Tests
             List<string> shown = new List<string>();
             SynchAndSharing form = OpenSynchAndSharing("Contacts");
             OlFolder folder = Selected(form);
+            Find<TabControl>(form, "tabControl1").SelectedTab = Field<TabPage>(form, "tabPage2");
             using (Boxes(shown, "Yes"))
             using (GiveAnn(TSPermissions.Read | TSPermissions.Modify))
             {
                 Find<CheckBox>(form, "checkBoxSharingPermitAccess").Checked = true;
-                Console.WriteLine("share " + folder.SharingOn + " synch " + folder.SynchronizationOn + " box " + Find<CheckBox>(form, "checkBoxSynchronize").Checked + " " + Find<CheckBox>(form, "checkBoxSharingPermitAccess").Checked + " " + string.Join("|", shown));
                 Assert.True(Find<CheckBox>(form, "checkBoxSynchronize").Checked);
                 Find<Button>(form, "buttonSharingSetPermissions").PerformClick();
                 Find<Button>(form, "buttonSharingApply").PerformClick();
-                Console.WriteLine("after " + folder.ID + " share " + folder.SharingOn + " users " + (folder.SharedUsers == null ? "null" : folder.SharedUsers.Count.ToString()) + " " + string.Join("|", shown) + Server("SELECT group_concat(UserID || ':' || ItemID || ':' || AccessMask, ' ; ') FROM tsACL WHERE UserID = 900"));
                 Assert.True(folder.ID >= DBConnection.CLIENT_POOL_END);
                 Assert.Equal((long)(TSPermissions.Read | TSPermissions.Modify), Convert.ToInt64(Server("SELECT AccessMask FROM tsACL WHERE UserID = 900 AND ItemID = " + folder.ID)));
 

@@ -27,8 +27,8 @@ namespace Synchronizer.Tests
 {
     /// <summary>
     /// The server stand-in and the Outlook stand-in; this process is the Synchronizer with an
-    /// account: Administrator's local database made by TalleLix.Init with the public folder Team,
-    /// mapped into the OutShare store.
+    /// account: Administrator's local database made by TalleLix.Init with the public folders Team and
+    /// Notices, mapped into the OutShare store.
     /// </summary>
     public class Fixture : StandInSession, IDisposable
     {
@@ -55,14 +55,14 @@ namespace Synchronizer.Tests
         {
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Root, "config"));
             OutlookHost.Host.Register(Path.Combine(Root, "Outlook"));
-            TeamServer.Logger.TSLogger.Logger = new TeamServer.Logger.TSLogger("/tmp/Synchronizer.Logs");
+            TeamServer.Logger.TSLogger.Logger = new TeamServer.Logger.TSLogger(Path.Combine(Root, "Logs"));
         }
     }
 
     public class SynchronizerTests : IClassFixture<Fixture>
     {
         static TSSession session;
-        static int team;
+        static int team, notices;
         static OshMainForm form;
 
         public SynchronizerTests()
@@ -120,6 +120,7 @@ namespace Synchronizer.Tests
                 session = TSSession.Connect("Administrator", "secret", ConnectionModeEnum.Online);
                 session.AttachThreadToSession();
                 team = ServerCreate(3, 501, "Team", ds => Row(ds, "tsFolders")["SynchOn"] = true);
+                notices = ServerCreate(3, 501, "Notices", ds => Row(ds, "tsFolders")["SynchOn"] = true);
                 Assert.True(Init.InitializeDatabase(session));
                 session.AttachThreadToSession();
 
@@ -135,14 +136,14 @@ namespace Synchronizer.Tests
             session.AttachThreadToSession();
         }
 
-        static Outlook.MAPIFolder TeamFolder()
+        static Outlook.MAPIFolder TeamFolder(string name = "Team")
         {
-            return OdSession.OlNS.Folders["OutShare Folders"].Folders["Public Folders"].Folders["Team"];
+            return OdSession.OlNS.Folders["OutShare Folders"].Folders["Public Folders"].Folders[name];
         }
 
-        static Outlook.ContactItem OutlookContact(string lastName)
+        static Outlook.ContactItem OutlookContact(string lastName, string folder = "Team")
         {
-            Outlook.Items items = TeamFolder().Items;
+            Outlook.Items items = TeamFolder(folder).Items;
             for (int i = 1; i <= items.Count; i++)
                 if (items[i] is Outlook.ContactItem && ((Outlook.ContactItem)items[i]).LastName == lastName)
                     return (Outlook.ContactItem)items[i];
@@ -197,6 +198,29 @@ namespace Synchronizer.Tests
             Pump(() => OlItem.GetItem(contact.EntryID, TeamFolder().StoreID) != null);
             Synchronize(() => new RemoteOutShare().SynchronizeAll());
             Assert.Equal(1L, Convert.ToInt64(Server("SELECT COUNT(*) FROM tsOlContactItem WHERE LastName = 'Moss'")));
+        }
+
+        /// <summary>A public folder the user may only read: a contact made there in Outlook is taken
+        /// out again and the user is told whom to ask (OnModify).</summary>
+        [Fact]
+        public void ContactAddedToAReadOnlyPublicFolderIsUndoneWithItsDialog()
+        {
+            Start();
+            using (DBConnection conn = DBConnection.CreateConnection(TSSettingsEx.DbConnectionSettings))
+                conn.CreateDBCommand("UPDATE tsACL SET AccessMask = 1, EffectiveAccessMask = 1 WHERE UserID = 100 AND ItemID = " + notices).ExecuteNonQuery();
+            string told = null;
+            using (System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer { Interval = 200, Enabled = true })
+            {
+                closer.Tick += (s, e) => Application.OpenForms.OfType<SynchronizerApp.ConfirmationDlg.OnModify>().ToList()
+                    .ForEach(f => { told = f.Controls.Find("label1", true)[0].Text + f.Controls.Find("label2", true)[0].Text; f.Close(); });
+                Outlook.ContactItem contact = (Outlook.ContactItem)TeamFolder("Notices").Items.Add(Outlook.OlItemType.olContactItem);
+                contact.LastName = "Gray";
+                contact.Save();
+                Pump(() => told != null);
+            }
+            Assert.Contains("permissions to create", told);
+            Assert.Contains("Your system administrator", told);
+            Assert.Null(OutlookContact("Gray", "Notices"));
         }
 
         /// <summary>The add-in's calls over ipc://outshare/OutShare.rem.</summary>

@@ -37,9 +37,10 @@ namespace User.Tests
             TSSession.Connect("Administrator", "secret", ConnectionModeEnum.Online).AttachThreadToSession();
         }
 
+        /// <summary>The session is left open: closing it would tell the panes of the closed dialogs
+        /// (still subscribed to the session's static event) to reload.</summary>
         public void Dispose()
         {
-            TSSession.CloseSession();
             server.Kill();
             server.WaitForExit();
         }
@@ -92,12 +93,7 @@ namespace User.Tests
             Assert.Equal("Carl Moss", account.Users["carl@example.com"].FullName);
             Assert.Equal("Dora Finch", account.Users["dora@example.com"].FullName);
         }
-    
-        static void Shot(string name)
-        {
-            if (Environment.GetEnvironmentVariable("SHOTS") != null)
-                Process.Start("import", "-window root /tmp/User.Shots/" + name + ".png").WaitForExit();
-        }
+
 
         /// <summary>Runs the message loop until done or a minute passed.</summary>
         static void Pump(Func<bool> done)
@@ -122,13 +118,8 @@ namespace User.Tests
             {
                 Form top = Application.OpenForms.Cast<Form>().Last();
                 opened.Add(top.GetType().Name);
-                Shot(top.GetType().Name);
                 if (top is SelectContactForm_withImport && opened.Count == 1)
-                {
-                    timer.Enabled = false;
                     top.BeginInvoke(new Action(() => top.Controls.Find("b_importUsers", true).Cast<Button>().Single().PerformClick()));
-                    timer.Enabled = true;
-                }
                 else if (top is SkipDlg)
                     top.Controls.Find("c_btnSkipAll", true).Cast<Button>().Single().PerformClick();
                 else
@@ -170,6 +161,26 @@ namespace User.Tests
                 TSUser user = (TSUser)imported.Tag;
                 TSSession.CurrentSession.Administration.ReloadUsers();
                 Assert.Equal("Eve Hart", TSSession.CurrentSession.Administration.Users.GetByID(user.ID).FullName);
+            }
+        }
+    
+        /// <summary>On a calendar (the sharing pane's free/busy row first) a fuller right drops
+        /// free/busy (and read); free/busy alone is reported with the folder's view right.</summary>
+        [Fact]
+        public void PermissionListKeepsFreeBusyApartFromFullerRightsOnACalendar()
+        {
+            using (Form form = new Form())
+            {
+                PermissionList list = new PermissionList();
+                form.Controls.Add(list);
+                form.Show();
+                list.Initialize(new[] { new PermissionList.PermissionListEntry("View Free/Busy", TSPermissions.tsp_FoLder_visible),
+                    new PermissionList.PermissionListEntry(TSPermissions.tsp_read), new PermissionList.PermissionListEntry(TSPermissions.tsp_modify) },
+                    (int)TSPermissions.tsp_FoLder_visible, 0);
+                Call(list, "c_gridPermissions_CellClick", null, new DataGridViewCellEventArgs(1, 2));
+                Assert.Equal(TSPermissions.Modify, (TSPermissions)list.AllowPermissions);
+                Call(list, "c_gridPermissions_CellClick", null, new DataGridViewCellEventArgs(1, 0));
+                Assert.Equal(TSPermissions.ViewFreeBusy | TSPermissions.View, (TSPermissions)list.AllowPermissions);
             }
         }
     }

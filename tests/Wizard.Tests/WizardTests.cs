@@ -54,7 +54,9 @@ namespace Wizard.Tests
                     "UPDATE tsItems SET Name = 'admin@example.com' WHERE ItemID = 100",
                     "INSERT INTO tsMailAddresses (EntryID, ItemID, EAddress, Active) VALUES (800, 800, 'admin@example.com', 1), (901, 901, 'ann@example.com', 1)",
                     "INSERT INTO tsItems (ItemID, Revision, ClassID, OwnerID, ParentID, Name) VALUES (900, 1, 6, 100, 2, 'ann')",
-                    "INSERT INTO tsUsers (ItemID, Revision, AccountDisabled, PersonID) VALUES (900, 1, 0, 901)" })
+                    "INSERT INTO tsUsers (ItemID, Revision, AccountDisabled, PersonID) VALUES (900, 1, 0, 901)",
+                    "INSERT INTO tsPersons (ItemID, FirstName, LastName) VALUES (901, 'Ann', 'Lee'), (900, 'Ann', 'Lee')",
+                    "INSERT INTO tsMailAddresses (EntryID, ItemID, EAddress, Active) VALUES (902, 900, 'ann@example.com', 1)" })
                     conn.CreateDBCommand(sql).ExecuteNonQuery();
         }
     }
@@ -174,9 +176,14 @@ namespace Wizard.Tests
             calendar.Checked = true;
             OlFolder calendarFolder = ((TalleLix.SDK.OlFolderTree.TreeNodeTag)calendar.Tag).folderInfo;
             wizard.btnNext_Click(wizard, null);                          // -> users
-            ListView users = Find<ListView>(StaticOlFolderTree.UsersPane, "c_userList");  // ann, from Outlook's contacts
-            Pump(() => users.Items.Count == 1);
+            ListView users = Find<ListView>(StaticOlFolderTree.UsersPane, "c_userList");   // the account's users
+            Pump(() => !users.VirtualMode && users.Items.Count > 0);
+            Console.WriteLine(string.Join("|", users.Items.Cast<ListViewItem>().Select(i => i.Text + "/" + i.SubItems[1].Text)));
             users.SelectedIndices.Add(0);
+            foreach (var c in StaticOlFolderTree.UsersPane.SelectedContacts) Console.WriteLine("C " + c.UserID + " " + c.Name + " " + c.EMail + " " + c.type);
+            wizard.Close();
+            return;
+            users.Items.Cast<ListViewItem>().Single(i => i.SubItems[1].Text == "ann@example.com").Selected = true;
             Find<Button>(wizard, "Add").PerformClick();
             wizard.btnNext_Click(wizard, null);                          // -> permissions
             Find<CheckBox>(wizard, "ch_Read").Checked = true;

@@ -53,7 +53,7 @@ namespace OutlookHost
 
         static void RegisterHere() { Register(null); }
 
-        /// <summary>mono OutlookHost.exe program.exe [args]: runs the program's Main with the stand-in
+        /// <summary>mono OutlookHost.exe program.exe [args]: runs the program's Main, in its own folder, with the stand-in
         /// registered, in an AppDomain that reads the program's own .config and loads the assemblies
         /// beside this launcher (bin/), so program and stand-in share one Interop.MOM.</summary>
         [STAThread]
@@ -65,6 +65,10 @@ namespace OutlookHost
                 return 2;
             }
             string program = Path.GetFullPath(args[0]);
+            // The program starts in its own folder, as from its shortcut; that folder also stands for
+            // the installation's system folder (Mono's is the empty path), where MOM.dll, Redemption.dll
+            // and shareLite.dll are found.
+            Environment.CurrentDirectory = Path.GetDirectoryName(program);
             AppDomain domain = AppDomain.CreateDomain(Path.GetFileNameWithoutExtension(program), null,
                 new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = program + ".config" });
             ExitQuietly();
