@@ -1,9 +1,14 @@
 using System;
+using System.Collections;
 using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
 using TalleLix.Common;
 using TalleLix.Login;
+using SynchronizerApp.Synchronization;
+using TeamServer.Client.OutlookItems;
+using TeamServer.Data;
+using TeamServer.DataAdapters;
 using TeamServer.Client.OutlookItems.OlData;
 using TeamServer.Client.SDK;
 using TeamServer.Logger;
@@ -55,6 +60,8 @@ namespace SynchronizerApp
 		private Label lblLastSynch;
 		private Button btnSynch;
 		private Button btnCancelSynch;
+		private ListView lvConflicts;
+		private Button btnResolve;
 
 		/// <summary>
 		/// delay: seconds from going online to the first synchronization; startSynch false (the
@@ -118,8 +125,24 @@ namespace SynchronizerApp
 			btnCancelSynch.Text = SynchResources.MENU_CANCELSYNC;
 			btnCancelSynch.Click += new EventHandler(oshTray_cancelSynch_Click);
 
-			Controls.AddRange(new Control[] { lblStatus, lblLastSynch, btnSynch, btnCancelSynch });
-			ClientSize = new Size(324, 99);
+			lvConflicts = new ListView();
+			lvConflicts.Location = new Point(12, 96);
+			lvConflicts.Size = new Size(300, 90);
+			lvConflicts.Name = "lvConflicts";
+			lvConflicts.View = View.Details;
+			lvConflicts.FullRowSelect = true;
+			lvConflicts.Columns.Add("", 70);
+			lvConflicts.Columns.Add("Item", 110);
+			lvConflicts.Columns.Add("Location", 115);
+			btnResolve = new Button();
+			btnResolve.Location = new Point(167, 192);
+			btnResolve.Size = new Size(145, 23);
+			btnResolve.Name = "btnResolve";
+			btnResolve.Text = "Resolve...";
+			btnResolve.Click += new EventHandler(btnResolve_Click);
+
+			Controls.AddRange(new Control[] { lblStatus, lblLastSynch, btnSynch, btnCancelSynch, lvConflicts, btnResolve });
+			ClientSize = new Size(324, 227);
 			FormBorderStyle = FormBorderStyle.FixedDialog;
 			MaximizeBox = false;
 			ShowInTaskbar = false;
@@ -253,6 +276,8 @@ namespace SynchronizerApp
 			synchronizing = false;
 			synchStatus = SynchResources.STATUS_SYNCHOK;
 			UpdateStateLater();
+			if (IsHandleCreated)
+				BeginInvoke(new MethodInvoker(ListConflicts));
 			Baloon.Show(BaloonMessage.SynchCompleted);
 		}
 
@@ -298,14 +323,90 @@ namespace SynchronizerApp
 			else
 			{
 				lblStatus.Text = running ? SynchResources.STATUS_SYNCHRONIZING : (synchStatus ?? SynchResources.STATUS_CONNECTED);
-				oshTray.Icon = running ? SynchResources.Tray_anim_01 : SynchResources.TrayIcon;
+				oshTray.Icon = running ? SynchResources.Tray_anim_01 : lvConflicts.Items.Count > 0 ? SynchResources.TrayConflicts : SynchResources.TrayIcon;
 			}
 			lblLastSynch.Text = lastSynchronization == DateTime.MinValue ? SynchResources.LASTSYNCHRONIZED_NEVER
 				: SynchResources.LASTSYNCHRONIZED_TIME.Replace("%t", lastSynchronization.ToString());
 			oshTray.Text = SynchResources.MAIN_FORM_NAME;
 			btnSynch.Enabled = oshTray_synch.Enabled = IsOnline && !running;
 			btnCancelSynch.Enabled = oshTray_cancelSynch.Enabled = running;
+			btnResolve.Enabled = !running && lvConflicts.Items.Count > 0;
 		}
+
+		#region Conflicts and duplicates
+
+		/// <summary>
+		/// The server copies the synchronization kept beside changed local items: duplicates
+		/// (under 504) and conflicts (under 505), each with the folder of its local item.
+		/// </summary>
+		private void ListConflicts()
+		{
+			lvConflicts.Items.Clear();
+			try
+			{
+				using (DBConnection conn = DBConnection.CreateConnection())
+				{
+					ArrayList[] ids = new OlFolderAdapter(conn).GetDuplicatesAndConflicts();
+					ConflictAdapter adapter = new ConflictAdapter(conn);
+					for (int k = 0; k < 2; k++)
+						foreach (int id in ids[k] ?? new ArrayList())
+						{
+							int refType = k == 0 ? ConflictAdapter.DuplicateFolderID : ConflictAdapter.ConflictsFolderID;
+							ListViewItem entry = lvConflicts.Items.Add(k == 0 ? SynchResources.FOLDERSTATUS_DUPLICATES : SynchResources.FOLDERSTATUS_CONFLICTS);
+							entry.SubItems.Add(TSItem.GetItem(id).ToString());
+							entry.SubItems.Add(adapter.GetReferencedPath(id, refType));
+							entry.Tag = new int[] { id, refType };
+						}
+				}
+			}
+			catch (Exception ex)
+			{
+				TSLogger.LogError("SynchronizerApp.OshMainForm.ListConflicts", ex);
+			}
+			UpdateState();
+		}
+
+		/// <summary>
+		/// Each listed item is merged with its local item in ItemMerging; "merge the remaining
+		/// items automatically" merges the rest without asking.
+		/// </summary>
+		private void btnResolve_Click(object sender, EventArgs e)
+		{
+			bool automatically = false;
+			try
+			{
+				foreach (ListViewItem entry in lvConflicts.Items)
+				{
+					int[] tag = (int[])entry.Tag;
+					OlItem server = (OlItem)TSItem.GetItem(tag[0]);
+					OlItem local;
+					using (DBConnection conn = DBConnection.CreateConnection())
+						local = (OlItem)TSItem.GetItem(new ConflictAdapter(conn).GetItemByReference(tag[0], tag[1]));
+					bool duplicate = tag[1] == ConflictAdapter.DuplicateFolderID;
+					if (automatically)
+					{
+						bool replacedEmpty = false;
+						ItemMerging.MergeAutomatically(local, server, duplicate, ref replacedEmpty);
+						ConflictManager.LeaveLocal(server);
+						continue;
+					}
+					using (ItemMerging merging = new ItemMerging(local, server, entry.SubItems[2].Text, duplicate))
+					{
+						if (merging.ShowDialog(this) != DialogResult.OK)
+							break;
+						automatically = merging.ChkMergeAllOtherItems;
+					}
+				}
+			}
+			catch (Exception ex)
+			{
+				TSLogger.LogError("SynchronizerApp.OshMainForm.btnResolve_Click", ex);
+				MessageBox.Show(SynchResources.ERR_FAILEDTORESOLVECONFLICT, OutShareSettings.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+			}
+			ListConflicts();
+		}
+
+		#endregion
 
 		#region Tray menu
 
@@ -342,7 +443,7 @@ namespace SynchronizerApp
 			ActivateWindowForm();
 		}
 
-		private void oshTray_about_Click(object sender, EventArgs e)
+		public void oshTray_about_Click(object sender, EventArgs e)
 		{
 			using (AboutForm about = new AboutForm())
 				about.ShowDialog(this);

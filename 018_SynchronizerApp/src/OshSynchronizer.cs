@@ -62,7 +62,8 @@ namespace SynchronizerApp
 		}
 
 		/// <summary>
-		/// Server changes the engine reports are made in Outlook (SynchEventsHandler).
+		/// Server changes the engine reports are made in Outlook (SynchEventsHandler), which also
+		/// settles a folder's or person's conflict by the newer one.
 		/// </summary>
 		internal static void RegisterForSynchEvents(SynchEvents events)
 		{
@@ -76,6 +77,7 @@ namespace SynchronizerApp
 			events.OnSharedFolderAdded += new SynchFolderEvent(SynchEventsHandler.OnSharedFolderAdded);
 			events.OnSharedItemAdded += new SynchItemEvent(SynchEventsHandler.SynchronizationEvents_OnSharedItemAdded);
 			events.OnSharedItemDeleted += new TeamServer.Client.SDK.Synchronization.SynchIdEvent(SynchEventsHandler.SynchronizationEvents_OnSharedItemDeleted);
+			events.OnItemConflict += new ConflictEvent(SynchEventsHandler.OnItemConflict);
 		}
 	}
 }

@@ -282,6 +282,17 @@ namespace SynchronizerApp
 
 		public void ShowAboutBox()
 		{
+			SetCurrentUser();
+
+			OshMainForm oshMainForm = OshMainForm.Start();
+			if (oshMainForm.InvokeRequired)
+			{
+				oshMainForm.Invoke(new EventHandler(oshMainForm.oshTray_about_Click));
+			}
+			else
+			{
+				oshMainForm.oshTray_about_Click(this, null);
+			}
 		}
 		
 		

@@ -207,6 +207,9 @@ namespace TeamServer.Client.SDK
 			if (created)
 				personalInfo = PersonalInfo;
 			base.Save();
+			// An existing user's person item (names, job title, addresses...) is saved on its own.
+			if (!created && personalInfo != null)
+				personalInfo.Save();
 			// Saving gives the person's new detail rows their IDs, so his wrappers are rebuilt
 			// (as TSPerson.Save does).
 			if (personalInfo != null)

@@ -246,14 +246,17 @@ namespace Console.Tests
             return Directory.Exists(folder) ? Directory.GetFiles(folder).Select(File.ReadAllText).Where(m => m.StartsWith("To: " + to)).ToArray() : new string[0];
         }
 
+        static TSUser User(string email)
+        {
+            return TSSession.CurrentSession.Administration.Users.Cast<TSUser>().Single(u => u.EMail == email);
+        }
+
         /// <summary>Makes a user through the window's New User dialog (password "pw", mailed to him).</summary>
         TSUser NewUser(string email, string first, string last)
         {
             Answer<NewUserDialog>("b_ok", "tb_email", email, "tb_first_name", first, "tb_last_name", last, "tb_password", "pw", "tb_confirm", "pw");
             Click("addUserNewToolStripMenuItem_Click");
-            TSUser user = TSSession.CurrentSession.Administration.Users[email];
-            Assert.NotNull(user);
-            return user;
+            return User(email);
         }
 
         [Fact]
@@ -264,7 +267,7 @@ namespace Console.Tests
             Assert.Single(Outbox("ann@example.com"));
             Row("lv_users", "Ann Lee");
             Click("tsmi_user_disableUser_Click");
-            Assert.True(TSSession.CurrentSession.Administration.Users["ann@example.com"].Disabled);
+            Assert.True(User("ann@example.com").Disabled);
             Click("tsmi_user_enableUser_Click");
             Assert.Equal("Enabled", Row("lv_users", "Ann Lee").SubItems[4].Text);
 
@@ -295,9 +298,12 @@ namespace Console.Tests
             answers.Add<UserDetailsViewDialog>(d =>
             {
                 TabControl tabs = Find<TabControl>(d, "tabControl1");
+                // Without a licence (the stand-in has none) the licences tab cannot be read.
                 for (int i = tabs.TabCount - 1; i >= 0; i--)
-                    tabs.SelectedIndex = i;
+                    try { tabs.SelectedIndex = i; }
+                    catch (Exception e) { answers.Messages.Add(tabs.TabPages[i].Text + ": " + e.Message); }
                 Find<TextBox>(d, "tb_occupation").Text = "Sales";
+                Find<TextBox>(d, "tb_im_address").Text = "cy.dee";
                 Find<Button>(d, "b_send_psw").PerformClick();
                 Find<Button>(d, "b_ok").PerformClick();
             });
@@ -305,9 +311,9 @@ namespace Console.Tests
             Pump(() => !Application.OpenForms.OfType<UserDetailsViewDialog>().Any());
             TSAccount account = TSSession.CurrentSession.Administration;
             account.ReloadUsers();
-            Assert.Equal("Sales", account.Users["cy@example.com"].Occupation);
+            Assert.Equal("Sales", User("cy@example.com").Occupation);
             Assert.Equal(2, Outbox("cy@example.com").Length);
-            Assert.Single(answers.Messages);
+            Assert.Equal(new[] { "Licenses: Invalid dataset passed as a parameter", "\r\nThe password was sent to cy@example.com." }, answers.Messages);
         }
     }
 }

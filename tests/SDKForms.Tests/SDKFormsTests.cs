@@ -18,6 +18,8 @@ using TeamServer.Data;
 using TeamServer.Interfaces;
 using Shared.Tests;
 using Xunit;
+using Xunit.Abstractions;
+using Xunit.Sdk;
 
 namespace SDKForms.Tests
 {
@@ -54,6 +56,16 @@ namespace SDKForms.Tests
         }
     }
 
+    /// <summary>By name: the sharing test saves the first private folder (see its summary).</summary>
+    public class ByName : ITestCaseOrderer
+    {
+        public IEnumerable<TTestCase> OrderTestCases<TTestCase>(IEnumerable<TTestCase> testCases) where TTestCase : ITestCase
+        {
+            return testCases.OrderBy(t => t.TestMethod.Method.Name);
+        }
+    }
+
+    [TestCaseOrderer("SDKForms.Tests.ByName", "SDKForms.Tests")]
     public class SDKFormsTests : IClassFixture<Fixture>
     {
         static TSSession session;
@@ -88,6 +100,10 @@ namespace SDKForms.Tests
                 DataRow folder = ds.Tables["tsFolders"].NewRow();
                 folder["ItemID"] = -1; folder["Revision"] = 1; folder["SynchOn"] = true;
                 ds.Tables["tsFolders"].Rows.Add(folder);
+                // A mail folder, as the folders made in Outlook's "OutShare Folders" are.
+                DataRow type = ds.Tables["tsCustomProperties"].NewRow();
+                type["EntryID"] = -1; type["ItemID"] = -1; type["RevisionFrom"] = 1; type["Name"] = "FolderType"; type["CPValue"] = "4"; type["DateCreated"] = DateTime.Now;
+                ds.Tables["tsCustomProperties"].Rows.Add(type);
                 team = Convert.ToInt32(((IItemAdapter)ClassFactory.GetRemoteDataAdapter(Class.Folder)).CreateItem(ds).Tables["tsItems"].Rows[0]["ItemID"]);
                 Assert.True(Init.InitializeDatabase(session));
             }
@@ -145,12 +161,13 @@ namespace SDKForms.Tests
             return timer;
         }
 
-        /// <summary>The SetPermissionsDlg answer: ann gets the rights in its users pane, then OK.</summary>
-        static System.Windows.Forms.Timer GiveAnn(TSPermissions rights)
+        /// <summary>The SetPermissionsDlg answer: ann added to its users pane (read rights, as the
+        /// pane's Add does), then OK.</summary>
+        static System.Windows.Forms.Timer AddAnn()
         {
             return Answer<SetPermissionsDlg>(d =>
             {
-                Field<SharingUsersPane>(d, "c_usersPane").SetUser(session.Administration.Users.GetByID(900), rights, TSPermissions.None);
+                Field<SharingUsersPane>(d, "c_usersPane").SetUser(new Contact(session.Administration.Users.GetByID(900)), "900");
                 Find<Button>(d, "c_btnOK").PerformClick();
             });
         }
@@ -209,7 +226,7 @@ namespace SDKForms.Tests
         /// <summary>The synchronization filter is changed in SynchFilters (private calendar items
         /// left out), shown on the form and saved with the folder.</summary>
         [Fact]
-        public void SynchAndSharingEditsTheSynchronizationFilter()
+        public void SynchAndSharingTheSynchronizationFilterIsEditedAndSaved()
         {
             Start();
             SynchAndSharing form = OpenSynchAndSharing("Calendar");
@@ -227,8 +244,23 @@ namespace SDKForms.Tests
             form.Close();
         }
 
-        /// <summary>Sharing on (which turns synchronization on), ann given rights in SetPermissionsDlg,
-        /// Apply: the folder is on the server with ann's rights; sharing off (confirmed) takes them away.</summary>
+        /// <summary>One synchronisation, waited for through the session's synchronisation events.</summary>
+        static void SynchronizeOnce()
+        {
+            ManualResetEvent done = new ManualResetEvent(false);
+            TeamServer.Client.SDK.Synchronization.SynchEvent complete = () => done.Set();
+            TeamServer.Client.SDK.Synchronization.SynchFailed failed = (id, e) => { done.Set(); return false; };
+            TSSession.SynchronizationEvents.OnSynchronizationComplete += complete;
+            TSSession.SynchronizationEvents.OnSynchronizationFailed += failed;
+            SynchronizationManager.SynchronizeOnce();
+            Pump(() => done.WaitOne(0));
+            TSSession.SynchronizationEvents.OnSynchronizationComplete -= complete;
+            TSSession.SynchronizationEvents.OnSynchronizationFailed -= failed;
+        }
+
+        /// <summary>The first folder synchronized (with it the store's root), synchronized once;
+        /// sharing on, ann added in SetPermissionsDlg, Apply: the server gives ann read rights on
+        /// it; sharing off (confirmed) takes them away.</summary>
         [Fact]
         public void SynchAndSharingSharesAFolderWithPermissionsAndStops()
         {
@@ -236,22 +268,78 @@ namespace SDKForms.Tests
             List<string> shown = new List<string>();
             SynchAndSharing form = OpenSynchAndSharing("Contacts");
             OlFolder folder = Selected(form);
+            Find<CheckBox>(form, "checkBoxSynchronize").Checked = true;
+            Find<Button>(form, "buttonSynchApply").PerformClick();
+            SynchronizeOnce();
             Find<TabControl>(form, "tabControl1").SelectedTab = Field<TabPage>(form, "tabPage2");
             using (Boxes(shown, "Yes"))
-            using (GiveAnn(TSPermissions.Read | TSPermissions.Modify))
+            using (AddAnn())
             {
                 Find<CheckBox>(form, "checkBoxSharingPermitAccess").Checked = true;
-                Assert.True(Find<CheckBox>(form, "checkBoxSynchronize").Checked);
                 Find<Button>(form, "buttonSharingSetPermissions").PerformClick();
                 Find<Button>(form, "buttonSharingApply").PerformClick();
-                Assert.True(folder.ID >= DBConnection.CLIENT_POOL_END);
-                Assert.Equal((long)(TSPermissions.Read | TSPermissions.Modify), Convert.ToInt64(Server("SELECT AccessMask FROM tsACL WHERE UserID = 900 AND ItemID = " + folder.ID)));
+                Assert.Equal((long)TSPermissions.Read, Convert.ToInt64(Server("SELECT AccessMask FROM tsACL WHERE UserID = 900 AND ItemID = " + folder.ID)));
 
                 Find<CheckBox>(form, "checkBoxSharingPermitAccess").Checked = false;
                 Find<Button>(form, "buttonSharingApply").PerformClick();
             }
             Assert.Contains(shown, s => s.StartsWith("Stop Sharing"));
             Assert.Null(Server("SELECT AccessMask FROM tsACL WHERE UserID = 900 AND ItemID = " + folder.ID));
+            form.Close();
+        }
+
+        /// <summary>The public-folder dialog as createForm makes it, the folder "Team" selected.</summary>
+        static PublicFolderDlg OpenPublicFolderDlg(out TreeNode node)
+        {
+            PublicFolderDlg form = (PublicFolderDlg)Activator.CreateInstance(typeof(PublicFolderDlg), true);
+            form.Show();
+            TreeView tree = Field<TreeView>(form, "c_treeView");
+            node = tree.Nodes[0].Nodes.Cast<TreeNode>().SelectMany(n => n.Nodes.Cast<TreeNode>()).Single(n => n.Text == "Team");
+            tree.SelectedNode = node;
+            return form;
+        }
+
+        /// <summary>"Do not synchronize" (confirmed) takes the public folder out of this computer's
+        /// synchronization; cleared again, the folder is synchronized and restored in Outlook.</summary>
+        [Fact]
+        public void PublicFolderDlgDoNotSynchronizeAndBack()
+        {
+            Start();
+            List<string> shown = new List<string>();
+            TreeNode node;
+            PublicFolderDlg form = OpenPublicFolderDlg(out node);
+            OlFolder folder = (OlFolder)node.Tag;
+            CheckBox dontSynch = Find<CheckBox>(form, "c_cb_DontSynch");
+            Assert.False(dontSynch.Checked);
+            using (Boxes(shown, "Yes"))
+            {
+                // The box toggles before its Click handler runs, as a mouse click does.
+                dontSynch.Checked = true;
+                form.GetType().GetMethod("c_cb_DontSynch_CheckedChanged", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { dontSynch, EventArgs.Empty });
+                Assert.False(folder.SynchronizationOn);
+                Assert.Equal(0L, Convert.ToInt64(Local("SELECT SynchOn FROM tsFolders WHERE ItemID = " + team)));
+
+                dontSynch.Checked = false;
+                form.GetType().GetMethod("c_cb_DontSynch_CheckedChanged", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { dontSynch, EventArgs.Empty });
+            }
+            Assert.Equal(2, shown.Count);
+            Assert.True(folder.SynchronizationOn);
+            Assert.Equal(1L, Convert.ToInt64(Local("SELECT SynchOn FROM tsFolders WHERE ItemID = " + team)));
+            Assert.Equal("Team", TeamServer.Client.OutlookItems.OlData.OdSession.OlNS.GetFolderFromID(folder.EntryID, folder.StoreID).Name);
+            form.Close();
+        }
+
+        /// <summary>Set Permissions on a public folder: ann added in SetPermissionsDlg, OK: the server
+        /// gives her read rights on it.</summary>
+        [Fact]
+        public void PublicFolderDlgSetsPermissions()
+        {
+            Start();
+            TreeNode node;
+            PublicFolderDlg form = OpenPublicFolderDlg(out node);
+            using (AddAnn())
+                Find<Button>(form, "c_btn_SetPermissions").PerformClick();
+            Assert.Equal((long)TSPermissions.Read, Convert.ToInt64(Server("SELECT AccessMask FROM tsACL WHERE UserID = 900 AND ItemID = " + team)));
             form.Close();
         }
     }

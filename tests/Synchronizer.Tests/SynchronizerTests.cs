@@ -128,6 +128,7 @@ namespace Synchronizer.Tests
                 OlDataEvents.ItemAdded += new OlDataEvents.ItemHandler(OlEventsHandler.OnItemAdded);
                 OlDataEvents.ItemChanged += new OlDataEvents.ItemHandler(OlEventsHandler.OnItemChanged);
                 OlDataEvents.ItemDeleted += new OlDataEvents.ItemHandler(OlEventsHandler.OnItemDeleted);
+                OlDataEvents.FolderRemoved += new OlDataEvents.FolderRemoveHandler(OlEventsHandler.OnFolderRemove);
                 typeof(OshMainForm).Assembly.GetType("SynchronizerApp.Program").GetMethod("ConfigureRPC", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
                 form = new OshMainForm(3600, true);
                 form.Show();
@@ -223,19 +224,116 @@ namespace Synchronizer.Tests
             Assert.Null(OutlookContact("Gray", "Notices"));
         }
 
+        static IRemoteOutShare Remote()
+        {
+            if (ChannelServices.GetChannel("outshare client") == null)
+                ChannelServices.RegisterChannel(new IpcClientChannel("outshare client", new BinaryClientFormatterSinkProvider()), false);
+            return (IRemoteOutShare)Activator.GetObject(typeof(IRemoteOutShare), "ipc://outshare/OutShare.rem");
+        }
+
+        /// <summary>A running synchronization stopped from the tray and by the add-in over IPC.</summary>
+        [Fact]
+        public void RunningSynchronizationIsCancelledFromTheTrayAndOverIpc()
+        {
+            Start();
+            Button cancel = (Button)form.Controls.Find("btnCancelSynch", true)[0];
+            foreach (Action stop in new Action[] { cancel.PerformClick, () => Remote().CancelSynchronization() })
+            {
+                bool cancelled = false;
+                SynchCancelledEvent handler = () => cancelled = true;
+                TSSession.SynchronizationEvents.OnSynchronizationCancelled += handler;
+                new RemoteOutShare().SynchronizeAll();
+                Pump(() => cancel.Enabled);
+                stop();
+                Pump(() => cancelled && !SynchronizationManager.IsSynchronizationRunning());
+                TSSession.SynchronizationEvents.OnSynchronizationCancelled -= handler;
+            }
+        }
+
+        /// <summary>The public folder Notices deleted in Outlook without the right to: OnDelete asks, and
+        /// the folder is put back.</summary>
+        [Fact]
+        public void PublicFolderDeletedWithoutTheRightIsConfirmedWithOnDeleteAndRestored()
+        {
+            Start();
+            bool asked = false;
+            using (Answer<SynchronizerApp.ConfirmationDlg.OnDelete>("c_btnOK", f => asked = true))
+            {
+                TeamFolder("Notices").Delete();
+                Pump(() => asked && OdSession.OlNS.Folders["OutShare Folders"].Folders["Public Folders"].Folders.Count == 2);
+            }
+            Assert.NotNull(TeamFolder("Notices"));
+        }
+
+        /// <summary>The About box the add-in asks for: no licence on this machine, so none is shown.</summary>
+        [Fact]
+        public void AboutBoxShowsNoLicences()
+        {
+            Start();
+            string licences = null;
+            using (Answer<AboutForm>("btn_OK", f => licences = f.Controls.Find("lbl_SynchLicenses", true)[0].Text))
+                new RemoteOutShare().ShowAboutBox();
+            Assert.Equal("OutShare Synchronizer device licenses: 0", licences);
+            Assert.False(AboutForm.Activated);
+        }
+
         /// <summary>The add-in's calls over ipc://outshare/OutShare.rem.</summary>
         [Fact]
         public void IpcServiceAnswersTheAddinsQueriesAndSynchronizes()
         {
             Start();
-            if (ChannelServices.GetChannel("outshare client") == null)
-                ChannelServices.RegisterChannel(new IpcClientChannel("outshare client", new BinaryClientFormatterSinkProvider()), false);
-            IRemoteOutShare remote = (IRemoteOutShare)Activator.GetObject(typeof(IRemoteOutShare), "ipc://outshare/OutShare.rem");
+            IRemoteOutShare remote = Remote();
             Assert.True(remote.IsOnline());
             Assert.False(remote.IsOfflineMode());
             Assert.False(remote.IsSynchronizationRunning());
             Assert.Contains("TSUser100.mdb", remote.GetConnectionString());
             Synchronize(() => remote.SynchronizeAll());
+        }
+
+        static object Local(string sql)
+        {
+            using (DBConnection conn = DBConnection.CreateConnection(TSSettingsEx.DbConnectionSettings))
+                return conn.CreateDBCommand(sql).ExecuteScalar();
+        }
+
+        /// <summary>Clicks the named button of the first open form of type T as soon as it shows.</summary>
+        static System.Windows.Forms.Timer Answer<T>(string button, Action<T> seen = null) where T : Form
+        {
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 200, Enabled = true };
+            timer.Tick += (s, e) => Application.OpenForms.OfType<T>().Take(1).ToList()
+                .ForEach(f => { seen?.Invoke(f); ((Button)f.Controls.Find(button, true)[0]).PerformClick(); });
+            return timer;
+        }
+
+        /// <summary>The same contact changed on the server and in Outlook between two synchronizations:
+        /// the server copy is listed as a conflict and merged in ItemMerging (the newer local values
+        /// stay), and the next synchronization takes them to the server.</summary>
+        [Fact]
+        public void ConflictingChangeIsListedAndMergedInItemMerging()
+        {
+            Start();
+            Outlook.ContactItem contact = (Outlook.ContactItem)TeamFolder().Items.Add(Outlook.OlItemType.olContactItem);
+            contact.FirstName = "Cy"; contact.LastName = "Oak";
+            contact.Save();
+            Pump(() => OlItem.GetItem(contact.EntryID, TeamFolder().StoreID) != null);
+            Synchronize(() => new RemoteOutShare().SynchronizeAll());
+            // Another client changes it on the server (the server's adapter over its database).
+            DataSet onServer = OlItem.GetItem(contact.EntryID, TeamFolder().StoreID).DataSet.Copy();
+            onServer.Tables["tsOlContactItem"].Rows[0]["JobTitle"] = "Clerk";
+            ((IItemAdapter)ClassFactory.GetRemoteDataAdapter(25)).Update(onServer);
+            Assert.Equal("Clerk", Server("SELECT JobTitle FROM tsOlContactItem WHERE LastName = 'Oak'"));
+            contact.JobTitle = "Chief";
+            contact.Save();
+            Pump(() => "Chief".Equals(Local("SELECT JobTitle FROM tsOlContactItem WHERE LastName = 'Oak'")));
+            Synchronize(() => new RemoteOutShare().SynchronizeAll());
+            ListView list = (ListView)form.Controls.Find("lvConflicts", true)[0];
+            Pump(() => list.Items.Count == 1);
+            Assert.Equal("Conflicts", list.Items[0].Text);
+            using (Answer<ItemMerging>("btnMerge"))
+                ((Button)form.Controls.Find("btnResolve", true)[0]).PerformClick();
+            Assert.Empty(list.Items);
+            Synchronize(() => new RemoteOutShare().SynchronizeAll());
+            Assert.Equal("Chief", Server("SELECT JobTitle FROM tsOlContactItem WHERE LastName = 'Oak'"));
         }
 
         [Fact]

@@ -183,5 +183,25 @@ namespace User.Tests
                 Assert.Equal(TSPermissions.ViewFreeBusy | TSPermissions.View, (TSPermissions)list.AllowPermissions);
             }
         }
+    
+        /// <summary>The sharing pane opened on a folder lists who it is shared with and their rights, as the server has them.</summary>
+        [Fact]
+        public void SharingPaneListsTheUsersAFolderIsSharedWith()
+        {
+            TSUser user = TSSession.CurrentSession.Administration.Users.Add("gina");
+            user.PersonalInfo.FirstName = "Gina";
+            user.Save();
+            TSSession.CurrentSession.AccessControl.SetPermissions(user.ID, 501, TSPermissions.Read | TSPermissions.Modify);
+            using (Form form = new Form())
+            {
+                SharingUsersPane pane = new SharingUsersPane();
+                form.Controls.Add(pane);
+                form.Show();
+                pane.Initialize(new TeamServer.Client.OutlookItems.OlFolder(501));
+                ListViewItem item = pane.c_listUsers.Items.Cast<ListViewItem>().Single();
+                Assert.Equal(new[] { "Gina", @"R\M" }, new[] { item.Text, item.SubItems[1].Text });
+                Assert.Equal(TSPermissions.Read | TSPermissions.Modify, ((TeamServer.Client.OutlookItems.Contact)pane.Contacts[item.Tag]).Permissions);
+            }
+        }
     }
 }

@@ -139,7 +139,7 @@ namespace Wizard.Tests
             int userID = ((LocalDBAccess)new TSLocalDB()).GetUserID(OutShareSettings.LoginName);
             Assert.Equal(100, userID);
             Assert.True(LocalDBUtils.UserDBExists(userID));
-            Assert.Empty(shown);
+            Assert.Equal(new string[0], shown);
         }
 
         static void SignedInAndInitialized()
@@ -168,34 +168,41 @@ namespace Wizard.Tests
             Assert.IsType<WizardSynchAndSharing.SubsequentSynchSharing.Page2>(first);
             WizardTemplate wizard = WizardTemplate.StartWizard(first);
             wizard.Show();
-            wizard.btnNext_Click(wizard, null);                          // -> folders (Page3)
-            wizard.btnNext_Click(wizard, null);                          // -> first-synch filters
-            wizard.btnNext_Click(wizard, null);                          // -> folders to share
-            TreeView tree = Find<TreeView>(StaticOlFolderTree.TreeView, "treeView1");
-            TreeNode calendar = tree.Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == "Calendar");
-            calendar.Checked = true;
-            OlFolder calendarFolder = ((TalleLix.SDK.OlFolderTree.TreeNodeTag)calendar.Tag).folderInfo;
-            wizard.btnNext_Click(wizard, null);                          // -> users
-            ListView users = Find<ListView>(StaticOlFolderTree.UsersPane, "c_userList");   // the account's users
-            Pump(() => !users.VirtualMode && users.Items.Count > 0);
-            Console.WriteLine(string.Join("|", users.Items.Cast<ListViewItem>().Select(i => i.Text + "/" + i.SubItems[1].Text)));
-            users.SelectedIndices.Add(0);
-            foreach (var c in StaticOlFolderTree.UsersPane.SelectedContacts) Console.WriteLine("C " + c.UserID + " " + c.Name + " " + c.EMail + " " + c.type);
-            wizard.Close();
-            return;
-            users.Items.Cast<ListViewItem>().Single(i => i.SubItems[1].Text == "ann@example.com").Selected = true;
-            Find<Button>(wizard, "Add").PerformClick();
-            wizard.btnNext_Click(wizard, null);                          // -> permissions
-            Find<CheckBox>(wizard, "ch_Read").Checked = true;
-            wizard.btnNext_Click(wizard, null);                          // -> selected folders
-            wizard.btnNext_Click(wizard, null);                          // -> save
-            Button next = Find<Button>(wizard, "btnNext");
-            Pump(() => next.Enabled);
-            wizard.btnNext_Click(wizard, null);
-            Assert.Equal(DialogResult.OK, wizard.DialogResult);
-            Assert.NotEqual(0, calendarFolder.ID);
-            Assert.Empty(shown);
-            Assert.Equal(TSPermissions.Read, TSSession.CurrentSession.AccessControl.GetPermissions(900, calendarFolder.ID, PermissionType.Access) & TSPermissions.Read);
+            try
+            {
+                wizard.btnNext_Click(wizard, null);                          // -> folders (Page3)
+                wizard.btnNext_Click(wizard, null);                          // -> first-synch filters
+                wizard.btnNext_Click(wizard, null);                          // -> folders to share
+                TreeView tree = Find<TreeView>(StaticOlFolderTree.TreeView, "treeView1");
+                TreeNode calendar = tree.Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == "Calendar");
+                calendar.Checked = true;
+                OlFolder calendarFolder = ((TalleLix.SDK.OlFolderTree.TreeNodeTag)calendar.Tag).folderInfo;
+                wizard.btnNext_Click(wizard, null);                          // -> users
+                TalleLix.User.TalleLixUsersPane pane = StaticOlFolderTree.UsersPane;
+                ListView users = Find<ListView>(pane, "c_userList");
+                Pump(() => Find<ComboBox>(pane, "c_combo_userSource").Items.Count > 1);
+                Find<ComboBox>(pane, "c_combo_userSource").SelectedIndex = 0;             // Outlook's contacts: ann
+                Pump(() => users.VirtualMode && users.Items.Count == 1 && users.Items[0] != null);
+                users.SelectedIndices.Add(0);
+                Find<Button>(wizard, "Add").PerformClick();
+                Assert.Equal(1, Find<ListBox>(wizard, "c_listContacts").Items.Count);
+                wizard.btnNext_Click(wizard, null);                          // -> permissions
+                Find<CheckBox>(wizard, "ch_Read").Checked = true;
+                wizard.btnNext_Click(wizard, null);                          // -> selected folders
+                OutShareSettings.SynchronizeDataType = OutShareSettings.SynchronizeData.SYNCH_NEW; // EXPERIMENT
+                wizard.btnNext_Click(wizard, null);                          // -> save
+                Button next = Find<Button>(wizard, "btnNext");
+                Pump(() => next.Enabled);
+                int calendarID = calendarFolder.ID;
+                wizard.btnNext_Click(wizard, null);
+                Assert.Equal(DialogResult.OK, wizard.DialogResult);
+                Assert.Equal(new string[0], shown);
+                Assert.Equal(TSPermissions.Read, TSSession.CurrentSession.AccessControl.GetPermissions(900, calendarID, PermissionType.Access) & TSPermissions.Read);
+            }
+            finally
+            {
+                TSSession.CloseSession();   // while this test's message boxes are still answered (the users pane's)
+            }
         }
     }
 }

@@ -69,11 +69,14 @@ namespace DomainAdminConsole.Dialogs
 			TSUser user = null;
 			try
 			{
-				user = account.Users.Add(email);
+				// As imported users: the login is the user's "#ID" (set once saved); he signs in with
+				// his e-mail address.
+				user = account.Users.Add(Guid.NewGuid().ToString());
 				user.PersonalInfo.FirstName = tb_first_name.Text.Trim();
 				user.PersonalInfo.LastName = tb_last_name.Text.Trim();
 				user.PersonalInfo.EMails.Set(0, email, (tb_first_name.Text.Trim() + " " + tb_last_name.Text.Trim()).Trim(), true);
 				user.Save();
+				user.UpdateName(string.Format("#{0}", user.ID));
 				account.ResetPassword(user, tb_password.Text.Length > 0 ? tb_password.Text : TSUser.GeneratePassword(), chb_send.Checked);
 				createdUser = user;
 			}

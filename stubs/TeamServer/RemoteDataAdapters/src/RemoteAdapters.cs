@@ -3,6 +3,7 @@
 // (Classes.config remoteAdapter, or new RemoteXxxAdapter()); the server stand-in serves them.
 using System.Data;
 using TeamServer.Configuration;
+using TeamServer.Data;
 using TeamServer.DataAdapters;
 using TeamServer.Interfaces;
 
@@ -32,6 +33,29 @@ namespace TeamServer.RemoteDataAdapters
 		public new int GetPermissions(int userID, int itemID)
 		{
 			return PermissionAdapter.GetFullPermissions(userID, itemID)[(int)TeamServer.Data.PermissionAdapter.FullPermissionsIndices.Access];
+		}
+
+		/// <summary>
+		/// Every user and group with rights on the item (the client-side PermissionAdapter gives only the
+		/// current user's row), with their masks as ints, and each one's data as ItemAdapter adds it.
+		/// </summary>
+		public new DataTable GetPermissionOwners(int itemID)
+		{
+			DataTable owners = new DataTable("Owners");
+			foreach (string column in new[] { "ClassID", "AccessMask", "DenyAccessMask", "UserID" })
+				owners.Columns.Add(column, typeof(int));
+			DBCommand command = ServerSql.Command(Connection, "SELECT I.ClassID, A.AccessMask, A.DenyAccessMask, A.UserID FROM tsACL A, tsItems I" +
+				" WHERE A.ItemID = ? AND I.ItemID = A.UserID AND A.AccessMask <> 0 AND A.AccessMask <> ?", itemID, (int)TSPermissions.Ownership);
+			try { new DbDataAdapterHelper().FillDataTable(owners, command, Connection); }
+			finally { command.Dispose(); }
+
+			DataTable data = new DataTable("Data");
+			data.Columns.Add("UserID", typeof(int));
+			foreach (DataRow row in owners.Rows)
+				data.Merge((int)row["ClassID"] == (int)Class.UserGroup ? GetGroupData((int)row["UserID"], data) : GetUserData((int)row["UserID"], data));
+			owners.PrimaryKey = new DataColumn[] { owners.Columns["UserID"] };
+			owners.Merge(data, false, MissingSchemaAction.AddWithKey);
+			return owners;
 		}
 	}
 

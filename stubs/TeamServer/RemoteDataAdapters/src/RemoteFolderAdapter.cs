@@ -10,7 +10,7 @@ using TeamServer.Interfaces;
 
 namespace TeamServer.RemoteDataAdapters
 {
-	public partial class RemoteFolderAdapter : IOshFolderAdapter
+	public partial class RemoteFolderAdapter : IOshFolderAdapter, IFolderAdapter
 	{
 		public DataTable GetUsersByEmail(string email)
 		{
@@ -26,6 +26,17 @@ namespace TeamServer.RemoteDataAdapters
 			}
 			users.AcceptChanges();
 			return users;
+		}
+
+		/// <summary>
+		/// The folders shared with a user: those he has his own tsACL entry on, with its rights
+		/// (the console's user details, 030 TSAccessControl.GetSharedFolders).
+		/// </summary>
+		public new DataTable GetApplicationSharedFolders(int userID)
+		{
+			return ServerSql.Table(Connection, "Folders", "SELECT I.ItemID, I.ParentID, I.Name, I.OwnerID, I.DateModified, I.DateCreated," +
+				" L.AccessMask, L.AccessMask AS AllowPermission, L.DenyAccessMask AS DenyPermission FROM tsItems I, tsACL L" +
+				" WHERE L.ItemID = I.ItemID AND L.UserID = ? AND I.ClassID = ? AND I.Deleted = 0", userID, (int)Class.Folder);
 		}
 
 		/// <summary>The folder's owner, or who may set its permissions, may share it.</summary>
