@@ -313,7 +313,91 @@ namespace Console.Tests
             account.ReloadUsers();
             Assert.Equal("Sales", User("cy@example.com").Occupation);
             Assert.Equal(2, Outbox("cy@example.com").Length);
-            Assert.Equal(new[] { "Licenses: Invalid dataset passed as a parameter", "\r\nThe password was sent to cy@example.com." }, answers.Messages);
+            Assert.Equal(new[] { "Licenses: Invalid dataset passed as a parameter", "Cy Dee\r\nThe password was sent to cy@example.com." }, answers.Messages);
+        }
+
+        [Fact]
+        public void PublicFoldersAreMadeRenamedCopiedSharedAndDeleted()
+        {
+            Start("Administrator", "secret");
+            TreeNode root = (TreeNode)Field(form, "Node_PublicFolders");
+            Tree.SelectedNode = root;
+            Pump(() => true);
+            foreach (string name in new[] { "Docs", "Archive" })
+            {
+                Answer<NewFolderDialog>("b_ok", "tb_name", name);
+                Click("tsmi_data_newFolder_Click");
+            }
+            Row("lv_data", "Docs");
+            Click("lv_data_AfterLabelEdit", new LabelEditEventArgs(Row("lv_data", "Docs").Index, "Papers"));
+            Row("lv_data", "Papers");
+            Click("tsmi_data_copy_Click");
+            Select(root, "Archive");
+            Click("tsmi_data_paste_Click");
+            TSFolder archive = (TSFolder)Tree.SelectedNode.Tag;
+            archive.ReloadFolders();
+            Assert.Equal("Papers", archive.Folders[0].Name);
+
+            Tree.SelectedNode = root;
+            Pump(() => true);
+            Row("lv_data", "Archive");
+            answers.Add<FolderPermissionsDialog>(d => Find<Button>(d, "b_ok").PerformClick());
+            Click("tsmi_data_permissions_Click");
+            Click("tsmi_data_delete_Click");
+            TSFolder folder = TSSession.CurrentSession.RootFolder.PublicFolder;
+            folder.ReloadFolders();
+            Assert.Equal(new[] { "Papers" }, folder.Folders.Cast<TSFolder>().Select(f => f.Name));
+            Assert.Equal(new[] { "Are you sure you want to delete the folder Archive?" }, answers.Messages);
+        }
+
+        [Fact]
+        public void LicencesAreShownAndActivationIsRefused()
+        {
+            Start("Administrator", "secret");
+            Select((TreeNode)Field(form, "Node_Domain"), "Licenses");
+            Answer<ActivateLicenseDialog>("b_activate", "tb_order", "ORDER-1");
+            Click("b_os_reactivate_Click");
+            Assert.Equal(new[] { "Licence activation is not available on this server." }, answers.Messages);
+            Assert.NotNull(Application.OpenForms.OfType<ActivateLicenseDialog>().SingleOrDefault());
+            Application.OpenForms.OfType<ActivateLicenseDialog>().Single().Close();
+        }
+
+        [Fact]
+        public void CompanyDetailsAndWebSettingsAreSaved()
+        {
+            Start("Administrator", "secret");
+            answers.Add<CompanyDetailsDialog>(d =>
+            {
+                Find<TextBox>(d, "tb_company_name").Text = "Example Ltd";
+                Find<CheckBox>(d, "chb_allow_self_disable").Checked = true;
+                Find<Button>(d, "b_ok").PerformClick();
+            });
+            Click("companyDetailsToolStripMenuItem_Click");
+            answers.Add<WebSettingsDialog>(d => { Find<NumericUpDown>(d, "nud_validity").Value = 30; Find<Button>(d, "b_ok").PerformClick(); });
+            Click("webSettingsToolStripMenuItem_Click");
+            TSAccount account = TSSession.CurrentSession.Administration;
+            account.Refresh();
+            Assert.Equal("Example Ltd", TSSession.CurrentSession.Company.Name);
+            Assert.True(TSSession.CurrentSession.AccountSettings.AllowSelfDisable);
+            Assert.Equal(30, TSSession.CurrentSession.AccountSettings.ExternalLinkValidityLimit);
+            Assert.Empty(answers.Messages);
+        }
+
+        [Fact]
+        public void TransferInvitationIsMailedAndTransferRequestIsRefused()
+        {
+            Start("Administrator", "secret");
+            answers.Add<DomainTransferDialog>(d =>
+            {
+                Find<TextBox>(d, "tb_email").Text = "dan@other.example";
+                Find<Button>(d, "b_invite").PerformClick();
+                Find<TextBox>(d, "tb_target").Text = "Other";
+                Find<Button>(d, "b_request").PerformClick();
+                Find<Button>(d, "b_close").PerformClick();
+            });
+            Click("domainTransferToolStripMenuItem_Click");
+            Assert.Single(Outbox("dan@other.example"));
+            Assert.Equal(new[] { "The invitation was sent to dan@other.example.", "This server holds one domain; there is no domain to transfer to." }, answers.Messages);
         }
     }
 }

@@ -137,7 +137,7 @@ namespace User.Tests
         }
     
         /// <summary>An Outlook contact picked on the Outlook tab is imported: a user with its names and
-        /// address is made on the server and listed as imported.</summary>
+        /// address is made on the server and listed as imported; Send mails him his login.</summary>
         [Fact]
         public void OutlookContactImportedThroughTheDialogCreatesTheUserOnTheServer()
         {
@@ -161,6 +161,12 @@ namespace User.Tests
                 TSUser user = (TSUser)imported.Tag;
                 TSSession.CurrentSession.Administration.ReloadUsers();
                 Assert.Equal("Eve Hart", TSSession.CurrentSession.Administration.Users.GetByID(user.ID).FullName);
+                imported.Selected = true;
+                Call(dialog, "b_send_Click", null, EventArgs.Empty);
+                Pump(() => shown.Count == 1);
+                Assert.Equal("An e-mail with the user login information was successfully sent to Eve Hart.", shown[0]);
+                Assert.Contains("Your login: eve@example.com", File.ReadAllText(Directory.GetFiles(Path.Combine(Fixture.Root, "data", "Outbox"), "*.eml")
+                    .Single(f => File.ReadAllText(f).Contains("To: eve@example.com"))));
             }
         }
     

@@ -189,7 +189,6 @@ namespace Wizard.Tests
                 wizard.btnNext_Click(wizard, null);                          // -> permissions
                 Find<CheckBox>(wizard, "ch_Read").Checked = true;
                 wizard.btnNext_Click(wizard, null);                          // -> selected folders
-                OutShareSettings.SynchronizeDataType = OutShareSettings.SynchronizeData.SYNCH_NEW; // EXPERIMENT
                 wizard.btnNext_Click(wizard, null);                          // -> save
                 Button next = Find<Button>(wizard, "btnNext");
                 Pump(() => next.Enabled);
