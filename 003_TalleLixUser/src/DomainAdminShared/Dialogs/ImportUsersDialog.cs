@@ -599,7 +599,8 @@ namespace DomainAdminShared.Dialogs
                 pe = TalleLix.Common.Progress.ShowProgressBar("ImportUser", "Importing users...", false, 1, ProgressBarStyle.Marquee, this);
                 tsActiveDirectory.AccountID = Account.ID;
                 TSCL.TSUser user = tsActiveDirectory.ImportUser(Entry, true);
-                AddImportedUserToList(user);
+                if (user != null)
+                    AddImportedUserToList(user);
 
                 if (pe != null) pe.IncreaseProgress();
                 needRefresh = true;
