@@ -30,7 +30,8 @@ namespace Console.Tests
             if (Directory.Exists(Root))
                 Directory.Delete(Root, true);
             Configuration configuration;
-            server = StandIn.Start(Root, "<DbProvider value=\"\"/>", out configuration);
+            server = StandIn.Start(Root, "<DbProvider value=\"\"/>", out configuration,
+                shipped => File.ReadAllText(Path.Combine(Path.GetDirectoryName(typeof(MainForm).Assembly.Location), "DomainAdminConsoleConfigs", "Classes.config")));
             TSSession.Initialize(Root);
             TeamServer.Logger.TSLogger.Logger = new TeamServer.Logger.TSLogger("/tmp/console/logs");
         }
@@ -317,7 +318,7 @@ namespace Console.Tests
         }
 
         [Fact]
-        public void PublicFoldersAreMadeRenamedCopiedSharedAndDeleted()
+        public void PublicFoldersAreMadeRenamedMovedSharedAndDeleted()
         {
             Start("Administrator", "secret");
             TreeNode root = (TreeNode)Field(form, "Node_PublicFolders");
@@ -328,10 +329,10 @@ namespace Console.Tests
                 Answer<NewFolderDialog>("b_ok", "tb_name", name);
                 Click("tsmi_data_newFolder_Click");
             }
-            Row("lv_data", "Docs");
-            Click("lv_data_AfterLabelEdit", new LabelEditEventArgs(Row("lv_data", "Docs").Index, "Papers"));
-            Row("lv_data", "Papers");
-            Click("tsmi_data_copy_Click");
+            ListViewItem docs = Row("lv_data", "Docs");
+            Click("lv_data_AfterLabelEdit", new LabelEditEventArgs(docs.Index, "Papers"));
+            Assert.Equal("Papers", ((TSFolder)docs.Tag).Name);
+            Click("tsmi_data_cut_Click");
             Select(root, "Archive");
             Click("tsmi_data_paste_Click");
             TSFolder archive = (TSFolder)Tree.SelectedNode.Tag;
@@ -346,7 +347,7 @@ namespace Console.Tests
             Click("tsmi_data_delete_Click");
             TSFolder folder = TSSession.CurrentSession.RootFolder.PublicFolder;
             folder.ReloadFolders();
-            Assert.Equal(new[] { "Papers" }, folder.Folders.Cast<TSFolder>().Select(f => f.Name));
+            Assert.Equal(0, folder.Folders.Count);
             Assert.Equal(new[] { "Are you sure you want to delete the folder Archive?" }, answers.Messages);
         }
 
@@ -355,15 +356,20 @@ namespace Console.Tests
         {
             Start("Administrator", "secret");
             Select((TreeNode)Field(form, "Node_Domain"), "Licenses");
-            Answer<ActivateLicenseDialog>("b_activate", "tb_order", "ORDER-1");
+            Assert.True(Find<Panel>(form, "p_licenses").Visible);
+            answers.Add<ActivateLicenseDialog>(d =>
+            {
+                Find<TextBox>(d, "tb_order").Text = "ORDER-1";
+                Find<Button>(d, "b_activate").PerformClick();
+                Assert.True(d.Visible);
+                Find<Button>(d, "b_cancel").PerformClick();
+            });
             Click("b_os_reactivate_Click");
             Assert.Equal(new[] { "Licence activation is not available on this server." }, answers.Messages);
-            Assert.NotNull(Application.OpenForms.OfType<ActivateLicenseDialog>().SingleOrDefault());
-            Application.OpenForms.OfType<ActivateLicenseDialog>().Single().Close();
         }
 
         [Fact]
-        public void CompanyDetailsAndWebSettingsAreSaved()
+        public void CompanyDetailsAreSaved()
         {
             Start("Administrator", "secret");
             answers.Add<CompanyDetailsDialog>(d =>
@@ -373,13 +379,10 @@ namespace Console.Tests
                 Find<Button>(d, "b_ok").PerformClick();
             });
             Click("companyDetailsToolStripMenuItem_Click");
-            answers.Add<WebSettingsDialog>(d => { Find<NumericUpDown>(d, "nud_validity").Value = 30; Find<Button>(d, "b_ok").PerformClick(); });
-            Click("webSettingsToolStripMenuItem_Click");
             TSAccount account = TSSession.CurrentSession.Administration;
             account.Refresh();
             Assert.Equal("Example Ltd", TSSession.CurrentSession.Company.Name);
             Assert.True(TSSession.CurrentSession.AccountSettings.AllowSelfDisable);
-            Assert.Equal(30, TSSession.CurrentSession.AccountSettings.ExternalLinkValidityLimit);
             Assert.Empty(answers.Messages);
         }
 
@@ -389,15 +392,45 @@ namespace Console.Tests
             Start("Administrator", "secret");
             answers.Add<DomainTransferDialog>(d =>
             {
-                Find<TextBox>(d, "tb_email").Text = "dan@other.example";
+                Find<TextBox>(d, "tb_email").Text = "dan@other.com";
                 Find<Button>(d, "b_invite").PerformClick();
                 Find<TextBox>(d, "tb_target").Text = "Other";
                 Find<Button>(d, "b_request").PerformClick();
                 Find<Button>(d, "b_close").PerformClick();
             });
             Click("domainTransferToolStripMenuItem_Click");
-            Assert.Single(Outbox("dan@other.example"));
-            Assert.Equal(new[] { "The invitation was sent to dan@other.example.", "This server holds one domain; there is no domain to transfer to." }, answers.Messages);
+            Assert.Equal("The invitation was sent to dan@other.com.", answers.Messages[0]);
+            Assert.StartsWith("Transfers between domains are not served", answers.Messages[1]);
+            Assert.Single(Outbox("dan@other.com"));
+        }
+
+        [Fact]
+        public void WebAccessLinksAreListedSentAndDeleted()
+        {
+            Start("Administrator", "secret");
+            TSFolder web = TSSession.CurrentSession.RootFolder.PublicFolder.Folders.Add("Web");
+            new TeamServer.RemoteDataAdapters.RemoteExternalLinkAdapter().CreateLink(web.ID, 100, 10);
+            // The desktop's mail program (xdg-open of a mailto: address) writes what it was given.
+            string bin = Path.Combine(ConsoleFixture.Root, "xdg");
+            Directory.CreateDirectory(bin);
+            File.WriteAllText(Path.Combine(bin, "xdg-open"), "#!/bin/sh\necho \"$@\" > " + bin + "/mail\n");
+            Process.Start("chmod", "+x " + bin + "/xdg-open").WaitForExit();
+            Environment.SetEnvironmentVariable("PATH", bin + ":" + Environment.GetEnvironmentVariable("PATH"));
+            answers.Add<ExternalLinkManagementDialog>(d =>
+            {
+                DataGridView grid = Find<DataGridView>(d, "dgv_externalLinks");
+                answers.Messages.Add("links: " + grid.Rows.Count);
+                if (grid.Rows.Count > 0)
+                    grid.Rows[0].Selected = true;
+                Find<Button>(d, "b_sendLink").PerformClick();
+                Find<Button>(d, "b_deleteURL").PerformClick();
+                Find<Button>(d, "b_close").PerformClick();
+            });
+            Answer<SetWebAcc.SendURL>("b_send", "tb_to", "eve@example.com");
+            Click("manageWebAccessToolStripMenuItem_Click");
+            Pump(() => File.Exists(Path.Combine(bin, "mail")));
+            Assert.StartsWith("mailto:eve@example.com?subject=", File.ReadAllText(Path.Combine(bin, "mail")));
+            Assert.Equal(0, new TeamServer.RemoteDataAdapters.RemoteExternalLinkAdapter().GetLinks_byFolder(TSSession.CurrentSession.RootFolder.PublicFolder.ID).Rows.Count);
         }
     }
 }

@@ -18,8 +18,6 @@ using TeamServer.Data;
 using TeamServer.Interfaces;
 using Shared.Tests;
 using Xunit;
-using Xunit.Abstractions;
-using Xunit.Sdk;
 
 namespace SDKForms.Tests
 {
@@ -45,7 +43,7 @@ namespace SDKForms.Tests
         {
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Root, "config"));
             OutlookHost.Host.Register(Path.Combine(Root, "Outlook"));
-            TeamServer.Logger.TSLogger.Logger = new TeamServer.Logger.TSLogger(Root);
+            TeamServer.Logger.TSLogger.Logger = new TeamServer.Logger.TSLogger(Root + "-dbglogs");
         }
 
         protected override void ServerStarted()
@@ -56,16 +54,15 @@ namespace SDKForms.Tests
         }
     }
 
-    /// <summary>By name: the sharing test saves the first private folder (see its summary).</summary>
-    public class ByName : ITestCaseOrderer
+    public class DbgOrder : Xunit.Sdk.ITestCaseOrderer
     {
-        public IEnumerable<TTestCase> OrderTestCases<TTestCase>(IEnumerable<TTestCase> testCases) where TTestCase : ITestCase
+        public IEnumerable<TTestCase> OrderTestCases<TTestCase>(IEnumerable<TTestCase> testCases) where TTestCase : Xunit.Abstractions.ITestCase
         {
-            return testCases.OrderBy(t => t.TestMethod.Method.Name);
+            return testCases.OrderBy(t => t.TestMethod.Method.Name.Contains("Filter") ? 0 : 1).ThenBy(t => t.TestMethod.Method.Name);
         }
     }
 
-    [TestCaseOrderer("SDKForms.Tests.ByName", "SDKForms.Tests")]
+    [TestCaseOrderer("SDKForms.Tests.DbgOrder", "SDKForms.Tests")]
     public class SDKFormsTests : IClassFixture<Fixture>
     {
         static TSSession session;
@@ -108,6 +105,7 @@ namespace SDKForms.Tests
                 Assert.True(Init.InitializeDatabase(session));
             }
             session.AttachThreadToSession();
+            Console.Error.WriteLine("DBG start srv " + Server("SELECT group_concat(ItemID || ':' || Name || ':' || ParentID || ':' || Deleted, ' ') FROM tsItems WHERE ClassID = 3") + " local " + Local("SELECT group_concat(ItemID || ':' || Name || ':' || ParentID, ' ') FROM tsItems WHERE ClassID = 3"));
         }
 
         static T Field<T>(object target, string name)
@@ -258,7 +256,7 @@ namespace SDKForms.Tests
             TSSession.SynchronizationEvents.OnSynchronizationFailed -= failed;
         }
 
-        /// <summary>The first folder synchronized (with it the store's root), synchronized once;
+        /// <summary>A folder synchronized (the first one with the store's root), synchronized once;
         /// sharing on, ann added in SetPermissionsDlg, Apply: the server gives ann read rights on
         /// it; sharing off (confirmed) takes them away.</summary>
         [Fact]
@@ -270,7 +268,9 @@ namespace SDKForms.Tests
             OlFolder folder = Selected(form);
             Find<CheckBox>(form, "checkBoxSynchronize").Checked = true;
             Find<Button>(form, "buttonSynchApply").PerformClick();
+            Console.Error.WriteLine("DBG after apply " + folder.ID + " sel " + Selected(form).ID + " same " + object.ReferenceEquals(folder, Selected(form)));
             SynchronizeOnce();
+            Console.Error.WriteLine("DBG after sync " + folder.ID + " sel " + Selected(form).ID + " srv " + Server("SELECT group_concat(ItemID || ':' || Name || ':' || ParentID, ' ') FROM tsItems WHERE ClassID = 3"));
             Find<TabControl>(form, "tabControl1").SelectedTab = Field<TabPage>(form, "tabPage2");
             using (Boxes(shown, "Yes"))
             using (AddAnn())
@@ -278,6 +278,7 @@ namespace SDKForms.Tests
                 Find<CheckBox>(form, "checkBoxSharingPermitAccess").Checked = true;
                 Find<Button>(form, "buttonSharingSetPermissions").PerformClick();
                 Find<Button>(form, "buttonSharingApply").PerformClick();
+                Console.Error.WriteLine("DBG after share " + folder.ID + " sel " + Selected(form).ID + " acl " + Server("SELECT group_concat(ItemID || ':' || UserID || ':' || AccessMask, ' ') FROM tsACL") + " shown " + string.Join("|", shown));
                 Assert.Equal((long)TSPermissions.Read, Convert.ToInt64(Server("SELECT AccessMask FROM tsACL WHERE UserID = 900 AND ItemID = " + folder.ID)));
 
                 Find<CheckBox>(form, "checkBoxSharingPermitAccess").Checked = false;

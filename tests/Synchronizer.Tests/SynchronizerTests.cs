@@ -259,19 +259,23 @@ namespace Synchronizer.Tests
             bool asked = false;
             using (Answer<SynchronizerApp.ConfirmationDlg.OnDelete>("c_btnOK", f => asked = true))
             {
+                OlDataEvents.FolderRemoved += (a, b) => { using (DBConnection c = DBConnection.CreateConnection()) { int pid = new OlFolderAdapter(c).GetItemID(a, b); Console.WriteLine("DBG removed " + pid); foreach (OlFolder sf in OlFolder.GetFolder(pid).Folders) Console.WriteLine("DBG sub " + sf.Name + " " + OdSession.Instance.IsFolderSignedForEvents(sf.EntryID, sf.StoreID)); } };
                 TeamFolder("Notices").Delete();
+                System.Windows.Forms.Timer dbg = new System.Windows.Forms.Timer { Interval = 3000, Enabled = true };
+                dbg.Tick += (s, e) => { var fs = OdSession.OlNS.Folders["OutShare Folders"].Folders["Public Folders"].Folders; Console.WriteLine("DBG " + asked + " " + fs.Count + " " + string.Join(",", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name))); };
                 Pump(() => asked && OdSession.OlNS.Folders["OutShare Folders"].Folders["Public Folders"].Folders.Count == 2);
             }
             Assert.NotNull(TeamFolder("Notices"));
         }
 
-        /// <summary>The About box the add-in asks for: no licence on this machine, so none is shown.</summary>
+        /// <summary>The About box the add-in asks for: the server stand-in gives no licence, so the
+        /// stored licences are unreadable (told in message boxes) and none is shown.</summary>
         [Fact]
         public void AboutBoxShowsNoLicences()
         {
             Start();
             string licences = null;
-            using (Answer<AboutForm>("btn_OK", f => licences = f.Controls.Find("lbl_SynchLicenses", true)[0].Text))
+            using (Answer<Form>("", f => { if (f is AboutForm) licences = f.Controls.Find("lbl_SynchLicenses", true)[0].Text; }))
                 new RemoteOutShare().ShowAboutBox();
             Assert.Equal("OutShare Synchronizer device licenses: 0", licences);
             Assert.False(AboutForm.Activated);
@@ -296,12 +300,16 @@ namespace Synchronizer.Tests
                 return conn.CreateDBCommand(sql).ExecuteScalar();
         }
 
-        /// <summary>Clicks the named button of the first open form of type T as soon as it shows.</summary>
+        /// <summary>Clicks the named button of the first open dialog of type T as soon as it shows
+        /// (with no name: closes every dialog, message boxes too).</summary>
         static System.Windows.Forms.Timer Answer<T>(string button, Action<T> seen = null) where T : Form
         {
             System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 200, Enabled = true };
-            timer.Tick += (s, e) => Application.OpenForms.OfType<T>().Take(1).ToList()
-                .ForEach(f => { seen?.Invoke(f); ((Button)f.Controls.Find(button, true)[0]).PerformClick(); });
+            timer.Tick += (s, e) => Application.OpenForms.OfType<T>().Where(f => f.Modal).Take(button == "" ? 9 : 1).ToList().ForEach(f =>
+            {
+                seen?.Invoke(f);
+                if (button == "") f.Close(); else ((Button)f.Controls.Find(button, true)[0]).PerformClick();
+            });
             return timer;
         }
 

@@ -37,7 +37,7 @@ namespace DomainAdminConsole.Dialogs
 		{
 			try
 			{
-				TSSession.RetrieveLicense(tb_order.Text.Trim(), appGuid.ToString());
+				TSSession.RetrieveLicense(TSSession.CurrentSession.Administration.Name, tb_order.Text.Trim(), appGuid.ToString());
 			}
 			catch (ConnectionException cException)
 			{

@@ -1,6 +1,6 @@
 // Stand-in for the TeamServer server (not part of this code): the account calls (IAccountAdapter) over
-// the server's database, which holds one domain, the root account 1. The account is also the
-// container adapter of its departments (the 025 ContainerAdapter of class Account).
+// the server's database, which holds the root account 1 and the domains registered since (RegisterAccount).
+// The account is also the container adapter of its departments (the 025 ContainerAdapter of class Account).
 using System;
 using System.Collections;
 using System.Data;
@@ -32,10 +32,70 @@ namespace TeamServer.RemoteDataAdapters
 			return new AccountTriggers(Connection, "tsAccounts").GetUsersFolderID(accountID);
 		}
 
-		/// <summary>The stand-in serves one domain; it registers no new ones.</summary>
+		/// <summary>
+		/// Registers a new domain from the sign-up data (001 Account.Save; keys of AccountData): the account
+		/// (its tsAccounts row with the company's name and web page and the administrator's e-mail), its Users
+		/// folder, its Administrators and Users groups (the groups UserTriggers.OnInsert joins a user of the
+		/// account to), the company with its address, and the administrator: a person with the e-mail address
+		/// and a user with the login, password and secret answer in the Users folder, member of Everyone and
+		/// of the account's groups, with full control of the domain's items (as user 100 of the first domain's,
+		/// TSServer.sql). It makes no licences. False when the domain name is taken.
+		/// </summary>
 		public bool RegisterAccount(Hashtable table)
 		{
-			throw new NotSupportedException("This server holds one domain and registers no new accounts.");
+			string domain = (string)table[AccountData.CompanyDetails.Domain];
+			if (!CheckDomainName(domain))
+				return false;
+			DateTime now = DateTime.Now;
+			int accountID = Connection.GetNewID("tsItems"), userID = Connection.GetNewID("tsItems");
+			string company = (string)table[AccountData.CompanyDetails.CompanyName], email = (string)table[AccountData.AdminData.Email];
+			NewItem(accountID, Class.Account, 0, domain, accountID, userID, now);
+			int usersFolderID = NewItem(Connection.GetNewID("tsItems"), Class.Folder, accountID, AccountTriggers.ACCOUNT_USERS_FOLDER_NAME, accountID, userID, now);
+			ServerSql.Execute(Connection, "INSERT INTO tsFolders (ItemID, Revision, Builtin, DateCreated) VALUES (?, 1, 1, ?), (?, 1, 1, ?)", accountID, now, usersFolderID, now);
+			ServerSql.Execute(Connection, "INSERT INTO tsAccounts (ItemID, Revision, Disabled, SelfDisable, ExtLinkValidityLimit, Type, CompanyName, WebPage," +
+				" AdminMail, DefaultAdminID, BillingUserID) VALUES (?, 1, 0, 0, 0, 1, ?, ?, ?, ?, ?)", accountID, company,
+				table[AccountData.CompanyDetails.CorporateWeb], email, userID, true.Equals(table[AccountData.AdminData.IsBilling]) ? (object)userID : null);
+			foreach (UserGroupType type in new UserGroupType[] { UserGroupType.Administrators, UserGroupType.Users })
+			{
+				int groupID = NewItem(Connection.GetNewID("tsItems"), Class.UserGroup, accountID, type == UserGroupType.Users ? "Users" : "Administrators", accountID, userID, now);
+				ServerSql.Execute(Connection, "INSERT INTO tsUserGroups (ItemID, Revision, GroupType) VALUES (?, 1, ?)", groupID, (int)type);
+				ServerSql.Execute(Connection, "INSERT INTO tsUserInGroups (UserID, GroupID) VALUES (?, ?)", userID, groupID);
+			}
+			ServerSql.Execute(Connection, "INSERT INTO tsUserInGroups (UserID, GroupID) VALUES (?, ?)", userID, (int)UserGroupType.Everyone);
+
+			string firstName = (string)table[AccountData.AdminData.FirstName], lastName = (string)table[AccountData.AdminData.LastName];
+			int personID = NewItem(Connection.GetNewID("tsItems"), Class.Person, usersFolderID, (firstName + " " + lastName).Trim(), accountID, userID, now);
+			ServerSql.Execute(Connection, "INSERT INTO tsPersons (ItemID, Revision, FirstName, LastName, Title, JobTitle, DateCreated) VALUES (?, 1, ?, ?, ?, ?, ?)",
+				personID, firstName, lastName, table[AccountData.AdminData.Title], table[AccountData.AdminData.JobTitle], now);
+			ServerSql.Execute(Connection, "INSERT INTO tsMailAddresses (EntryID, ItemID, EAddress, Active) VALUES (?, ?, ?, 1)", Connection.GetNewID("tsMailAddresses"), personID, email);
+			NewItem(userID, Class.User, usersFolderID, (string)table[AccountData.AdminData.Login], accountID, userID, now);
+			ServerSql.Execute(Connection, "INSERT INTO tsUsers (ItemID, Revision, PWD, Description, DateCreated, AccountDisabled, PersonID, SecretQ, SecretA)" +
+				" VALUES (?, 1, ?, ?, ?, 0, ?, ?, ?)", userID, RemoteUserAdapter.HashPassword((string)table[AccountData.AdminData.Password]), "Administrator", now,
+				personID, Convert.ToString(table[AccountData.AdminData.SecretQuestion]), table[AccountData.AdminData.Answer]);
+
+			if (!string.IsNullOrEmpty(company))
+			{
+				int companyID = NewItem(Connection.GetNewID("tsItems"), Class.Company, accountID, company, accountID, userID, now);
+				ServerSql.Execute(Connection, "INSERT INTO tsAddresses (EntryID, ItemID, Street, City, StateID, CountryID, PostalCode) VALUES (?, ?, ?, ?, ?, ?, ?)",
+					Connection.GetNewID("tsAddresses"), companyID, table[AccountData.CompanyAddress.Address], table[AccountData.CompanyAddress.City],
+					table[AccountData.CompanyAddress.State], table[AccountData.CompanyAddress.Country], table[AccountData.CompanyAddress.Zip]);
+				new RemoteCompanyAdapter().RelateToAccount(companyID, accountID);
+			}
+			return true;
+		}
+
+		/// <summary>An item of the new domain in the tree (an account is a root), under the administrator's full control.</summary>
+		private int NewItem(int itemID, Class itemClass, int parentID, string name, int accountID, int ownerID, DateTime now)
+		{
+			ServerSql.Execute(Connection, "INSERT INTO tsItems (ItemID, Revision, ClassID, OwnerID, ParentID, Name, DateModified, DateCreated," +
+				" Published, Deleted, LockedBy, Indelible) VALUES (?, 1, ?, ?, ?, ?, ?, ?, 1, 0, 0, 1)", itemID, (int)itemClass, ownerID, parentID, name, now, now);
+			if (parentID == 0)
+				ServerSql.Execute(Connection, "INSERT INTO tsTree (ItemID, AncestorID, AncestorLevel) VALUES (?, ?, 1)", itemID, itemID);
+			else
+				new TreeAdapter(Connection).AddItem(itemID, parentID);
+			ServerSql.Execute(Connection, "INSERT INTO tsACL (ItemID, UserID, AccessMask, EffectiveAccessMask, DenyAccessMask, AccountID) VALUES (?, ?, ?, 0, 0, ?)",
+				itemID, ownerID, (int)DefaultPermissions.PublicFolder_Admin, accountID);
+			return itemID;
 		}
 
 		/// <summary>True when no account has this name.</summary>
@@ -83,15 +143,15 @@ namespace TeamServer.RemoteDataAdapters
 			return Connection.CurrentUserID;
 		}
 
-		/// <summary>With one domain there is no other domain to move a user or account to.</summary>
+		/// <summary>Moving a user or account between domains is not served by this server.</summary>
 		public void RequestUserTransferTo(string targetAccountName, int userID)
 		{
-			throw new NotSupportedException("This server holds one domain; there is no domain to transfer to.");
+			throw new NotSupportedException("Transfers between domains are not served by this server.");
 		}
 
 		public void RequestAccountTransferTo(string targetAccountName)
 		{
-			throw new NotSupportedException("This server holds one domain; there is no domain to transfer to.");
+			throw new NotSupportedException("Transfers between domains are not served by this server.");
 		}
 
 		/// <summary>No transfer can be requested here, so none exists to accept.</summary>

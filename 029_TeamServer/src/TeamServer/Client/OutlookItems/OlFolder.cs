@@ -948,6 +948,7 @@ namespace TeamServer.Client.OutlookItems
         public void SimpleSave(bool force)
         {
             OlFolder parent = Parent as OlFolder;
+            TSLogger.LogError("FOLDERSDBG SimpleSave " + Name + " " + ID + " force=" + force + " parent=" + (parent == null ? "null" : parent.Name + " " + parent.ID) + " pid=" + genFolder.ParentID, new Exception(Environment.StackTrace));
             if (parent != null)
             {
                 if (parent.ID == 0 || (parent.ID < 0 && force != false))
@@ -968,15 +969,11 @@ namespace TeamServer.Client.OutlookItems
                     if (ID != 0)
                     {
                         SetCustomProps();
+                        // a new folder is saved under its parent's current ID; if online and is
+                        // sharing, once saved, sync internal data, so sharing information could be synched.
+                        bool synchronize = (ID < 0) && force;
                         if (ID < 0)
-                        {
-                            //if online and is sharing sync internal data, so sharing information
-                            // could be synched.
-                            if (force)
-                            {
-                                SynchronizationManager.SynchronizeFolder(ID);
-                            }
-                        }
+                            genFolder.ParentID = Parent.ID;
                         #region saving in db
                         // we are trying to be as atomic as possible here
                         try
@@ -991,8 +988,9 @@ namespace TeamServer.Client.OutlookItems
                         {
                             Save();
                         }
-                        catch (PermissionException)
+                        catch (PermissionException dbgx)
                         {
+                            TSLogger.LogError("FOLDERSDBG SaveFailed " + Name + " " + ID + " parent " + genFolder.ParentID, dbgx);
                             // in case we cannot save it with generated ItemID,
                             // then remove ID, recreate it in the root folder, then save
                             // under the parent's new ID
@@ -1006,6 +1004,9 @@ namespace TeamServer.Client.OutlookItems
                         {
                             genFolder.Lock(false);
                         }
+                        TSLogger.LogError("FOLDERSDBG saved " + Name + " " + ID + " sync=" + synchronize, new Exception(""));
+                        if (synchronize)
+                            SynchronizationManager.SynchronizeFolder(ID);
                         OlAdapter.SetEntryIDAndStoreID(ID, entryID, storeID);
                         return;
                         #endregion
