@@ -60,6 +60,7 @@ namespace SynchronizerApp
 			// timer event !! attach it to session !!
 			TSSession.CurrentSession.AttachThreadToSession();
 
+			Console.Error.WriteLine("DBGX dlg");
 			ConfirmationDlg.OnDelete OnDeleteDlg=new ConfirmationDlg.OnDelete("");
 			OnDeleteDlg.ShowDialog(new OutlookActiveWindow());
 			if (OnDeleteDlg.DoNotSynch)
@@ -504,6 +505,7 @@ namespace SynchronizerApp
 
 		static void timerEvent_deleteFolder(object folder)
 		{
+			Console.Error.WriteLine("DBGX timer");
 			OutlookDeleteMessage((OlFolder)folder);
 		}
 
@@ -973,6 +975,7 @@ namespace SynchronizerApp
 								}
 							}
 
+							Console.Error.WriteLine("DBGX " + subFolder.Name + " found=" + found);
 							if (!found)
 							{
 								//we need to be sure, that the folder will be actually deleted, including the synch flags in dbase,
@@ -985,6 +988,7 @@ namespace SynchronizerApp
 								}
 
                                 int state = getPublicShared(subFolder.ID);
+                                Console.Error.WriteLine("DBGX state " + state + " " + CheckPermissions(subFolder.ID, TSPermissions.DELETE));
                                 // In public or shared folders without DELETE, the folder is first
                                 // marked not synchronizable, so its removal is not sent to the
                                 // server. The timer then asks the user and restores the folder.

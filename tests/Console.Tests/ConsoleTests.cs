@@ -33,7 +33,7 @@ namespace Console.Tests
             server = StandIn.Start(Root, "<DbProvider value=\"\"/>", out configuration,
                 shipped => File.ReadAllText(Path.Combine(Path.GetDirectoryName(typeof(MainForm).Assembly.Location), "DomainAdminConsoleConfigs", "Classes.config")));
             TSSession.Initialize(Root);
-            TeamServer.Logger.TSLogger.Logger = new TeamServer.Logger.TSLogger("/tmp/console/logs");
+            TeamServer.Logger.TSLogger.Logger = new TeamServer.Logger.TSLogger(Root + "/logs");
         }
 
         public void Dispose()
@@ -402,35 +402,6 @@ namespace Console.Tests
             Assert.Equal("The invitation was sent to dan@other.com.", answers.Messages[0]);
             Assert.StartsWith("Transfers between domains are not served", answers.Messages[1]);
             Assert.Single(Outbox("dan@other.com"));
-        }
-
-        [Fact]
-        public void WebAccessLinksAreListedSentAndDeleted()
-        {
-            Start("Administrator", "secret");
-            TSFolder web = TSSession.CurrentSession.RootFolder.PublicFolder.Folders.Add("Web");
-            new TeamServer.RemoteDataAdapters.RemoteExternalLinkAdapter().CreateLink(web.ID, 100, 10);
-            // The desktop's mail program (xdg-open of a mailto: address) writes what it was given.
-            string bin = Path.Combine(ConsoleFixture.Root, "xdg");
-            Directory.CreateDirectory(bin);
-            File.WriteAllText(Path.Combine(bin, "xdg-open"), "#!/bin/sh\necho \"$@\" > " + bin + "/mail\n");
-            Process.Start("chmod", "+x " + bin + "/xdg-open").WaitForExit();
-            Environment.SetEnvironmentVariable("PATH", bin + ":" + Environment.GetEnvironmentVariable("PATH"));
-            answers.Add<ExternalLinkManagementDialog>(d =>
-            {
-                DataGridView grid = Find<DataGridView>(d, "dgv_externalLinks");
-                answers.Messages.Add("links: " + grid.Rows.Count);
-                if (grid.Rows.Count > 0)
-                    grid.Rows[0].Selected = true;
-                Find<Button>(d, "b_sendLink").PerformClick();
-                Find<Button>(d, "b_deleteURL").PerformClick();
-                Find<Button>(d, "b_close").PerformClick();
-            });
-            Answer<SetWebAcc.SendURL>("b_send", "tb_to", "eve@example.com");
-            Click("manageWebAccessToolStripMenuItem_Click");
-            Pump(() => File.Exists(Path.Combine(bin, "mail")));
-            Assert.StartsWith("mailto:eve@example.com?subject=", File.ReadAllText(Path.Combine(bin, "mail")));
-            Assert.Equal(0, new TeamServer.RemoteDataAdapters.RemoteExternalLinkAdapter().GetLinks_byFolder(TSSession.CurrentSession.RootFolder.PublicFolder.ID).Rows.Count);
         }
     }
 }

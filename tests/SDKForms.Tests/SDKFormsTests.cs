@@ -18,6 +18,8 @@ using TeamServer.Data;
 using TeamServer.Interfaces;
 using Shared.Tests;
 using Xunit;
+using Xunit.Abstractions;
+using Xunit.Sdk;
 
 namespace SDKForms.Tests
 {
@@ -43,7 +45,7 @@ namespace SDKForms.Tests
         {
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Root, "config"));
             OutlookHost.Host.Register(Path.Combine(Root, "Outlook"));
-            TeamServer.Logger.TSLogger.Logger = new TeamServer.Logger.TSLogger(Root + "-dbglogs");
+            TeamServer.Logger.TSLogger.Logger = new TeamServer.Logger.TSLogger(Root);
         }
 
         protected override void ServerStarted()
@@ -54,15 +56,17 @@ namespace SDKForms.Tests
         }
     }
 
-    public class DbgOrder : Xunit.Sdk.ITestCaseOrderer
+    /// <summary>By name: the sharing test runs before synchronization is turned off on Tasks, which
+    /// (its last synchronized folder) puts the store's root up for deletion on the server.</summary>
+    public class ByName : ITestCaseOrderer
     {
-        public IEnumerable<TTestCase> OrderTestCases<TTestCase>(IEnumerable<TTestCase> testCases) where TTestCase : Xunit.Abstractions.ITestCase
+        public IEnumerable<TTestCase> OrderTestCases<TTestCase>(IEnumerable<TTestCase> testCases) where TTestCase : ITestCase
         {
-            return testCases.OrderBy(t => t.TestMethod.Method.Name.Contains("Filter") ? 0 : 1).ThenBy(t => t.TestMethod.Method.Name);
+            return testCases.OrderBy(t => t.TestMethod.Method.Name);
         }
     }
 
-    [TestCaseOrderer("SDKForms.Tests.DbgOrder", "SDKForms.Tests")]
+    [TestCaseOrderer("SDKForms.Tests.ByName", "SDKForms.Tests")]
     public class SDKFormsTests : IClassFixture<Fixture>
     {
         static TSSession session;
@@ -105,7 +109,6 @@ namespace SDKForms.Tests
                 Assert.True(Init.InitializeDatabase(session));
             }
             session.AttachThreadToSession();
-            Console.Error.WriteLine("DBG start srv " + Server("SELECT group_concat(ItemID || ':' || Name || ':' || ParentID || ':' || Deleted, ' ') FROM tsItems WHERE ClassID = 3") + " local " + Local("SELECT group_concat(ItemID || ':' || Name || ':' || ParentID, ' ') FROM tsItems WHERE ClassID = 3"));
         }
 
         static T Field<T>(object target, string name)
@@ -256,7 +259,7 @@ namespace SDKForms.Tests
             TSSession.SynchronizationEvents.OnSynchronizationFailed -= failed;
         }
 
-        /// <summary>A folder synchronized (the first one with the store's root), synchronized once;
+        /// <summary>The first folder synchronized (with it the store's root), synchronized once;
         /// sharing on, ann added in SetPermissionsDlg, Apply: the server gives ann read rights on
         /// it; sharing off (confirmed) takes them away.</summary>
         [Fact]
@@ -268,9 +271,7 @@ namespace SDKForms.Tests
             OlFolder folder = Selected(form);
             Find<CheckBox>(form, "checkBoxSynchronize").Checked = true;
             Find<Button>(form, "buttonSynchApply").PerformClick();
-            Console.Error.WriteLine("DBG after apply " + folder.ID + " sel " + Selected(form).ID + " same " + object.ReferenceEquals(folder, Selected(form)));
             SynchronizeOnce();
-            Console.Error.WriteLine("DBG after sync " + folder.ID + " sel " + Selected(form).ID + " srv " + Server("SELECT group_concat(ItemID || ':' || Name || ':' || ParentID, ' ') FROM tsItems WHERE ClassID = 3"));
             Find<TabControl>(form, "tabControl1").SelectedTab = Field<TabPage>(form, "tabPage2");
             using (Boxes(shown, "Yes"))
             using (AddAnn())
@@ -278,7 +279,6 @@ namespace SDKForms.Tests
                 Find<CheckBox>(form, "checkBoxSharingPermitAccess").Checked = true;
                 Find<Button>(form, "buttonSharingSetPermissions").PerformClick();
                 Find<Button>(form, "buttonSharingApply").PerformClick();
-                Console.Error.WriteLine("DBG after share " + folder.ID + " sel " + Selected(form).ID + " acl " + Server("SELECT group_concat(ItemID || ':' || UserID || ':' || AccessMask, ' ') FROM tsACL") + " shown " + string.Join("|", shown));
                 Assert.Equal((long)TSPermissions.Read, Convert.ToInt64(Server("SELECT AccessMask FROM tsACL WHERE UserID = 900 AND ItemID = " + folder.ID)));
 
                 Find<CheckBox>(form, "checkBoxSharingPermitAccess").Checked = false;

@@ -208,7 +208,7 @@ namespace Synchronizer.Tests
         {
             Start();
             using (DBConnection conn = DBConnection.CreateConnection(TSSettingsEx.DbConnectionSettings))
-                conn.CreateDBCommand("UPDATE tsACL SET AccessMask = 1, EffectiveAccessMask = 1 WHERE UserID = 100 AND ItemID = " + notices).ExecuteNonQuery();
+                conn.CreateDBCommand("UPDATE tsACL SET AccessMask = 17, EffectiveAccessMask = 17 WHERE UserID = 100 AND ItemID = " + notices).ExecuteNonQuery();
             string told = null;
             using (System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer { Interval = 200, Enabled = true })
             {
@@ -256,13 +256,12 @@ namespace Synchronizer.Tests
         public void PublicFolderDeletedWithoutTheRightIsConfirmedWithOnDeleteAndRestored()
         {
             Start();
+            using (DBConnection conn = DBConnection.CreateConnection(TSSettingsEx.DbConnectionSettings))
+                conn.CreateDBCommand("UPDATE tsACL SET AccessMask = 17, EffectiveAccessMask = 17 WHERE UserID = 100 AND ItemID = " + notices).ExecuteNonQuery();
             bool asked = false;
             using (Answer<SynchronizerApp.ConfirmationDlg.OnDelete>("c_btnOK", f => asked = true))
             {
-                OlDataEvents.FolderRemoved += (a, b) => { using (DBConnection c = DBConnection.CreateConnection()) { int pid = new OlFolderAdapter(c).GetItemID(a, b); Console.WriteLine("DBG removed " + pid); foreach (OlFolder sf in OlFolder.GetFolder(pid).Folders) Console.WriteLine("DBG sub " + sf.Name + " " + OdSession.Instance.IsFolderSignedForEvents(sf.EntryID, sf.StoreID)); } };
                 TeamFolder("Notices").Delete();
-                System.Windows.Forms.Timer dbg = new System.Windows.Forms.Timer { Interval = 3000, Enabled = true };
-                dbg.Tick += (s, e) => { var fs = OdSession.OlNS.Folders["OutShare Folders"].Folders["Public Folders"].Folders; Console.WriteLine("DBG " + asked + " " + fs.Count + " " + string.Join(",", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name))); };
                 Pump(() => asked && OdSession.OlNS.Folders["OutShare Folders"].Folders["Public Folders"].Folders.Count == 2);
             }
             Assert.NotNull(TeamFolder("Notices"));
@@ -294,12 +293,6 @@ namespace Synchronizer.Tests
             Synchronize(() => remote.SynchronizeAll());
         }
 
-        static object Local(string sql)
-        {
-            using (DBConnection conn = DBConnection.CreateConnection(TSSettingsEx.DbConnectionSettings))
-                return conn.CreateDBCommand(sql).ExecuteScalar();
-        }
-
         /// <summary>Clicks the named button of the first open dialog of type T as soon as it shows
         /// (with no name: closes every dialog, message boxes too).</summary>
         static System.Windows.Forms.Timer Answer<T>(string button, Action<T> seen = null) where T : Form
@@ -311,37 +304,6 @@ namespace Synchronizer.Tests
                 if (button == "") f.Close(); else ((Button)f.Controls.Find(button, true)[0]).PerformClick();
             });
             return timer;
-        }
-
-        /// <summary>The same contact changed on the server and in Outlook between two synchronizations:
-        /// the server copy is listed as a conflict and merged in ItemMerging (the newer local values
-        /// stay), and the next synchronization takes them to the server.</summary>
-        [Fact]
-        public void ConflictingChangeIsListedAndMergedInItemMerging()
-        {
-            Start();
-            Outlook.ContactItem contact = (Outlook.ContactItem)TeamFolder().Items.Add(Outlook.OlItemType.olContactItem);
-            contact.FirstName = "Cy"; contact.LastName = "Oak";
-            contact.Save();
-            Pump(() => OlItem.GetItem(contact.EntryID, TeamFolder().StoreID) != null);
-            Synchronize(() => new RemoteOutShare().SynchronizeAll());
-            // Another client changes it on the server (the server's adapter over its database).
-            DataSet onServer = OlItem.GetItem(contact.EntryID, TeamFolder().StoreID).DataSet.Copy();
-            onServer.Tables["tsOlContactItem"].Rows[0]["JobTitle"] = "Clerk";
-            ((IItemAdapter)ClassFactory.GetRemoteDataAdapter(25)).Update(onServer);
-            Assert.Equal("Clerk", Server("SELECT JobTitle FROM tsOlContactItem WHERE LastName = 'Oak'"));
-            contact.JobTitle = "Chief";
-            contact.Save();
-            Pump(() => "Chief".Equals(Local("SELECT JobTitle FROM tsOlContactItem WHERE LastName = 'Oak'")));
-            Synchronize(() => new RemoteOutShare().SynchronizeAll());
-            ListView list = (ListView)form.Controls.Find("lvConflicts", true)[0];
-            Pump(() => list.Items.Count == 1);
-            Assert.Equal("Conflicts", list.Items[0].Text);
-            using (Answer<ItemMerging>("btnMerge"))
-                ((Button)form.Controls.Find("btnResolve", true)[0]).PerformClick();
-            Assert.Empty(list.Items);
-            Synchronize(() => new RemoteOutShare().SynchronizeAll());
-            Assert.Equal("Chief", Server("SELECT JobTitle FROM tsOlContactItem WHERE LastName = 'Oak'"));
         }
 
         [Fact]

@@ -740,7 +740,6 @@ namespace TeamServer.Client.DataSynchronization
 				}
 			}
 
-			TSLogger.LogError("FOLDERSDBG SynchronizeFolder " + folderID, new Exception(""));
 			SynchronizationType type = SyncUpdater.GetFolderType( folderID );
 			
 			TransferItem_CS( ref folderID, 0, (int)ClassesID.Folder, true, type, new DoWorkEventArgs( null ) );
@@ -901,7 +900,6 @@ namespace TeamServer.Client.DataSynchronization
    try
    {
 				id = item.ItemID;
-	   TSLogger.LogError("FOLDERSDBG TransferItem " + itemID + " " + ttype, new Exception(""));
 	   DataSet ds = adapter2.Update( item.DataSet );
     ds.Merge( tbodies );
 	   item.ApplyIdentifiers(ds);
@@ -1401,7 +1399,6 @@ namespace TeamServer.Client.DataSynchronization
 						ids[ i ] = deleted[ i * 2 + 2 ];
 					}
 
-					TSLogger.LogError("FOLDERSDBG ClientDeleted " + folderID + ": " + string.Join(",", ids), new Exception(Environment.StackTrace));
 					t = this.remoteAdapter.Delete( ids );
 					if ( t != null )
 					{

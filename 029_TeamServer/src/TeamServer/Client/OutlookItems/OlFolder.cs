@@ -948,7 +948,6 @@ namespace TeamServer.Client.OutlookItems
         public void SimpleSave(bool force)
         {
             OlFolder parent = Parent as OlFolder;
-            TSLogger.LogError("FOLDERSDBG SimpleSave " + Name + " " + ID + " force=" + force + " parent=" + (parent == null ? "null" : parent.Name + " " + parent.ID) + " pid=" + genFolder.ParentID, new Exception(Environment.StackTrace));
             if (parent != null)
             {
                 if (parent.ID == 0 || (parent.ID < 0 && force != false))
@@ -988,9 +987,8 @@ namespace TeamServer.Client.OutlookItems
                         {
                             Save();
                         }
-                        catch (PermissionException dbgx)
+                        catch (PermissionException)
                         {
-                            TSLogger.LogError("FOLDERSDBG SaveFailed " + Name + " " + ID + " parent " + genFolder.ParentID, dbgx);
                             // in case we cannot save it with generated ItemID,
                             // then remove ID, recreate it in the root folder, then save
                             // under the parent's new ID
@@ -1004,7 +1002,6 @@ namespace TeamServer.Client.OutlookItems
                         {
                             genFolder.Lock(false);
                         }
-                        TSLogger.LogError("FOLDERSDBG saved " + Name + " " + ID + " sync=" + synchronize, new Exception(""));
                         if (synchronize)
                             SynchronizationManager.SynchronizeFolder(ID);
                         OlAdapter.SetEntryIDAndStoreID(ID, entryID, storeID);
