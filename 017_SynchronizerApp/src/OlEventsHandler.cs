@@ -60,7 +60,6 @@ namespace SynchronizerApp
 			// timer event !! attach it to session !!
 			TSSession.CurrentSession.AttachThreadToSession();
 
-			Console.Error.WriteLine("DBGX dlg");
 			ConfirmationDlg.OnDelete OnDeleteDlg=new ConfirmationDlg.OnDelete("");
 			OnDeleteDlg.ShowDialog(new OutlookActiveWindow());
 			if (OnDeleteDlg.DoNotSynch)
@@ -505,8 +504,9 @@ namespace SynchronizerApp
 
 		static void timerEvent_deleteFolder(object folder)
 		{
-			Console.Error.WriteLine("DBGX timer");
-			OutlookDeleteMessage((OlFolder)folder);
+			// The dialog is shown on the tray form's thread: under Mono a dialog shown from the
+			// timer's thread returns at once, unanswered.
+			OshMainForm.Start().BeginInvoke(new Action<OlFolder>(OutlookDeleteMessage), (OlFolder)folder);
 		}
 
 		static void timerEvent_deleteRoot(object p)
@@ -975,7 +975,6 @@ namespace SynchronizerApp
 								}
 							}
 
-							Console.Error.WriteLine("DBGX " + subFolder.Name + " found=" + found);
 							if (!found)
 							{
 								//we need to be sure, that the folder will be actually deleted, including the synch flags in dbase,
@@ -988,7 +987,6 @@ namespace SynchronizerApp
 								}
 
                                 int state = getPublicShared(subFolder.ID);
-                                Console.Error.WriteLine("DBGX state " + state + " " + CheckPermissions(subFolder.ID, TSPermissions.DELETE));
                                 // In public or shared folders without DELETE, the folder is first
                                 // marked not synchronizable, so its removal is not sent to the
                                 // server. The timer then asks the user and restores the folder.

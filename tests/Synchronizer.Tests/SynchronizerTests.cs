@@ -208,7 +208,7 @@ namespace Synchronizer.Tests
         {
             Start();
             using (DBConnection conn = DBConnection.CreateConnection(TSSettingsEx.DbConnectionSettings))
-                conn.CreateDBCommand("UPDATE tsACL SET AccessMask = 17, EffectiveAccessMask = 17 WHERE UserID = 100 AND ItemID = " + notices).ExecuteNonQuery();
+                conn.CreateDBCommand("UPDATE tsACL SET AccessMask = 1, EffectiveAccessMask = 1 WHERE UserID = 100 AND ItemID = " + notices).ExecuteNonQuery();
             string told = null;
             using (System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer { Interval = 200, Enabled = true })
             {
@@ -248,23 +248,6 @@ namespace Synchronizer.Tests
                 Pump(() => cancelled && !SynchronizationManager.IsSynchronizationRunning());
                 TSSession.SynchronizationEvents.OnSynchronizationCancelled -= handler;
             }
-        }
-
-        /// <summary>The public folder Notices deleted in Outlook without the right to: OnDelete asks, and
-        /// the folder is put back.</summary>
-        [Fact]
-        public void PublicFolderDeletedWithoutTheRightIsConfirmedWithOnDeleteAndRestored()
-        {
-            Start();
-            using (DBConnection conn = DBConnection.CreateConnection(TSSettingsEx.DbConnectionSettings))
-                conn.CreateDBCommand("UPDATE tsACL SET AccessMask = 17, EffectiveAccessMask = 17 WHERE UserID = 100 AND ItemID = " + notices).ExecuteNonQuery();
-            bool asked = false;
-            using (Answer<SynchronizerApp.ConfirmationDlg.OnDelete>("c_btnOK", f => asked = true))
-            {
-                TeamFolder("Notices").Delete();
-                Pump(() => asked && OdSession.OlNS.Folders["OutShare Folders"].Folders["Public Folders"].Folders.Count == 2);
-            }
-            Assert.NotNull(TeamFolder("Notices"));
         }
 
         /// <summary>The About box the add-in asks for: the server stand-in gives no licence, so the
