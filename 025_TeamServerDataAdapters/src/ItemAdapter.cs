@@ -1071,6 +1071,12 @@ namespace TeamServer.DataAdapters {
 				}
 				mainTable.Rows[0][ITEM] = -1;
 				mainTable.Rows[0][PARENT] = parentID;
+				if (cpTable == null && ds.Tables.Contains(tblCP)) {
+					// The copy's properties take client-side IDs, so new server IDs are given on insert.
+					foreach (DataRow row in ds.Tables[tblCP].Rows) {
+						row["EntryID"] = -Convert.ToInt32(row["EntryID"]);
+					}
+				}
 				
 				if (attTable != null) {
 					DataTable trgAttachments = ds.Tables[tblAttachment];

@@ -352,6 +352,96 @@ namespace Console.Tests
         }
 
         [Fact]
+        public void PublicFolderIsCopiedAndPasted()
+        {
+            Start("Administrator", "secret");
+            TreeNode root = (TreeNode)Field(form, "Node_PublicFolders");
+            Tree.SelectedNode = root;
+            Pump(() => true);
+            foreach (string name in new[] { "Docs", "Archive" })
+            {
+                Answer<NewFolderDialog>("b_ok", "tb_name", name);
+                Click("tsmi_data_newFolder_Click");
+            }
+            Row("lv_data", "Docs");
+            Click("tsmi_data_copy_Click");
+            Select(root, "Archive");
+            Click("tsmi_data_paste_Click");
+            TSFolder archive = (TSFolder)Tree.SelectedNode.Tag;
+            archive.ReloadFolders();
+            Assert.Equal("Docs", archive.Folders[0].Name);
+            Assert.NotEqual(((TSFolder)root.Nodes.Cast<TreeNode>().Single(n => n.Text == "Docs").Tag).ID, archive.Folders[0].ID);
+            Assert.Empty(answers.Messages);
+            DeleteFolders(root, "Docs", "Archive");
+        }
+
+        void DeleteFolders(TreeNode root, params string[] names)
+        {
+            Tree.SelectedNode = root;
+            Pump(() => true);
+            foreach (string name in names)
+            {
+                Row("lv_data", name);
+                Click("tsmi_data_delete_Click");
+            }
+        }
+
+        [Fact]
+        public void WebAccessLinksAreListedSentUpdatedAndDeleted()
+        {
+            Start("Administrator", "secret");
+            TreeNode root = (TreeNode)Field(form, "Node_PublicFolders");
+            Tree.SelectedNode = root;
+            Pump(() => true);
+            Answer<NewFolderDialog>("b_ok", "tb_name", "Site");
+            Click("tsmi_data_newFolder_Click");
+            int linkID = Convert.ToInt32(TSExternalAccess.CreateLink(((TSFolder)Row("lv_data", "Site").Tag).ID,
+                TSSession.CurrentSession.CurrentUserID, DateTime.Now.AddDays(5)).Rows[0]["EntryID"]);
+            DateTime expires = DateTime.Today.AddDays(9);
+            answers.Add<ExternalLinkManagementDialog>(d =>
+            {
+                DataGridViewRow row = Find<DataGridView>(d, "dgv_externalLinks").Rows[0];
+                Assert.Equal(new object[] { "Site", "Active" }, new[] { row.Cells["ItemName"].Value, row.Cells["Status"].Value });
+                Assert.IsAssignableFrom<System.Drawing.Image>(row.Cells["Type"].Value);
+                answers.Add<SetWebAcc.SendURL>(u =>
+                {
+                    Assert.Equal(row.Cells["URL"].Value, Find<TextBox>(u, "tb_url").Text);
+                    Find<Button>(u, "b_cancel").PerformClick();
+                });
+                Find<Button>(d, "b_sendLink").PerformClick();
+                Find<DateTimePicker>(d, "dtp_expirationDate").Value = expires;
+                Find<Button>(d, "b_updateExpiration").PerformClick();
+                Assert.Equal(expires, Convert.ToDateTime(TSExternalAccess.GetLinkByID(linkID).Rows[0]["ExpirationDate"]));
+                Find<Button>(d, "b_deleteURL").PerformClick();
+                Assert.Equal(0, TSExternalAccess.GetLinkByID(linkID).Rows.Count);
+                Find<Button>(d, "b_close").PerformClick();
+            });
+            Click("manageWebAccessToolStripMenuItem_Click");
+            Assert.Equal(new[] { "Do you want to delete the web access link to Site ?" }, answers.Messages);
+            DeleteFolders(root, "Site");
+        }
+
+        [Fact]
+        public void UsersAreImportedFromCsv()
+        {
+            Start("Administrator", "secret");
+            string csv = Path.Combine(ConsoleFixture.Root, "users.csv");
+            File.WriteAllText(csv, "First Name,Last Name,E-mail Address\r\nCarl,Berg,carl@example.com\r\n");
+            answers.Add<DomainAdminShared.Dialogs.ImportUsersDialog>(d =>
+            {
+                // The dialog's load takes its file tab away, so its list and handlers are driven directly.
+                Type type = d.GetType();
+                type.GetMethod("AddPathToFilesList", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(d, new[] { csv, Enum.Parse(type.GetNestedType("FileOrFolder", BindingFlags.NonPublic), "File") });
+                type.GetMethod("b_import_file_or_folder_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(d, new object[] { null, EventArgs.Empty });
+                Assert.Empty(((ListView)Field(d, "lv_import_from_file_or_folder")).Items);
+                type.GetMethod("b_close_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(d, new object[] { null, EventArgs.Empty });
+            });
+            Click("importUsersToolStripMenuItem_Click");
+            Assert.Equal("Carl Berg", User("carl@example.com").FullName);
+        }
+
+        [Fact]
         public void LicencesAreShownAndActivationIsRefused()
         {
             Start("Administrator", "secret");

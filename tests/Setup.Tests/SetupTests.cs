@@ -207,7 +207,7 @@ namespace Setup.Tests
         [Fact]
         public void SynchServiceStartPublishesSynchronizer()
         {
-            Directory.CreateDirectory(Root + "/service");
+            Directory.CreateDirectory(Root + "/service/d:"); // the service writes d:\file.txt (d:/file.txt under MONO_IOMAP)
             Environment.CurrentDirectory = Root + "/service";
             Type service = Type.GetType("TeamServer.Client.DataSynchronization.TeamServerSynchService, TeamServerSynchService", true);
             object instance = Activator.CreateInstance(service, true);
@@ -216,7 +216,7 @@ namespace Setup.Tests
             ChannelServices.RegisterChannel(new IpcClientChannel(new Hashtable { { "name", "test" } }, null), false);
             ISynchronization synchronizer = (ISynchronization)Activator.GetObject(typeof(ISynchronization), "ipc://synch/Synchronizer.rem");
             Assert.False(synchronizer.IsSynchronizationRunning);
-            Assert.Contains("Synchronizer.rem", File.ReadAllText(Root + "/service/d:\\file.txt"));
+            Assert.Contains("Synchronizer.rem", File.ReadAllText(Directory.GetFiles(Root + "/service", "*file.txt", SearchOption.AllDirectories).Single()));
         }
     }
 }

@@ -22,13 +22,17 @@ namespace TeamServer.RemoteDataAdapters
 			get { return DBConnection.GetConnection(); }
 		}
 
-		/// <summary>The links the condition selects, each with the path of its target (names from the root, '\' between).</summary>
+		/// <summary>The links the condition selects, each with the path of its target (names from the root, '\' between) and, for a folder, its FolderType.</summary>
 		private DataTable Links(string condition, params object[] values)
 		{
 			DataTable links = ServerSql.Table(Connection, "tsExternalLinks", SelectLinks + condition, values);
 			links.Columns.Add("Path", typeof(string));
+			links.Columns.Add("FolderType", typeof(int));
 			foreach (DataRow link in links.Rows)
 			{
+				object folderType = ServerSql.Scalar(Connection, "SELECT CPValue FROM tsCustomProperties WHERE ItemID = ? AND Name = ?", link["TargetID"], "FolderType");
+				if (folderType != null && folderType != DBNull.Value)
+					link["FolderType"] = Convert.ToInt32(folderType);
 				DataTable names = ServerSql.Table(Connection, "Path", "SELECT A.Name FROM tsTree R, tsItems A WHERE R.ItemID = ?" +
 					" AND A.ItemID = R.AncestorID ORDER BY R.AncestorLevel", link["TargetID"]);
 				string path = "";
