@@ -337,6 +337,8 @@ public class TSSession
         if (ClassFactory.UseLocalData)
         {
             connectedToServer = manager.ConnectLocal(login);
+            // The thread's cached admin connection takes the user ConnectLocal put in the thread slot.
+            TeamServer.Data.DBConnection.GetConnection(TSSettingsEx.AdminConnectionSettings).SetCurrentUser();
             ClassFactory.WorkDisconnected = false;
             if (!connectedToServer)
             {
