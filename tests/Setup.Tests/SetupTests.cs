@@ -207,6 +207,8 @@ namespace Setup.Tests
         [Fact]
         public void SynchServiceStartPublishesSynchronizer()
         {
+            if (Directory.Exists(Root + "/service"))
+                Directory.Delete(Root + "/service", true);
             Directory.CreateDirectory(Root + "/service/d:"); // the service writes d:\file.txt (d:/file.txt under MONO_IOMAP)
             Environment.CurrentDirectory = Root + "/service";
             Type service = Type.GetType("TeamServer.Client.DataSynchronization.TeamServerSynchService, TeamServerSynchService", true);
