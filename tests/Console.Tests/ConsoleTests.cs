@@ -11,6 +11,7 @@ using DomainAdminConsole.Dialogs;
 using Shared.Tests;
 using TeamServer.Client.SDK;
 using Xunit;
+using static Shared.Tests.Forms;
 using Configuration = TeamServer.Client.Core.Configuration;
 
 namespace Console.Tests
@@ -113,10 +114,6 @@ namespace Console.Tests
             answers.Dispose();
         }
 
-        public static T Find<T>(Control form, string name) where T : Control
-        {
-            return (T)form.Controls.Find(name, true).Single();
-        }
 
         static object Field(object target, string name)
         {
@@ -153,7 +150,8 @@ namespace Console.Tests
             });
         }
 
-        /// <summary>Runs the message loop until done (or a minute passed).</summary>
+
+        /// <summary>Runs the message loop at least once, then until done or a minute passed.</summary>
         static void Pump(Func<bool> done)
         {
             DateTime end = DateTime.Now.AddMinutes(1);

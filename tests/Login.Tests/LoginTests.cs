@@ -18,6 +18,7 @@ using TeamServer.Configuration;
 using TeamServer.Data;
 using Shared.Tests;
 using Xunit;
+using static Shared.Tests.Forms;
 using Configuration = TeamServer.Client.Core.Configuration;
 
 namespace Login.Tests
@@ -76,22 +77,7 @@ namespace Login.Tests
             closer.Dispose();
         }
 
-        static T Find<T>(Form form, string name) where T : Control
-        {
-            return (T)form.Controls.Find(name, true).Single();
-        }
 
-        /// <summary>Runs the message loop until done or a minute passed.</summary>
-        static void Pump(Func<bool> done)
-        {
-            DateTime end = DateTime.Now.AddMinutes(1);
-            while (!done() && DateTime.Now < end)
-            {
-                Application.DoEvents();
-                Thread.Sleep(20);
-            }
-            Assert.True(done());
-        }
 
         static LoginForm Type(string password)
         {

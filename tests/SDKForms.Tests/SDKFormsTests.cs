@@ -18,6 +18,7 @@ using TeamServer.Data;
 using TeamServer.Interfaces;
 using Shared.Tests;
 using Xunit;
+using static Shared.Tests.Forms;
 using Xunit.Abstractions;
 using Xunit.Sdk;
 
@@ -116,37 +117,8 @@ namespace SDKForms.Tests
             return (T)target.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
         }
 
-        static T Find<T>(Control form, string name) where T : Control
-        {
-            return (T)form.Controls.Find(name, true).Single();
-        }
 
-        static void Pump(Func<bool> done)
-        {
-            DateTime end = DateTime.Now.AddMinutes(1);
-            while (!done() && DateTime.Now < end)
-            {
-                Application.DoEvents();
-                Thread.Sleep(20);
-            }
-            Assert.True(done());
-        }
 
-        /// <summary>While a modal dialog of type T is up, fills it once (and clicks in it).</summary>
-        static System.Windows.Forms.Timer Answer<T>(Action<T> fill) where T : Form
-        {
-            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 200, Enabled = true };
-            timer.Tick += (s, e) =>
-            {
-                T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
-                if (form != null)
-                {
-                    timer.Stop();
-                    fill(form);
-                }
-            };
-            return timer;
-        }
 
         /// <summary>Answers every message box with its button of the given text (else closes it) and
         /// keeps their texts.</summary>

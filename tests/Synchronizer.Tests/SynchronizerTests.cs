@@ -21,6 +21,7 @@ using TeamServer.Configuration;
 using TeamServer.Data;
 using TeamServer.Interfaces;
 using Xunit;
+using static Shared.Tests.Forms;
 using Outlook = OutlookProvider;
 
 namespace Synchronizer.Tests
@@ -70,16 +71,6 @@ namespace Synchronizer.Tests
             SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
         }
 
-        static void Pump(Func<bool> done)
-        {
-            DateTime end = DateTime.Now.AddMinutes(1);
-            while (!done() && DateTime.Now < end)
-            {
-                Application.DoEvents();
-                Thread.Sleep(20);
-            }
-            Assert.True(done());
-        }
 
         static object Server(string sql)
         {

@@ -19,6 +19,7 @@ using TeamServer.Interfaces;
 using Wizard;
 using WizardSynchAndSharing;
 using Xunit;
+using static Shared.Tests.Forms;
 
 namespace Wizard.Tests
 {
@@ -79,38 +80,8 @@ namespace Wizard.Tests
             closer.Dispose();
         }
 
-        static T Find<T>(Control form, string name) where T : Control
-        {
-            return (T)form.Controls.Find(name, true).First();
-        }
 
-        /// <summary>Runs the message loop until done or a minute passed.</summary>
-        static void Pump(Func<bool> done)
-        {
-            DateTime end = DateTime.Now.AddMinutes(1);
-            while (!done() && DateTime.Now < end)
-            {
-                Application.DoEvents();
-                Thread.Sleep(20);
-            }
-            Assert.True(done());
-        }
 
-        /// <summary>While a modal dialog of type T is up, fills it once and clicks its button.</summary>
-        static System.Windows.Forms.Timer Answer<T>(Action<T> fill) where T : Form
-        {
-            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 200, Enabled = true };
-            timer.Tick += (s, e) =>
-            {
-                T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
-                if (form != null)
-                {
-                    timer.Stop();
-                    fill(form);
-                }
-            };
-            return timer;
-        }
 
         /// <summary>First run: as Program.RunWizard does, the account wizard's first page is advanced
         /// in code; the sign-in dialog logs in, the local database is initialized, Finish ends the
