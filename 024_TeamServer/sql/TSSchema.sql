@@ -2,7 +2,8 @@
 -- makes the template databases from this script (see TeamServer_CData.csproj):
 -- TSUser.mdb = TSSchema.sql + TSSeed.sql, TSMain.mdb = TSSchema.sql + TSAdmin.sql.
 -- Column types are the names Mono.Data.Sqlite maps to .NET types: INT -> Int32, BIT -> Boolean,
--- NVARCHAR -> String, DATETIME -> DateTime, IMAGE -> Byte[].
+-- NVARCHAR -> String, DATETIME -> DateTime, IMAGE -> Byte[], FLOAT -> Double (Jet's Double: TotalSize, which
+-- ItemAdapter writes and ContainerAdapter sums as a double).
 
 CREATE TABLE tsDBInfo (ParamName NVARCHAR(50) NOT NULL PRIMARY KEY, ParamValue NVARCHAR(255));
 INSERT INTO tsDBInfo (ParamName, ParamValue) VALUES ('DBVersion', '1');
@@ -11,7 +12,7 @@ INSERT INTO tsDBInfo (ParamName, ParamValue) VALUES ('DBVersion', '1');
 CREATE TABLE tsItems (ItemID INT NOT NULL PRIMARY KEY, Revision INT DEFAULT 1, ClassID INT, OwnerID INT,
 	ParentID INT, Name NVARCHAR(255), DateModified DATETIME, DateCreated DATETIME, Published BIT DEFAULT 0,
 	Deleted BIT DEFAULT 0, LockedBy INT DEFAULT 0, Indelible BIT DEFAULT 0, ItemSize INT DEFAULT 0,
-	TotalSize INT DEFAULT 0);
+	TotalSize FLOAT DEFAULT 0);
 CREATE INDEX IX_tsItems_ParentID ON tsItems (ParentID);
 CREATE TABLE tsTree (ItemID INT NOT NULL, AncestorID INT NOT NULL, AncestorLevel INT,
 	PRIMARY KEY (ItemID, AncestorID));

@@ -6,7 +6,8 @@ INSERT INTO tsDataTypes (EntryID, DataType, SqlType, NETType, AllowLength) VALUE
 	(2, 'Text', 'NVARCHAR', 'System.String', 1),
 	(3, 'DateTime', 'DATETIME', 'System.DateTime', 0),
 	(4, 'Image', 'IMAGE', 'System.Byte[]', 0),
-	(5, 'Boolean', 'BIT', 'System.Boolean', 0);
+	(5, 'Boolean', 'BIT', 'System.Boolean', 0),
+	(6, 'Float', 'FLOAT', 'System.Double', 0);
 
 -- Built-in classes (IDs of TeamServer.Configuration.Class, GUIDs of ClassGUID). The aliases prefix the
 -- columns of the class's table in joined selects: items A_ (A_ItemID ...) and folders C_ (C_DateCreated),
@@ -38,7 +39,7 @@ INSERT INTO tsClassFields (FieldID, ClassID, Builtin, FieldName, FriendlyName, D
 	DefaultValue, Description)
 	SELECT 10000 + C.ClassID * 100 + P.cid, C.ClassID, 1, P.name, P.name,
 		CASE WHEN P.type LIKE 'INT%' THEN 1 WHEN P.type LIKE 'NVARCHAR%' THEN 2 WHEN P.type = 'DATETIME' THEN 3
-			WHEN P.type = 'IMAGE' THEN 4 WHEN P.type = 'BIT' THEN 5 END,
+			WHEN P.type = 'IMAGE' THEN 4 WHEN P.type = 'BIT' THEN 5 WHEN P.type = 'FLOAT' THEN 6 END,
 		CASE WHEN instr(P.type, '(') > 0 THEN substr(P.type, instr(P.type, '(') + 1, instr(P.type, ')') - instr(P.type, '(') - 1) END,
 		1 - P."notnull", P.dflt_value, P.name
 	FROM tsClasses C, pragma_table_info(C.TableName) P;

@@ -502,13 +502,13 @@ namespace TeamServer.Configuration
 		Class_Element = Item,
 		Class_Application = ClientAppFolder,
 		Class_Applications_Folder = ClientAppFolder,
-		// Classes the enum lacks: libraries and source-control items (left out of the folder
-		// sizes) and temporary users
-		Class_Library = 22,
-		Class_SourceControl = 23,
-		TempUserInfo = 24,
-		// Event items, a class the SDK does not offer (030 TSClasses)
-		Event = 25,
+		// Classes this system does not have: libraries and source-control items (left out of the
+		// folder sizes), temporary users and event items (which the SDK does not offer, 030
+		// TSClasses); below zero, so that no real class (the Outlook items are 22 to 27) is taken
+		Class_Library = -2,
+		Class_SourceControl = -3,
+		TempUserInfo = -4,
+		Event = -5,
 		// Names that the console (004) uses: the class of user items (tsItems, with LockedBy) and
 		// the Outlook item class (22, tsOlItem, with Subject) the enum lacks
 		clUser = Item,

@@ -139,5 +139,21 @@ namespace Data.Tests
             Assert.Equal("1:1 503:2 " + b + ":3 " + a + ":4 " + c + ":5", Ancestors(c));
             Assert.Throws<CircularDependencyException>(() => new FolderAdapter().Move(b, c));
         }
+
+        [Fact]
+        public void AFoldersSizeCountsItsOutlookContactsAndMails()
+        {
+            int a = NewFolder("A", 501);
+            foreach (int classID in new[] { 25, 23 })
+            {
+                DataSet ds = ClassFactory.ItemClassInfo.DataSet;
+                AddItemRow(ds.Tables["tsItems"], -2, classID, "item", a);
+                DBCommand cmd = DBConnection.GetConnection().CreateDBCommand("UPDATE tsItems SET TotalSize = ? WHERE ItemID = ?");
+                cmd.AddParameter("@TotalSize", 1000 * classID);
+                cmd.AddParameter("@ItemID", NewID(new ItemAdapter().CreateItem(ds)));
+                cmd.ExecuteNonQuery();
+            }
+            Assert.Equal(48000, new FolderAdapter().GetSize(a));
+        }
     }
 }

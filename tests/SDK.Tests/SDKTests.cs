@@ -47,6 +47,12 @@ namespace SDK.Tests
             Assert.Equal("Administrator", session.CurrentUser.Login);
         }
 
+        [Fact]
+        public void TheClassListKeepsTheOutlookContactClass()
+        {
+            Assert.Equal(25, Connect().Classes.List()["OlContactItem"].ID);
+        }
+
         /// <summary>An item made on the server (by another client) through the remote adapter of its class.</summary>
         static int ServerCreate(Class cls, int parentID, string name)
         {
