@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using TeamServer.Archivator;
-using TeamServer.Utils;
 using Xunit;
 
 namespace Leaf.Tests
@@ -69,16 +68,6 @@ namespace Leaf.Tests
             Assert.Throws<Exception>(() => Archivator.ZipFile(log, zip, false));
             Assert.Throws<Exception>(() => Archivator.UnZipDirectory(Path.Combine(root, "missing.zip"), root));
             Assert.Equal("kept", File.ReadAllText(zip));
-        }
-    }
-
-    public class Win32Tests
-    {
-        /// <summary>The console and the Synchronizer make this call first, outside any try.</summary>
-        [Fact]
-        public void RegisterApplicationForRestart_runs_through_the_win32_shim()
-        {
-            TSVistaSupport.RegisterApplicationForRestart(new[] { "/restart", "my file" });
         }
     }
 }

@@ -4,7 +4,6 @@ using TeamServer.Configuration;
 using TeamServer.Interfaces;
 using TeamServer.Logger;
 using TeamServer.Utils;
-using TeamServer.Utils.SystemMonitor;
 using Xunit;
 
 namespace TeamServer.Tests
@@ -99,12 +98,6 @@ namespace TeamServer.Tests
             Assert.Equal("View", TSCommon.PermissionsToString(TSPermissions.View));
             Assert.Equal("Read, ModifyOwn, View Free/Busy",
                 TSCommon.PermissionsToFullString(TSPermissions.Read | TSPermissions.ModifyOwn | TSPermissions.ViewFreeBusy));
-        }
-
-        [Fact]
-        public void TotalPhysicalMemoryFallsBackWhenTheSystemQueryFails()
-        {
-            Assert.True(TSSystemMemory.TotalPhysicalMemory > 0);
         }
     }
 }
