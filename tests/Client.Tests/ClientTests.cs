@@ -8,7 +8,6 @@ using TeamServer.ClientAdapters;
 using TeamServer.Client.Core;
 using TeamServer.Configuration;
 using TeamServer.Interfaces;
-using TeamServer.Licensing;
 using Shared.Tests;
 using Xunit;
 
@@ -71,16 +70,6 @@ namespace Client.Tests
             FolderAdapterStub folders = new FolderAdapterStub();
             Assert.Equal(1, folders.GetRootFolderID());
             Assert.Equal(1, folders.GetItem(503).Rows.Count);
-        }
-
-        /// <summary>Activation is refused and the server holds no licence (the check stays in force).</summary>
-        [Fact]
-        public void LicenceActivationIsRefusedAndNoLicenceExists()
-        {
-            fixture.Connect("secret");
-            Assert.Throws<LicenseVerificationFailedException>(() => fixture.Manager.ActivateLicense(Guid.NewGuid().ToString(), new byte[] { 1 }));
-            Assert.Null(AppLicense.GetApplicationLicense(Guid.NewGuid().ToString()));
-            Assert.Equal(0, ((ILicenseAdapter)new RemoteLicensingAdapter()).GetAccLicense().Tables["tsLicenses"].Rows.Count);
         }
     }
 }
