@@ -1,4 +1,4 @@
-// Stand-in for the Redemption library (Dmitry Streblechenko's Outlook/MAPI COM library), which cannot
+// Stand-in for the Redemption library (an Outlook/MAPI COM library), which cannot
 // be had here. It holds the types the MOM interop (007) names and the members the client code calls
 // (RDOSession, the address book, RDOMail with its recipients and attachments, MAPITable, MAPIUtils,
 // SafeContactItem), working over the MAPI store stand-in (Store.cs).
