@@ -8,7 +8,6 @@ using OutShare.OlItems.Common;
 using TalleLix.SDK;
 
 using OutlookProvider;
-using Exception = System.Exception;
 
 using TeamServer.Client.OutlookItems;
 using TeamServer.Logger;
@@ -64,7 +63,7 @@ namespace SynchronizerApp
             }
             else
             {
-                new OlFolderAdapter().SetSynchronizable(folder.ID, true);
+                OlFolder.OlAdapter.SetSynchronizable(folder.ID, true);
             }
             // A delete is only honoured when the user has also stopped synchronization. Otherwise
             // the request is cleared and the folder is restored.
@@ -88,7 +87,7 @@ namespace SynchronizerApp
                 {
                     string parentEntryID = null;
                     string parentStoreID = null;
-                    new OlFolderAdapter().GetEntryIDAndStoreID(folder.ParentID, ref parentEntryID, ref parentStoreID);
+                    OlFolder.OlAdapter.GetEntryIDAndStoreID(folder.ParentID, ref parentEntryID, ref parentStoreID);
                     MAPIFolder parent = OlData.OdSession.OlNS.GetFolderFromID(parentEntryID, parentStoreID);
                     // The folder still exists (for example in Deleted Items), so moving it back is
                     // enough.
@@ -162,12 +161,12 @@ namespace SynchronizerApp
 
         private static int isPublic(string EntryID, string StoreID)
         {
-            return new OlFolderAdapter().IsFolderPublic(EntryID, StoreID, "Public Folders");
+            return OlFolder.OlAdapter.IsFolderPublic(EntryID, StoreID, "Public Folders");
         }
 
         private static int isShared(string EntryID, string StoreID)
         {
-            return new OlFolderAdapter().IsFolderPublic(EntryID, StoreID, "Shared Folders");
+            return OlFolder.OlAdapter.IsFolderPublic(EntryID, StoreID, "Shared Folders");
         }
 
         /// <summary>
@@ -177,7 +176,7 @@ namespace SynchronizerApp
         /// </summary>
         private static int getPublicShared(int id)
         {
-            string ps = new OlFolderAdapter().IsFolderPublic(id);
+            string ps = OlFolder.OlAdapter.IsFolderPublic(id);
 
             if (ps == "Public Folders") { return 1; }
             if (ps == "Shared Folders") { return 2; }
@@ -187,7 +186,7 @@ namespace SynchronizerApp
 
         private static string getOwner(int itemID)
         {
-            return new OlFolderAdapter().GetOwner(itemID);
+            return OlFolder.OlAdapter.GetOwner(itemID);
         }
 
         private static bool CheckPermissions(int ID, TeamServer.Configuration.TSPermissions perm, TeamServer.Configuration.TSPermissions perm2)
@@ -371,9 +370,9 @@ namespace SynchronizerApp
                     try
                     {
                         parent = (MAPIFolder)folder.Parent;
-                        if (new OlFolderAdapter().ItemExists(parent.EntryID, parent.StoreID))
+                        if (OlFolder.OlAdapter.ItemExists(parent.EntryID, parent.StoreID))
                         {
-                            parentID = new OlFolderAdapter().GetItemID(parent.EntryID, parent.StoreID);
+                            parentID = OlFolder.OlAdapter.GetItemID(parent.EntryID, parent.StoreID);
                             synchFolder = OlFolder.GetFolder(parentID);
                             // A subfolder of the same name already exists on the server, so this
                             // event is the echo of a server-side creation.
@@ -386,7 +385,7 @@ namespace SynchronizerApp
                         }
                         if (synchFolder == null)
                         {
-                            parentID = new OlFolderAdapter().GetItemID(parent.EntryID, parent.StoreID);
+                            parentID = OlFolder.OlAdapter.GetItemID(parent.EntryID, parent.StoreID);
                             if (parentID == 0)
                             {
                                 //the folder was added in a not synchronized folder
@@ -411,7 +410,7 @@ namespace SynchronizerApp
                                 tmpFolder.Save();
                                 // Entry and store IDs are bound only after Save, because
                                 // tmpFolder.ID is assigned by the save.
-                                new OlFolderAdapter().SetEntryIDAndStoreID(tmpFolder.ID, folder.EntryID, folder.StoreID);
+                                OlFolder.OlAdapter.SetEntryIDAndStoreID(tmpFolder.ID, folder.EntryID, folder.StoreID);
                                 OlData.OdSession.Instance.AddFolderToEvents(folder.EntryID, folder.StoreID);
                                 SynchEventsHandler.RegistryFolderForSynchEvents(tmpFolder);
                             }
@@ -426,7 +425,7 @@ namespace SynchronizerApp
 
                             if (pubf != 0)
                             {
-                                new OlFolderAdapter().SetEntryIDAndStoreID(pubf, folder.EntryID, folder.StoreID);
+                                OlFolder.OlAdapter.SetEntryIDAndStoreID(pubf, folder.EntryID, folder.StoreID);
                                 return;
                             }
                             // The second Delete is wrapped in an empty catch, so a failure on that
@@ -472,8 +471,8 @@ namespace SynchronizerApp
                         {
                             newFolder.Lock(false);
                         }
-                        new OlFolderAdapter().SetSynchronizable(newFolder.ID, synchFolder.SynchronizationOn);
-                        new OlFolderAdapter().SetEntryIDAndStoreID(newFolder.ID, folder.EntryID, folder.StoreID);
+                        OlFolder.OlAdapter.SetSynchronizable(newFolder.ID, synchFolder.SynchronizationOn);
+                        OlFolder.OlAdapter.SetEntryIDAndStoreID(newFolder.ID, folder.EntryID, folder.StoreID);
                         OlData.OdSession.Instance.AddFolderToEvents(folder.EntryID, folder.StoreID);
                         SynchEventsHandler.RegistryFolderForSynchEvents(newFolder);
                         // Only reached when the parent is public or shared and the user has write
@@ -527,9 +526,9 @@ namespace SynchronizerApp
                         }
                         TSLogger.LogData("SynchronizerApp::OlEventsHandler::OnFolderChange", "Name: " + folder.Name + ", EntryID - " + folder.EntryID + " - event recieved");
 
-                        if (!new OlFolderAdapter().CompareNames(folder.EntryID, folder.StoreID, folder.Name))
+                        if (!OlFolder.OlAdapter.CompareNames(folder.EntryID, folder.StoreID, folder.Name))
                         {
-                            synchFolder = OlFolder.GetFolder(new OlFolderAdapter().GetItemID(folder.EntryID, folder.StoreID));
+                            synchFolder = OlFolder.GetFolder(OlFolder.OlAdapter.GetItemID(folder.EntryID, folder.StoreID));
                             TSLogger.LogData("SynchronizerApp::OlEventsHandler::OnFolderChange", "Folder '" + synchFolder.Name + "' name was changed to '" + folder.Name + "'");
                             synchFolder.Name = folder.Name;
                             synchFolder.Dispose(true);
@@ -570,7 +569,7 @@ namespace SynchronizerApp
                         parentFolder = OlData.OdSession.OlNS.GetFolderFromID(parentEntryID, parentStoreID);
 
                         int synchParentID = 0;
-                        synchParentID = new OlFolderAdapter().GetItemID(parentEntryID, parentStoreID);
+                        synchParentID = OlFolder.OlAdapter.GetItemID(parentEntryID, parentStoreID);
                         if (synchParentID == 0)
                         {
                             if (parentFolder.Name == "OutShare Folders")
@@ -645,7 +644,7 @@ namespace SynchronizerApp
                                 // dropped.
                                 if (ps > 0 && !CheckPermissions(of.ID, TeamServer.Configuration.TSPermissions.delete))
                                 {
-                                    new OlFolderAdapter().SetSynchronizable(of.ID, false);
+                                    OlFolder.OlAdapter.SetSynchronizable(of.ID, false);
                                     // The folder object is handed to the timer, but the finally
                                     // block below disposes only the parent synchFolder.
                                     new System.Threading.Timer(new TimerCallback(timerEvent_deleteFolder), of, 0, -1);
@@ -715,7 +714,7 @@ namespace SynchronizerApp
                         classID = 0;
                         // odItem.StoreID is used with the folder's entry ID on the assumption that
                         // an item and its folder share a store.
-                        new OlFolderAdapter().GetItemIDAndClassID(odItem.Folder.EntryID, odItem.StoreID, ref foldID, ref classID);
+                        OlFolder.OlAdapter.GetItemIDAndClassID(odItem.Folder.EntryID, odItem.StoreID, ref foldID, ref classID);
                         if (foldID == 0)
                         {
                             TSLogger.LogData("SynchronizerApp::OlEventsHandler::OnItemAdded", "Parent not exists");
@@ -730,7 +729,7 @@ namespace SynchronizerApp
                             return;
                         }
                         TSLogger.LogData("SynchronizerApp::OlEventsHandler::OnItemAdded", "Item EntryID: " + odItem.EntryID + ", Folder EntryID: " + odItem.Folder.EntryID);
-                        new OlFolderAdapter().UpdateResendError(odItem.EntryID, odItem.StoreID, foldID, OlFolderAdapter.OlItemAddedNr);
+                        OlFolder.OlAdapter.UpdateResendError(odItem.EntryID, odItem.StoreID, foldID, OlFolderAdapter.OlItemAddedNr);
                         OlResend.ActivateSaveItemThread();
                     }
                     catch (Exception exc)
@@ -788,7 +787,7 @@ namespace SynchronizerApp
                         itemID = 0;
                         classID = 0;
                         foldID = 0;
-                        new OlFolderAdapter().GetItemIDAndClassID(odItem.Folder.EntryID, odItem.StoreID, ref foldID, ref classID);
+                        OlFolder.OlAdapter.GetItemIDAndClassID(odItem.Folder.EntryID, odItem.StoreID, ref foldID, ref classID);
                         if (foldID == 0)
                         {
                             TSLogger.LogData("SynchronizerApp::OlEventsHandler::OnItemChanged", "Parent not exists");
@@ -843,7 +842,7 @@ namespace SynchronizerApp
                             return;
                         }
                         TSLogger.LogData("SynchronizerApp::OlEventsHandler::OnItemChanged", "Item EntryID: " + odItem.EntryID + ", Folder EntryID: " + odItem.Folder.EntryID);
-                        new OlFolderAdapter().UpdateResendError(odItem.EntryID, odItem.StoreID, foldID, OlFolderAdapter.OlItemAddedNr);
+                        OlFolder.OlAdapter.UpdateResendError(odItem.EntryID, odItem.StoreID, foldID, OlFolderAdapter.OlItemAddedNr);
                         OlResend.ActivateSaveItemThread();
 
                     }
@@ -911,13 +910,13 @@ namespace SynchronizerApp
                             TSLogger.LogDebug("getting item id");
                             itemID = OlItem.OlAdapter.GetItemID(odItem.EntryID, odItem.StoreID);
                             TSLogger.LogDebug("itemid = " + itemID);
-                            int parentID = new OlFolderAdapter().GetItemID(odItem.Folder.EntryID, odItem.Folder.StoreID);
+                            int parentID = OlFolder.OlAdapter.GetItemID(odItem.Folder.EntryID, odItem.Folder.StoreID);
                             TSLogger.LogDebug("pid = " + parentID);
                             if (itemID == 0 || parentID == 0)
                             {
                                 // Without a server item or parent there is nothing to delete on
                                 // the server. Only a pending resend entry is cleared.
-                                new OlFolderAdapter().DeleteResendError(odItem.EntryID, odItem.StoreID);
+                                OlFolder.OlAdapter.DeleteResendError(odItem.EntryID, odItem.StoreID);
                                 TSLogger.LogDebug("Item or parent not found in DB");
                                 return;
                             }

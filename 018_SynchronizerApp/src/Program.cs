@@ -19,7 +19,6 @@ namespace SynchronizerApp
 	using TeamServer.Client.SDK;
 	using TeamServer.Utils;
 	using OutlookProvider;
-	using Exception = System.Exception;
 	using TeamServer.Classes.Factory;
 	using System.Diagnostics;
 	using DBProvider;
