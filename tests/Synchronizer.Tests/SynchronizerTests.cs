@@ -241,6 +241,17 @@ namespace Synchronizer.Tests
             }
         }
 
+        /// <summary>The About box the add-in asks for: the server stand-in gives no licence, so none is shown.</summary>
+        [Fact]
+        public void AboutBoxShowsNoLicences()
+        {
+            Start();
+            string licences = null;
+            using (Answer<Form>("", f => { if (f is AboutForm) licences = f.Controls.Find("lbl_SynchLicenses", true)[0].Text; }))
+                new RemoteOutShare().ShowAboutBox();
+            Assert.Equal("OutShare Synchronizer device licenses: 0", licences);
+        }
+
         /// <summary>The add-in's calls over ipc://outshare/OutShare.rem.</summary>
         [Fact]
         public void IpcServiceAnswersTheAddinsQueriesAndSynchronizes()
