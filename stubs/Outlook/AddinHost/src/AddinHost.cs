@@ -68,6 +68,8 @@ namespace OutlookAddinHost
                 addin.OnBeginShutdown(ref custom);
                 addin.OnDisconnection(ext_DisconnectMode.ext_dm_HostShutdown, ref custom);
             };
+            // The Synchronizer sends the add-in's hidden window messages that want an answer.
+            Application.AddMessageFilter(new Win32.SentMessages());
             Application.Run(window);
             return 0;
         }
