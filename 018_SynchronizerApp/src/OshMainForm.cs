@@ -305,7 +305,8 @@ namespace SynchronizerApp
 		#endregion
 
 		/// <summary>
-		/// The status line, the last synchronization, the tray icon and which commands apply.
+		/// The status line, the last synchronization, the tray icon and which commands apply, here and
+		/// in the add-in's menus.
 		/// </summary>
 		private void UpdateState()
 		{
@@ -331,6 +332,13 @@ namespace SynchronizerApp
 			btnSynch.Enabled = oshTray_synch.Enabled = IsOnline && !running;
 			btnCancelSynch.Enabled = oshTray_cancelSynch.Enabled = running;
 			btnResolve.Enabled = !running && lvConflicts.Items.Count > 0;
+			// The add-in's hidden window takes the state for its menus.
+			int addin = Program.FindWindow(null, RemoteWin.WindowName);
+			if (addin != 0)
+			{
+				Program.PostMessage(addin, RemoteWin.WM_SEND, running ? RemoteWin.CmdStartSynchronization : RemoteWin.CmdStopSynchronization, 0);
+				Program.PostMessage(addin, RemoteWin.WM_SEND, IsOnline ? RemoteWin.CmdOnlineState : RemoteWin.CmdOfflineState, 0);
+			}
 		}
 
 		#region Conflicts and duplicates

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Configuration;
 using System.Data;
 using System.IO;
@@ -213,6 +214,42 @@ namespace Synchronizer.Tests
             Assert.Contains("permissions to create", told);
             Assert.Contains("Your system administrator", told);
             Assert.Null(OutlookContact("Gray", "Notices"));
+        }
+
+        /// <summary>The add-in's hidden window as the add-in makes it (RemoteWnd: its title, a
+        /// handle, never shown): the WParam of each WM_SEND that reaches its WndProc.</summary>
+        class AddinWindow : Form
+        {
+            public readonly List<int> Received = new List<int>();
+
+            public AddinWindow()
+            {
+                Text = RemoteWin.WindowName;
+                CreateHandle();
+            }
+
+            protected override void WndProc(ref Message m)
+            {
+                if (m.Msg == RemoteWin.WM_SEND)
+                    Received.Add(m.WParam.ToInt32());
+                base.WndProc(ref m);
+            }
+        }
+
+        /// <summary>The Synchronizer posts its state to the add-in's window, whose menus follow it:
+        /// online, synchronization on, then off.</summary>
+        [Fact]
+        public void SynchronizationStateReachesTheAddinsWindow()
+        {
+            Start();
+            using (AddinWindow addin = new AddinWindow())
+            {
+                Synchronize(() => new RemoteOutShare().SynchronizeAll());
+                Pump(() => addin.Received.LastIndexOf(RemoteWin.CmdStopSynchronization) > addin.Received.IndexOf(RemoteWin.CmdStartSynchronization)
+                    && addin.Received.IndexOf(RemoteWin.CmdStartSynchronization) >= 0);
+                Assert.Contains(RemoteWin.CmdOnlineState, addin.Received);
+                Assert.DoesNotContain(RemoteWin.CmdOfflineState, addin.Received);
+            }
         }
 
         static IRemoteOutShare Remote()
