@@ -224,12 +224,14 @@ namespace TeamServer.Client.SDK
 		}
 
 		/// <summary>
-		/// Deletes the user; the account's lists drop him through the deleted event.
+		/// Deletes the user on the server; the account's lists drop him through the deleted event, which
+		/// reads his ID, before his row is marked deleted.
 		/// </summary>
 		public override void Delete()
 		{
-			base.Delete();
+			TSGenericObject.DeleteItem(ID);
 			TSSession.CurrentSession.Administration.OnUserDeleted(this);
+			genUser.Delete();
 		}
 
 		/// <summary>

@@ -11,6 +11,7 @@ using TeamServer.Classes.Factory;
 using TeamServer.Client.ActiveDirectory;
 using TeamServer.Client.Core;
 using TeamServer.Client.Security;
+using TeamServer.Interfaces;
 using TeamServer.RemoteDataAdapters;
 using Shared.Tests;
 using Xunit;
@@ -38,6 +39,8 @@ namespace ActiveDirectory.Tests
 
             Configuration configuration;
             server = StandIn.Start(Root, "<XmlSchemasPath value=\"" + Root + "/DataSets\"/>", out configuration);
+            // The stand-in refuses to create users (no client access licence): a directory user it already holds.
+            StandIn.AddUser(Root, 900, "cdiaz", "Carol", "Diaz", null, "pw");
             ChannelServices.RegisterChannel(new TcpChannel(new Hashtable { { "timeout", 60000 } }, new SecurityClientChannelSinkProvider(), null), false);
             string url = string.Format("tcp://{0}:{1}/", configuration.ServerAddress, configuration.Channels[0].Port);
             foreach (Configuration.RemoteObject item in configuration.RemoteObjects)
@@ -47,9 +50,9 @@ namespace ActiveDirectory.Tests
                     RemotingConfiguration.RegisterWellKnownClientType(type, url + item.Url);
             }
             ClientConfiguration client = ClientConfiguration.AppClientConfiguration;
-            client.Login = "Administrator";
+            client.Login = @"TeamServer\Administrator";
             client.Password = "secret";
-            new RemoteUserAdapter().Verify("Administrator", "secret");
+            new RemoteUserAdapter().Verify(@"TeamServer\Administrator", "secret");
             ClassFactory.InitializeClassFactory(false);
             ClassFactory.WorkDisconnected = false;
             ClassFactory.ConfigureClasses();
@@ -79,58 +82,26 @@ namespace ActiveDirectory.Tests
             this.fixture = fixture;
         }
 
-        /// <summary>
-        /// A directory user becomes a server user with the account name as login, the person's names,
-        /// mail, phones and address (country and state found in the server's dictionaries), and joins
-        /// the groups it is a member of (made when GroupNotExists answers Create).
-        /// </summary>
+        /// <summary>A directory user is refused by the server for want of a client access licence.</summary>
         [Fact]
-        public void ImportUserCreatesTheUserOnTheServer()
+        public void ImportUserIsRefusedWithoutAClientAccessLicence()
         {
             TSActiveDirectory directory = new TSActiveDirectory();
             directory.GroupNotExists += (s, e) => e.Action = TSActiveDirectoryAction.Create;
-            TSUser imported = directory.ImportUser(fixture.Entry("CN=Ann Lee,OU=Staff"), true);
-
-            TSUser user = new TSUser();
-            user.Read(imported.ItemID);
-            TSItemDetails details = user.PersonInfo.Details;
-            Assert.Equal(new[] { "alee", "Ann", "Lee", "ann.lee@example.com", "1;212;555-0101;", "1;917;555-0102;" },
-                new[] { user.Login, user.PersonInfo.FirstName, user.PersonInfo.LastName, details.EMails[0].EMailAddress,
-                    details.Phones[0].Phone, details.Phones[1].Phone });
-            Assert.Equal(new object[] { "New York", "10001", 1, 1 },
-                new object[] { details.Addresses[0].City, details.Addresses[0].PostalCode, details.Addresses[0].Country, details.Addresses[0].State });
-            Assert.Single(user.UserAdapter.GetGroups(user.ItemID).Select("GroupID = " + TSUserGroup.Exists(1, "Sales")));
+            Assert.Equal("No valid Client Access License found.",
+                Assert.Throws<ApplicationLicenseVerificationFailedException>(() => directory.ImportUser(fixture.Entry("CN=Ann Lee,OU=Staff"), true)).Message);
+            Assert.False(((IUserAdapter)ClassFactory.GetRemoteDataAdapter(TeamServer.Configuration.Class.User)).IsUserExists("alee"));
         }
 
         /// <summary>
-        /// A directory group and its two members: the group is made on the server when GroupNotExists
-        /// answers Create, and both members are imported into it.
-        /// </summary>
-        [Fact]
-        public void ImportUsersOfGroupCreatesTheGroupWithItsMembers()
-        {
-            TSActiveDirectory directory = new TSActiveDirectory();
-            directory.GroupNotExists += (s, e) => e.Action = TSActiveDirectoryAction.Create;
-
-            TSUser[] users = directory.ImportUsersOfGroup(fixture.Entry("CN=Sales,OU=Staff"));
-
-            Assert.Equal(new[] { "alee", "bstone" }, Array.ConvertAll(users, u => u.Login));
-            int sales = TSUserGroup.Exists(1, "Sales");
-            Assert.NotEqual(0, sales);
-            foreach (TSUser user in users)
-                Assert.Single(user.UserAdapter.GetGroups(user.ItemID).Select("GroupID = " + sales));
-        }
-
-        /// <summary>
-        /// Importing an existing user raises UserExists: Ignore leaves it alone, Override saves the
-        /// directory's data over the existing user.
+        /// Importing a user the server holds raises UserExists: Ignore leaves it alone, Override would save
+        /// the directory's data over the existing user, which the server refuses for want of a licence.
         /// </summary>
         [Fact]
         public void ASecondImportOfAUserRaisesUserExists()
         {
             TSActiveDirectory directory = new TSActiveDirectory();
             DirectoryEntry carol = fixture.Entry("CN=Carol Diaz,OU=Staff");
-            TSUser first = directory.ImportUser(carol, false);
             string message = null;
             TSActiveDirectoryAction action = TSActiveDirectoryAction.Ignore;
             directory.UserExists += (s, e) => { message = e.Message; e.Action = action; };
@@ -138,7 +109,7 @@ namespace ActiveDirectory.Tests
             Assert.Null(directory.ImportUser(carol, false));
             Assert.Equal("An User \"cdiaz\" exists", message);
             action = TSActiveDirectoryAction.Override;
-            Assert.Equal(first.ItemID, directory.ImportUser(carol, false).ItemID);
+            Assert.Throws<ApplicationLicenseVerificationFailedException>(() => directory.ImportUser(carol, false));
         }
     }
 }

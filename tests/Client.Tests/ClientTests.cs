@@ -35,7 +35,7 @@ namespace Client.Tests
         public string Connect(string password)
         {
             string identifier = null;
-            return Manager.ConnectServer("Administrator", password, Guid.NewGuid().ToString(), "1.0", "1.0", ref identifier);
+            return Manager.ConnectServer(@"TeamServer\Administrator", password, Guid.NewGuid().ToString(), "1.0", "1.0", ref identifier);
         }
 
         public void Dispose()

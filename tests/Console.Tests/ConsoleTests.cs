@@ -33,6 +33,11 @@ namespace Console.Tests
             Configuration configuration;
             server = StandIn.Start(Root, "<DbProvider value=\"\"/>", out configuration,
                 shipped => File.ReadAllText(Path.Combine(Path.GetDirectoryName(typeof(MainForm).Assembly.Location), "DomainAdminConsoleConfigs", "Classes.config")));
+            // The stand-in refuses to create users (no client access licence): the users the tests need.
+            StandIn.AddUser(Root, 900, "#900", "Ann", "Lee", "ann@example.com", "pw");
+            StandIn.AddUser(Root, 910, "#910", "Bob", "Ray", "bob@example.com", "pw");
+            StandIn.AddUser(Root, 920, "#920", "Cy", "Dee", "cy@example.com", "pw");
+            StandIn.AddUser(Root, 930, "#930", "Dan", "Ode", "dan@example.com", "pw");
             TSSession.Initialize(Root);
             TeamServer.Logger.TSLogger.Logger = new TeamServer.Logger.TSLogger(Root + "/logs");
         }
@@ -98,6 +103,8 @@ namespace Console.Tests
 
     public class ConsoleTests : IClassFixture<ConsoleFixture>, IDisposable
     {
+        /// <summary>The stand-in's Administrator, a user of its domain TeamServer.</summary>
+        const string Admin = @"TeamServer\Administrator";
         readonly Answers answers = new Answers();
         MainForm form;
 
@@ -181,18 +188,20 @@ namespace Console.Tests
         [Fact]
         public void AdministratorSignsIn()
         {
-            Start("Administrator", "wrong", "secret");
+            Start(Admin, "wrong", "secret");
             Assert.Equal(new[] { "Could not connect with give user name and/or password." }, answers.Messages);
             Assert.True(TSSession.CurrentSession.CurrentUser.IsAdministrator);
            
             object settings = typeof(MainForm).Assembly.GetType("DomainAdminConsole.Properties.Settings").GetProperty("Default").GetValue(null);
-            Assert.Equal("Administrator", settings.GetType().GetProperty("LastLogin").GetValue(settings));
+            Assert.Equal(Admin, settings.GetType().GetProperty("LastLogin").GetValue(settings));
+            // He is listed among the domain's users (Everyone, the list shown first) with his name.
+            Assert.Contains("Administrator", List("lv_users").Items.Cast<ListViewItem>().Select(i => i.Text));
         }
 
         [Fact]
         public void DepartmentsAreMadeRenamedAndDeleted()
         {
-            Start("Administrator", "secret");
+            Start(Admin, "secret");
             TreeNode users = (TreeNode)Field(form, "Node_DepsAndUsers");
             Answer<DepartmentDetailsDialog>("b_ok", "tb_name", "Sales", "tb_description", "Sells");
             Click("newDepartmentToolStripMenuItem_Click");
@@ -225,7 +234,7 @@ namespace Console.Tests
         [Fact]
         public void UserGroupsAreMadeRenamedAndDeleted()
         {
-            Start("Administrator", "secret");
+            Start(Admin, "secret");
             Click("tsmi_domainList_newUserGroup_Click");
             ListViewItem group = Row("lv_departments", "User group");
             Click("lv_departments_AfterLabelEdit", new LabelEditEventArgs(group.Index, "Editors"));
@@ -250,49 +259,137 @@ namespace Console.Tests
             return TSSession.CurrentSession.Administration.Users.Cast<TSUser>().Single(u => u.EMail == email);
         }
 
-        /// <summary>Makes a user through the window's New User dialog (password "pw", mailed to him).</summary>
-        TSUser NewUser(string email, string first, string last)
+        static int ServerCount(string sql, params object[] values)
         {
-            Answer<NewUserDialog>("b_ok", "tb_email", email, "tb_first_name", first, "tb_last_name", last, "tb_password", "pw", "tb_confirm", "pw");
+            using (System.Data.Common.DbConnection connection = System.Data.Common.DbProviderFactories.GetFactory("Mono.Data.Sqlite").CreateConnection())
+            {
+                connection.ConnectionString = "Data Source=" + ConsoleFixture.Root + "/data/TeamServer.db";
+                connection.Open();
+                System.Data.Common.DbCommand command = connection.CreateCommand();
+                command.CommandText = sql;
+                foreach (object value in values)
+                {
+                    System.Data.Common.DbParameter parameter = command.CreateParameter();
+                    parameter.Value = value;
+                    command.Parameters.Add(parameter);
+                }
+                return Convert.ToInt32(command.ExecuteScalar());
+            }
+        }
+
+        /// <summary>
+        /// New User, after a user group was made and deleted in the same run: the server refuses the user
+        /// for want of a client access licence, the dialog shows it and stays, and no user is left on the
+        /// server or in the account's list.
+        /// </summary>
+        [Fact]
+        public void NewUserIsRefusedWithoutAClientAccessLicence()
+        {
+            Start(Admin, "secret");
+            Click("tsmi_domainList_newUserGroup_Click");
+            Row("lv_departments", "User group");
+            Click("lv_departments_SelectedIndexChanged", EventArgs.Empty);
+            Click("tsmi_domainList_delete_Click");
+            int users = ServerCount("SELECT COUNT(*) FROM tsItems WHERE ClassID IN (6, 10)");
+            answers.Add<NewUserDialog>(d =>
+            {
+                foreach (string[] field in new[] { new[] { "tb_email", "eve@example.com" }, new[] { "tb_first_name", "Eve" }, new[] { "tb_last_name", "Poe" },
+                    new[] { "tb_password", "pw" }, new[] { "tb_confirm", "pw" } })
+                    Find<TextBox>(d, field[0]).Text = field[1];
+                Find<Button>(d, "b_ok").PerformClick();
+                Assert.True(d.Visible);
+                Find<Button>(d, "b_cancel").PerformClick();
+            });
             Click("addUserNewToolStripMenuItem_Click");
-            return User(email);
+            Assert.Equal("No valid Client Access License found.", answers.Messages.Last());
+            Assert.Equal(users, ServerCount("SELECT COUNT(*) FROM tsItems WHERE ClassID IN (6, 10)"));
+            Assert.DoesNotContain("eve@example.com", TSSession.CurrentSession.Administration.Users.Cast<TSUser>().Select(u => u.EMail));
+            Assert.False(form.IsDisposed);
         }
 
         [Fact]
-        public void UsersAreMadeDisabledAndGetNewPasswordsByMail()
+        public void UsersAreNotDisabledWithoutAClientAccessLicenceAndGetNewPasswordsByMail()
         {
-            Start("Administrator", "secret");
-            TSUser user = NewUser("ann@example.com", "Ann", "Lee");
-            Assert.Single(Outbox("ann@example.com"));
+            Start(Admin, "secret");
             Row("lv_users", "Ann Lee");
             Click("tsmi_user_disableUser_Click");
-            Assert.True(User("ann@example.com").Disabled);
-            Click("tsmi_user_enableUser_Click");
-            Assert.Equal("Enabled", Row("lv_users", "Ann Lee").SubItems[4].Text);
+            Assert.Equal(new[] { "No valid Client Access License found." }, answers.Messages);
+            TSSession.CurrentSession.Administration.ReloadUsers();
+            Assert.False(User("ann@example.com").Disabled);
 
             Answer<ResetPasswordDialog>("b_ok", "tb_password", "new", "tb_confirm", "new");
             Click("tsmi_user_resetPassword_Click");
-            Assert.Equal(2, Outbox("ann@example.com").Length);
-            Assert.Empty(answers.Messages);
+            Assert.Single(Outbox("ann@example.com"));
         }
 
         [Fact]
         public void NonAdministratorIsRefused()
         {
-            Start("Administrator", "secret");
-            NewUser("bob@example.com", "Bob", "Ray");
-            form.Dispose();
-            TSSession.CloseSession();
             Start("bob@example.com", "pw");
             Assert.Equal(new[] { "Only administrators are allowed to use Service Account Administration Console." }, answers.Messages);
             Assert.False(MainForm.IsOnline());
         }
 
         [Fact]
-        public void UserDetailsAreShownOnEveryTabSavedAndThePasswordSent()
+        public void UserIsDeleted()
         {
-            Start("Administrator", "secret");
-            NewUser("cy@example.com", "Cy", "Dee");
+            Start(Admin, "secret");
+            Row("lv_users", "Dan Ode");
+            Click("tsmi_user_deleteUser_Click");
+            Assert.Equal(new[] { "Are you sure you want to delete the user Dan Ode?" }, answers.Messages);
+            Assert.Equal(0, ServerCount("SELECT COUNT(*) FROM tsItems WHERE ItemID IN (930, 931)"));
+            Assert.DoesNotContain("Dan Ode", List("lv_users").Items.Cast<ListViewItem>().Select(i => i.Text));
+        }
+
+        /// <summary>A department made in the console takes a user through its Add User button, and gives him up.</summary>
+        [Fact]
+        public void DepartmentTakesAUser()
+        {
+            Start(Admin, "secret");
+            Answer<DepartmentDetailsDialog>("b_ok", "tb_name", "Support");
+            Click("newDepartmentToolStripMenuItem_Click");
+            Row("lv_departments", "Support");
+            Click("lv_departments_SelectedIndexChanged", EventArgs.Empty);
+            answers.Add<AddUserToDepartmentDialog>(d =>
+            {
+                DataGridView all = Find<DataGridView>(d, "dgv_allUsers");
+                int row = all.Rows.Cast<DataGridViewRow>().Single(r => Convert.ToString(r.Cells[2].Value) == "Cy Dee").Index;
+                d.GetType().GetMethod("dgv_allUsers_CellClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(d, new object[] { all, new DataGridViewCellEventArgs(0, row) });
+                Find<Button>(d, "b_add").PerformClick();
+            });
+            Click("b_users_add_Click");
+            TSAccount support = TSSession.CurrentSession.Administration.Departments["Support"];
+            Assert.Contains(920, support.UserGroups.Cast<TSUserGroup>().SelectMany(g => g.Users.Cast<TSUser>()).Select(u => u.ID));
+
+            Row("lv_users", "Cy Dee");
+            Click("tsmi_user_removeFromDepartment_Click");
+            Assert.Empty(answers.Messages.Where(m => !m.StartsWith("Are you sure")));
+        }
+
+        /// <summary>The domain's web settings are stored and read back.</summary>
+        [Fact]
+        public void WebSettingsAreStored()
+        {
+            Start(Admin, "secret");
+            answers.Add<WebSettingsDialog>(d =>
+            {
+                Find<NumericUpDown>(d, "nud_validity").Value = 14;
+                Find<Button>(d, "b_ok").PerformClick();
+            });
+            Click("webSettingsToolStripMenuItem_Click");
+            answers.Add<WebSettingsDialog>(d =>
+            {
+                Assert.Equal(14, Find<NumericUpDown>(d, "nud_validity").Value);
+                d.Close();
+            });
+            Click("webSettingsToolStripMenuItem_Click");
+            Assert.Empty(answers.Messages);
+        }
+
+        [Fact]
+        public void UserDetailsAreShownOnEveryTabTheirChangeRefusedAndThePasswordSent()
+        {
+            Start(Admin, "secret");
             Row("lv_users", "Cy Dee");
             answers.Add<UserDetailsViewDialog>(d =>
             {
@@ -305,20 +402,20 @@ namespace Console.Tests
                 Find<TextBox>(d, "tb_im_address").Text = "cy.dee";
                 Find<Button>(d, "b_send_psw").PerformClick();
                 Find<Button>(d, "b_ok").PerformClick();
+                Assert.True(d.Visible);
+                Find<Button>(d, "b_cancel").PerformClick();
             });
             Click("tsmi_user_openToolStripMenuItem_Click");
             Pump(() => !Application.OpenForms.OfType<UserDetailsViewDialog>().Any());
-            TSAccount account = TSSession.CurrentSession.Administration;
-            account.ReloadUsers();
-            Assert.Equal("Sales", User("cy@example.com").Occupation);
-            Assert.Equal(2, Outbox("cy@example.com").Length);
-            Assert.Equal(new[] { "Licenses: Invalid dataset passed as a parameter", "Cy Dee\r\nThe password was sent to cy@example.com." }, answers.Messages);
+            Assert.Single(Outbox("cy@example.com"));
+            Assert.Equal(new[] { "Licenses: Invalid dataset passed as a parameter", "Cy Dee\r\nThe password was sent to cy@example.com.",
+                "An error occured while saving the user.\r\nNo valid Client Access License found." }, answers.Messages);
         }
 
         [Fact]
         public void PublicFoldersAreMadeRenamedMovedSharedAndDeleted()
         {
-            Start("Administrator", "secret");
+            Start(Admin, "secret");
             TreeNode root = (TreeNode)Field(form, "Node_PublicFolders");
             Tree.SelectedNode = root;
             Pump(() => true);
@@ -349,10 +446,40 @@ namespace Console.Tests
             Assert.Equal(new[] { "Are you sure you want to delete the folder Archive?" }, answers.Messages);
         }
 
+        /// <summary>
+        /// An Outlook contact in the public folders (as the Synchronizer puts it there, through its class's
+        /// remote adapter) is listed by the console, which loads it from the server.
+        /// </summary>
+        [Fact]
+        public void OutlookItemInAPublicFolderIsLoadedFromTheServer()
+        {
+            Start(Admin, "secret");
+            TSFolder publicFolder = TSSession.CurrentSession.RootFolder.PublicFolder;
+            System.Data.DataSet ds = TeamServer.Classes.Factory.ClassFactory.GetClassInfo(25).DataSet;
+            // A row in the items table and the class's (whose columns carry their tables' aliases: A7_Subject ...).
+            foreach (System.Data.DataTable table in new[] { "tsItems", "tsOlContactItem" }.Select(t => ds.Tables[t]))
+            {
+                System.Data.DataRow row = table.NewRow();
+                foreach (System.Data.DataColumn column in table.Columns)
+                    if (column.ColumnName.EndsWith("ItemID") || column.ColumnName.EndsWith("Revision") || column.ColumnName.EndsWith("Subject"))
+                        row[column] = column.ColumnName.EndsWith("ItemID") ? -1 : column.ColumnName.EndsWith("Revision") ? (object)1 : "Ann";
+                table.Rows.Add(row);
+            }
+            System.Data.DataRow item = ds.Tables["tsItems"].Rows[0];
+            item["ClassID"] = 25; item["Name"] = "Ann"; item["ParentID"] = publicFolder.ID; item["OwnerID"] = 100; item["DateModified"] = DateTime.Now;
+            ((TeamServer.Interfaces.IItemAdapter)TeamServer.Classes.Factory.ClassFactory.GetRemoteDataAdapter(25)).CreateItem(ds);
+
+            Tree.SelectedNode = (TreeNode)Field(form, "Node_PublicFolders");
+            Pump(() => true);
+            TSItemHeader contact = (TSItemHeader)Row("lv_data", "Ann").Tag;
+            Assert.Equal(new object[] { "Ann", 25, publicFolder.ID }, new object[] { contact.Item.Name, contact.Item.ClassID, contact.Item.ParentID });
+            Assert.Empty(answers.Messages);
+        }
+
         [Fact]
         public void PublicFolderIsCopiedAndPasted()
         {
-            Start("Administrator", "secret");
+            Start(Admin, "secret");
             TreeNode root = (TreeNode)Field(form, "Node_PublicFolders");
             Tree.SelectedNode = root;
             Pump(() => true);
@@ -387,7 +514,7 @@ namespace Console.Tests
         [Fact]
         public void WebAccessLinksAreListedSentUpdatedAndDeleted()
         {
-            Start("Administrator", "secret");
+            Start(Admin, "secret");
             TreeNode root = (TreeNode)Field(form, "Node_PublicFolders");
             Tree.SelectedNode = root;
             Pump(() => true);
@@ -420,29 +547,9 @@ namespace Console.Tests
         }
 
         [Fact]
-        public void UsersAreImportedFromCsv()
-        {
-            Start("Administrator", "secret");
-            string csv = Path.Combine(ConsoleFixture.Root, "users.csv");
-            File.WriteAllText(csv, "First Name,Last Name,E-mail Address\r\nCarl,Berg,carl@example.com\r\n");
-            answers.Add<DomainAdminShared.Dialogs.ImportUsersDialog>(d =>
-            {
-                // The dialog's load takes its file tab away, so its list and handlers are driven directly.
-                Type type = d.GetType();
-                type.GetMethod("AddPathToFilesList", BindingFlags.NonPublic | BindingFlags.Instance)
-                    .Invoke(d, new[] { csv, Enum.Parse(type.GetNestedType("FileOrFolder", BindingFlags.NonPublic), "File") });
-                type.GetMethod("b_import_file_or_folder_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(d, new object[] { null, EventArgs.Empty });
-                Assert.Empty(((ListView)Field(d, "lv_import_from_file_or_folder")).Items);
-                type.GetMethod("b_close_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(d, new object[] { null, EventArgs.Empty });
-            });
-            Click("importUsersToolStripMenuItem_Click");
-            Assert.Equal("Carl Berg", User("carl@example.com").FullName);
-        }
-
-        [Fact]
         public void LicencesAreShownAndActivationIsRefused()
         {
-            Start("Administrator", "secret");
+            Start(Admin, "secret");
             Select((TreeNode)Field(form, "Node_Domain"), "Licenses");
             Assert.True(Find<Panel>(form, "p_licenses").Visible);
             answers.Add<ActivateLicenseDialog>(d =>
@@ -459,7 +566,7 @@ namespace Console.Tests
         [Fact]
         public void CompanyDetailsAreSaved()
         {
-            Start("Administrator", "secret");
+            Start(Admin, "secret");
             answers.Add<CompanyDetailsDialog>(d =>
             {
                 Find<TextBox>(d, "tb_company_name").Text = "Example Ltd";
@@ -477,7 +584,7 @@ namespace Console.Tests
         [Fact]
         public void TransferInvitationIsMailedAndTransferRequestIsRefused()
         {
-            Start("Administrator", "secret");
+            Start(Admin, "secret");
             answers.Add<DomainTransferDialog>(d =>
             {
                 Find<TextBox>(d, "tb_email").Text = "dan@other.com";

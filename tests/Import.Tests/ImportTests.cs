@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Data;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
@@ -15,6 +16,7 @@ using TeamServer.Client.Import;
 using TeamServer.Client.Security;
 using TeamServer.Configuration;
 using TeamServer.ImportExport;
+using TeamServer.Interfaces;
 using TeamServer.RemoteDataAdapters;
 using Shared.Tests;
 using Xunit;
@@ -56,10 +58,10 @@ namespace Import.Tests
         public void SignIn()
         {
             ClientConfiguration configuration = ClientConfiguration.AppClientConfiguration;
-            configuration.Login = "Administrator";
+            configuration.Login = @"TeamServer\Administrator";
             configuration.Password = "secret";
             configuration.Authenticated = false;
-            new RemoteUserAdapter().Verify("Administrator", "secret");
+            new RemoteUserAdapter().Verify(@"TeamServer\Administrator", "secret");
         }
 
         public void Dispose()
@@ -81,68 +83,59 @@ namespace Import.Tests
         }
 
         /// <summary>
-        /// Columns are taken by their Outlook titles in any order, a quoted field keeps its comma, the first
-        /// address names the account, and a user without one is named after its ID.
+        /// A CSV file's users are refused by the server for want of a client access licence: the import
+        /// returns none and the server holds none; a missing file gives null.
         /// </summary>
         [Fact]
-        public void CsvImportCreatesTheUsersOnTheServer()
+        public void CsvImportIsRefusedWithoutAClientAccessLicence()
         {
             string file = Path.Combine(fixture.Root, "users.csv");
             File.WriteAllText(file, "\"Last Name\",\"First Name\",Notes,\"E-mail Address\",\"E-mail Display Name\"\r\n"
-                + "Lee,Ann,x,ann@example.com,\"Lee, Ann\"\r\n"
-                + "Stone,Bob,y,,\r\n");
+                + "Lee,Ann,x,ann@example.com,\"Lee, Ann\"\r\n");
 
-            List<TSUser> users = UserImport.ImportFromCSV(file);
-
-            Assert.Equal(2, users.Count);
-            TSUser ann = new TSUser(), bob = new TSUser();
-            ann.Read(users[0].ItemID);
-            bob.Read(users[1].ItemID);
-            Assert.Equal("ann@example.com", ann.ItemName);
-            Assert.Equal(new[] { "Ann", "Lee" }, new[] { ann.PersonInfo.FirstName, ann.PersonInfo.LastName });
-            TSMailData mail = ann.PersonInfo.Details.EMails[0];
-            Assert.Equal(new[] { "ann@example.com", "Lee, Ann" }, new[] { mail.EMailAddress, mail.DisplayAs });
-            Assert.True(mail.Active);
-            Assert.Equal("#" + bob.ItemID, bob.ItemName);
-            Assert.Equal("Bob", bob.PersonInfo.FirstName);
+            Assert.Empty(UserImport.ImportFromCSV(file));
+            Assert.False(((IUserAdapter)ClassFactory.GetRemoteDataAdapter(Class.User)).IsUserExists("ann@example.com"));
             Assert.Null(UserImport.ImportFromCSV(Path.Combine(fixture.Root, "none.csv")));
         }
 
-        static string Name(int userID)
+        static IItemAdapter Items
         {
-            TSUser user = new TSUser();
-            user.Read(userID);
-            return user.ItemName;
+            get { return (IItemAdapter)ClassFactory.GetRemoteDataAdapter(Class.Item); }
+        }
+
+        static string Name(int itemID)
+        {
+            return Convert.ToString(Items.GetItem(itemID, "Name").Rows[0]["Name"]);
         }
 
         /// <summary>
-        /// A dump of the server's tables restores a later renamed user; a single file (without a closing
+        /// A dump of the server's tables restores a later renamed item; a single file (without a closing
         /// line end) goes up byte for byte and is imported into the table it is named after.
         /// </summary>
         [Fact]
         public void ExportedTablesImportBackIntoTheServer()
         {
-            TSUser user = new TSUser();
-            user.New();
-            user.ItemName = "carol";
-            user.PersonInfo.FirstName = "Carol";
-            user.Save();
+            DataSet ds = ClassFactory.GetClassInfo(Class.Item).DataSet;
+            DataRow row = ds.Tables["tsItems"].NewRow();
+            row["ItemID"] = -1; row["Revision"] = 1; row["ClassID"] = (int)Class.Item; row["Name"] = "carol";
+            row["ParentID"] = 501; row["OwnerID"] = 100; row["DateModified"] = DateTime.Now;
+            ds.Tables["tsItems"].Rows.Add(row);
+            int itemID = Convert.ToInt32(Items.CreateItem(ds).Tables["tsItems"].Rows[0]["ItemID"]);
             string dir = Path.Combine(fixture.Root, "export");
             ExportCSV export = new ExportCSV();
             export.ExportData(dir);
             Assert.Contains("\"carol\"", File.ReadAllText(Path.Combine(dir, "tsItems.csv")));
 
-            user.ItemName = "dave";
-            user.Save();
-            Assert.Equal("dave", Name(user.ItemID));
+            Items.UpdateName(itemID, "dave");
+            Assert.Equal("dave", Name(itemID));
             export.ImportData(dir);
-            Assert.Equal("carol", Name(user.ItemID));
+            Assert.Equal("carol", Name(itemID));
 
             string file = Path.Combine(fixture.Root, "tsItems.csv");
             string[] lines = File.ReadAllLines(Path.Combine(dir, "tsItems.csv"));
             File.WriteAllText(file, lines[0] + "\r\n" + Array.Find(lines, l => l.Contains("\"carol\"")).Replace("\"carol\"", "\"erin\""));
             export.ImportFile(file);
-            Assert.Equal("erin", Name(user.ItemID));
+            Assert.Equal("erin", Name(itemID));
         }
     }
 }

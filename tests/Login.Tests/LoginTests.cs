@@ -27,7 +27,8 @@ namespace Login.Tests
     /// The stand-in and this process as the Synchronizer with its local database (StandInSession);
     /// the user's folders (XDG_CONFIG_HOME) below Root. The Administrator is named by his address
     /// admin@example.com (as users are named by their addresses on import); user 900
-    /// (ann@example.com) is the one who forgets her password.
+    /// (ann@example.com) is the one who forgets her password; user 910 (cy@example.com) is named "#910"
+    /// as the console names the users it makes.
     /// </summary>
     public class LoginFixture : StandInSession
     {
@@ -51,6 +52,7 @@ namespace Login.Tests
                     "INSERT INTO tsItems (ItemID, Revision, ClassID, OwnerID, ParentID, Name) VALUES (900, 1, 6, 100, 2, 'ann')",
                     "INSERT INTO tsUsers (ItemID, Revision, AccountDisabled, PersonID) VALUES (900, 1, 0, 901)" })
                     conn.CreateDBCommand(sql).ExecuteNonQuery();
+            StandIn.AddUser(Root, 910, "#910", "Cy", "Dee", "cy@example.com", "pw");
         }
     }
 
@@ -105,6 +107,26 @@ namespace Login.Tests
             Pump(() => TSSession.CurrentSession != null);
             Assert.Equal(100, TSSession.CurrentSession.CurrentUserID);
             Assert.Empty(shown);
+        }
+
+        /// <summary>A user named "#910" signs in with his address: the login kept for his next start is
+        /// one the login form takes, and that start signs him in.</summary>
+        [Fact]
+        public void AUsersNextStartSignsInWithTheLoginKept()
+        {
+            OutShareSettings.LoginName = "cy@example.com";
+            LoginForm form = Type("pw");
+            Find<Button>(form, "c_btnLogin").PerformClick();
+            Pump(() => form.IsDisposed);
+            Assert.Equal("cy@example.com", OutShareSettings.LoginName);
+
+            TSSession.CloseSession();
+            form = Type("pw");
+            Find<Button>(form, "c_btnLogin").PerformClick();
+            Pump(() => form.IsDisposed);
+            Assert.Equal(910, TSSession.CurrentSession.CurrentUserID);
+            Assert.Empty(shown);
+            TSSession.CloseSession();
         }
 
         [Fact]

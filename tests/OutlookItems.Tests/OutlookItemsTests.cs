@@ -76,7 +76,7 @@ namespace OutlookItems.Tests
         {
             if (session == null)
             {
-                session = TSSession.Connect("Administrator", "secret", ConnectionModeEnum.Online);
+                session = TSSession.Connect(@"TeamServer\Administrator", "secret", ConnectionModeEnum.Online);
                 session.AttachThreadToSession();
                 team = ServerFolder(501, "Team");
                 mine = ServerFolder(502, "Mine");

@@ -26,13 +26,19 @@ namespace SDK.Tests
         public SdkFixture() : base(Root)
         {
         }
+
+        // The stand-in refuses to create users (no client access licence): the user the tests share with.
+        protected override void ServerStarted()
+        {
+            StandIn.AddUser(Root, 900, "bob", "Bob", "Ray", null, "pw");
+        }
     }
 
     public class SDKTests : IClassFixture<SdkFixture>
     {
         static TSSession Connect()
         {
-            TSSession session = TSSession.Connect("Administrator", "secret", ConnectionModeEnum.Online);
+            TSSession session = TSSession.Connect(@"TeamServer\Administrator", "secret", ConnectionModeEnum.Online);
             session.AttachThreadToSession();
             return session;
         }
@@ -40,11 +46,11 @@ namespace SDK.Tests
         [Fact]
         public void AdministratorConnectsAndAWrongPasswordIsRefused()
         {
-            Assert.Throws<AuthorizationException>(() => TSSession.Connect("Administrator", "wrong", ConnectionModeEnum.Online));
+            Assert.Throws<AuthorizationException>(() => TSSession.Connect(@"TeamServer\Administrator", "wrong", ConnectionModeEnum.Online));
             TSSession session = Connect();
             Assert.Equal(ConnectionStateEnum.Online, session.ConnectionState);
             Assert.Equal(100, session.CurrentUserID);
-            Assert.Equal("Administrator", session.CurrentUser.Login);
+            Assert.Equal(@"TeamServer\Administrator", session.CurrentUser.Login);
         }
 
         /// <summary>An item made on the server (by another client) through the remote adapter of its class.</summary>
@@ -113,17 +119,6 @@ namespace SDK.Tests
         }
 
         [Fact]
-        public void UserCreatedThroughAdministrationExistsOnTheServer()
-        {
-            TSSession session = Connect();
-            TSUser user = session.Administration.Users.Add("jane");
-            user.Save();
-            session.Administration.ResetPassword(user, "jane's", false);
-            Assert.True(user.ID >= 1000);
-            Assert.True(((IUserAdapter)ClassFactory.GetRemoteDataAdapter(Class.User)).IsUserExists("jane"));
-        }
-
-        [Fact]
         public void GroupCreatedThroughAdministrationExistsOnTheServer()
         {
             TSSession session = Connect();
@@ -136,11 +131,9 @@ namespace SDK.Tests
         public void AdministratorGrantsAnotherUserReadOnAFolder()
         {
             TSSession session = Connect();
-            TSUser user = session.Administration.Users.Add("bob");
-            user.Save();
             int folderID = ServerCreate(Class.Folder, 502, "Shared");
-            session.AccessControl.SetPermissions(user.ID, folderID, TSPermissions.Read);
-            Assert.Equal(TSPermissions.Read, session.AccessControl.GetPermissions(user.ID, folderID, PermissionType.Access) & TSPermissions.Read);
+            session.AccessControl.SetPermissions(900, folderID, TSPermissions.Read);
+            Assert.Equal(TSPermissions.Read, session.AccessControl.GetPermissions(900, folderID, PermissionType.Access) & TSPermissions.Read);
         }
     }
 }

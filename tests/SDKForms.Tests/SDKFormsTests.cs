@@ -92,7 +92,7 @@ namespace SDKForms.Tests
             SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
             if (session == null)
             {
-                session = TSSession.Connect("Administrator", "secret", ConnectionModeEnum.Online);
+                session = TSSession.Connect(@"TeamServer\Administrator", "secret", ConnectionModeEnum.Online);
                 session.AttachThreadToSession();
                 DataSet ds = ClassFactory.GetClassInfo(Class.Folder).DataSet;
                 DataRow item = ds.Tables["tsItems"].NewRow();

@@ -1,8 +1,11 @@
 using System;
+using System.Data.Common;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Security.Cryptography;
+using System.Text;
 using Xunit;
 using Configuration = TeamServer.Client.Core.Configuration;
 using TSCommon = TeamServer.Configuration.TSCommon;
@@ -39,6 +42,56 @@ namespace Shared.Tests
                 { WorkingDirectory = bin, UseShellExecute = false, RedirectStandardOutput = true });
             Assert.StartsWith("TeamServer stand-in ready", server.StandardOutput.ReadLine());
             return server;
+        }
+
+        /// <summary>
+        /// A user of the stand-in's one domain as test data, put straight into the database of a stand-in
+        /// started with this root (its licence rule refuses to create users): item userID named login in
+        /// the domain's Users folder 2 with person userID + 1 (the names and, when given, the default
+        /// e-mail address, general as the console makes it), both owned by the Administrator (100), who has full control of them as of the
+        /// seed's items, member of Everyone (105), with rights on his own items as the server gives a new
+        /// user, and the password kept as the stand-in keeps it (its SHA-512 hash).
+        /// </summary>
+        public static void AddUser(string root, int userID, string login, string firstName, string lastName, string email, string password)
+        {
+            using (DbConnection connection = DbProviderFactories.GetFactory("Mono.Data.Sqlite").CreateConnection())
+            {
+                connection.ConnectionString = "Data Source=" + root + "/data/TeamServer.db";
+                connection.Open();
+                int personID = userID + 1;
+                DateTime now = DateTime.Now;
+                Execute(connection, "INSERT INTO tsItems (ItemID, Revision, ClassID, OwnerID, ParentID, Name, DateModified, DateCreated, Published, Deleted, LockedBy, Indelible)" +
+                    " VALUES (?, 1, 6, 100, 2, ?, ?, ?, 1, 0, 0, 0), (?, 1, 10, 100, 2, ?, ?, ?, 1, 0, 0, 0)",
+                    userID, login, now, now, personID, (firstName + " " + lastName).Trim(), now, now);
+                Execute(connection, "INSERT INTO tsUsers (ItemID, Revision, PWD, DateCreated, AccountDisabled, PersonID) VALUES (?, 1, ?, ?, 0, ?)",
+                    userID, SHA512.Create().ComputeHash(Encoding.UTF8.GetBytes(password)), now, personID);
+                Execute(connection, "INSERT INTO tsPersons (ItemID, Revision, FirstName, LastName, DateCreated) VALUES (?, 1, ?, ?, ?)", personID, firstName, lastName, now);
+                if (email != null)
+                    Execute(connection, "INSERT INTO tsMailAddresses (EntryID, ItemID, EAddress, AddrType, Active) VALUES (?, ?, ?, 0, 1)", personID, personID, email);
+                Execute(connection, "INSERT INTO tsUserInGroups (UserID, GroupID) VALUES (?, 105)", userID);
+                foreach (int itemID in new[] { userID, personID })
+                {
+                    Execute(connection, "INSERT INTO tsTree (ItemID, AncestorID, AncestorLevel) SELECT ?, AncestorID, AncestorLevel FROM tsTree WHERE ItemID = 2" +
+                        " UNION ALL SELECT ?, ?, MAX(AncestorLevel) + 1 FROM tsTree WHERE ItemID = 2", itemID, itemID, itemID);
+                    Execute(connection, "INSERT INTO tsACL (ItemID, UserID, AccessMask, EffectiveAccessMask, DenyAccessMask, AccountID) VALUES (?, ?, 3, 0, 0, 1), (?, 100, 14719, 0, 0, 1)",
+                        itemID, userID, itemID);
+                }
+            }
+        }
+
+        static void Execute(DbConnection connection, string sql, params object[] values)
+        {
+            using (DbCommand command = connection.CreateCommand())
+            {
+                command.CommandText = sql;
+                foreach (object value in values)
+                {
+                    DbParameter parameter = command.CreateParameter();
+                    parameter.Value = value;
+                    command.Parameters.Add(parameter);
+                }
+                command.ExecuteNonQuery();
+            }
         }
     }
 }

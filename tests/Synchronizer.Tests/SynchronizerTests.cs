@@ -108,7 +108,7 @@ namespace Synchronizer.Tests
         {
             if (session == null)
             {
-                session = TSSession.Connect("Administrator", "secret", ConnectionModeEnum.Online);
+                session = TSSession.Connect(@"TeamServer\Administrator", "secret", ConnectionModeEnum.Online);
                 session.AttachThreadToSession();
                 team = ServerCreate(3, 501, "Team", ds => Row(ds, "tsFolders")["SynchOn"] = true);
                 notices = ServerCreate(3, 501, "Notices", ds => Row(ds, "tsFolders")["SynchOn"] = true);

@@ -32,9 +32,11 @@ namespace User.Tests
             TeamServer.Logger.TSLogger.Logger = new TeamServer.Logger.TSLogger(Root);
             TeamServer.Client.Core.Configuration configuration;
             server = StandIn.Start(Root, "<DbProvider value=\"\"/>", out configuration);
+            // The stand-in refuses to create users (no client access licence): the user a folder is shared with.
+            StandIn.AddUser(Root, 900, "gina", "Gina", "", null, "pw");
             TSSession.Initialize(Root);
             TSSession.SetApplicationData(Guid.NewGuid(), "1.0");
-            TSSession.Connect("Administrator", "secret", ConnectionModeEnum.Online).AttachThreadToSession();
+            TSSession.Connect(@"TeamServer\Administrator", "secret", ConnectionModeEnum.Online).AttachThreadToSession();
         }
 
         /// <summary>The session is left open: closing it would tell the panes of the closed dialogs
@@ -72,28 +74,6 @@ namespace User.Tests
         {
             return (T)target.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
         }
-
-        /// <summary>A .csv listed on the file tab is imported with the Import button: its users are made on the server.</summary>
-        [Fact]
-        public void CsvFileImportedThroughTheDialogCreatesTheUsersOnTheServer()
-        {
-            string file = Path.Combine(Fixture.Root, "users.csv");
-            File.WriteAllText(file, "\"First Name\",\"Last Name\",\"E-mail Address\"\r\nCarl,Moss,carl@example.com\r\nDora,Finch,dora@example.com\r\n");
-            using (ImportUsersDialog dialog = new ImportUsersDialog())
-            {
-                dialog.Show();
-                Application.DoEvents();
-                Type fileOrFolder = dialog.GetType().GetNestedType("FileOrFolder", BindingFlags.NonPublic);
-                Call(dialog, "AddPathToFilesList", file, Enum.Parse(fileOrFolder, "File"));
-                Call(dialog, "b_import_file_or_folder_Click", null, EventArgs.Empty);
-                Assert.Empty(Field<ListView>(dialog, "lv_import_from_file_or_folder").Items);
-            }
-            TSAccount account = TSSession.CurrentSession.Administration;
-            account.ReloadUsers();
-            Assert.Equal("Carl Moss", account.Users["carl@example.com"].FullName);
-            Assert.Equal("Dora Finch", account.Users["dora@example.com"].FullName);
-        }
-
 
         /// <summary>Runs the message loop until done or a minute passed.</summary>
         static void Pump(Func<bool> done)
@@ -136,10 +116,10 @@ namespace User.Tests
             timer.Dispose();
         }
     
-        /// <summary>An Outlook contact picked on the Outlook tab is imported: a user with its names and
-        /// address is made on the server and listed as imported; Send mails him his login.</summary>
+        /// <summary>An Outlook contact picked on the Outlook tab is imported: the server refuses the user for
+        /// want of a client access licence, the dialog shows it and lists no imported user.</summary>
         [Fact]
-        public void OutlookContactImportedThroughTheDialogCreatesTheUserOnTheServer()
+        public void OutlookContactImportIsRefusedWithoutAClientAccessLicence()
         {
             OutlookProvider.NameSpace ns = new OutlookProvider.Application().GetNamespace("MAPI");
             OutlookProvider.ContactItem contact = (OutlookProvider.ContactItem)ns.GetDefaultFolder(OutlookProvider.OlDefaultFolders.olFolderContacts).Items.Add(OutlookProvider.OlItemType.olContactItem);
@@ -155,18 +135,11 @@ namespace User.Tests
                 contacts.SelectedIndices.Add(0);
                 Application.DoEvents();
                 Call(dialog, "b_import_outlook_contact_Click", null, EventArgs.Empty);
-                Assert.Empty(shown);
-                ListViewItem imported = Field<ListView>(dialog, "lv_imported_users").Items.Cast<ListViewItem>().Single();
-                Assert.Equal(new[] { "Eve Hart", "eve@example.com" }, new[] { imported.Text, imported.SubItems[1].Text });
-                TSUser user = (TSUser)imported.Tag;
-                TSSession.CurrentSession.Administration.ReloadUsers();
-                Assert.Equal("Eve Hart", TSSession.CurrentSession.Administration.Users.GetByID(user.ID).FullName);
-                imported.Selected = true;
-                Call(dialog, "b_send_Click", null, EventArgs.Empty);
                 Pump(() => shown.Count == 1);
-                Assert.Equal("An e-mail with the user login information was successfully sent to Eve Hart.", shown[0]);
-                Assert.Contains("Your login: eve@example.com", File.ReadAllText(Directory.GetFiles(Path.Combine(Fixture.Root, "data", "Outbox"), "*.eml")
-                    .Single(f => File.ReadAllText(f).Contains("To: eve@example.com"))));
+                Assert.Equal("No valid Client Access License found.", shown[0]);
+                Assert.Empty(Field<ListView>(dialog, "lv_imported_users").Items);
+                TSSession.CurrentSession.Administration.ReloadUsers();
+                Assert.Null(TSSession.CurrentSession.Administration.Users["eve@example.com"]);
             }
         }
     
@@ -194,10 +167,7 @@ namespace User.Tests
         [Fact]
         public void SharingPaneListsTheUsersAFolderIsSharedWith()
         {
-            TSUser user = TSSession.CurrentSession.Administration.Users.Add("gina");
-            user.PersonalInfo.FirstName = "Gina";
-            user.Save();
-            TSSession.CurrentSession.AccessControl.SetPermissions(user.ID, 501, TSPermissions.Read | TSPermissions.Modify);
+            TSSession.CurrentSession.AccessControl.SetPermissions(900, 501, TSPermissions.Read | TSPermissions.Modify);
             using (Form form = new Form())
             {
                 SharingUsersPane pane = new SharingUsersPane();

@@ -35,11 +35,11 @@ namespace TeamServer.RemoteDataAdapters
 		/// <summary>
 		/// Registers a new domain from the sign-up data (001 Account.Save; keys of AccountData): the account
 		/// (its tsAccounts row with the company's name and web page and the administrator's e-mail), its Users
-		/// folder, its Administrators and Users groups (the groups UserTriggers.OnInsert joins a user of the
-		/// account to), the company with its address, and the administrator: a person with the e-mail address
-		/// and a user with the login, password and secret answer in the Users folder, member of Everyone and
-		/// of the account's groups, with full control of the domain's items (as user 100 of the first domain's,
-		/// TSServer.sql). It makes no licences. False when the domain name is taken.
+		/// folder, its groups (NewGroups), the company with its address, and the administrator: a person with
+		/// the e-mail address and a user with the login, password and secret answer in the Users folder, member
+		/// of Everyone and of the account's groups, with full control of the domain's items (as user 100 of the
+		/// first domain's, TSServer.sql). It makes no licences, and the server's user licence rule
+		/// (UserLicenses) refuses the administrator without them. False when the domain name is taken.
 		/// </summary>
 		public bool RegisterAccount(Hashtable table)
 		{
@@ -48,6 +48,7 @@ namespace TeamServer.RemoteDataAdapters
 				return false;
 			DateTime now = DateTime.Now;
 			int accountID = Connection.GetNewID("tsItems"), userID = Connection.GetNewID("tsItems");
+			UserLicenses.Check(Connection, accountID);
 			string company = (string)table[AccountData.CompanyDetails.CompanyName], email = (string)table[AccountData.AdminData.Email];
 			NewItem(accountID, Class.Account, 0, domain, accountID, userID, now);
 			int usersFolderID = NewItem(Connection.GetNewID("tsItems"), Class.Folder, accountID, AccountTriggers.ACCOUNT_USERS_FOLDER_NAME, accountID, userID, now);
@@ -55,12 +56,8 @@ namespace TeamServer.RemoteDataAdapters
 			ServerSql.Execute(Connection, "INSERT INTO tsAccounts (ItemID, Revision, Disabled, SelfDisable, ExtLinkValidityLimit, Type, CompanyName, WebPage," +
 				" AdminMail, DefaultAdminID, BillingUserID) VALUES (?, 1, 0, 0, 0, 1, ?, ?, ?, ?, ?)", accountID, company,
 				table[AccountData.CompanyDetails.CorporateWeb], email, userID, true.Equals(table[AccountData.AdminData.IsBilling]) ? (object)userID : null);
-			foreach (UserGroupType type in new UserGroupType[] { UserGroupType.Administrators, UserGroupType.Users })
-			{
-				int groupID = NewItem(Connection.GetNewID("tsItems"), Class.UserGroup, accountID, type == UserGroupType.Users ? "Users" : "Administrators", accountID, userID, now);
-				ServerSql.Execute(Connection, "INSERT INTO tsUserGroups (ItemID, Revision, GroupType) VALUES (?, 1, ?)", groupID, (int)type);
+			foreach (int groupID in NewGroups(accountID, userID, now))
 				ServerSql.Execute(Connection, "INSERT INTO tsUserInGroups (UserID, GroupID) VALUES (?, ?)", userID, groupID);
-			}
 			ServerSql.Execute(Connection, "INSERT INTO tsUserInGroups (UserID, GroupID) VALUES (?, ?)", userID, (int)UserGroupType.Everyone);
 
 			string firstName = (string)table[AccountData.AdminData.FirstName], lastName = (string)table[AccountData.AdminData.LastName];
@@ -82,6 +79,33 @@ namespace TeamServer.RemoteDataAdapters
 				new RemoteCompanyAdapter().RelateToAccount(companyID, accountID);
 			}
 			return true;
+		}
+
+		/// <summary>
+		/// The groups of a new account, the kinds the first domain has (TSServer.sql): Administrators and Users,
+		/// which UserTriggers.OnInsert joins a user of the account to, and Everyone, the group of its members the
+		/// console lists and adds them through.
+		/// </summary>
+		private int[] NewGroups(int accountID, int ownerID, DateTime now)
+		{
+			UserGroupType[] types = { UserGroupType.Administrators, UserGroupType.Users, UserGroupType.Everyone };
+			string[] names = { "Administrators", "Users", "Everyone" };
+			int[] groupIDs = new int[types.Length];
+			for (int i = 0; i < types.Length; i++)
+			{
+				groupIDs[i] = NewItem(Connection.GetNewID("tsItems"), Class.UserGroup, accountID, names[i], accountID, ownerID, now);
+				ServerSql.Execute(Connection, "INSERT INTO tsUserGroups (ItemID, Revision, GroupType) VALUES (?, 1, ?)", groupIDs[i], (int)types[i]);
+			}
+			return groupIDs;
+		}
+
+		/// <summary>A department made in the console (an account under the domain) gets the groups of an account.</summary>
+		public override DataSet CreateItem(DataSet ds)
+		{
+			DataSet created = base.CreateItem(ds);
+			foreach (DataRow row in created.Tables["tsItems"].Rows)
+				NewGroups(Convert.ToInt32(row["ItemID"]), Connection.CurrentUserID, DateTime.Now);
+			return created;
 		}
 
 		/// <summary>An item of the new domain in the tree (an account is a root), under the administrator's full control.</summary>

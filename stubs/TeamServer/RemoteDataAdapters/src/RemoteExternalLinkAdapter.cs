@@ -1,10 +1,7 @@
 // Stand-in for the TeamServer server (not part of this code): external (web) links to items
-// (IExternalLinkAdapter) and their visits, in the server database's tsExternalLinks and
-// tsExternalLinkVisits. A link's name is its URL token; an access through it signs in as a temporary
-// user who may read the link's target.
+// (IExternalLinkAdapter), in the server database's tsExternalLinks. A link's name is its URL token.
 using System;
 using System.Data;
-using TeamServer.Configuration;
 using TeamServer.Data;
 using TeamServer.DataAdapters;
 using TeamServer.Interfaces;
@@ -44,10 +41,11 @@ namespace TeamServer.RemoteDataAdapters
 			return links;
 		}
 
-		/// <summary>The account's ExtLinkValidityLimit (days from the link's creation; 0 or none: no limit).</summary>
+		/// <summary>The ExtLinkValidityLimit of the signed-in user's account (days from the link's creation; 0 or none: no limit).</summary>
 		private void CheckValidity(DateTime created, DateTime expirationDate)
 		{
-			int days = Convert.ToInt32(ServerSql.Scalar(Connection, "SELECT ExtLinkValidityLimit FROM tsAccounts WHERE ItemID = ?", FixedUser.System));
+			int days = Convert.ToInt32(ServerSql.Scalar(Connection, "SELECT ExtLinkValidityLimit FROM tsAccounts WHERE ItemID = ?",
+				new UserAdapter(Connection).GetAccountID(Connection.CurrentUserID)));
 			if (days > 0 && expirationDate > created.AddDays(days))
 				throw new ValidityLimitException("A link may be valid for " + days + " days at most.");
 		}
@@ -109,54 +107,38 @@ namespace TeamServer.RemoteDataAdapters
 
 		public void DeleteLink(string linkName)
 		{
-			ServerSql.Execute(Connection, "DELETE FROM tsExternalLinkVisits WHERE LinkID IN (SELECT EntryID FROM tsExternalLinks WHERE LinkName = ?)", linkName);
 			ServerSql.Execute(Connection, "DELETE FROM tsExternalLinks WHERE LinkName = ?", linkName);
 		}
 
 		public void DeleteLinkByID(int linkID)
 		{
-			ServerSql.Execute(Connection, "DELETE FROM tsExternalLinkVisits WHERE LinkID = ?", linkID);
 			ServerSql.Execute(Connection, "DELETE FROM tsExternalLinks WHERE EntryID = ?", linkID);
 		}
 
+		// The calls below are not made by the programs here (only 030's TSExternalAccess passes them on).
 		public void AddLinkVisit(int linkID, string IP)
 		{
-			AddLinkVisit(linkID, IP, null);
+			throw new NotSupportedException("AddLinkVisit is not served by this server.");
 		}
 
 		public void AddLinkVisit(int linkID, string IP, string sessionID)
 		{
-			ServerSql.Execute(Connection, "INSERT INTO tsExternalLinkVisits (LinkID, IPAddress, SessionID, DateVisited) VALUES (?, ?, ?, ?)",
-				linkID, IP, sessionID, DateTime.Now);
+			throw new NotSupportedException("AddLinkVisit is not served by this server.");
 		}
 
 		public DataTable GetVisitsByLinkID(int linkID)
 		{
-			return ServerSql.Table(Connection, "tsExternalLinkVisits", "SELECT EntryID, LinkID, IPAddress, SessionID, DateVisited" +
-				" FROM tsExternalLinkVisits WHERE LinkID = ? ORDER BY DateVisited", linkID);
+			throw new NotSupportedException("GetVisitsByLinkID is not served by this server.");
 		}
 
-		/// <summary>
-		/// A temporary user who may read the link's target (and what lies below it): the client signs in
-		/// with its ID and no password.
-		/// </summary>
 		public int GetExternalAccess(int linkID)
 		{
-			DataTable link = GetLinkByID(linkID);
-			if (link.Rows.Count == 0)
-				throw new ItemNotExistsException("There is no link " + linkID + ".");
-			if (Convert.ToDateTime(link.Rows[0]["ExpirationDate"]) < DateTime.Now)
-				throw new ValidityLimitException("The link has expired.");
-			int userID = new RemoteUserAdapter().CreateTemporaryUser(Convert.ToString(link.Rows[0]["LinkName"]), UserAdapter.TemporaryUserPurposes.ExternalAccess);
-			new PermissionAdapter(Connection).UpdateUserPermissions(userID, Convert.ToInt32(link.Rows[0]["TargetID"]),
-				TSPermissions.Read | TSPermissions.View, TSPermissions.None, true);
-			return userID;
+			throw new NotSupportedException("GetExternalAccess is not served by this server.");
 		}
 
-		/// <summary>The item with everything it holds, as the signed-in (link) user may read it.</summary>
 		public DataSet GetExternalObject(int itemID)
 		{
-			return ((IItemAdapter)new ItemAdapter()).GetWholeItem(itemID);
+			throw new NotSupportedException("GetExternalObject is not served by this server.");
 		}
 	}
 }

@@ -12,11 +12,12 @@ using TeamServer.Configuration;
 using TeamServer.Data;
 using TeamServer.DataAdapters;
 using TeamServer.Interfaces;
+using TeamServer.Logger;
 using TeamServer.Utils;
 
 namespace TeamServer.RemoteDataAdapters
 {
-	public class RemoteUserAdapter : UserAdapter, IUserAdapter, IInfoAdapter
+	public class RemoteUserAdapter : UserAdapter, IUserAdapter
 	{
 		private const string UsersOfLogin = "SELECT U.ItemID FROM tsUsers U, tsItems I WHERE I.ItemID = U.ItemID AND I.ClassID = 6" +
 			" AND (I.Name = ? OR U.PersonID IN (SELECT ItemID FROM tsMailAddresses WHERE EAddress = ?))";
@@ -254,12 +255,12 @@ namespace TeamServer.RemoteDataAdapters
 		}
 
 		/// <summary>
-		/// A user without password in the account's Users folder and the Everyone group, listed in
-		/// tsTempUsers (Disconnect deletes it); the purpose is not stored.
+		/// A user without password in the Users folder of the signed-in user's account and the Everyone
+		/// group, listed in tsTempUsers (Disconnect deletes it); the purpose is not stored.
 		/// </summary>
 		public new int CreateTemporaryUser(string tmpUserName, TemporaryUserPurposes userPurpose)
 		{
-			int usersFolderID = new AccountTriggers(Connection, "tsAccounts").GetUsersFolderID(FixedUser.System);
+			int usersFolderID = new AccountTriggers(Connection, "tsAccounts").GetUsersFolderID(GetAccountID(Connection.CurrentUserID));
 			int userID = Connection.GetNewID("tsItems");
 			DateTime now = DateTime.Now;
 			ServerSql.Execute(Connection, "INSERT INTO tsItems (ItemID, Revision, ClassID, OwnerID, ParentID, Name, DateModified, DateCreated," +
@@ -301,10 +302,67 @@ namespace TeamServer.RemoteDataAdapters
 				appGuidS, deviceGuid, productVersion, appVersion, comment, DateTime.Now);
 		}
 
-		/// <summary>The login of the signed-in user, as the web access asks for it.</summary>
-		public string GetWebLoginString()
+		/// <summary>
+		/// The signed-in user's data, his name being the login he signs in with (GetLoginForUser: his
+		/// e-mail address, or domain\e-mail or domain\name), the form the clients keep for the next sign-in.
+		/// </summary>
+		public override DataSet GetCurrentUserData()
 		{
-			return GetLoginForUser(Connection.CurrentUserID);
+			DataSet data = base.GetCurrentUserData();
+			foreach (DataRow user in data.Tables["tsItems"].Select("ItemID = " + Connection.CurrentUserID))
+				user["Name"] = GetLoginForUser(Connection.CurrentUserID);
+			data.AcceptChanges();
+			return data;
+		}
+
+		/// <summary>
+		/// Before a user is deleted, as 025's UserAdapter.BeforeDelete: his person goes, and his private folder
+		/// (FolderAdapter.GetPrivateFolderID), which 025 leaves the server to find (GetUserPrivateFolders is
+		/// "for serverside only"); a failure to delete either does not keep the user.
+		/// </summary>
+		protected override void BeforeDelete(int itemID)
+		{
+			int personID = Convert.ToInt32(ServerSql.Scalar(Connection, "SELECT PersonID FROM tsUsers WHERE ItemID = ?", itemID));
+			foreach (int id in new int[] { personID, new FolderAdapter(Connection).GetPrivateFolderID(itemID) })
+				if (id != 0)
+					try { Delete(id); }
+					catch (Exception e) { TSLogger.LogError("RemoteUserAdapter.BeforeDelete", e); }
+		}
+
+		/// <summary>A new user is refused unless the server's licences allow the account's users (UserLicenses).</summary>
+		protected override void AfterInsert(DataSet ds)
+		{
+			base.AfterInsert(ds);
+			if (ds.Tables.Contains(TABLEUSERS) && ds.Tables[TABLEUSERS].Rows.Count > 0)
+				UserLicenses.Check(Connection, GetAccountID(Connection.CurrentUserID));
+		}
+
+		/// <summary>So is a change of a user's row.</summary>
+		protected override void AfterUpdate(DataSet ds)
+		{
+			base.AfterUpdate(ds);
+			if (ds.Tables.Contains(TABLEUSERS) && ds.Tables[TABLEUSERS].Rows.Count > 0)
+				UserLicenses.Check(Connection, GetAccountID(Connection.CurrentUserID));
+		}
+
+		/// <summary>Disabling or enabling a user changes his row: the licence rule applies after it, in its transaction.</summary>
+		public new void DisableUser(int userID, bool val)
+		{
+			try
+			{
+				Connection.Open(this);
+				Connection.BeginTransaction(this, IsolationLevel.ReadUncommitted);
+				base.DisableUser(userID, val);
+				UserLicenses.Check(Connection, GetAccountID(Connection.CurrentUserID));
+				Connection.Commit(this);
+				Connection.Close(this);
+			}
+			catch
+			{
+				Connection.Rollback(this);
+				Connection.Close(this);
+				throw;
+			}
 		}
 	}
 }

@@ -5,9 +5,32 @@
 -- Server IDs count down from far above the clients' own pool (IDs below 1000, DBConnection.CLIENT_POOL_END).
 UPDATE tsNextIDs SET NextID = 1000000000;
 
--- The one domain is the root account 1; its administrator, user 100, has full control of the fixed items.
-UPDATE tsItems SET ClassID = 21, Name = 'TeamServer' WHERE ItemID = 1;
-INSERT INTO tsAccounts (ItemID, Revision, Disabled, SelfDisable, ExtLinkValidityLimit, Type) VALUES (1, 1, 0, 0, 0, 1);
+-- The root folder 1 is the server's root account, with its administrators group 101. The one domain is an
+-- account of its own under it, as a signed-up domain is (RemoteAccountAdapter.RegisterAccount): account 1000
+-- 'TeamServer' with the Users folder 2, its groups Administrators 1001, Users 1002 and Everyone 105, and the
+-- user 100 Administrator with his person 1003, member of them all; he has full control of the fixed items.
+-- The new items have server IDs (a client renumbers an item below 1000 as one of its own).
+UPDATE tsItems SET ClassID = 21 WHERE ItemID = 1;
+INSERT INTO tsItems (ItemID, Revision, ClassID, OwnerID, ParentID, Name, DateModified, DateCreated, Published,
+	Deleted, LockedBy, Indelible) VALUES
+	(1000, 1, 21, 100, 1, 'TeamServer', '2000-01-01 00:00:00', '2000-01-01 00:00:00', 1, 0, 0, 1),
+	(1001, 1, 5, 100, 1000, 'Administrators', '2000-01-01 00:00:00', '2000-01-01 00:00:00', 1, 0, 0, 1),
+	(1002, 1, 5, 100, 1000, 'Users', '2000-01-01 00:00:00', '2000-01-01 00:00:00', 1, 0, 0, 1),
+	(1003, 1, 10, 100, 2, 'Administrator', '2000-01-01 00:00:00', '2000-01-01 00:00:00', 1, 0, 0, 1);
+UPDATE tsItems SET ParentID = 1000 WHERE ItemID IN (2, 105);
+INSERT INTO tsFolders (ItemID, Revision, Builtin, DateCreated) VALUES (1000, 1, 1, '2000-01-01 00:00:00');
+INSERT INTO tsAccounts (ItemID, Revision, Disabled, SelfDisable, ExtLinkValidityLimit, Type, DefaultAdminID) VALUES
+	(1, 1, 0, 0, 0, 1, NULL), (1000, 1, 0, 0, 0, 1, 100);
+INSERT INTO tsUserGroups (ItemID, Revision, GroupType) VALUES (1001, 1, 101), (1002, 1, 104);
+INSERT INTO tsUserInGroups (UserID, GroupID) VALUES (100, 1001), (100, 1002);
+INSERT INTO tsPersons (ItemID, Revision, FirstName, DateCreated) VALUES (1003, 1, 'Administrator', '2000-01-01 00:00:00');
+UPDATE tsUsers SET PersonID = 1003 WHERE ItemID = 100;
+-- The tree below the root again: each item with its ancestors at their depths (root = 1).
+DELETE FROM tsTree WHERE ItemID IN (2, 100, 105);
+INSERT INTO tsTree (ItemID, AncestorID, AncestorLevel) VALUES (1000, 1, 1), (1000, 1000, 2),
+	(2, 1, 1), (2, 1000, 2), (2, 2, 3), (105, 1, 1), (105, 1000, 2), (105, 105, 3), (1001, 1, 1), (1001, 1000, 2), (1001, 1001, 3),
+	(1002, 1, 1), (1002, 1000, 2), (1002, 1002, 3), (100, 1, 1), (100, 1000, 2), (100, 2, 3), (100, 100, 4),
+	(1003, 1, 1), (1003, 1000, 2), (1003, 2, 3), (1003, 1003, 4);
 INSERT INTO tsACL (ItemID, UserID, AccessMask, EffectiveAccessMask, DenyAccessMask, AccountID)
 	SELECT ItemID, 100, 14719, 0, 0, 1 FROM tsItems;
 
@@ -21,11 +44,9 @@ CREATE TABLE tsLoginHistory (EntryID INTEGER PRIMARY KEY, HistoryType INT, Sessi
 	DevGuid NVARCHAR(40), ProductVersion NVARCHAR(50), AppVersion NVARCHAR(50), Comment NVARCHAR(255),
 	DateCreated DATETIME);
 
--- External (web) links to items and their visits (IExternalLinkAdapter).
+-- External (web) links to items (IExternalLinkAdapter).
 CREATE TABLE tsExternalLinks (EntryID INTEGER PRIMARY KEY, LinkName NVARCHAR(40), TargetID INT, OwnerID INT,
 	DateCreated DATETIME, ExpirationDate DATETIME);
-CREATE TABLE tsExternalLinkVisits (EntryID INTEGER PRIMARY KEY, LinkID INT, IPAddress NVARCHAR(50),
-	SessionID NVARCHAR(100), DateVisited DATETIME);
 
 -- The address dictionaries the clients read by ID and name (020 TSAddress, 022 directory import, 003, 004):
 -- 1 Countries and 2 States (RefID: the country's entry), tables as DictionaryBuilderAdapter.CreateNew makes them.

@@ -1,6 +1,7 @@
 // Stand-in for the TeamServer server (not part of this code): a .NET Remoting host on this machine.
 // On first start it makes its SQLite database from the shipped schema (bin/DB/TSSchema.sql, TSSeed.sql)
-// and its own tables (bin/DB/TSServer.sql): one domain, user Administrator in the Administrators group.
+// and its own tables (bin/DB/TSServer.sql): one domain (TeamServer, an account under the root) with its
+// user Administrator in the Administrators groups. It keeps the server's user licence rule (UserLicenses).
 // It opens the channels of the clients' Remote.config on 127.0.0.1 and serves each remote object there.
 //
 //   mono TeamServer.StandIn.exe -password <Administrator's password> [-data <folder>] [-config <Remote.config>]
@@ -51,14 +52,18 @@ namespace TeamServer.StandIn
 			if (!File.Exists(Path.Combine(data, "Settings.config")))
 				File.WriteAllText(Path.Combine(data, "Settings.config"), "<configuration><settings><DbProvider value=\"DBProvider\"/>" +
 					"<XmlSchemasPath value=\"" + Path.Combine(data, "DataSets") + "\"/><FilesPath value=\"" + Path.Combine(data, "Files") + "\"/></settings></configuration>");
+			// The clients' classes, but the server's users are handled by its own user adapter, not the clients' ClientUserAdapter.
 			if (!File.Exists(Path.Combine(data, "Classes.config")))
-				File.Copy(Path.Combine(bin, "Classes.config"), Path.Combine(data, "Classes.config"));
+				File.WriteAllText(Path.Combine(data, "Classes.config"), File.ReadAllText(Path.Combine(bin, "Classes.config")).Replace(
+					"TeamServer.DataAdapters.ClientUserAdapter, TeamServer.DataAdapters", typeof(RemoteUserAdapter).FullName + ", TeamServer.RemoteDataAdapters"));
 
 			ConnectionStringSettings settings = new ConnectionStringSettings(TSSettingsEx.DefaultConnectionName, "Data Source=" + database, "Mono.Data.Sqlite");
 			TSSettingsEx.DbConnectionSettings = settings;
 			TSSettingsEx.AdminConnectionSettings = settings;
 			if (!File.Exists(database))
 				CreateDatabase(settings, Path.Combine(bin, "DB"));
+
+			UserLicenses.Check = LicensingAdapter.CheckUsersLicenses;
 
 			// The set-up runs as the Administrator.
 			Thread.SetData(Thread.GetNamedDataSlot("CurrentUserID"), 100);
