@@ -615,7 +615,7 @@ namespace TeamServer.Classes
 			set_property(row, "ClassID", classID);
 			set_property(row, "ParentID", parentID);
 			set_property(row, "Name", name);
-			set_property(row, "Revision", 0);
+			set_property(row, "Revision", 1);
 			set_property(row, "DateModified", DateTime.Now);
 			DataTable.Rows.Add(row);
 			currentRowIndex = DataTable.Rows.IndexOf(row);
