@@ -3,6 +3,8 @@
 -- TSUser.mdb = TSSchema.sql + TSSeed.sql, TSMain.mdb = TSSchema.sql + TSAdmin.sql.
 -- Column types are the names Mono.Data.Sqlite maps to .NET types: INT -> Int32, BIT -> Boolean,
 -- NVARCHAR -> String, DATETIME -> DateTime, IMAGE -> Byte[].
+-- An item's rows in other tables follow its ItemID (REFERENCES tsItems ON UPDATE CASCADE), as the
+-- synchronisation's renumbering of uploaded items expects (025 SynchronizationAdapter.UpdateID).
 
 CREATE TABLE tsDBInfo (ParamName NVARCHAR(50) NOT NULL PRIMARY KEY, ParamValue NVARCHAR(255));
 INSERT INTO tsDBInfo (ParamName, ParamValue) VALUES ('DBVersion', '1');
@@ -13,7 +15,7 @@ CREATE TABLE tsItems (ItemID INT NOT NULL PRIMARY KEY, Revision INT DEFAULT 1, C
 	Deleted BIT DEFAULT 0, LockedBy INT DEFAULT 0, Indelible BIT DEFAULT 0, ItemSize INT DEFAULT 0,
 	TotalSize INT DEFAULT 0);
 CREATE INDEX IX_tsItems_ParentID ON tsItems (ParentID);
-CREATE TABLE tsTree (ItemID INT NOT NULL, AncestorID INT NOT NULL, AncestorLevel INT,
+CREATE TABLE tsTree (ItemID INT NOT NULL REFERENCES tsItems ON UPDATE CASCADE, AncestorID INT NOT NULL, AncestorLevel INT,
 	PRIMARY KEY (ItemID, AncestorID));
 CREATE INDEX IX_tsTree_AncestorID ON tsTree (AncestorID);
 CREATE TABLE tsACL (ItemID INT NOT NULL, UserID INT NOT NULL, AccessMask INT DEFAULT 0,
@@ -51,22 +53,22 @@ CREATE TABLE tsSynchHistory (SynchID INT NOT NULL PRIMARY KEY, StartTime DATETIM
 -- Content
 CREATE TABLE tsBodies (EntryID INT NOT NULL PRIMARY KEY, Body IMAGE, Filename IMAGE,
 	RefCount INT DEFAULT 0, ItemSize INT DEFAULT 0, FileExtension NVARCHAR(50), DateLoaded DATETIME);
-CREATE TABLE tsAttachments (EntryID INT NOT NULL PRIMARY KEY, ItemID INT, Revision INT, BodyID INT,
+CREATE TABLE tsAttachments (EntryID INT NOT NULL PRIMARY KEY, ItemID INT REFERENCES tsItems ON UPDATE CASCADE, Revision INT, BodyID INT,
 	CustomInfo IMAGE, DateModified DATETIME, Encoding NVARCHAR(50));
 CREATE INDEX IX_tsAttachments_ItemID ON tsAttachments (ItemID);
-CREATE TABLE tsCustomProperties (EntryID INT NOT NULL PRIMARY KEY, ItemID INT, Name NVARCHAR(255),
+CREATE TABLE tsCustomProperties (EntryID INT NOT NULL PRIMARY KEY, ItemID INT REFERENCES tsItems ON UPDATE CASCADE, Name NVARCHAR(255),
 	CPValue NVARCHAR, RevisionFrom INT, RevisionTill INT, DateCreated DATETIME);
 CREATE INDEX IX_tsCustomProperties_ItemID ON tsCustomProperties (ItemID);
 CREATE TABLE tsCustomPropertiesArchive (EntryID INT NOT NULL, ItemID INT, Name NVARCHAR(255),
 	CPValue NVARCHAR, RevisionFrom INT, RevisionTill INT, DateCreated DATETIME);
 
 -- Classes of items (one row per item; ItemID is the key of tsItems)
-CREATE TABLE tsFolders (ItemID INT NOT NULL PRIMARY KEY, Revision INT DEFAULT 1, Builtin BIT DEFAULT 0, ItemSize INT DEFAULT 0, EditorID INT,
+CREATE TABLE tsFolders (ItemID INT NOT NULL PRIMARY KEY REFERENCES tsItems ON UPDATE CASCADE, Revision INT DEFAULT 1, Builtin BIT DEFAULT 0, ItemSize INT DEFAULT 0, EditorID INT,
 	DateCreated DATETIME, SynchOn BIT DEFAULT 0, SynchDateCS DATETIME, SynchDateSC DATETIME,
 	SynchFolderSC DATETIME, AttachmentsShared BIT DEFAULT 0, OlEntryID NVARCHAR(255), OlStoreID NVARCHAR(255),
 	SharingOn BIT DEFAULT 0, BodyShared BIT DEFAULT 0, ResendCondition NVARCHAR, LastResend DATETIME,
 	NoStartSyncAfterResend BIT DEFAULT 0);
-CREATE TABLE tsFiles (ItemID INT NOT NULL PRIMARY KEY, Revision INT DEFAULT 1, BodyID INT,
+CREATE TABLE tsFiles (ItemID INT NOT NULL PRIMARY KEY REFERENCES tsItems ON UPDATE CASCADE, Revision INT DEFAULT 1, BodyID INT,
 	ItemSize INT DEFAULT 0);
 CREATE TABLE tsUsers (ItemID INT NOT NULL PRIMARY KEY, Revision INT DEFAULT 1, PWD IMAGE,
 	Description NVARCHAR(255), ItemSize INT DEFAULT 0, DateCreated DATETIME, AccountDisabled BIT DEFAULT 0,
@@ -97,12 +99,12 @@ CREATE TABLE tsClientAppFolders (ItemID INT NOT NULL PRIMARY KEY, AppFolderGUID 
 
 -- Outlook items (029 TeamServer.Client.OutlookItems; classes 22..27): tsOlItem holds what every Outlook item has
 -- and the Outlook IDs (OlEntryID, OlStoreID) of its copy in the local store; each kind adds its own table.
-CREATE TABLE tsOlItem (ItemID INT NOT NULL PRIMARY KEY, Revision INT DEFAULT 1, DateCreated DATETIME,
+CREATE TABLE tsOlItem (ItemID INT NOT NULL PRIMARY KEY REFERENCES tsItems ON UPDATE CASCADE, Revision INT DEFAULT 1, DateCreated DATETIME,
 	Body NVARCHAR, Categories NVARCHAR(255), OlItemSize INT, Importance INT, ItemType INT, Sensitivity INT,
 	Subject NVARCHAR(255), UnRead BIT, ItemBin IMAGE, CreationTime DATETIME, LastModificationTime DATETIME,
 	Links NVARCHAR, Shared BIT DEFAULT 1, SubjectPrefix NVARCHAR(255), OlEntryID NVARCHAR(255),
 	OlStoreID NVARCHAR(255));
-CREATE TABLE tsOlContactItem (ItemID INT NOT NULL PRIMARY KEY, Revision INT DEFAULT 1, Title NVARCHAR(255),
+CREATE TABLE tsOlContactItem (ItemID INT NOT NULL PRIMARY KEY REFERENCES tsItems ON UPDATE CASCADE, Revision INT DEFAULT 1, Title NVARCHAR(255),
 	Initials NVARCHAR(255), FirstName NVARCHAR(255), MiddleName NVARCHAR(255), LastName NVARCHAR(255),
 	Suffix NVARCHAR(255), JobTitle NVARCHAR(255), CompanyName NVARCHAR(255), Department NVARCHAR(255),
 	FileAs NVARCHAR(255), Email1Address NVARCHAR(255), Email2Address NVARCHAR(255), Email3Address NVARCHAR(255),
@@ -130,7 +132,7 @@ CREATE TABLE tsOlContactItem (ItemID INT NOT NULL PRIMARY KEY, Revision INT DEFA
 	ManagerName NVARCHAR(255), AssistantName NVARCHAR(255), NickName NVARCHAR(255), Spouse NVARCHAR(255),
 	Anniversary DATETIME, NetMeetingServer NVARCHAR(255), NetMeetingAlias NVARCHAR(255),
 	InternetFreeBusyAddress NVARCHAR(255), Birthday DATETIME);
-CREATE TABLE tsOlAppointmentItem (ItemID INT NOT NULL PRIMARY KEY, Revision INT DEFAULT 1, AllDayEvent BIT,
+CREATE TABLE tsOlAppointmentItem (ItemID INT NOT NULL PRIMARY KEY REFERENCES tsItems ON UPDATE CASCADE, Revision INT DEFAULT 1, AllDayEvent BIT,
 	StartTime DATETIME, EndTime DATETIME, Duration INT, IsRecurring BIT, Location NVARCHAR(255),
 	MeetingStatus INT, IsOnlineMeeting BIT, NetMeetingAutoStart BIT, NetMeetingDocPathName NVARCHAR(255),
 	NetMeetingOrganizerAlias NVARCHAR(255), NetMeetingServer NVARCHAR(255), NetMeetingType INT,
@@ -140,21 +142,21 @@ CREATE TABLE tsOlAppointmentItem (ItemID INT NOT NULL PRIMARY KEY, Revision INT 
 	RecurrencePatternStr NVARCHAR(255), RecurrencePattern IMAGE, RecurrenceStartTime DATETIME,
 	RecurrenceEndTime DATETIME, RecurrenceType INT, RequiredAttendeesDisplay NVARCHAR(255),
 	OptionalAttendeesDisplay NVARCHAR(255), ResourcesDisplay NVARCHAR(255), Organizer NVARCHAR(255));
-CREATE TABLE tsOlMeetingItem (ItemID INT NOT NULL PRIMARY KEY, Revision INT DEFAULT 1, AllDayEvent BIT,
+CREATE TABLE tsOlMeetingItem (ItemID INT NOT NULL PRIMARY KEY REFERENCES tsItems ON UPDATE CASCADE, Revision INT DEFAULT 1, AllDayEvent BIT,
 	StartTime DATETIME, EndTime DATETIME, Duration INT, IsRecurring BIT, Location NVARCHAR(255),
 	MeetingStatus INT, ReminderSet BIT, ReminderTime DATETIME, FlagDueBy DATETIME, FlagRequest NVARCHAR(255),
 	FlagStatus INT, FlagIcon INT, ReceivedTime DATETIME, SenderName NVARCHAR(255),
 	SenderEmailAddress NVARCHAR(255), SenderEmailType NVARCHAR(255), Sent BIT, SentOn DATETIME, Submitted BIT,
 	ToAddress NVARCHAR(255), Cc NVARCHAR(255), Bcc NVARCHAR(255), ToDisplay NVARCHAR(255),
 	CcDisplay NVARCHAR(255), BccDisplay NVARCHAR(255));
-CREATE TABLE tsOlTaskItem (ItemID INT NOT NULL PRIMARY KEY, Revision INT DEFAULT 1, PercentComplete INT,
+CREATE TABLE tsOlTaskItem (ItemID INT NOT NULL PRIMARY KEY REFERENCES tsItems ON UPDATE CASCADE, Revision INT DEFAULT 1, PercentComplete INT,
 	Complete BIT, StartDate DATETIME, DueDate DATETIME, ReminderSet BIT, ReminderTime DATETIME,
 	DateCompleted DATETIME, TotalWork INT, ActualWork INT, Companies NVARCHAR(255), Mileage NVARCHAR(255),
 	DelegationState INT, Ownership INT, ResponseState INT, TaskStatus INT,
 	StatusOnCompletionRecipients NVARCHAR(255), StatusUpdateRecipients NVARCHAR(255), Delegator NVARCHAR(255),
 	IsRecurring BIT, ToAddress NVARCHAR(255), Owner NVARCHAR(255), BillingInformation NVARCHAR(255),
 	RecurrencePattern NVARCHAR(255), ToDisplay NVARCHAR(255));
-CREATE TABLE tsOlMailItem (ItemID INT NOT NULL PRIMARY KEY, Revision INT DEFAULT 1, Bcc NVARCHAR(255),
+CREATE TABLE tsOlMailItem (ItemID INT NOT NULL PRIMARY KEY REFERENCES tsItems ON UPDATE CASCADE, Revision INT DEFAULT 1, Bcc NVARCHAR(255),
 	BodyFormat INT, Cc NVARCHAR(255), FlagDueBy DATETIME, FlagIcon INT, FlagRequest NVARCHAR(255), FlagStatus INT,
 	FlagCompleteTime DATETIME, ReceivedTime DATETIME, SenderEmailAddress NVARCHAR(255),
 	SenderEmailType NVARCHAR(255), SenderName NVARCHAR(255), SentOn DATETIME, ToAddress NVARCHAR(255), Sent BIT,

@@ -1513,6 +1513,9 @@ namespace TeamServer.Data
                     connection.ConnectionString = connectionString;
 
 				connection.Open();
+				// SQLite keeps the schema's relations (ON UPDATE CASCADE) only when asked, per connection.
+				if (providerName == "Mono.Data.Sqlite")
+					CreateDataCommand("PRAGMA foreign_keys = ON").ExecuteNonQuery();
                 if (connection is System.Data.OleDb.OleDbConnection)
                 {
                     (connection as System.Data.OleDb.OleDbConnection).ResetState();
