@@ -223,6 +223,10 @@ namespace SynchronizerApp
 			try
 			{
 				OdSession.RegistryForOutlookEvents(ref Program.resendRequired);
+				// The resend threads send the items of synchronized folders that Outlook changed
+				// while the Synchronizer did not run (none for the "disabled" start until enabled).
+				OlResend.SynchronizerEnabled = OshSynchronizer.Enabled;
+				OlResend.StartThreads();
 			}
 			catch (Exception ex)
 			{

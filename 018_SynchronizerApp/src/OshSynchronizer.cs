@@ -8,8 +8,9 @@ namespace SynchronizerApp
 	/// <summary>
 	/// Whether the Synchronizer synchronizes now. Started with "disabled" (at Windows start-up) it
 	/// waits until the add-in enables it; with DeactivateWithOutlook it pauses while no Outlook
-	/// explorer is open. It also joins the synchronization engine's events to the handlers that
-	/// carry the server's changes into Outlook.
+	/// explorer is open; the Outlook items' resend threads (OlResend) run while it is enabled. It
+	/// also joins the synchronization engine's events to the handlers that carry the server's
+	/// changes into Outlook.
 	/// </summary>
 	internal static class OshSynchronizer
 	{
@@ -26,8 +27,12 @@ namespace SynchronizerApp
 			set
 			{
 				StartDisabled = !value;
+				OlResend.SynchronizerEnabled = value;
 				if (value)
+				{
 					Resume(0);
+					OlResend.StartThreads();
+				}
 				else
 					SynchronizationManager.Stop();
 			}

@@ -1333,8 +1333,9 @@ inner join tsItems IPr
 		ArrayList resend = null;
 		try
 		{
+			// The reader takes the first row of the order (SQLite has no TOP).
 			string sql = @"
-                    SELECT TOP 1 ItemID, OlEntryID, OlStoreID, ResendCondition, LastResend, NoStartSyncAfterResend 
+                    SELECT ItemID, OlEntryID, OlStoreID, ResendCondition, LastResend, NoStartSyncAfterResend 
                     FROM tsFolders 
                     WHERE SynchOn = ?
                       AND (ResendCondition IS NOT NULL OR LastResend IS NOT NULL)
