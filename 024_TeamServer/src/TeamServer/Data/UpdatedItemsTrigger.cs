@@ -468,13 +468,15 @@ namespace TeamServer.Data {
 			chk = null;
 		
 			// A deletion spreads to tsUpdatedItems rows whose item is an ancestor of itemID in
-			// tsTree and whose status is not 2. The same status value 2 is written to them.
+			// tsTree and whose status is not 2. The same status value 2 is written to them. The
+			// item's own tree row (every item is its own ancestor) is left out: its mark stays
+			// Deleted, which the synchronisation looks for.
 			if (status == (int)UpdatedItemStatus.Deleted)
 			{
 				// Delete all children...
 				DBCommand childrenCmd = Connection.CreateDBCommand(Connection.GetNormalizedCommandText(
 					"SELECT U.ItemID FROM tsTree T, tsUpdatedItems U " +
-					" WHERE T.ItemID = ? AND T.AncestorID = U.ItemID AND U.Status <> 2","@ItemID"));
+					" WHERE T.ItemID = ? AND T.AncestorID = U.ItemID AND T.AncestorID <> T.ItemID AND U.Status <> 2","@ItemID"));
 				childrenCmd.AddParameter("@ItemID", itemID);
 				DataTable children = new DataTable("ItemIDs");
 				int rows = DataAdapterHelper.FillDataTable(children, childrenCmd, Connection);
