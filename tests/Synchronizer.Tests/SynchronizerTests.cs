@@ -60,7 +60,7 @@ namespace Synchronizer.Tests
         }
     }
 
-    public class SynchronizerTests : IClassFixture<Fixture>
+    public partial class SynchronizerTests : IClassFixture<Fixture>
     {
         static TSSession session;
         static int team, notices;
@@ -171,6 +171,7 @@ namespace Synchronizer.Tests
             ServerCreate(25, team, "Ann Lee", ds =>
             {
                 DataRow contact = Row(ds, "tsOlContactItem");
+                contact["A7_ItemBin"] = ContactBin("Ann", "Lee", "ann@example.org");
                 contact["FirstName"] = "Ann"; contact["LastName"] = "Lee"; contact["Email1Address"] = "ann@example.org";
             });
             Synchronize(() => ((Button)form.Controls.Find("btnSynch", true)[0]).PerformClick());
