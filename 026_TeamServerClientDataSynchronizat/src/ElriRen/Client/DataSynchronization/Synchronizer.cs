@@ -3565,10 +3565,10 @@ namespace TeamServer.Client.DataSynchronization
 						{ // possible problem with OnFolderChanged (no LastNew/Changed)
 							row[ TSCommon.cstrColumnCSNeeded ] = row[ TSCommon.cstrColumnSCNeeded ] = true;
 						}
-						// Public folders, and Shared folders that are not synchronizable, never
-						// transfer, even when the checks above asked for it.
-						if ( ( type == SynchronizationType.Public ) || 
-							( ( type == SynchronizationType.Shared ) && ( !Convert.ToBoolean( row[ TSCommon.cstrColumnSynchOn ] ) ) ) )
+						// Public and Shared folders that are not synchronizable never transfer, even
+						// when the checks above asked for it.
+						if ( ( ( type == SynchronizationType.Public ) || 
+							( type == SynchronizationType.Shared ) ) && ( !Convert.ToBoolean( row[ TSCommon.cstrColumnSynchOn ] ) ) )
 						{ // disable synch for non-synchronizing type or non-syncable folder
 							row[ TSCommon.cstrColumnCSNeeded ] = row[ TSCommon.cstrColumnSCNeeded ] = false;
 						}
