@@ -1003,7 +1003,10 @@ namespace TeamServer.Configuration
 		/// Item is in conflict
 		/// </summary>
 		Conflict = 64,
-		Modified = Updated,
+		// The data layer (024 UpdatedItemsTrigger) marks a changed item Modified; the synchronisation's
+		// queries (025 SynchronizationAdapter: GetFolderChanges, the updated items) find changed items
+		// by status 2, the status 024 also spreads to a changed item's ancestors.
+		Modified = New,
 		No = None
 	}
 
