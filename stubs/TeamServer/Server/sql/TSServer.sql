@@ -2,6 +2,10 @@
 -- shipped schema and seed (024_TeamServer/sql/TSSchema.sql and TSSeed.sql, which the server runs first).
 -- SQLite dialect.
 
+-- The Outlook links of folders and Outlook items (OlEntryID, OlStoreID) are each client's own, in its
+-- local database: they are no fields of the server's classes, so a download leaves a client's links.
+DELETE FROM tsClassFields WHERE FieldName IN ('OlEntryID', 'OlStoreID');
+
 -- Server IDs count down from far above the clients' own pool (IDs below 1000, DBConnection.CLIENT_POOL_END).
 UPDATE tsNextIDs SET NextID = 1000000000;
 
