@@ -89,7 +89,8 @@ namespace Synchronizer.Tests
         }
 
         /// <summary>After its upload the contact has its server ID in every local table: Outlook's copy
-        /// is found under it, and an edit in Outlook changes that item instead of making another.</summary>
+        /// is found under it, and an edit in Outlook changes that item, here and on the server, instead of
+        /// making another.</summary>
         [Fact]
         public void UploadedContactKeepsItsServerIdForOutlooksEdits()
         {
@@ -100,10 +101,15 @@ namespace Synchronizer.Tests
             int serverID = Convert.ToInt32(Server("SELECT ItemID FROM tsOlContactItem WHERE LastName = ?", "Hart"));
             Assert.Equal(serverID, OlItem.GetItem(contact.EntryID, TeamFolder().StoreID).ItemID);
 
+            // The Synchronizer takes an Outlook change by its modification time, in whole seconds.
+            System.Threading.Thread.Sleep(1100);
             contact.Email1Address = "hart@example.org";
             contact.Save();
             Pump(() => "hart@example.org".Equals(Local("SELECT Email1Address FROM tsOlContactItem WHERE ItemID = ?", serverID)));
             Assert.Equal(1L, Convert.ToInt64(Local("SELECT COUNT(*) FROM tsOlContactItem WHERE LastName = ?", "Hart")));
+            Synchronize(() => new RemoteOutShare().SynchronizeAll());
+            Assert.Equal("hart@example.org", Server("SELECT Email1Address FROM tsOlContactItem WHERE ItemID = ?", serverID));
+            Assert.Equal(1L, Convert.ToInt64(Server("SELECT COUNT(*) FROM tsOlContactItem WHERE LastName = ?", "Hart")));
         }
 
         static object Local(string sql, params object[] values)
@@ -137,6 +143,28 @@ namespace Synchronizer.Tests
             ServerContact(folder.ItemID, "Dee", "Park");
             Synchronize(() => new RemoteOutShare().SynchronizeAll());
             Assert.NotNull(OutlookContact("Park", "Projects"));
+        }
+
+        /// <summary>Another user's change of a contact in a synchronized public folder reaches Outlook.</summary>
+        [Fact]
+        public void ContactChangedOnTheServerIsChangedInOutlook()
+        {
+            Start();
+            int id = ServerContact(team, "Fay", "Holt");
+            Synchronize(() => new RemoteOutShare().SynchronizeAll());
+            Assert.NotNull(OutlookContact("Holt"));
+
+            // Changes within a second of the last synchronization count as seen by it.
+            System.Threading.Thread.Sleep(1100);
+            TeamServer.Classes.TSItem item = (TeamServer.Classes.TSItem)ClassFactory.CreateClass(25);
+            item.DataAdapter = (IItemAdapter)ClassFactory.GetRemoteDataAdapter(25);
+            item.Read(id);
+            Assert.True(item.Lock(true));
+            item.DataSet.Tables["tsOlContactItem"].Rows[0]["A7_ItemBin"] = ContactBin("Fay", "Holt", "fay@example.org");
+            item.Save();
+            item.Lock(false);
+            Synchronize(() => new RemoteOutShare().SynchronizeAll());
+            Assert.Equal("fay@example.org", OutlookContact("Holt").Email1Address);
         }
 
         /// <summary>A contact another user deletes on the server goes from Outlook too.</summary>
