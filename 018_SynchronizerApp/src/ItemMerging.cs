@@ -725,7 +725,7 @@ namespace SynchronizerApp
                         this.dgvConflictValues[1, e.RowIndex].Value = false;
                     }
 
-                    this.dgvConflictValues[3, e.RowIndex].Value = (!(bool)this.dgvConflictValues[1, e.RowIndex].Value);
+                    SetPartner(3, e.RowIndex, !(bool)this.dgvConflictValues[1, e.RowIndex].Value);
                     break;
                 case 3://server column - useServer
                     if (this.dgvConflictValues[3, e.RowIndex].Value == null)
@@ -733,9 +733,19 @@ namespace SynchronizerApp
                         this.dgvConflictValues[3, e.RowIndex].Value = false;
                     }
 
-                    this.dgvConflictValues[1, e.RowIndex].Value = (!(bool)this.dgvConflictValues[3, e.RowIndex].Value);
+                    SetPartner(1, e.RowIndex, !(bool)this.dgvConflictValues[3, e.RowIndex].Value);
                     break;
             }
+        }
+
+        /// <summary>
+        /// Sets the partner box only when its value differs: Mono raises CellValueChanged for an
+        /// unchanged value too, and the two boxes would then set each other without end.
+        /// </summary>
+        private void SetPartner(int column, int row, bool value)
+        {
+            if (!value.Equals(this.dgvConflictValues[column, row].Value))
+                this.dgvConflictValues[column, row].Value = value;
         }
 
        
