@@ -33,10 +33,20 @@ INSERT INTO tsClasses (ClassID, ClassGUID, BaseClassID, OwnerID, ClassName, Tabl
 	(26, '6b1a6b6b-500a-4e67-9742-931aee6cabe7', 22, 2, 'OlMeetingItem', 'tsOlMeetingItem', 'A11', 1, 0, 'Outlook meeting', 0, 1, 0),
 	(27, '8edc4bd8-5e40-461c-97db-cf0d4b7b01a7', 22, 2, 'OlTaskItem', 'tsOlTaskItem', 'A12', 1, 0, 'Outlook task', 0, 1, 0);
 
--- The fields of each built-in class are the columns of its table, with the column's default.
+-- Duplicate rules of the Outlook item classes (026 Updater.GetDuplicate: "query;fields", the query
+-- takes the folder and then one value per field): a contact of the same name, another item of the
+-- same subject, in the same folder.
+UPDATE tsClasses SET CheckIfDuplicated = 'SELECT I.ItemID FROM tsItems I, tsOlItem WHERE I.ParentID = ? AND tsOlItem.ItemID = I.ItemID AND tsOlItem.Subject = ?;A7_Subject'
+	WHERE ClassID IN (23, 24, 26, 27);
+UPDATE tsClasses SET CheckIfDuplicated = 'SELECT I.ItemID FROM tsItems I, tsOlContactItem WHERE I.ParentID = ? AND tsOlContactItem.ItemID = I.ItemID AND tsOlContactItem.FirstName = ? AND tsOlContactItem.LastName = ?;FirstName,LastName'
+	WHERE ClassID = 25;
+
+-- The fields of each built-in class are the columns of its table, with the column's default. An
+-- Outlook item's own fields (classes 22..27, all but the keys) are no built-in fields: the item's
+-- field list (030 TSDataParser, which ItemMerging merges through) holds them.
 INSERT INTO tsClassFields (FieldID, ClassID, Builtin, FieldName, FriendlyName, DataTypeID, Length, AllowNull,
 	DefaultValue, Description)
-	SELECT 10000 + C.ClassID * 100 + P.cid, C.ClassID, 1, P.name, P.name,
+	SELECT 10000 + C.ClassID * 100 + P.cid, C.ClassID, CASE WHEN C.ClassID < 22 OR P.name IN ('ItemID', 'Revision') THEN 1 ELSE 0 END, P.name, P.name,
 		CASE WHEN P.type LIKE 'INT%' THEN 1 WHEN P.type LIKE 'NVARCHAR%' THEN 2 WHEN P.type = 'DATETIME' THEN 3
 			WHEN P.type = 'IMAGE' THEN 4 WHEN P.type = 'BIT' THEN 5 END,
 		CASE WHEN instr(P.type, '(') > 0 THEN substr(P.type, instr(P.type, '(') + 1, instr(P.type, ')') - instr(P.type, '(') - 1) END,
