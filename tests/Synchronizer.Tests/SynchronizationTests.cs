@@ -1,6 +1,8 @@
 using System;
 using System.Data;
+using System.Windows.Forms;
 using SynchronizerApp;
+using TalleLix.Common;
 using TeamServer.Classes.Factory;
 using TeamServer.Client.OutlookItems;
 using TeamServer.Client.OutlookItems.OlData;
@@ -30,29 +32,33 @@ namespace Synchronizer.Tests
             }
         }
 
-        /// <summary>The item stream another user's Outlook gives a contact (as his Synchronizer reads it).</summary>
-        static byte[] ContactBin(string firstName, string lastName, string email = null)
+        /// <summary>A contact made in another user's Outlook, read as his Synchronizer reads it
+        /// (OlContactItem from the Outlook item), for the given folder.</summary>
+        static OlContactItem OtherUsersContact(int folderID, string firstName, string lastName, string email)
         {
             Outlook.MAPIFolder contacts = OdSession.OlNS.GetDefaultFolder(Outlook.OlDefaultFolders.olFolderContacts);
             Outlook.ContactItem contact = (Outlook.ContactItem)contacts.Items.Add(Outlook.OlItemType.olContactItem);
             contact.FirstName = firstName; contact.LastName = lastName; contact.Email1Address = email;
             contact.Save();
             OdSession.Instance.ImportItem(contact.EntryID, contacts.StoreID);
-            byte[] bin = OdSession.Instance.GetOdItemFromID(contact.EntryID, contacts.StoreID).Bin;
+            OlContactItem item = new OlContactItem(OdSession.Instance.GetOdItemFromID(contact.EntryID, contacts.StoreID), contact, firstName + " " + lastName, folderID);
             contact.Delete();
-            return bin;
+            return item;
         }
 
-        /// <summary>A contact as another user's Synchronizer uploads it into the folder.</summary>
-        static int ServerContact(int folderID, string firstName, string lastName)
+        /// <summary>The contact as another user's Synchronizer uploads it into the folder.</summary>
+        static int ServerContact(int folderID, string firstName, string lastName, string email = null)
         {
-            return ServerCreate(25, folderID, firstName + " " + lastName, ds =>
-            {
-                DataRow contact = Row(ds, "tsOlContactItem");
-                contact["A7_ItemBin"] = ContactBin(firstName, lastName);
-                contact["A7_ItemType"] = (int)OutShare.OlItems.Common.OutlookItemType.olContact;
-                contact["FirstName"] = firstName; contact["LastName"] = lastName;
-            });
+            DataSet ds = OtherUsersContact(folderID, firstName, lastName, email).DataSet;
+            return Convert.ToInt32(((IItemAdapter)ClassFactory.GetRemoteDataAdapter(25)).CreateItem(ds).Tables["tsItems"].Rows[0]["ItemID"]);
+        }
+
+        /// <summary>Another user's Outlook change of the server's contact, as his Synchronizer sends it.</summary>
+        static void ServerChange(int id, int folderID, string firstName, string lastName, string email)
+        {
+            DataSet ds = OtherUsersContact(folderID, firstName, lastName, email).DataSet;
+            ds.Tables["tsItems"].Rows[0]["ItemID"] = id;
+            ((IItemAdapter)ClassFactory.GetRemoteDataAdapter(25)).Update(ds);
         }
 
         static Outlook.ContactItem NewOutlookContact(string lastName)
@@ -156,13 +162,7 @@ namespace Synchronizer.Tests
 
             // Changes within a second of the last synchronization count as seen by it.
             System.Threading.Thread.Sleep(1100);
-            TeamServer.Classes.TSItem item = (TeamServer.Classes.TSItem)ClassFactory.CreateClass(25);
-            item.DataAdapter = (IItemAdapter)ClassFactory.GetRemoteDataAdapter(25);
-            item.Read(id);
-            Assert.True(item.Lock(true));
-            item.DataSet.Tables["tsOlContactItem"].Rows[0]["A7_ItemBin"] = ContactBin("Fay", "Holt", "fay@example.org");
-            item.Save();
-            item.Lock(false);
+            ServerChange(id, team, "Fay", "Holt", "fay@example.org");
             Synchronize(() => new RemoteOutShare().SynchronizeAll());
             Assert.Equal("fay@example.org", OutlookContact("Holt").Email1Address);
         }
@@ -179,6 +179,37 @@ namespace Synchronizer.Tests
             ((ISynchronizationAdapter)ClassFactory.GetRemoteDataAdapter(TeamServer.Client.DataSynchronization.Synchronizer.SynchronizationClassGuid)).Delete(new[] { id });
             Synchronize(() => new RemoteOutShare().SynchronizeAll());
             Assert.Null(OutlookContact("Stone"));
+        }
+
+        /// <summary>A contact changed both in Outlook and on the server (automatic resolution off) is
+        /// listed as a conflict in the main window and resolved through its dialog.</summary>
+        [Fact]
+        public void ContactChangedOnBothSidesIsListedAndResolvedAsAConflict()
+        {
+            Start();
+            OutShareSettings.ConflictsAutoResolve = false;
+            int id = ServerContact(team, "Gus", "Reed");
+            Synchronize(() => new RemoteOutShare().SynchronizeAll());
+            Outlook.ContactItem contact = OutlookContact("Reed");
+
+            // Changes within a second of the last synchronization count as seen by it.
+            System.Threading.Thread.Sleep(1100);
+            contact.Email1Address = "gus@home.example.org";
+            contact.Save();
+            Pump(() => "gus@home.example.org".Equals(Local("SELECT Email1Address FROM tsOlContactItem WHERE ItemID = ?", id)));
+            ServerChange(id, team, "Gus", "Reed", "gus@work.example.org");
+            Synchronize(() => new RemoteOutShare().SynchronizeAll());
+
+            ListView conflicts = Find<ListView>(form, "lvConflicts");
+            Pump(() => conflicts.Items.Count > 0);
+            Assert.Equal("Conflicts", conflicts.Items[0].Text);
+            Assert.Contains("Reed", conflicts.Items[0].SubItems[1].Text);
+
+            // The dialog offers the newer (the server's) values; Merge keeps them.
+            using (Answer<ItemMerging>("btnMerge"))
+                Find<Button>(form, "btnResolve").PerformClick();
+            Assert.Empty(conflicts.Items);
+            Assert.Equal("gus@work.example.org", OutlookContact("Reed").Email1Address);
         }
     }
 }

@@ -168,12 +168,7 @@ namespace Synchronizer.Tests
         public void ContactMadeOnTheServerAppearsInOutlookAfterTheTraysSynchronization()
         {
             Start();
-            ServerCreate(25, team, "Ann Lee", ds =>
-            {
-                DataRow contact = Row(ds, "tsOlContactItem");
-                contact["A7_ItemBin"] = ContactBin("Ann", "Lee", "ann@example.org");
-                contact["FirstName"] = "Ann"; contact["LastName"] = "Lee"; contact["Email1Address"] = "ann@example.org";
-            });
+            ServerContact(team, "Ann", "Lee", "ann@example.org");
             Synchronize(() => ((Button)form.Controls.Find("btnSynch", true)[0]).PerformClick());
             Outlook.ContactItem inOutlook = OutlookContact("Lee");
             Assert.NotNull(inOutlook);
