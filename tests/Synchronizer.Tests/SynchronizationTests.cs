@@ -1,0 +1,215 @@
+using System;
+using System.Data;
+using System.Windows.Forms;
+using SynchronizerApp;
+using TalleLix.Common;
+using TeamServer.Classes.Factory;
+using TeamServer.Client.OutlookItems;
+using TeamServer.Client.OutlookItems.OlData;
+using TeamServer.Configuration;
+using TeamServer.Data;
+using TeamServer.Interfaces;
+using Xunit;
+using static Shared.Tests.Forms;
+using Outlook = OutlookProvider;
+
+namespace Synchronizer.Tests
+{
+    /// <summary>
+    /// Synchronization both ways on the fixture of SynchronizerTests: Outlook items the Synchronizer
+    /// did not see, items renumbered by their upload, server-side items, folders and changes.
+    /// </summary>
+    public partial class SynchronizerTests
+    {
+        static object Server(string sql, params object[] values)
+        {
+            using (DBConnection conn = DBConnection.CreateConnection(new System.Configuration.ConnectionStringSettings("server", "Data Source=" + Fixture.Root + "/data/TeamServer.db", "Mono.Data.Sqlite")))
+            {
+                DBCommand command = conn.CreateDBCommand(sql);
+                for (int i = 0; i < values.Length; i++)
+                    command.AddParameter("@p" + i, values[i]);
+                return command.ExecuteScalar();
+            }
+        }
+
+        /// <summary>A contact made in another user's Outlook, read as his Synchronizer reads it
+        /// (OlContactItem from the Outlook item), for the given folder.</summary>
+        static OlContactItem OtherUsersContact(int folderID, string firstName, string lastName, string email)
+        {
+            Outlook.MAPIFolder contacts = OdSession.OlNS.GetDefaultFolder(Outlook.OlDefaultFolders.olFolderContacts);
+            Outlook.ContactItem contact = (Outlook.ContactItem)contacts.Items.Add(Outlook.OlItemType.olContactItem);
+            contact.FirstName = firstName; contact.LastName = lastName; contact.Email1Address = email;
+            contact.Save();
+            OdSession.Instance.ImportItem(contact.EntryID, contacts.StoreID);
+            OlContactItem item = new OlContactItem(OdSession.Instance.GetOdItemFromID(contact.EntryID, contacts.StoreID), contact, firstName + " " + lastName, folderID);
+            contact.Delete();
+            return item;
+        }
+
+        /// <summary>The contact as another user's Synchronizer uploads it into the folder.</summary>
+        static int ServerContact(int folderID, string firstName, string lastName, string email = null)
+        {
+            DataSet ds = OtherUsersContact(folderID, firstName, lastName, email).DataSet;
+            return Convert.ToInt32(((IItemAdapter)ClassFactory.GetRemoteDataAdapter(25)).CreateItem(ds).Tables["tsItems"].Rows[0]["ItemID"]);
+        }
+
+        /// <summary>Another user's Outlook change of the server's contact, as his Synchronizer sends it.</summary>
+        static void ServerChange(int id, int folderID, string firstName, string lastName, string email)
+        {
+            DataSet ds = OtherUsersContact(folderID, firstName, lastName, email).DataSet;
+            ds.Tables["tsItems"].Rows[0]["ItemID"] = id;
+            ((IItemAdapter)ClassFactory.GetRemoteDataAdapter(25)).Update(ds);
+        }
+
+        static Outlook.ContactItem NewOutlookContact(string lastName)
+        {
+            Outlook.ContactItem contact = (Outlook.ContactItem)TeamFolder().Items.Add(Outlook.OlItemType.olContactItem);
+            contact.LastName = lastName;
+            contact.Save();
+            return contact;
+        }
+
+        /// <summary>A contact saved while the Synchronizer did not see it is found by the folder's
+        /// resend, on the resend threads the started Synchronizer enables.</summary>
+        [Fact]
+        public void ContactOutlookSavedUnseenIsSentByTheFoldersResend()
+        {
+            Start();
+            OlDataEvents.ItemAdded -= new OlDataEvents.ItemHandler(OlEventsHandler.OnItemAdded);
+            Outlook.ContactItem contact;
+            try
+            {
+                contact = NewOutlookContact("Cole");
+            }
+            finally
+            {
+                OlDataEvents.ItemAdded += new OlDataEvents.ItemHandler(OlEventsHandler.OnItemAdded);
+            }
+            Assert.Null(OlItem.GetItem(contact.EntryID, TeamFolder().StoreID));
+            // The resend the program asks for a synchronized folder (OdSession.AddFoldersToEvents).
+            using (DBConnection conn = DBConnection.CreateConnection())
+                OlResend.Resend(team, OlFolder.GetFolder(team, conn).ConstructResendFilter());
+            Pump(() => OlItem.GetItem(contact.EntryID, TeamFolder().StoreID) != null);
+            Synchronize(() => new RemoteOutShare().SynchronizeAll());
+            Assert.Equal(1L, Convert.ToInt64(Server("SELECT COUNT(*) FROM tsOlContactItem WHERE LastName = ?", "Cole")));
+        }
+
+        /// <summary>After its upload the contact has its server ID in every local table: Outlook's copy
+        /// is found under it, and an edit in Outlook changes that item, here and on the server, instead of
+        /// making another.</summary>
+        [Fact]
+        public void UploadedContactKeepsItsServerIdForOutlooksEdits()
+        {
+            Start();
+            Outlook.ContactItem contact = NewOutlookContact("Hart");
+            Pump(() => OlItem.GetItem(contact.EntryID, TeamFolder().StoreID) != null);
+            Synchronize(() => new RemoteOutShare().SynchronizeAll());
+            int serverID = Convert.ToInt32(Server("SELECT ItemID FROM tsOlContactItem WHERE LastName = ?", "Hart"));
+            Assert.Equal(serverID, OlItem.GetItem(contact.EntryID, TeamFolder().StoreID).ItemID);
+
+            // The Synchronizer takes an Outlook change by its modification time, in whole seconds.
+            System.Threading.Thread.Sleep(1100);
+            contact.Email1Address = "hart@example.org";
+            contact.Save();
+            Pump(() => "hart@example.org".Equals(Local("SELECT Email1Address FROM tsOlContactItem WHERE ItemID = ?", serverID)));
+            Assert.Equal(1L, Convert.ToInt64(Local("SELECT COUNT(*) FROM tsOlContactItem WHERE LastName = ?", "Hart")));
+            Synchronize(() => new RemoteOutShare().SynchronizeAll());
+            Assert.Equal("hart@example.org", Server("SELECT Email1Address FROM tsOlContactItem WHERE ItemID = ?", serverID));
+            Assert.Equal(1L, Convert.ToInt64(Server("SELECT COUNT(*) FROM tsOlContactItem WHERE LastName = ?", "Hart")));
+        }
+
+        static object Local(string sql, params object[] values)
+        {
+            using (DBConnection conn = DBConnection.CreateConnection())
+            {
+                DBCommand command = conn.CreateDBCommand(sql);
+                for (int i = 0; i < values.Length; i++)
+                    command.AddParameter("@p" + i, values[i]);
+                return command.ExecuteScalar();
+            }
+        }
+
+        /// <summary>A public folder made as the console makes it (saved again with its folder type)
+        /// and a contact another user puts there reach Outlook.</summary>
+        [Fact]
+        public void PublicFolderMadeAsTheConsoleDoesReachesOutlookWithItsContact()
+        {
+            Start();
+            TeamServer.Classes.TSFolder folder = (TeamServer.Classes.TSFolder)ClassFactory.CreateClass(Class.Folder);
+            folder.DataAdapter = (IItemAdapter)ClassFactory.GetRemoteDataAdapter((int)Class.Folder);
+            folder.Create(501, "Projects");
+            folder.Save();
+            Assert.True(folder.Lock(true));
+            folder.CustomProperties["FolderType"] = "2";
+            folder.Save();
+            folder.Lock(false);
+            Synchronize(() => new RemoteOutShare().SynchronizeAll());
+            Assert.NotNull(TeamFolder("Projects"));
+
+            ServerContact(folder.ItemID, "Dee", "Park");
+            Synchronize(() => new RemoteOutShare().SynchronizeAll());
+            Assert.NotNull(OutlookContact("Park", "Projects"));
+        }
+
+        /// <summary>Another user's change of a contact in a synchronized public folder reaches Outlook.</summary>
+        [Fact]
+        public void ContactChangedOnTheServerIsChangedInOutlook()
+        {
+            Start();
+            int id = ServerContact(team, "Fay", "Holt");
+            Synchronize(() => new RemoteOutShare().SynchronizeAll());
+            Assert.NotNull(OutlookContact("Holt"));
+
+            // Changes within a second of the last synchronization count as seen by it.
+            System.Threading.Thread.Sleep(1100);
+            ServerChange(id, team, "Fay", "Holt", "fay@example.org");
+            Synchronize(() => new RemoteOutShare().SynchronizeAll());
+            Assert.Equal("fay@example.org", OutlookContact("Holt").Email1Address);
+        }
+
+        /// <summary>A contact another user deletes on the server goes from Outlook too.</summary>
+        [Fact]
+        public void ContactDeletedOnTheServerIsDeletedInOutlook()
+        {
+            Start();
+            int id = ServerContact(team, "Eve", "Stone");
+            Synchronize(() => new RemoteOutShare().SynchronizeAll());
+            Assert.NotNull(OutlookContact("Stone"));
+
+            ((ISynchronizationAdapter)ClassFactory.GetRemoteDataAdapter(TeamServer.Client.DataSynchronization.Synchronizer.SynchronizationClassGuid)).Delete(new[] { id });
+            Synchronize(() => new RemoteOutShare().SynchronizeAll());
+            Assert.Null(OutlookContact("Stone"));
+        }
+
+        /// <summary>A contact changed both in Outlook and on the server (automatic resolution off) is
+        /// listed as a conflict in the main window and resolved through its dialog.</summary>
+        [Fact]
+        public void ContactChangedOnBothSidesIsListedAndResolvedAsAConflict()
+        {
+            Start();
+            OutShareSettings.ConflictsAutoResolve = false;
+            int id = ServerContact(team, "Gus", "Reed");
+            Synchronize(() => new RemoteOutShare().SynchronizeAll());
+            Outlook.ContactItem contact = OutlookContact("Reed");
+
+            // Changes within a second of the last synchronization count as seen by it.
+            System.Threading.Thread.Sleep(1100);
+            contact.Email1Address = "gus@home.example.org";
+            contact.Save();
+            Pump(() => "gus@home.example.org".Equals(Local("SELECT Email1Address FROM tsOlContactItem WHERE ItemID = ?", id)));
+            ServerChange(id, team, "Gus", "Reed", "gus@work.example.org");
+            Synchronize(() => new RemoteOutShare().SynchronizeAll());
+
+            ListView conflicts = Find<ListView>(form, "lvConflicts");
+            Pump(() => conflicts.Items.Count > 0);
+            Assert.Equal("Conflicts", conflicts.Items[0].Text);
+            Assert.Contains("Reed", conflicts.Items[0].SubItems[1].Text);
+
+            // The dialog offers the newer (the server's) values; Merge keeps them.
+            using (Answer<ItemMerging>("btnMerge"))
+                Find<Button>(form, "btnResolve").PerformClick();
+            Assert.Empty(conflicts.Items);
+            Assert.Equal("gus@work.example.org", OutlookContact("Reed").Email1Address);
+        }
+    }
+}
