@@ -270,7 +270,7 @@ namespace TalleLix.User
 
 					// Free/busy mode is on only when one entry's mask is exactly the free/busy
 					// bit.
-					if (e.Mask == (int)TSPermissions.OL_FreeBusyDetails)
+					if (e.Mask == (int)TSPermissions.ViewFreeBusy)
 						freeBusy = true;
 
 					c_gridPermissions.Rows[index].Cells[0].Value = e.Name;
@@ -331,8 +331,8 @@ namespace TalleLix.User
 
 				// When free/busy details is the only allowed right, the room-read bit is reported
 				// along with it.
-				if (allow == (int)TSPermissions.OL_FreeBusyDetails)
-					allow |= (int)TSPermissions.OL_DetailsRoomRead;
+				if (allow == (int)TSPermissions.ViewFreeBusy)
+					allow |= (int)TSPermissions.View;
 				return allow;
 			}
 
@@ -501,39 +501,39 @@ namespace TalleLix.User
 
 				if (freeBusy)
 				{
-					if (entries[permIndex].Mask == (int)TSPermissions.OL_ReadItems) 		
+					if (entries[permIndex].Mask == (int)TSPermissions.Read) 		
 					{
 						// Incase the read permissions was just deselected.
-						if ((allowPerm & (int)TSPermissions.OL_ReadItems) == 0)
+						if ((allowPerm & (int)TSPermissions.Read) == 0)
 							allowPerm = 0;
 					}
 
-					if (entries[permIndex].Mask != (int)TSPermissions.OL_ReadItems &&
-						entries[permIndex].Mask != (int)TSPermissions.OL_FreeBusyDetails) 
+					if (entries[permIndex].Mask != (int)TSPermissions.Read &&
+						entries[permIndex].Mask != (int)TSPermissions.ViewFreeBusy) 
 					{
 						// Incase another permission was just selected.
-						allowPerm |= (int)TSPermissions.OL_ReadItems;
+						allowPerm |= (int)TSPermissions.Read;
 					}
 
 					// Check if the are no permissions and re-enable free busy read permissions.
 					if (allowPerm == 0)
-						allowPerm = (int)TSPermissions.OL_FreeBusyDetails;
+						allowPerm = (int)TSPermissions.ViewFreeBusy;
 
 					// Free/busy and fuller rights exclude each other. A click on row 0 keeps only
 					// free/busy; any other click drops both the free/busy and the read bits.
-					if (allowPerm != (int)TSPermissions.OL_FreeBusyDetails) 
+					if (allowPerm != (int)TSPermissions.ViewFreeBusy) 
 					{
 						// Incase a custom permission is no selected deselect free busy.
-						if((allowPerm & ((int)TSPermissions.OL_FreeBusyDetails + (int)TSPermissions.OL_ReadItems)) > 0)
-							allowPerm = permIndex == 0 ? (int)TSPermissions.OL_FreeBusyDetails : allowPerm & ~((int)TSPermissions.OL_FreeBusyDetails + (int)TSPermissions.OL_ReadItems) ;
+						if((allowPerm & ((int)TSPermissions.ViewFreeBusy + (int)TSPermissions.Read)) > 0)
+							allowPerm = permIndex == 0 ? (int)TSPermissions.ViewFreeBusy : allowPerm & ~((int)TSPermissions.ViewFreeBusy + (int)TSPermissions.Read) ;
 					}
 				}
 				else
 				{
 					// Not free busy if Edit Permission just checked then check read items as well.
-					if ((allowPerm & (int)TSPermissions.OL_ReadItems) == 0) 		
+					if ((allowPerm & (int)TSPermissions.Read) == 0) 		
 					{
-						allowPerm |= (int)TSPermissions.OL_ReadItems;
+						allowPerm |= (int)TSPermissions.Read;
 					}
 				}
 
@@ -551,12 +551,12 @@ namespace TalleLix.User
 			// Clearing Allow all still leaves the minimum right: free/busy if present, otherwise
 			// read items.
 			if (!c_cb_Allow.Checked)
-				AllowPermissions = (int)(freeBusy ? TSPermissions.OL_FreeBusyDetails : TSPermissions.OL_ReadItems);
+				AllowPermissions = (int)(freeBusy ? TSPermissions.ViewFreeBusy : TSPermissions.Read);
 			else
 			{
 				AllowPermissions = this.fullMask;
 				if (freeBusy)
-					AllowPermissions &= ~(int)TSPermissions.OL_FreeBusyDetails;
+					AllowPermissions &= ~(int)TSPermissions.ViewFreeBusy;
 			}
 
 			if (this.PermissionsChanged != null)

@@ -67,26 +67,26 @@ namespace TalleLix.SDK
             c_permissions.ReadOnly = true;
 
             allPermissions = new PermissionList.PermissionListEntry[] {
-                    new PermissionList.PermissionListEntry(TSPermissions.GrantedCreate),
-                    new PermissionList.PermissionListEntry(TSPermissions.GrantedRead),
-                    new PermissionList.PermissionListEntry(TSPermissions.GrantedModify),
-                    new PermissionList.PermissionListEntry("Modify Own", TSPermissions.GrantedModifyForeign),
-                    new PermissionList.PermissionListEntry(TSPermissions.GrantedDelete),
-                    new PermissionList.PermissionListEntry("Delete Own", TSPermissions.GrantedDeleteForeign),
-                    new PermissionList.PermissionListEntry("Set Permissions (Department)", TSPermissions.GrantedSetServiceAccountPermissions),
-                    new PermissionList.PermissionListEntry("Set Permissions (Service Account)", TSPermissions.GrantedSetPermissions),
-                    new PermissionList.PermissionListEntry("Set Web Access", TSPermissions.GrantedSetWebAccess) };
+                    new PermissionList.PermissionListEntry(TSPermissions.Create),
+                    new PermissionList.PermissionListEntry(TSPermissions.Read),
+                    new PermissionList.PermissionListEntry(TSPermissions.Modify),
+                    new PermissionList.PermissionListEntry("Modify Own", TSPermissions.ModifyOwn),
+                    new PermissionList.PermissionListEntry(TSPermissions.Delete),
+                    new PermissionList.PermissionListEntry("Delete Own", TSPermissions.DeleteOwn),
+                    new PermissionList.PermissionListEntry("Set Permissions (Department)", TSPermissions.SetPermissionsLocal),
+                    new PermissionList.PermissionListEntry("Set Permissions (Service Account)", TSPermissions.SetPermissionsGlobal),
+                    new PermissionList.PermissionListEntry("Set Web Access", TSPermissions.SetPermissionsExternal) };
             calPermissions = new PermissionList.PermissionListEntry[] {
-                    new PermissionList.PermissionListEntry(TSPermissions.GrantedCreate),
-                    new PermissionList.PermissionListEntry(TSPermissions.GrantedRead),
-                    new TalleLix.User.PermissionList.PermissionListEntry("View Free/Busy", TSPermissions.GrantedFreeBusy),
-                    new PermissionList.PermissionListEntry(TSPermissions.GrantedModify),
-                    new PermissionList.PermissionListEntry("Modify Own", TSPermissions.GrantedModifyForeign),
-                    new PermissionList.PermissionListEntry(TSPermissions.GrantedDelete),
-                    new PermissionList.PermissionListEntry("Delete Own", TSPermissions.GrantedDeleteForeign),
-                    new PermissionList.PermissionListEntry("Set Permissions (Department)", TSPermissions.GrantedSetServiceAccountPermissions),
-                    new PermissionList.PermissionListEntry("Set Permissions (Service Account)", TSPermissions.GrantedSetPermissions),
-                    new PermissionList.PermissionListEntry("Set Web Access", TSPermissions.GrantedSetWebAccess) };
+                    new PermissionList.PermissionListEntry(TSPermissions.Create),
+                    new PermissionList.PermissionListEntry(TSPermissions.Read),
+                    new TalleLix.User.PermissionList.PermissionListEntry("View Free/Busy", TSPermissions.ViewFreeBusy),
+                    new PermissionList.PermissionListEntry(TSPermissions.Modify),
+                    new PermissionList.PermissionListEntry("Modify Own", TSPermissions.ModifyOwn),
+                    new PermissionList.PermissionListEntry(TSPermissions.Delete),
+                    new PermissionList.PermissionListEntry("Delete Own", TSPermissions.DeleteOwn),
+                    new PermissionList.PermissionListEntry("Set Permissions (Department)", TSPermissions.SetPermissionsLocal),
+                    new PermissionList.PermissionListEntry("Set Permissions (Service Account)", TSPermissions.SetPermissionsGlobal),
+                    new PermissionList.PermissionListEntry("Set Web Access", TSPermissions.SetPermissionsExternal) };
 
             //Set default icons to the folder tree
             pictureBox1.Image = TalleLix.SDK.OlFolderTree.olImages32.Images[4];
@@ -148,9 +148,9 @@ namespace TalleLix.SDK
                 return;
 
             // The button is enabled only while connected and only if the folder reports at least
-            // one FlagsSet bit; the handler fires on every state change for whatever node is
+            // one set-permissions bit; the handler fires on every state change for whatever node is
             // selected.
-            c_btn_SetPermissions.Enabled = (folder.AccessPermissions & TSPermissions.FlagsSet) != 0 && state == ConnectionStateEnum.Connected;
+            c_btn_SetPermissions.Enabled = (folder.AccessPermissions & (TSPermissions.SetPermissionsLocal | TSPermissions.SetPermissionsGlobal | TSPermissions.SetPermissionsExternal)) != 0 && state == ConnectionStateEnum.Connected;
         }
 
         /// <summary>
@@ -217,10 +217,10 @@ namespace TalleLix.SDK
                 pictureBox1.Image = TalleLix.SDK.OlFolderTree.olImages32.Images[4];
 				// Permissions are shown only when the user may read the folder or view its
 				// free/busy data; the button follows the same visibility.
-				this.c_permissions.Visible = (olFolder.AccessPermissions & TSPermissions.Read) != 0 || (olFolder.AccessPermissions & TSPermissions.GrantedFreeBusy) != 0;
+				this.c_permissions.Visible = (olFolder.AccessPermissions & TSPermissions.Read) != 0 || (olFolder.AccessPermissions & TSPermissions.ViewFreeBusy) != 0;
 				this.label1.Visible = this.c_permissions.Visible;
                 this.c_btn_SetPermissions.Visible = this.c_permissions.Visible;
-                this.c_btn_SetPermissions.Enabled = (olFolder.AccessPermissions & TSPermissions.FlagsSet) != 0 && TSSession.CurrentSession.ConnectionState == ConnectionStateEnum.Connected;
+                this.c_btn_SetPermissions.Enabled = (olFolder.AccessPermissions & (TSPermissions.SetPermissionsLocal | TSPermissions.SetPermissionsGlobal | TSPermissions.SetPermissionsExternal)) != 0 && TSSession.CurrentSession.ConnectionState == ConnectionStateEnum.Connected;
 			}
 			else 
 			{
@@ -262,7 +262,7 @@ namespace TalleLix.SDK
 			// itself.
 			if (olFolder.FolderType == OlFolderType.olPublicFolder || olFolder.FolderType == OlFolderType.olSecondaryStore)
 				sWareMsg = resources.IDD_PUBLIC_SYNCHOWNER_USER;
-			else if ((olFolder.AllowPermissions &  TSPermissions.Read) == 0  && (olFolder.AllowPermissions &  TSPermissions.GrantedFreeBusy) == 0 )
+			else if ((olFolder.AllowPermissions &  TSPermissions.Read) == 0  && (olFolder.AllowPermissions &  TSPermissions.ViewFreeBusy) == 0 )
 				sWareMsg = resources.IDD_PUBLIC_SYNCHOWNER_PARENTFOLDER;
 			else
 				sWareMsg = resources.IDD_PUBLIC_SYNCHOWNER_FOLDER;

@@ -2657,7 +2657,7 @@ namespace TalleLix.SDK
 
 		/// <summary>
 		/// A null user list counts as set only if sharing was already on in the snapshot. Otherwise
-		/// it takes at least one user with a permission other than `NonePerm`. An exception gives
+		/// it takes at least one user with a permission other than `None`. An exception gives
 		/// false.
 		/// </summary>
 		public bool UsersAreSet(OlFolder folderInfo)
@@ -2671,7 +2671,7 @@ namespace TalleLix.SDK
 					return false;
 				foreach (TeamServer.Client.OutlookItems.Contact user in folderInfo.SharedUsers)
 				{
-					if (user.Permissions != TeamServer.Configuration.TSPermissions.NonePerm)
+					if (user.Permissions != TeamServer.Configuration.TSPermissions.None)
 						return true;
 				}
 			}

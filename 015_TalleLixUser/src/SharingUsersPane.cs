@@ -25,7 +25,7 @@ namespace TalleLix.User
 	/// <summary>
 	/// User control listing the users and groups a folder is shared with, plus a permission editor
 	/// for the selected entry. Contacts holds every entry by key, and each list item's Tag holds
-	/// that same key. Entries set to tsp_none stay in Contacts but are not listed, so later saves
+	/// that same key. Entries set to None stay in Contacts but are not listed, so later saves
 	/// can still see the removal.
 	/// </summary>
 	public class SharingUsersPane : System.Windows.Forms.UserControl
@@ -63,20 +63,20 @@ namespace TalleLix.User
 		/// InitPermissions picks this set when not Advanced and adminPermissions when Advanced.
 		/// </summary>
 		static PermissionList.PermissionListEntry[] simplePermissions = new PermissionList.PermissionListEntry[] {
-			new PermissionList.PermissionListEntry( TeamServer.Configuration.TSPermissions.tsp_read ),
-			new PermissionList.PermissionListEntry( TeamServer.Configuration.TSPermissions.tsp_modify ),
-			new PermissionList.PermissionListEntry( TeamServer.Configuration.TSPermissions.tsp_create ),
-			new PermissionList.PermissionListEntry( TeamServer.Configuration.TSPermissions.tsp_delete ) };
+			new PermissionList.PermissionListEntry( TeamServer.Configuration.TSPermissions.Read ),
+			new PermissionList.PermissionListEntry( TeamServer.Configuration.TSPermissions.Modify ),
+			new PermissionList.PermissionListEntry( TeamServer.Configuration.TSPermissions.Create ),
+			new PermissionList.PermissionListEntry( TeamServer.Configuration.TSPermissions.Delete ) };
 		static PermissionList.PermissionListEntry[] adminPermissions = new PermissionList.PermissionListEntry[] {
-			new PermissionList.PermissionListEntry( TeamServer.Configuration.TSPermissions.tsp_read ),
-			new PermissionList.PermissionListEntry( TeamServer.Configuration.TSPermissions.tsp_modify ),
-			new PermissionList.PermissionListEntry( TeamServer.Configuration.TSPermissions.tsp_create ),
-			new PermissionList.PermissionListEntry( "Modify Own", TeamServer.Configuration.TSPermissions.tsp_modify_own ),	  
-			new PermissionList.PermissionListEntry( TeamServer.Configuration.TSPermissions.tsp_delete ),
-			new PermissionList.PermissionListEntry( "Delete Own", TeamServer.Configuration.TSPermissions.tsp_delete_own ),	  
-			new PermissionList.PermissionListEntry( "Set Permissions (Department)", TeamServer.Configuration.TSPermissions.tsp_modify_dpt ),	  	  
-			new PermissionList.PermissionListEntry( "Set Permissions (Service Account)", TeamServer.Configuration.TSPermissions.tsp_add_dpt_user ),	  	  	  
-			new PermissionList.PermissionListEntry( "Set Web Access", TeamServer.Configuration.TSPermissions.tsp_ins_net ) };	  
+			new PermissionList.PermissionListEntry( TeamServer.Configuration.TSPermissions.Read ),
+			new PermissionList.PermissionListEntry( TeamServer.Configuration.TSPermissions.Modify ),
+			new PermissionList.PermissionListEntry( TeamServer.Configuration.TSPermissions.Create ),
+			new PermissionList.PermissionListEntry( "Modify Own", TeamServer.Configuration.TSPermissions.ModifyOwn ),	  
+			new PermissionList.PermissionListEntry( TeamServer.Configuration.TSPermissions.Delete ),
+			new PermissionList.PermissionListEntry( "Delete Own", TeamServer.Configuration.TSPermissions.DeleteOwn ),	  
+			new PermissionList.PermissionListEntry( "Set Permissions (Department)", TeamServer.Configuration.TSPermissions.SetPermissionsLocal ),	  	  
+			new PermissionList.PermissionListEntry( "Set Permissions (Service Account)", TeamServer.Configuration.TSPermissions.SetPermissionsGlobal ),	  	  	  
+			new PermissionList.PermissionListEntry( "Set Web Access", TeamServer.Configuration.TSPermissions.SetPermissionsExternal ) };	  
 
 		static private IOshFolderAdapter _serverAdapter = null;
 		
@@ -91,7 +91,7 @@ namespace TalleLix.User
 		}
 
 
-		TSPermissions allowPerms_beforeSetParent = TSPermissions.tsp_modify;
+		TSPermissions allowPerms_beforeSetParent = TSPermissions.Modify;
 		TSPermissions denyPerms_beforeSetParent;
 
 		public TSFolder tsFolder;
@@ -364,14 +364,14 @@ namespace TalleLix.User
 				// example 4 simple entries become 5.
 				PermissionList.PermissionListEntry[] freeBusy	= new PermissionList.PermissionListEntry[ entries.Length + 1 ];
 				entries.CopyTo( freeBusy, 1 );
-				freeBusy[0] = new PermissionList.PermissionListEntry( "View Free/Busy", TSPermissions.tsp_FoLder_visible );
+				freeBusy[0] = new PermissionList.PermissionListEntry( "View Free/Busy", TSPermissions.ViewFreeBusy );
 				entries							= freeBusy;
 			}
 
 			c_permissions.Initialize(entries, 0, 0 );
 			// The value restored by unchecking inherit before anything has been saved: free/busy
 			// for calendars, modify otherwise.
-			allowPerms_beforeSetParent = isCalendar? TSPermissions.tsp_FoLder_visible : TSPermissions.tsp_modify;
+			allowPerms_beforeSetParent = isCalendar? TSPermissions.ViewFreeBusy : TSPermissions.Modify;
 		}
 		#endregion
 
@@ -408,7 +408,7 @@ namespace TalleLix.User
 		{
 			foreach( object key in Contacts.Keys )
 			{
-				if( ((Client.OutlookItems.Contact)Contacts[key]).Permissions != TSPermissions.tsp_none )
+				if( ((Client.OutlookItems.Contact)Contacts[key]).Permissions != TSPermissions.None )
 				return false;
 			}			
 			
@@ -439,7 +439,7 @@ namespace TalleLix.User
 			Contacts.Add( key, contact );
 			
 			// Stored but not listed while it has no rights.
-			if( contact.Permissions == TSPermissions.tsp_none ) return;
+			if( contact.Permissions == TSPermissions.None ) return;
 			
 			AddItem( contact, key );
 		}
@@ -564,9 +564,9 @@ namespace TalleLix.User
 										if( this.Contacts[ keyStr ] != null )
 										{
 											// An existing entry that still has rights is neither
-											// changed nor listed again. One at tsp_none takes the
+											// changed nor listed again. One at None takes the
 											// new rights and is listed again.
-											if(((Client.OutlookItems.Contact)Contacts[ keyStr ]).Permissions != TSPermissions.tsp_none ) addItem = false;
+											if(((Client.OutlookItems.Contact)Contacts[ keyStr ]).Permissions != TSPermissions.None ) addItem = false;
 											else
 											{
 												((Client.OutlookItems.Contact)Contacts[ keyStr ]).Permissions = addedContact.Permissions;
@@ -616,9 +616,9 @@ namespace TalleLix.User
 					{
 						Client.OutlookItems.Contact tsContact	= (Client.OutlookItems.Contact)Contacts[ keyStr ];
 						// A contact removed earlier in this session comes back with modify rights.
-						if( tsContact.Permissions == TSPermissions.tsp_none )
+						if( tsContact.Permissions == TSPermissions.None )
 						{
-							tsContact.Permissions	= TSPermissions.tsp_modify;
+							tsContact.Permissions	= TSPermissions.Modify;
 							this.AddItem( tsContact , keyStr );
 						}
 						firstAdded = this.c_listUsers.FindItemWithText( ((object)tsContact).ToString() ).Index;
@@ -714,9 +714,9 @@ namespace TalleLix.User
 				if( firstEliminated <= 0 && c_listUsers.Items.Count > 0 )
 					firstEliminated			= 0;
 
-				// Kept in Contacts at tsp_none so UpdateFolder and MergeContacts treat it as
+				// Kept in Contacts at None so UpdateFolder and MergeContacts treat it as
 				// removed.
-				contact.Permissions	= TSPermissions.tsp_none;
+				contact.Permissions	= TSPermissions.None;
 				
 
 			}
@@ -739,12 +739,12 @@ namespace TalleLix.User
 			if( c_listUsers.SelectedItems.Count == 0 )
 			{
 				c_permissions.Enabled				= false;
-				c_permissions.SetPermissions("", TSPermissions.tsp_none, TSPermissions.tsp_none );
+				c_permissions.SetPermissions("", TSPermissions.None, TSPermissions.None );
 			}else if( c_listUsers.SelectedItems.Count > 1 )
 			{
 				// An editor that is already disabled is left untouched.
 				if( !c_permissions.Enabled ) return;
-				c_permissions.SetPermissions("", TSPermissions.tsp_none, TSPermissions.tsp_none );
+				c_permissions.SetPermissions("", TSPermissions.None, TSPermissions.None );
 				c_permissions.Enabled				= false;
 				c_cb_inherit.Enabled				= false;
 			}else
@@ -757,9 +757,9 @@ namespace TalleLix.User
 				// Checked is set from code here. The flag stops CheckedChanged, which is wired to
 				// c_cb_inherit_Click, from rewriting the contact's masks.
 				c_cb_inherit_ok						= false;
-				// The tsp_inherit bit in the allow mask marks rights taken from the parent, and
+				// The ByParent bit in the allow mask marks rights taken from the parent, and
 				// the editor stays read-only for them.
-				if(((int)contact.Permissions & (int)TSPermissions.tsp_inherit) != 0 )
+				if(((int)contact.Permissions & (int)TSPermissions.ByParent) != 0 )
 				{
 					c_cb_inherit.Checked				= true;
 					c_permissions.Enabled				= false;
@@ -798,9 +798,9 @@ namespace TalleLix.User
 				/* 3. Those that were not updated - created */
 				foreach( object key in deletedItems.Keys )
 				{
-					// New entries with rights join SharedUsers. Entries at tsp_none are dropped
+					// New entries with rights join SharedUsers. Entries at None are dropped
 					// from Contacts altogether.
-					if( ((Client.OutlookItems.Contact)deletedItems[key]).Permissions != TSPermissions.tsp_none  ) // Was not removed
+					if( ((Client.OutlookItems.Contact)deletedItems[key]).Permissions != TSPermissions.None  ) // Was not removed
 					{
 						folder.SharedUsers.Add( (Client.OutlookItems.Contact)deletedItems[key] );
 					}else
@@ -847,7 +847,7 @@ namespace TalleLix.User
 					{
 						// A merged entry with no rights is taken off the list but stays in
 						// Contacts.
-						if( contact.Permissions == TSPermissions.tsp_none )
+						if( contact.Permissions == TSPermissions.None )
 						{
 							this.c_listUsers.Items.Remove( lItem );
 							this.wasChanged	= true;
@@ -858,7 +858,7 @@ namespace TalleLix.User
 							if( c_permissions.AllowPermissions !=  (int)target.Permissions  || c_permissions.DenyPermissions != (int)target.DenyPermissions ) this.wasChanged = true;
 							lItem.SubItems[1].Text = target.StringPermissions;
 						}
-					}else if( contact.Permissions != TSPermissions.tsp_none )
+					}else if( contact.Permissions != TSPermissions.None )
 					{
 						this.AddItem( contact, key );
 					}
@@ -895,10 +895,10 @@ namespace TalleLix.User
 				denyPerms_beforeSetParent			= (TSPermissions)this.c_permissions.DenyPermissions;
 
 				// Inherited rights are the parent folder's allow and deny for this contact, each
-				// ORed with tsp_inherit. Needs tsFolder and its Parent.
-				contact.Permissions					= TSPermissions.tsp_inherit |
+				// ORed with ByParent. Needs tsFolder and its Parent.
+				contact.Permissions					= TSPermissions.ByParent |
 					TSSession.CurrentSession.AccessControl.GetPermissions( Convert.ToInt32( contact.ID ) , tsFolder.Parent.ID, PermissionType.Allow );
-				contact.DenyPermissions				= TSPermissions.tsp_inherit|
+				contact.DenyPermissions				= TSPermissions.ByParent|
 					TSSession.CurrentSession.AccessControl.GetPermissions( Convert.ToInt32( contact.ID ) , tsFolder.Parent.ID, PermissionType.Deny );
 				contact._wasChanged						= true;
 

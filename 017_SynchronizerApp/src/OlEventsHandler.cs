@@ -636,7 +636,7 @@ namespace SynchronizerApp
 
                             return;
                         }
-                        else if (state > 0 && !CheckPermissions(parentFolderID, TSPermissions.WRITE))
+                        else if (state > 0 && !CheckPermissions(parentFolderID, TSPermissions.Create))
                         {
                             if (itemAdapter == null)
                             {
@@ -990,7 +990,7 @@ namespace SynchronizerApp
                                 // In public or shared folders without DELETE, the folder is first
                                 // marked not synchronizable, so its removal is not sent to the
                                 // server. The timer then asks the user and restores the folder.
-                                if (state > 0 && !CheckPermissions(subFolder.ID, TSPermissions.DELETE))
+                                if (state > 0 && !CheckPermissions(subFolder.ID, TSPermissions.Delete))
                                 {
                                     //there are insufficiendt permissions for asynchonous deletion
                                     //we need to restore it in a timer event
@@ -1101,7 +1101,7 @@ namespace SynchronizerApp
                         int state = getPublicShared(itemID);
                         // In public or shared folders without WRITE, the new item is removed from
                         // Outlook and the user is told whom to contact.
-                        if (state > 0 && !CheckPermissions(itemID, TSPermissions.WRITE))
+                        if (state > 0 && !CheckPermissions(itemID, TSPermissions.Create))
                         {
                             object outlookItem = OlData.OdSession.OlNS.GetItemFromID(odItem.EntryID, odItem.StoreID);
                             DeleteItem(outlookItem, odItem.EntryID, odItem.StoreID);
@@ -1254,7 +1254,7 @@ namespace SynchronizerApp
 
                         // Without MODIFY and READ in public or shared folders, the Outlook item is
                         // replaced by the database version and the user is told.
-                        if (state > 0 && !CheckPermissions(itemID, TSPermissions.MODIFY, TSPermissions.READ))
+                        if (state > 0 && !CheckPermissions(itemID, TSPermissions.Modify, TSPermissions.Read))
                         {
                             if (TSSettingsEx.LogEnabled)
                             {
@@ -1479,7 +1479,7 @@ namespace SynchronizerApp
                             // In public or shared folders without the required rights, the deleted
                             // item is rebuilt in Outlook from the database copy. The user is then
                             // told whom to contact, and nothing is deleted on the server.
-                            if (state > 0 && !CheckPermissions(itemID, TSPermissions.DELETE, TSPermissions.ADMIN))
+                            if (state > 0 && !CheckPermissions(itemID, TSPermissions.Delete, TSPermissions.FullControl))
                             {
 								if (ilItem != null)
 								{

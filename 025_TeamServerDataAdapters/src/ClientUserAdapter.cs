@@ -175,7 +175,7 @@ namespace TeamServer.DataAdapters
 				dsFolder.Dispose();
 				dsFolder = null;
 			}
-			PermissionAdapter.SetPermissions(userID, id, TSPermissions.bindTSPermission);
+			PermissionAdapter.SetPermissions(userID, id, TSPermissions.FullAccess);
 			// The ID of the person item that is linked to the user through tsUsers.PersonID.
 			int personalInfoID = Convert.ToInt32(userTable.Rows[0]["ItemID"]);
 			//store the PersonID in the users table
@@ -200,7 +200,7 @@ namespace TeamServer.DataAdapters
 			}
 			// Full default permissions are granted before the update, so that the save is
 			// permitted for this user.
-			PermissionAdapter.SetPermissions(userID, personalInfoID, TSPermissions.tsDefAllPermissions);
+			PermissionAdapter.SetPermissions(userID, personalInfoID, TSPermissions.FullControl);
 			pa.Update(ds);
 			pa.Dispose();
 			pa = null;

@@ -100,7 +100,7 @@ namespace TeamServer.DataAdapters
         public virtual DataTable GetItemsRecursive(int classID, int parentID)
         {
             return this.GetItemsRecursive(classID, parentID, Connection.CurrentUserID, 
-                TSPermissions.READNAME | TSPermissions.READ | TSPermissions.GET);
+                TSPermissions.View | TSPermissions.Read | TSPermissions.Read);
         }
 
         public virtual DataTable GetItemsRecursive(int classID, int parentID, int userID, TSPermissions permissions)
@@ -373,7 +373,7 @@ namespace TeamServer.DataAdapters
 
                 TSPermissions perms = (TSPermissions)this.PermissionAdapter.GetEffectivePermissions(this.Connection.CurrentUserID, childItemID);
 
-                if (!PermissionAdapter.HasPermissions(perms, TSPermissions.READ))
+                if (!PermissionAdapter.HasPermissions(perms, TSPermissions.Read))
                 {
                     throw new Exception("You have no permission to read the contents of container.");
                 }
@@ -887,7 +887,7 @@ namespace TeamServer.DataAdapters
             string itemIDName = ITEM;
             string parentIDName = PARENT;
 
-            if (!this.PermissionAdapter.CheckPermissions(container, TSPermissions.READ))
+            if (!this.PermissionAdapter.CheckPermissions(container, TSPermissions.Read))
             {
                 throw new PermissionException("You have not permissions to get requested items");
             }

@@ -145,8 +145,8 @@ namespace TeamServer.DataAdapters
                 cn.Open(this);
                 cn.BeginTransaction(this, IsolationLevel.ReadUncommitted);
 
-                TSPermissions allowedPermissions = TSPermissions.CheckinOut;
-                if (!PermissionAdapter.CheckPermissions(FileID, TSPermissions.Write, allowedPermissions))
+                TSPermissions allowedPermissions = TSPermissions.ModifyOwn;
+                if (!PermissionAdapter.CheckPermissions(FileID, TSPermissions.Modify, allowedPermissions))
                     throw new Exception("You do not have enough permission to update the item " + FileID);
 
                 if (bodyID != 0)
@@ -209,8 +209,8 @@ namespace TeamServer.DataAdapters
                 cn.Open(this);
                 cn.BeginTransaction(this, IsolationLevel.ReadUncommitted);
 
-                TSPermissions allowedPermissions = TSPermissions.CheckinOut;
-                if (!PermissionAdapter.CheckPermissions(FileID, TSPermissions.Write, allowedPermissions))
+                TSPermissions allowedPermissions = TSPermissions.ModifyOwn;
+                if (!PermissionAdapter.CheckPermissions(FileID, TSPermissions.Modify, allowedPermissions))
                     throw new Exception("You do not have enough permission to update the item " + FileID);
 
                 if (bodyID != 0)

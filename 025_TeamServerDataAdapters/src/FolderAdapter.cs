@@ -125,7 +125,7 @@ namespace TeamServer.DataAdapters
 
 			//insert permissions
 			PermissionAdapter.UpdateUserGroupPermissions(USER_GROUP,
-                _newItemID, TSPermissions.Private, 0);
+                _newItemID, TSPermissions.FullAccess, 0);
 
 
 			// update permissions for guest and administrators
@@ -143,7 +143,7 @@ namespace TeamServer.DataAdapters
 						_newItemID, 0);
 			}
 			PermissionAdapter.SetPermissions(userID, _newItemID,
-				TSPermissions.Private, 0, false);
+				TSPermissions.FullAccess, 0, false);
 			
 
 
@@ -719,7 +719,7 @@ namespace TeamServer.DataAdapters
 			TreeAdapter.AddItem( newFolderID, parentFolderID );
 
 			//insert guest and users permissions
-			PermissionAdapter.UpdateUserGroupPermissions(USER_GROUP, newFolderID, TSPermissions.Private, 0);
+			PermissionAdapter.UpdateUserGroupPermissions(USER_GROUP, newFolderID, TSPermissions.FullAccess, 0);
 
 			// update permissions for guest and administrators
 			{
@@ -732,7 +732,7 @@ namespace TeamServer.DataAdapters
                 if (groupID > 0)
                     PermissionAdapter.UpdateUserGroupPermissions(groupID, newFolderID, 0);
 			}
-			PermissionAdapter.SetPermissions(userID, newFolderID, TSPermissions.Private);
+			PermissionAdapter.SetPermissions(userID, newFolderID, TSPermissions.FullAccess);
 
 			if( TSSettingsEx.LogEnabled )
 			{

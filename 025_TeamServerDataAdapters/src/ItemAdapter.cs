@@ -573,7 +573,7 @@ namespace TeamServer.DataAdapters {
 							int perms = GetEffectivePermissions(userID, itemID);
 							if ((perms & 2) == 0) {
 								// Change permissions are not set: only the owner with owner permissions may modify the item
-								if (!PermissionAdapter.HasPermissions((TSPermissions)perms, TSPermissions.AccessPermit_OwnerChange) || Convert.ToInt32(mainRow[OWNER]) != userID) {
+								if (!PermissionAdapter.HasPermissions((TSPermissions)perms, TSPermissions.ModifyOwn) || Convert.ToInt32(mainRow[OWNER]) != userID) {
 									throw new PermissionException("You have no permission to modify the item " + itemID);
 								}
 							}
@@ -651,8 +651,8 @@ namespace TeamServer.DataAdapters {
 			}
 
 			if (!PermissionAdapter.CheckPermissions(itemID,
-				TSPermissions.AccessPermit_Modify,
-				TSPermissions.AccessPermit_OwnerModify)) {
+				TSPermissions.Modify,
+				TSPermissions.ModifyOwn)) {
 				throw new PermissionException("You do not have enough permission to delete this item.");
 			}
 
@@ -830,7 +830,7 @@ namespace TeamServer.DataAdapters {
 				}
 			}
 			else {
-				if (!CheckPermissions(itemID, TSPermissions.AccessPermit_Modify, TSPermissions.AccessPermit_OwnerModify)) {
+				if (!CheckPermissions(itemID, TSPermissions.Modify, TSPermissions.ModifyOwn)) {
 					throw new PermissionException("You have no permission to delete the item.");
 				}
 				bool ignoreIndelible = false;
@@ -854,7 +854,7 @@ namespace TeamServer.DataAdapters {
 			try {
 				conn.Open(this);
 				conn.BeginTransaction(this, System.Data.IsolationLevel.ReadUncommitted);
-				if (!CheckPermissions(itemID, TSPermissions.AccessPermit_Modify, TSPermissions.AccessPermit_OwnerModify)) {
+				if (!CheckPermissions(itemID, TSPermissions.Modify, TSPermissions.ModifyOwn)) {
 					throw new PermissionException("You have no permission to delete the item.");
 				}
 				bool ignoreIndelible = false;
@@ -893,7 +893,7 @@ namespace TeamServer.DataAdapters {
 		public bool MarkDeleted(bool mark, int itemID) {
 			DBConnection conn = Connection;
 			int userID = conn.CurrentUserID;
-			if (!CheckPermissions(itemID, TSPermissions.AccessPermit_Modify, TSPermissions.AccessPermit_OwnerModify)) {
+			if (!CheckPermissions(itemID, TSPermissions.Modify, TSPermissions.ModifyOwn)) {
 				throw new PermissionException("You do not have enough permission to perform this operation.");
 			}
 			cmdMarkDelItem = conn.CreateDBCommand(sqlMarkDeletedItem);
@@ -986,7 +986,7 @@ namespace TeamServer.DataAdapters {
 				foreach (DataRow row in table.Rows) {
 					if (lockStatus) {
 						// need to check permission to lock
-						if (!CheckPermissions(Convert.ToInt32(row[idColumn]), TSPermissions.AccessPermit_Change, TSPermissions.AccessPermit_OwnerChange)) {
+						if (!CheckPermissions(Convert.ToInt32(row[idColumn]), TSPermissions.Modify, TSPermissions.ModifyOwn)) {
 							throw new Exception("Could not lock items.");
 						}
 					}
@@ -1011,7 +1011,7 @@ namespace TeamServer.DataAdapters {
 
 			int res;
 			// need to check permission to lock
-			if (lockStatus && !CheckPermissions(itemID, TSPermissions.AccessPermit_Change, TSPermissions.AccessPermit_OwnerChange)) {
+			if (lockStatus && !CheckPermissions(itemID, TSPermissions.Modify, TSPermissions.ModifyOwn)) {
                 return -1;
 			}
 
@@ -2188,7 +2188,7 @@ namespace TeamServer.DataAdapters {
 			int userID = conn.CurrentUserID;
 			TSPermissions permMask = (TSPermissions)GetEffectivePermissions(userID, itemID);
 
-			if (!PermissionAdapter.HasPermissions(permMask, TSPermissions.AccessPermit_Read)) {
+			if (!PermissionAdapter.HasPermissions(permMask, TSPermissions.Read)) {
 				throw new PermissionException("You do not have enough permission to read the item " + itemID);
 			}
 
@@ -2733,8 +2733,8 @@ namespace TeamServer.DataAdapters {
 				return 0;
 			}
 			TSPermissions permissions = (TSPermissions)PermissionAdapter.GetEffectivePermissions(Connection.CurrentUserID, itemID);
-			if (!PermissionAdapter.HasPermissions(permissions, TSPermissions.AccessPermit_Read)
-				&& !PermissionAdapter.HasPermissions(permissions, TSPermissions.AccessPermit_ParentRead)) {
+			if (!PermissionAdapter.HasPermissions(permissions, TSPermissions.Read)
+				&& !PermissionAdapter.HasPermissions(permissions, (TSPermissions.ByParent | TSPermissions.Read))) {
 				throw new PermissionException();
 			}
 			return exists;
@@ -2915,14 +2915,14 @@ namespace TeamServer.DataAdapters {
 
 		/* Attachment methods */
 		public int GetAttachmentCount(int itemID) {
-			if (!PermissionAdapter.CheckPermissions(itemID, TSPermissions.AccessPermit_Read)) {
+			if (!PermissionAdapter.CheckPermissions(itemID, TSPermissions.Read)) {
 				throw new UnauthorizedAccessException();
 			}
 			return AttachmentAdapter.GetAttachmentCount(itemID);
 		}
 
 		public Hashtable GetChildrenAttachmentCount(int folderID) {
-			if (!PermissionAdapter.CheckPermissions(folderID, TSPermissions.AccessPermit_Read)) {
+			if (!PermissionAdapter.CheckPermissions(folderID, TSPermissions.Read)) {
 				throw new UnauthorizedAccessException();
 			}
 			return AttachmentAdapter.GetChildrenAttachmentCount(folderID);
@@ -3003,7 +3003,7 @@ namespace TeamServer.DataAdapters {
 			foreach(DataRow row in rows) {
 				resTable = GetGroupData((int)row["UserID"], resTable);
 				if (Convert.ToInt32(row["AncestorID"]) != itemID) {
-					row["AccessMask"] = (int)(Convert.ToInt32(row["AccessMask"]) |  (int)TSPermissions.AccessPermit_Parent);
+					row["AccessMask"] = (int)(Convert.ToInt32(row["AccessMask"]) |  (int)TSPermissions.ByParent);
 				}
 			}
 			table.Columns.Remove("AncestorID");
@@ -3085,7 +3085,7 @@ namespace TeamServer.DataAdapters {
 
 		public byte[] DownloadAttachment(int itemID, int attachmentID) {
 			TSPermissions permissions = (TSPermissions)GetEffectivePermissions(Connection.CurrentUserID, itemID);
-			if (!PermissionAdapter.HasPermissions(permissions, TSPermissions.AccessPermit_Read)) {
+			if (!PermissionAdapter.HasPermissions(permissions, TSPermissions.Read)) {
 				throw new PermissionException();
 			}
 			DataSet ds = new DataSet();
@@ -3111,7 +3111,7 @@ namespace TeamServer.DataAdapters {
 
 		public byte[] GetAttachmentBody(int itemID, int bodyID) {
 			TSPermissions permissions = (TSPermissions)GetEffectivePermissions(Connection.CurrentUserID, itemID);
-			if (!PermissionAdapter.HasPermissions(permissions, TSPermissions.AccessPermit_Read)) {
+			if (!PermissionAdapter.HasPermissions(permissions, TSPermissions.Read)) {
 				throw new PermissionException();
 			}
 			string sql = "SELECT Body FROM tsBodies WHERE EntryID = ?";
@@ -3126,7 +3126,7 @@ namespace TeamServer.DataAdapters {
 
 		public byte[] DownloadAttachment(int itemID, int attachmentID, long offset, int count, ref long fileSize) {
 			TSPermissions permissions = (TSPermissions)GetEffectivePermissions(Connection.CurrentUserID, itemID);
-			if (!PermissionAdapter.HasPermissions(permissions, TSPermissions.AccessPermit_Read)) {
+			if (!PermissionAdapter.HasPermissions(permissions, TSPermissions.Read)) {
 				throw new PermissionException();
 			}
 			DataTable table = ClassFactory.AttachmentClassInfo.DataTable;

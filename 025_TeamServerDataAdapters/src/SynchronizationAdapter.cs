@@ -137,7 +137,7 @@ namespace TeamServer.DataAdapters
 			cmd.AddParameter("@DateCreated", time);
 			int userId = Connection.CurrentUserID;
 			DeviceCheck(cmd, "UI");
-			cmd.PermissionCheck(userId, cmd.CommandText, userId, TSPermissions.read);
+			cmd.PermissionCheck(userId, cmd.CommandText, userId, TSPermissions.Read);
 			
 			cmd.CommandText += " ORDER BY UI.DateCreated ";
 			cmd.CommandTimeout = longRunningCommandTimeout;
@@ -168,7 +168,7 @@ namespace TeamServer.DataAdapters
 			cmd.AddParameter("@DateCreated", time);
 			DeviceCheck(cmd, "UI");		
 			int userId = Connection.CurrentUserID;
-			cmd.PermissionCheck(userId, cmd.CommandText, userId, TSPermissions.bits);
+			cmd.PermissionCheck(userId, cmd.CommandText, userId, TSPermissions.View);
 			
 			cmd.CommandText += " ORDER BY UI.DateCreated ";
 			cmd.CommandTimeout = longRunningCommandTimeout;
@@ -196,7 +196,7 @@ namespace TeamServer.DataAdapters
 			cmd.AddParameter("@DateCreated", time);
 			DeviceCheck(cmd, "UI");	
 			int userId = Connection.CurrentUserID;
-			cmd.PermissionCheck(userId, cmd.CommandText, userId, TSPermissions.read);
+			cmd.PermissionCheck(userId, cmd.CommandText, userId, TSPermissions.Read);
 			
 			cmd.CommandTimeout = longRunningCommandTimeout;
 
@@ -393,7 +393,7 @@ namespace TeamServer.DataAdapters
 			cmd.AddParameter("@DateModified", time);
 			cmd.AddParameter("@ParentID", parentID);
 			DeviceCheck(cmd, "F");
-			cmd.PermissionCheck(userID, cmd.CommandText, userID, TSPermissions.read | TSPermissions.update);
+			cmd.PermissionCheck(userID, cmd.CommandText, userID, TSPermissions.Read | TSPermissions.Modify);
 			cmd.CommandTimeout = longRunningCommandTimeout;			
 
 			int[] res = GetIDArray(cmd);
@@ -419,7 +419,7 @@ namespace TeamServer.DataAdapters
                         and UF.DateModified > ?";
 			
 			DBCommand cmd = Connection.CreateDBCommand(Connection.GetNormalizedCommandText(sql, "@ParentID,@DateModified"));
-			cmd.PermissionCheck(userID, sql, userID, TSPermissions.read);
+			cmd.PermissionCheck(userID, sql, userID, TSPermissions.Read);
 			
 			cmd.AddParameter("@ParentID", parentID);
 			cmd.AddParameter("@DateModified", time);
@@ -445,7 +445,7 @@ namespace TeamServer.DataAdapters
 			ISQLSelect select = ProviderFactory.CreateSQLSelect();
 			select.AddSelect(Connection.GetNormalizedCommandText(sql_getUpdated,"@Status,@DateCreated"));
 			DBCommand cmd = Connection.CreateDBCommand("");	
-			cmd.PermissionCheck(userID, select, userID, TSPermissions.read);
+			cmd.PermissionCheck(userID, select, userID, TSPermissions.Read);
 
 			cmd.AddParameter("@Status", (int)ItemActionsEnums.NEW);
 			cmd.AddParameter("@DateCreated", time);
@@ -1665,10 +1665,10 @@ namespace TeamServer.DataAdapters
 			string sqlForUserFolders = " select I.ItemID, (A.AccessMask | A.EffectiveAccessMask) as AccessMask\r\n"+
 				"\t\t\t\t\tfrom tsItems I, tsTree T, tsACL A\r\n"+
 				"\t\t\t\t\t where I.ItemID = T.ItemID and A.ItemID = T.AncestorID and A.UserID = {0} and ((A.AccessMask | A.EffectiveAccessMask) & "
-				+ Convert.ToInt32(TSPermissions.read) + ") = " + Convert.ToInt32(TSPermissions.read) + " and T.AncestorLevel = \r\n" +
+				+ Convert.ToInt32(TSPermissions.Read) + ") = " + Convert.ToInt32(TSPermissions.Read) + " and T.AncestorLevel = \r\n" +
 				"\t\t\t\t\t\t( select max(TT.AncestorLevel) from tsTree TT, tsACL AA where TT.ItemID = I.ItemID\r\n" +
 				"\t\t\t\t\t\t\t\tand AA.ItemID = TT.AncestorID and AA.UserID = {0} and ((A.AccessMask | A.EffectiveAccessMask) & "
-			+ Convert.ToInt32(TSPermissions.read) + ") = " + Convert.ToInt32(TSPermissions.read) + ") " +
+			+ Convert.ToInt32(TSPermissions.Read) + ") = " + Convert.ToInt32(TSPermissions.Read) + ") " +
 			"\tand exists (select * from tsTree where tsTree.ItemID = I.ItemID and tsTree.AncestorID = ?)";
 
 			sqlForUserFolders = string.Format(sqlForUserFolders, userId).Trim();

@@ -653,9 +653,9 @@ namespace TeamServer.DataAdapters
         /// <param name="personInfoID">the ID of the personal info item for the user</param>
         public void SetPersonalInfo(int userID, int personInfoID)
         {
-            // The caller needs both ADD and CHANGEACCESS permission on the user item before
+            // The caller needs both Create and SetPermissionsLocal permission on the user item before
             // PersonID can be changed.
-            if (!PermissionAdapter.CheckPermissions(userID, TSPermissions.ADD, TSPermissions.CHANGEACCESS))
+            if (!PermissionAdapter.CheckPermissions(userID, TSPermissions.Create, TSPermissions.SetPermissionsLocal))
                 throw new UnauthorizedAccessException("Insufficient permission to edit user info.");
 
             string command = sqlSetUserDetails;

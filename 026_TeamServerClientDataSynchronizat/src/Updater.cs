@@ -123,13 +123,13 @@ namespace TeamServer.Client.DataSynchronization
 
 				string strInsert = "INSERT INTO tsACL (AccessMask, UserID, ItemID) VALUES ( ?,?,?)";
 				insertCommand = connection.CreateDBCommand(strInsert);
-				insertCommand.AddParameter("AccessMask", TSPermissions.READ);
+				insertCommand.AddParameter("AccessMask", TSPermissions.Read);
 				insertCommand.AddParameter("UserID", userID);
 				insertCommand.AddParameter("ItemID", root);
 
 				string strUpdate = "UPDATE tsACL SET AccessMask = ? WHERE  UserID = ? AND ItemID = ?";
 				updateCommand = connection.CreateDBCommand(strUpdate);
-				updateCommand.AddParameter("AccessMask", TSPermissions.READ);
+				updateCommand.AddParameter("AccessMask", TSPermissions.Read);
 				updateCommand.AddParameter("UserID", userID);
 				updateCommand.AddParameter("ItemID", root);
 

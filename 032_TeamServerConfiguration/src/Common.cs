@@ -820,21 +820,6 @@ namespace TeamServer.Configuration
 		/// Bitflag to indicate that the permissions level is unknown.
 		/// </summary>
 		ByParent = 0x1000000,
-		// Names that the data layer (024) uses for the rights above
-		NONE = None,
-		NoPermissions = None,
-		ReadItem = Read,
-		ReadContainer = View,
-		TreeRead3 = View,
-		EDITTEXT = Modify,
-		EDITSUBITEMS = ModifyOwn,
-		DELETE = Delete,
-		DELETESUBITEMS = DeleteOwn,
-		CREATESUBITEMS = Create,
-		FULLCONTROL = FullControl,
-		AllPermissions = FullControl,
-		PermissionsInherited = ByParent,
-		ReadWrite = Read | Modify,
 		// Meanings the rights above lack: the owner's bit (within FullControl), locating an item
 		// without reading it, the remote view, and the levels the permission adapter requires
 		Ownership = 0x80,
@@ -842,78 +827,7 @@ namespace TeamServer.Configuration
 		RemoveView = 0x400,
 		AsOwner = 0x4000,
 		AsSibling = 0x8000,
-		AsSysAdmin = 0x10000,
-		// Names that the data adapters (025) use for the rights above
-		read = Read,
-		READ = Read,
-		GET = Read,
-		AccessPermit_Read = Read,
-		READNAME = View,
-		bits = View,
-		Write = Modify,
-		update = Modify,
-		AccessPermit_Modify = Modify,
-		AccessPermit_Change = Modify,
-		AccessPermit_OwnerModify = ModifyOwn,
-		AccessPermit_OwnerChange = ModifyOwn,
-		CheckinOut = ModifyOwn,
-		ADD = Create,
-		CHANGEACCESS = SetPermissionsLocal,
-		AccessPermit_Parent = ByParent,
-		AccessPermit_ParentRead = ByParent | Read,
-		Private = FullAccess,
-		bindTSPermission = FullAccess,
-		tsDefAllPermissions = FullControl,
-		// Names that the Outlook items (029) use for the rights above
-		Add = Create,
-		FreeBusy = ViewFreeBusy,
-		// Names that the Synchronizer (017) uses for the rights above: adding to a folder, changing,
-		// and the parent's full control a deletion may rest on
-		WRITE = Create,
-		MODIFY = Modify,
-		ADMIN = FullControl,
-		// Names that the user library (003/015) uses for the rights above
-		tsp_none = None,
-		tsp_read = Read,
-		tsp_modify = Modify,
-		tsp_create = Create,
-		tsp_delete = Delete,
-		tsp_modify_own = ModifyOwn,
-		tsp_delete_own = DeleteOwn,
-		tsp_modify_dpt = SetPermissionsLocal,
-		tsp_add_dpt_user = SetPermissionsGlobal,
-		tsp_ins_net = SetPermissionsExternal,
-		tsp_FoLder_visible = ViewFreeBusy,
-		tsp_inherit = ByParent,
-		OL_ReadItems = Read,
-		OL_FreeBusyDetails = ViewFreeBusy,
-		OL_DetailsRoomRead = View,
-		// Names that the synchronization and sharing dialogs (014) use for the rights above;
-		// FlagsSet is any of the set-permissions rights
-		NonePerm = None,
-		GrantedRead = Read,
-		GrantedModify = Modify,
-		GrantedCreate = Create,
-		GrantedDelete = Delete,
-		GrantedModifyForeign = ModifyOwn,
-		GrantedDeleteForeign = DeleteOwn,
-		GrantedFreeBusy = ViewFreeBusy,
-		GrantedSetServiceAccountPermissions = SetPermissionsLocal,
-		GrantedSetPermissions = SetPermissionsGlobal,
-		GrantedSetWebAccess = SetPermissionsExternal,
-		FlagsSet = SetPermissionsLocal | SetPermissionsGlobal | SetPermissionsExternal,
-		// Names that the console's user details dialog (004) uses for the rights above
-		View_FreeBusy = ViewFreeBusy,
-		Delete_Own = DeleteOwn,
-		Change_Permissions_Department = SetPermissionsLocal,
-		Change_Permissions_ServiceAccount = SetPermissionsGlobal,
-		SetWebAccess = SetPermissionsExternal,
-		// Names that the synchronization and sharing wizard (042) uses for the rights above
-		TSRead = Read,
-		TSModify = Modify,
-		TSDelete = Delete,
-		TSCreate = Create,
-		TSViewFreeBusyInfo = ViewFreeBusy
+		AsSysAdmin = 0x10000
 	}
 
 	/// <summary>

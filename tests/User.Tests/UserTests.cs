@@ -180,9 +180,9 @@ namespace User.Tests
                 PermissionList list = new PermissionList();
                 form.Controls.Add(list);
                 form.Show();
-                list.Initialize(new[] { new PermissionList.PermissionListEntry("View Free/Busy", TSPermissions.tsp_FoLder_visible),
-                    new PermissionList.PermissionListEntry(TSPermissions.tsp_read), new PermissionList.PermissionListEntry(TSPermissions.tsp_modify) },
-                    (int)TSPermissions.tsp_FoLder_visible, 0);
+                list.Initialize(new[] { new PermissionList.PermissionListEntry("View Free/Busy", TSPermissions.ViewFreeBusy),
+                    new PermissionList.PermissionListEntry(TSPermissions.Read), new PermissionList.PermissionListEntry(TSPermissions.Modify) },
+                    (int)TSPermissions.ViewFreeBusy, 0);
                 Call(list, "c_gridPermissions_CellClick", null, new DataGridViewCellEventArgs(1, 2));
                 Assert.Equal(TSPermissions.Modify, (TSPermissions)list.AllowPermissions);
                 Call(list, "c_gridPermissions_CellClick", null, new DataGridViewCellEventArgs(1, 0));

@@ -1194,16 +1194,16 @@ namespace DomainAdminConsole.Dialogs
             {
                 plist = new PermissionList.PermissionListEntry[]
                         {
-                            new PermissionList.PermissionListEntry( "View Free/Busy", TSPermissions.View_FreeBusy ),
+                            new PermissionList.PermissionListEntry( "View Free/Busy", TSPermissions.ViewFreeBusy ),
                             new PermissionList.PermissionListEntry( TSPermissions.View ),
-                            new PermissionList.PermissionListEntry( TSPermissions.Write ),
+                            new PermissionList.PermissionListEntry( TSPermissions.Modify ),
                             new PermissionList.PermissionListEntry( TSPermissions.Create ),
-                            new PermissionList.PermissionListEntry( "Modify Own", TSPermissions.Modify ),
+                            new PermissionList.PermissionListEntry( "Modify Own", TSPermissions.ModifyOwn ),
                             new PermissionList.PermissionListEntry( TSPermissions.Delete ),
-                            new PermissionList.PermissionListEntry( "Delete Own", TSPermissions.Delete_Own ),
-                            new PermissionList.PermissionListEntry( "Set Permissions (Department)", TSPermissions.Change_Permissions_Department ),
-                            new PermissionList.PermissionListEntry( "Set Permissions (Service Account)", TSPermissions.Change_Permissions_ServiceAccount ),
-                            new PermissionList.PermissionListEntry( "Set Web Access", TSPermissions.SetWebAccess )
+                            new PermissionList.PermissionListEntry( "Delete Own", TSPermissions.DeleteOwn ),
+                            new PermissionList.PermissionListEntry( "Set Permissions (Department)", TSPermissions.SetPermissionsLocal ),
+                            new PermissionList.PermissionListEntry( "Set Permissions (Service Account)", TSPermissions.SetPermissionsGlobal ),
+                            new PermissionList.PermissionListEntry( "Set Web Access", TSPermissions.SetPermissionsExternal )
                         };
             }
             else
@@ -1211,14 +1211,14 @@ namespace DomainAdminConsole.Dialogs
                 plist = new PermissionList.PermissionListEntry[]
                         {
                             new PermissionList.PermissionListEntry( TSPermissions.View ),
-                            new PermissionList.PermissionListEntry( TSPermissions.Write ),
+                            new PermissionList.PermissionListEntry( TSPermissions.Modify ),
                             new PermissionList.PermissionListEntry( TSPermissions.Create ),
-                            new PermissionList.PermissionListEntry( "Modify Own", TSPermissions.Modify ),
+                            new PermissionList.PermissionListEntry( "Modify Own", TSPermissions.ModifyOwn ),
                             new PermissionList.PermissionListEntry( TSPermissions.Delete ),
-                            new PermissionList.PermissionListEntry( "Delete Own", TSPermissions.Delete_Own ),
-                            new PermissionList.PermissionListEntry( "Set Permissions (Department)", TSPermissions.Change_Permissions_Department ),
-                            new PermissionList.PermissionListEntry( "Set Permissions (Service Account)", TSPermissions.Change_Permissions_ServiceAccount ),
-                            new PermissionList.PermissionListEntry( "Set Web Access", TSPermissions.SetWebAccess )
+                            new PermissionList.PermissionListEntry( "Delete Own", TSPermissions.DeleteOwn ),
+                            new PermissionList.PermissionListEntry( "Set Permissions (Department)", TSPermissions.SetPermissionsLocal ),
+                            new PermissionList.PermissionListEntry( "Set Permissions (Service Account)", TSPermissions.SetPermissionsGlobal ),
+                            new PermissionList.PermissionListEntry( "Set Web Access", TSPermissions.SetPermissionsExternal )
                         };
             }
 

@@ -123,25 +123,25 @@ namespace TeamServer.Data
 
 		public string PermissionCheck(int userID, string sql, int currentUser)
 		{
-			// The default rights are View, RemoveView and TreeRead3, and any one of them is enough
+			// The default rights are View and RemoveView, and any one of them is enough
 			// to pass because the non-exact mask check is used.
-			return PermissionCheck(userID, sql, currentUser, TSPermissions.View | TSPermissions.RemoveView | TSPermissions.TreeRead3);
+			return PermissionCheck(userID, sql, currentUser, TSPermissions.View | TSPermissions.RemoveView | TSPermissions.View);
 		}
 
 
 		public string PermissionCheck(int userID, string sql, string userIDplaceHolder)
 		{
-			return PermissionCheck(userID, sql, userIDplaceHolder, TSPermissions.View | TSPermissions.RemoveView | TSPermissions.TreeRead3);
+			return PermissionCheck(userID, sql, userIDplaceHolder, TSPermissions.View | TSPermissions.RemoveView | TSPermissions.View);
 		}
 		public ISQLSelect PermissionCheck(int userID, ISQLSelect sql, int currentUser)
 		{
 			return PermissionCheck(userID, sql, currentUser,
-					TSPermissions.View | TSPermissions.RemoveView | TSPermissions.TreeRead3);
+					TSPermissions.View | TSPermissions.RemoveView | TSPermissions.View);
 		}
 		public ISQLSelect PermissionCheck(int userID, ISQLSelect sql, string userIDplaceHolder)
 		{
 			return PermissionCheck(userID, sql, userIDplaceHolder,
-					TSPermissions.View | TSPermissions.RemoveView | TSPermissions.TreeRead3);
+					TSPermissions.View | TSPermissions.RemoveView | TSPermissions.View);
 		}
 
 		public virtual string CheckBitMask(string fieldName)

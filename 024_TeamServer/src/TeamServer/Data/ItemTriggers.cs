@@ -31,7 +31,7 @@ namespace TeamServer.Data
 
 		protected virtual void CheckPermissions(int itemID, TSPermissions permissions, TSPermissions parentPermissions, bool updateAnyway )
 		{
-			if (parentPermissions !=  TSPermissions.NONE)
+			if (parentPermissions !=  TSPermissions.None)
 			{
 				if (! this.PermissionAdapter.CheckPermissions(itemID, permissions, parentPermissions) && ! updateAnyway)
 				{ 
@@ -83,7 +83,7 @@ namespace TeamServer.Data
 		public void BeforeDelete(int itemID)
 		{
             bool updateAnyway = this.UserGroupTriggers.UserBelongsToGroup(Connection.CurrentUserID, 101);
-			CheckPermissions(itemID, TSPermissions.DELETE, TSPermissions.DELETESUBITEMS, updateAnyway);
+			CheckPermissions(itemID, TSPermissions.Delete, TSPermissions.DeleteOwn, updateAnyway);
 
 			UpdatedItemsForDelete(itemID);
 			DeleteItemFromACL(itemID);
@@ -323,7 +323,7 @@ namespace TeamServer.Data
 		{
 			if (! DoNotCheckPermissions && ! row.Table.Columns.Contains(ItemTriggers.SUBMIT) )
 			{
-				CheckPermissions((int)row["ItemID"], TSPermissions.EDITTEXT, TSPermissions.EDITSUBITEMS,false);
+				CheckPermissions((int)row["ItemID"], TSPermissions.Modify, TSPermissions.ModifyOwn,false);
 			}
 
 			row["DateModified"]	= DateTime.Now;
@@ -407,7 +407,7 @@ namespace TeamServer.Data
 			{
 				if (checkPermissions)
 				{
-					CheckPermissions( Convert.ToInt32( row["ParentID"]), TSPermissions.CREATESUBITEMS, TSPermissions.NONE,false);
+					CheckPermissions( Convert.ToInt32( row["ParentID"]), TSPermissions.Create, TSPermissions.None,false);
 				}
 			}
 			//Check if item is updated from itemmanager procedure due to locking resolution
@@ -545,7 +545,7 @@ namespace TeamServer.Data
             {
                 //assign Full control at least to owner 
                 int ownerUserID = (int)row["OwnerID"];
-                this.PermissionAdapter.AddPermissions(ownerUserID, itemID, TSPermissions.FULLCONTROL);
+                this.PermissionAdapter.AddPermissions(ownerUserID, itemID, TSPermissions.FullControl);
             }
 		}
 

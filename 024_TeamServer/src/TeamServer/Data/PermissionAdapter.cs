@@ -21,8 +21,8 @@ namespace TeamServer.Data
 		{
 			// Builds the derived table of items a user may see, with the user ID left as {0} for
 			// String.Format. The first branch takes items whose own ACL row for the user grants
-			// ReadItem, ReadContainer or LocateItem. The second branch takes items whose parent's
-			// row grants ReadItem or LocateItem. Each bit is tested with integer division and %
+			// Read, View or LocateItem. The second branch takes items whose parent's
+			// row grants Read or LocateItem. Each bit is tested with integer division and %
 			// rather than a bitwise AND. For example, with mask 6 and flag 2, 6 / 2 = 3 and
 			// 3 % 2 = 1, so the bit is set. This works only while each flag is a
 			// single power of two.
@@ -31,9 +31,9 @@ namespace TeamServer.Data
 				"SELECT I.ItemID, A.AccessMask, A.AccessMask AS AllowPermission, A.DenyAccessMask AS DenyPermission" +
 				" FROM tsItems I, tsACL A " +
 				" WHERE I.ItemID = A.ItemID AND " +
-                " (((ABS(A.AccessMask) / " + Convert.ToInt32(TSPermissions.ReadItem) + ") % 2) = 1" +
+                " (((ABS(A.AccessMask) / " + Convert.ToInt32(TSPermissions.Read) + ") % 2) = 1" +
                 " OR " +
-                " ((ABS(A.AccessMask) / " + Convert.ToInt32(TSPermissions.ReadContainer) + ") % 2) = 1" +
+                " ((ABS(A.AccessMask) / " + Convert.ToInt32(TSPermissions.View) + ") % 2) = 1" +
                 " OR " +
                 " ((ABS(A.AccessMask) / " + Convert.ToInt32(TSPermissions.LocateItem) + ") % 2) = 1)" +
                 " AND A.UserID = {0}   " + 
@@ -43,7 +43,7 @@ namespace TeamServer.Data
 				"SELECT I.ItemID, A.AccessMask, A.AccessMask AS AllowPermission, A.DenyAccessMask AS DenyPermission" +
 				" FROM tsItems I, tsACL A " +
 				" WHERE I.ParentID = A.ItemID AND " +
-			   "(((ABS(A.AccessMask) / " + Convert.ToInt32(TSPermissions.ReadItem) + ") % 2) = 1 "+
+			   "(((ABS(A.AccessMask) / " + Convert.ToInt32(TSPermissions.Read) + ") % 2) = 1 "+
 			    " OR ((ABS(A.AccessMask) / " + Convert.ToInt32(TSPermissions.LocateItem) + ") % 2) = " + "1 )" +
 				" AND A.UserID = {0} and not exists (SELECT II.ItemID " +
 										"FROM tsItems II, tsACL AA " +
@@ -213,7 +213,7 @@ namespace TeamServer.Data
 
 		/// <summary>
 		/// Walks the item's ancestors from the highest ID down. An ancestor is cleared when it
-		/// holds nothing but ReadContainer (optionally marked inherited) and the user has no
+		/// holds nothing but View (optionally marked inherited) and the user has no
 		/// non-zero AccessMask on any of its descendants.
 		/// </summary>
 		void DeleteParentViewPermissions(int userID, int itemID)
@@ -258,9 +258,9 @@ namespace TeamServer.Data
 
 				parentPermissions = (TSPermissions)GetPermissions(userID, itemToCheck);
 
-				// Only an exact match counts. Any other bit, such as ReadItem, keeps the
+				// Only an exact match counts. Any other bit, such as Read, keeps the
 				// ancestor's row as it is.
-				if (parentPermissions == TSPermissions.ReadContainer || (TSPermissions.ReadContainer | TSPermissions.PermissionsInherited) == parentPermissions)
+				if (parentPermissions == TSPermissions.View || (TSPermissions.View | TSPermissions.ByParent) == parentPermissions)
 				{
 					checkPermCmd.Parameter(0).Value = itemToCheck;
 					if (Convert.ToInt32(checkPermCmd.ExecuteScalar()) == 0)
@@ -558,7 +558,7 @@ namespace TeamServer.Data
 					drTmpGroup["AccessMask"] = 0;
 					drTmpGroup["EffectiveAccessMask"] = currentPermise[0];
 					// -1 has every bit set, so ~DenyAccessMask is 0 and the (DenyAccessMask &
-					// AllPermissions) test used when deleting empty rows matches.
+					// FullControl) test used when deleting empty rows matches.
 					drTmpGroup["DenyAccessMask"] = -1;
 					drTmpGroup["AccountID"] = currentPermise[1];
 					currUserPermissions.Rows.Add(drTmpGroup);
@@ -1067,7 +1067,7 @@ namespace TeamServer.Data
 		{
 			// -1 is treated as "all permissions".
 			if (accessMask == -1)
-				accessMask = (int)TSPermissions.AllPermissions;
+				accessMask = (int)TSPermissions.FullControl;
 
 			string sql;
 			if (Connection.DbClient == DbClient.SqlServer)
@@ -1147,8 +1147,8 @@ namespace TeamServer.Data
 			cmd.AddParameter("@ItemID", itemID);
 
 			object data = cmd.ExecuteScalar();
-			// The default stays AllPermissions when no row exists, and the method returns false.
-			permissions = (int)TSPermissions.AllPermissions;
+			// The default stays FullControl when no row exists, and the method returns false.
+			permissions = (int)TSPermissions.FullControl;
 			if (data == null)
 				return false;
 			
@@ -1227,7 +1227,7 @@ namespace TeamServer.Data
 
 		public int GetDenyPermissions(int userID, int itemID)
 		{
-			int permissions = (int)TSPermissions.AllPermissions; // all permissions denied
+			int permissions = (int)TSPermissions.FullControl; // all permissions denied
 			if (!GetDenyPermissions(userID, itemID, ref permissions) && !Connection.IsContainer(itemID))
 			{
 				return GetParentDenyPermissions(userID, itemID);
@@ -1285,12 +1285,12 @@ namespace TeamServer.Data
 			if (Connection.DbClient == DbClient.SqlServer)
 			{
 				sql = @"SELECT A.itemID FROM tsACL A, tsItems I 
-                    WHERE UserID = @UserID AND AccessMask = " + (int)TSPermissions.PermissionsInherited + " AND EffectiveAccessMask = 0 AND I.ParentID = @ParentID AND I.ItemID = A.ItemID";
+                    WHERE UserID = @UserID AND AccessMask = " + (int)TSPermissions.ByParent + " AND EffectiveAccessMask = 0 AND I.ParentID = @ParentID AND I.ItemID = A.ItemID";
 			}
 			else
 			{
 				sql = @"SELECT A.itemID FROM tsACL A, tsItems I 
-                    WHERE UserID = ? AND AccessMask = " + (int)TSPermissions.PermissionsInherited + " AND EffectiveAccessMask = 0 AND I.ParentID = ? AND I.ItemID = A.ItemID";
+                    WHERE UserID = ? AND AccessMask = " + (int)TSPermissions.ByParent + " AND EffectiveAccessMask = 0 AND I.ParentID = ? AND I.ItemID = A.ItemID";
 			}
 
 			DBCommand cmd = Connection.CreateDBCommand(sql);
@@ -1320,13 +1320,13 @@ namespace TeamServer.Data
 			{
 				sql = " SELECT itemID FROM tsACL " +
 					" WHERE UserID = @UserID AND AccessMask = 0 AND EffectiveAccessMask = 0 AND " +
-					" (DenyAccessMask & " + (int)TSPermissions.AllPermissions + " ) = " + (int)TSPermissions.AllPermissions;
+					" (DenyAccessMask & " + (int)TSPermissions.FullControl + " ) = " + (int)TSPermissions.FullControl;
 			}
 			else
 			{
 				sql = " SELECT itemID FROM tsACL " +
 					" WHERE UserID = ? AND AccessMask = 0 AND EffectiveAccessMask = 0 AND " +
-					" (DenyAccessMask & " + (int)TSPermissions.AllPermissions + " ) = " + (int)TSPermissions.AllPermissions;
+					" (DenyAccessMask & " + (int)TSPermissions.FullControl + " ) = " + (int)TSPermissions.FullControl;
 			}
 
 			DataTable empty = new DataTable();
@@ -1343,12 +1343,12 @@ namespace TeamServer.Data
 			if (Connection.DbClient == DbClient.SqlServer)
 			{
 				sqlDel = "DELETE FROM tsACL WHERE UserID = @UserID " +
-					" AND AccessMask = 0 AND EffectiveAccessMask = 0 AND (DenyAccessMask &  " + (int)TSPermissions.AllPermissions + ") = " + (int)TSPermissions.AllPermissions;
+					" AND AccessMask = 0 AND EffectiveAccessMask = 0 AND (DenyAccessMask &  " + (int)TSPermissions.FullControl + ") = " + (int)TSPermissions.FullControl;
 			}
 			else
 			{
 				sqlDel = "DELETE FROM tsACL WHERE UserID = ? " +
-					" AND AccessMask = 0 AND EffectiveAccessMask = 0 AND (DenyAccessMask &  " + (int)TSPermissions.AllPermissions + ") = " + (int)TSPermissions.AllPermissions;
+					" AND AccessMask = 0 AND EffectiveAccessMask = 0 AND (DenyAccessMask &  " + (int)TSPermissions.FullControl + ") = " + (int)TSPermissions.FullControl;
 			}
 			DBCommand delete = Connection.CreateDBCommand(sqlDel);
 			delete.AddParameter("@UserID", userID);
@@ -1456,7 +1456,7 @@ namespace TeamServer.Data
 
 			// -1 is treated as "all permissions".
 			if (accessMask == -1)
-				accessMask = (int)TSPermissions.AllPermissions;
+				accessMask = (int)TSPermissions.FullControl;
 
 			string sql;
 			if (Connection.DbClient == DbClient.SqlServer)
@@ -1481,7 +1481,7 @@ namespace TeamServer.Data
 			// succeeds because the row now exists, which stops the recursion.
 			if (x == 0)
 			{
-				AddPermissions(userID, folderID, TSPermissions.NoPermissions);
+				AddPermissions(userID, folderID, TSPermissions.None);
 				UpdateEffectiveMask(userID,folderID,accessMask);
 			}
 			cmd.Dispose(); cmd = null;
@@ -1517,7 +1517,7 @@ namespace TeamServer.Data
 		{
 
 			if (accessMask == -1)
-				accessMask = (int)TSPermissions.AllPermissions;
+				accessMask = (int)TSPermissions.FullControl;
 
 			string sql;
 			if (Connection.DbClient == DbClient.SqlServer)
@@ -1543,10 +1543,10 @@ namespace TeamServer.Data
 		private void UpdateInheritedPermissions(int userID, int parentID, int accessMask, bool isEffective)
 		{
 			if (accessMask == -1)
-				accessMask = (int)TSPermissions.AllPermissions;
+				accessMask = (int)TSPermissions.FullControl;
 
-			// A plain ReadContainer grant is not pushed down as an inherited AccessMask.
-			if (!isEffective && (accessMask == (int)TSPermissions.ReadContainer))
+			// A plain View grant is not pushed down as an inherited AccessMask.
+			if (!isEffective && (accessMask == (int)TSPermissions.View))
 				return;
 
 			string sql;
@@ -1575,16 +1575,16 @@ namespace TeamServer.Data
 			// Marks the propagated mask as inherited, so later passes can tell it apart from a
 			// direct grant.
 			if (!isEffective)
-				accessMask |= (int)TSPermissions.PermissionsInherited;
+				accessMask |= (int)TSPermissions.ByParent;
 
 			sql = string.Format(sql, TSTableNames.ACL, isEffective ? "EffectiveAccessMask" : "AccessMask");
 
 			DBCommand cmd = Connection.CreateDBCommand(sql);
 			cmd.AddParameter("@AccessMask", accessMask);
 			cmd.AddParameter("@UserID", userID);
-			cmd.AddParameter("@AccessMaskCheck", (int)TSPermissions.PermissionsInherited);
+			cmd.AddParameter("@AccessMaskCheck", (int)TSPermissions.ByParent);
 			cmd.AddParameter("@ParentID", parentID);
-			cmd.AddParameter("@AccessMaskCheck2", (int)TSPermissions.PermissionsInherited);
+			cmd.AddParameter("@AccessMaskCheck2", (int)TSPermissions.ByParent);
 			
 			cmd.ExecuteNonQuery();
 			cmd.Dispose(); cmd = null;

@@ -271,13 +271,13 @@ namespace TeamServer.Data
 			PermissionAdapter.Connection = conn;
 			if (personID > 0)
 			{
-				PermissionAdapter.SetPermissions(userID, personID, TSPermissions.ReadWrite);
+				PermissionAdapter.SetPermissions(userID, personID, (TSPermissions.Read | TSPermissions.Modify));
 			}
 			// assign write for itself.
 			if (userID > 0)
 			{
 				// Every user gets read-write rights on its own item.
-				PermissionAdapter.SetPermissions(userID, userID, TSPermissions.ReadWrite);
+				PermissionAdapter.SetPermissions(userID, userID, (TSPermissions.Read | TSPermissions.Modify));
 			}
 		}
 		#endregion

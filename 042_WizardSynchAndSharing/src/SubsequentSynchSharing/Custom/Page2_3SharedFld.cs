@@ -388,15 +388,15 @@ namespace WizardSynchAndSharing.SubsequentSynchSharing.Custom
             // pass are not reused.
             perm = (TSPermissions)0;
             if (ch_Read.Checked)
-                perm |= TSPermissions.TSRead;
+                perm |= TSPermissions.Read;
             if (ch_modify.Checked)
-                perm |= TSPermissions.TSModify;
+                perm |= TSPermissions.Modify;
             if (ch_Delete.Checked)
-                perm |= TSPermissions.TSDelete;
+                perm |= TSPermissions.Delete;
             if (ch_Create.Checked)
-                perm |= TSPermissions.TSCreate;
+                perm |= TSPermissions.Create;
             if (ch_ViewFreeBusy.Checked)
-                perm |= TSPermissions.TSViewFreeBusyInfo;
+                perm |= TSPermissions.ViewFreeBusy;
 
             // Modify, Delete or Create alone is refused: at least Read or free/busy has to be
             // checked before the page can advance.
@@ -467,9 +467,9 @@ namespace WizardSynchAndSharing.SubsequentSynchSharing.Custom
                         {
                             OutShare.OlItems.Common.OlFolderType folderType = ((TreeNodeTag)childNode.Tag).folderType;
                             if (folderType == OutShare.OlItems.Common.OlFolderType.Calendar)
-                                contact._permissions = TSPermissions.TSViewFreeBusyInfo;
+                                contact._permissions = TSPermissions.ViewFreeBusy;
                             else
-                            contact._permissions &= ~TSPermissions.TSViewFreeBusyInfo;
+                            contact._permissions &= ~TSPermissions.ViewFreeBusy;
                         }
                         ((TreeNodeTag)childNode.Tag).folderInfo.SharedUsers.Add(contact);
                     }
@@ -507,9 +507,9 @@ namespace WizardSynchAndSharing.SubsequentSynchSharing.Custom
                                 // per-user path reads the tag's folderType field.
                                 OutShare.OlItems.Common.OlFolderType folderType = ((TreeNodeTag)childNode.Tag).folderInfo.FolderType;
                                 if (folderType == OutShare.OlItems.Common.OlFolderType.Calendar) 
-                                    contact._permissions = TSPermissions.TSViewFreeBusyInfo;
+                                    contact._permissions = TSPermissions.ViewFreeBusy;
                                 else
-                                contact._permissions &= ~TSPermissions.TSViewFreeBusyInfo;
+                                contact._permissions &= ~TSPermissions.ViewFreeBusy;
                             }
                             ((TreeNodeTag)childNode.Tag).folderInfo.SharedUsers.Add(contact);
          }
@@ -581,15 +581,15 @@ namespace WizardSynchAndSharing.SubsequentSynchSharing.Custom
         {
             TSPermissions perm = (TSPermissions)0;
             if (ch_Read.Checked)
-                perm |= TSPermissions.TSRead;
+                perm |= TSPermissions.Read;
             if (ch_modify.Checked)
-                perm |= TSPermissions.TSModify;
+                perm |= TSPermissions.Modify;
             if (ch_Delete.Checked)
-                perm |= TSPermissions.TSDelete;
+                perm |= TSPermissions.Delete;
             if (ch_Create.Checked)
-                perm |= TSPermissions.TSCreate;
+                perm |= TSPermissions.Create;
             if (ch_ViewFreeBusy.Checked)
-                perm |= TSPermissions.TSViewFreeBusyInfo;
+                perm |= TSPermissions.ViewFreeBusy;
 
 
             foreach (ListViewItem x in listView1.SelectedItems)

@@ -1328,7 +1328,7 @@ namespace TeamServer.Client.DataSynchronization
 				{
 					// Leaving local needs write permission on the local copy; without it, the
 					// server version replaces it.
-					writePermissions = pa.CheckPermissions( dupID, TSPermissions.Write );
+					writePermissions = pa.CheckPermissions( dupID, TSPermissions.Modify );
 				}
 				if ( writePermissions )
 				{
@@ -1359,7 +1359,7 @@ namespace TeamServer.Client.DataSynchronization
 				bool writePermissions = false;
 				using ( PermissionAdapter pa = new PermissionAdapter( this.Connection ) )
 				{
-					writePermissions = pa.CheckPermissions( locItem.ItemID, TSPermissions.Write );
+					writePermissions = pa.CheckPermissions( locItem.ItemID, TSPermissions.Modify );
 				}
 				if ( writePermissions )
 				{

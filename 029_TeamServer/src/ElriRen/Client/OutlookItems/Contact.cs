@@ -192,7 +192,7 @@ namespace TeamServer.Client.OutlookItems
             this._accountID = 0;
             this._entryID = "";
 
-            Permissions = TSPermissions.READ;
+            Permissions = TSPermissions.Read;
 
             this._type = ContactType.contact;
             _wasChanged = true;
@@ -203,7 +203,7 @@ namespace TeamServer.Client.OutlookItems
             this._name = group.Name;
             this._occupation = group.Description;
 
-            Permissions = TSPermissions.READ;
+            Permissions = TSPermissions.Read;
 
             this._userID = group.ID;
             this._account = account.Name;
@@ -223,7 +223,7 @@ namespace TeamServer.Client.OutlookItems
             this._accountID = TSSession.CurrentSession.Administration.ID;
             this._entryID = "";
 
-            Permissions = TSPermissions.READ;
+            Permissions = TSPermissions.Read;
             _wasChanged = true;
         }
 
@@ -252,7 +252,7 @@ namespace TeamServer.Client.OutlookItems
         public Contact(string Name, string StoreID, string EntryID)
         {
             this._name = Name;
-            Permissions = TSPermissions.READ;
+            Permissions = TSPermissions.Read;
             _storeID = StoreID;
             _entryID = EntryID;
             type = ContactType.contact;

@@ -1592,8 +1592,8 @@ namespace TeamServer.Client.OutlookItems
                 //аргумент freeBusy = true ;
                 //если же пришли сюда, то это стандартная синхронизация,
                 //поэтому freeBusy = false,
-                ((perms & TSPermissions.Add) != TSPermissions.Add) &&
-                     ((perms & TSPermissions.FreeBusy) == TSPermissions.FreeBusy)
+                ((perms & TSPermissions.Create) != TSPermissions.Create) &&
+                     ((perms & TSPermissions.ViewFreeBusy) == TSPermissions.ViewFreeBusy)
                 );
         }
 
@@ -1607,8 +1607,8 @@ namespace TeamServer.Client.OutlookItems
                 //аргумент freeBusy = true ;
                 //если же пришли сюда, то это стандартная синхронизация,
                 //поэтому freeBusy = false,
-                ((perms & TSPermissions.Add) != TSPermissions.Add) &&
-                    ((perms & TSPermissions.FreeBusy) == TSPermissions.FreeBusy)
+                ((perms & TSPermissions.Create) != TSPermissions.Create) &&
+                    ((perms & TSPermissions.ViewFreeBusy) == TSPermissions.ViewFreeBusy)
                 );
         }
         
