@@ -126,6 +126,14 @@ namespace TeamServer.RemoteDataAdapters
 			return new ItemInfoAdapter().FillEMails(accountID);
 		}
 
+		/// <summary>The account's phones, addresses and e-mail addresses (the company's, 030 TSCompany) are written as a person's are.</summary>
+		protected override DataSet DoUpdate(DataSet ds)
+		{
+			DataSet result = base.DoUpdate(ds);
+			result.Merge(new ItemInfoAdapter(Connection).Update(ds));
+			return result;
+		}
+
 		/// <summary>Not called by the clients (020's TSAccount answers it for the root account itself).</summary>
 		public int GetSharedFoldersViewType()
 		{
