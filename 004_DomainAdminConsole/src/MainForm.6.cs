@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 
 using TeamServer.Client.OutlookItems;
@@ -725,8 +726,11 @@ namespace DomainAdminConsole
             {
                 dataOperation = DataOperationsEnum.Move;
                 // The tree node is remembered so that a move can drop it from its old place
-                // afterwards.
+                // afterwards. A cut from the list names a child of the selected node (an item has none).
                 dataOperationSourceNode = tv_main.SelectedNode;
+                if (dataOperationSourceNode.Tag != selectedObject)
+                    dataOperationSourceNode = dataOperationSourceNode.Nodes.Cast<TreeNode>().FirstOrDefault(n => n.Tag is TSFolder
+                        && selectedObject is TSFolder && ((TSFolder)n.Tag).ID == ((TSFolder)selectedObject).ID);
                 DataCMS_EnablePaste(true);
             }
         }

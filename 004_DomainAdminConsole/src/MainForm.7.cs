@@ -341,6 +341,9 @@ namespace DomainAdminConsole
                     {
                         grp = tsintAccount.UserGroups.Add(newName);
                         var newVi = AddUserGroupToDepartmentsList(grp, tsintAccount);
+                        // The label edit renames the selected item, so the new one is selected.
+                        lv_departments.SelectedItems.Clear();
+                        newVi.Selected = true;
                         // LabelEdit has to be on before BeginEdit, or the edit call is ignored.
                         lv_departments.LabelEdit = true;
                         newVi.BeginEdit();

@@ -227,11 +227,13 @@ namespace Console.Tests
         {
             Start("Administrator", "secret");
             Click("tsmi_domainList_newUserGroup_Click");
-            ListViewItem group = Row("lv_departments", "User group");
+            // The list ends the label edit it began on the new row with the typed name.
+            ListViewItem group = List("lv_departments").Items.Cast<ListViewItem>().Single(i => i.Text == "User group");
             Click("lv_departments_AfterLabelEdit", new LabelEditEventArgs(group.Index, "Editors"));
             TSAccount account = TSSession.CurrentSession.Administration;
             account.ReloadUserGroups();
             Assert.NotNull(account.UserGroups.Cast<TSUserGroup>().Single(g => g.Name == "Editors"));
+            Assert.Contains("Everyone", account.UserGroups.Cast<TSUserGroup>().Select(g => g.Name));
 
             Click("tsmi_domainList_delete_Click");
             account.ReloadUserGroups();
@@ -336,12 +338,22 @@ namespace Console.Tests
             TSFolder archive = (TSFolder)Tree.SelectedNode.Tag;
             archive.ReloadFolders();
             Assert.Equal("Papers", archive.Folders[0].Name);
+            // Just the folder cut from the list leaves its place in the tree.
+            Assert.Same(Tree, root.TreeView);
+            Assert.Equal(new[] { "Archive" }, root.Nodes.Cast<TreeNode>().Select(n => n.Text));
 
             Tree.SelectedNode = root;
             Pump(() => true);
             Row("lv_data", "Archive");
-            answers.Add<FolderPermissionsDialog>(d => Find<Button>(d, "b_ok").PerformClick());
+            string[] permissions = null;
+            answers.Add<FolderPermissionsDialog>(d =>
+            {
+                permissions = Find<DataGridView>(d, "c_gridPermissions").Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[0].Value).ToArray();
+                Find<Button>(d, "b_ok").PerformClick();
+            });
             Click("tsmi_data_permissions_Click");
+            Assert.Equal(new[] { "Read", "Modify", "Create", "Modify Own", "Delete", "Delete Own", "Set Permissions (Department)",
+                "Set Permissions (Service Account)", "Set Web Access" }, permissions);
             Click("tsmi_data_delete_Click");
             TSFolder folder = TSSession.CurrentSession.RootFolder.PublicFolder;
             folder.ReloadFolders();
@@ -463,6 +475,7 @@ namespace Console.Tests
             answers.Add<CompanyDetailsDialog>(d =>
             {
                 Find<TextBox>(d, "tb_company_name").Text = "Example Ltd";
+                Find<TextBox>(d, "tb_email").Text = "office@example.com";
                 Find<CheckBox>(d, "chb_allow_self_disable").Checked = true;
                 Find<Button>(d, "b_ok").PerformClick();
             });
@@ -471,6 +484,17 @@ namespace Console.Tests
             account.Refresh();
             Assert.Equal("Example Ltd", TSSession.CurrentSession.Company.Name);
             Assert.True(TSSession.CurrentSession.AccountSettings.AllowSelfDisable);
+            form.Dispose();
+            TSSession.CloseSession();
+            Start("Administrator", "secret");
+            string email = null;
+            answers.Add<CompanyDetailsDialog>(d =>
+            {
+                email = Find<TextBox>(d, "tb_email").Text;
+                Find<Button>(d, "b_cancel").PerformClick();
+            });
+            Click("companyDetailsToolStripMenuItem_Click");
+            Assert.Equal("office@example.com", email);
             Assert.Empty(answers.Messages);
         }
 
