@@ -264,13 +264,13 @@ namespace Console.Tests
         public void UsersAreMadeDisabledAndGetNewPasswordsByMail()
         {
             Start("Administrator", "secret");
-            TSUser user = NewUser("ann@example.com", "Ann", "Lee");
+            TSUser user = NewUser("ann@example.com", "Ana", "Lee");
             Assert.Single(Outbox("ann@example.com"));
-            Row("lv_users", "Ann Lee");
+            Row("lv_users", "Ana Lee");
             Click("tsmi_user_disableUser_Click");
             Assert.True(User("ann@example.com").Disabled);
             Click("tsmi_user_enableUser_Click");
-            Assert.Equal("Enabled", Row("lv_users", "Ann Lee").SubItems[4].Text);
+            Assert.Equal("Enabled", Row("lv_users", "Ana Lee").SubItems[4].Text);
 
             Answer<ResetPasswordDialog>("b_ok", "tb_password", "new", "tb_confirm", "new");
             Click("tsmi_user_resetPassword_Click");
@@ -449,6 +449,53 @@ namespace Console.Tests
             });
             Click("importUsersToolStripMenuItem_Click");
             Assert.Equal("Carl Berg", User("carl@example.com").FullName);
+        }
+
+        /// <summary>
+        /// A recursive import of the directory stand-in's OU Staff takes each of its three users (or
+        /// shows why one was refused) and the import returns; the OU's progress window is not the
+        /// one each user's import closes.
+        /// </summary>
+        [Fact]
+        public void OrganizationalUnitIsImportedRecursively()
+        {
+            string bin = Path.GetDirectoryName(typeof(ConsoleTests).Assembly.Location), ldap = Path.Combine(ConsoleFixture.Root, "ldap");
+            Process slapd = Process.Start(new ProcessStartInfo("bash", Path.Combine(bin, "../stubs/ActiveDirectory/start.sh") + " " + ldap)
+                { UseShellExecute = false, RedirectStandardOutput = true });
+            string domain = slapd.StandardOutput.ReadToEnd().Trim();
+            slapd.WaitForExit();
+            try
+            {
+                Start("Administrator", "secret");
+                answers.Add<DomainAdminShared.Dialogs.ImportUsersDialog>(d =>
+                {
+                    // As a user would, starts once the Outlook contacts tab has loaded (its progress window closed).
+                    System.Windows.Forms.Timer wait = new System.Windows.Forms.Timer { Interval = 100, Enabled = true };
+                    wait.Tick += delegate
+                    {
+                        if (Application.OpenForms.OfType<TalleLix.Common.Progress>().Any(f => f.Visible))
+                            return;
+                        wait.Dispose();
+                        TabPage directory = Find<TabPage>(d, "tp_active_directory");
+                        ((TabControl)directory.Parent).SelectedTab = directory;
+                        Find<TextBox>(d, "tb_domain").Text = domain;
+                        Find<Button>(d, "b_connect").PerformClick();
+                        Find<CheckBox>(d, "chb_recursive").Checked = true;
+                        TreeView tree = Find<TreeView>(d, "trv_domain_users");
+                        tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text.StartsWith("Staff"));
+                        Find<Button>(d, "b_import_domain_users").PerformClick();
+                        Find<Button>(d, "b_close").PerformClick();
+                    };
+                });
+                Click("importUsersToolStripMenuItem_Click");
+                TSSession.CurrentSession.Administration.ReloadUsers();
+                int imported = TSSession.CurrentSession.Administration.Users.Cast<TSUser>().Count(u => new[] { "alee", "bstone", "cdiaz" }.Contains(u.Login));
+                Assert.Equal(3, imported + answers.Messages.Count);
+            }
+            finally
+            {
+                Process.GetProcessById(int.Parse(File.ReadAllText(ldap + "/slapd.pid").Trim())).Kill();
+            }
         }
 
         [Fact]

@@ -657,12 +657,13 @@ namespace DomainAdminShared.Dialogs
 
                 GetUsers(selectedEntry);
 
-                pe = TalleLix.Common.Progress.ShowProgressBar("ImportUser", "Importing users...", false, usersToImport.Count, ProgressBarStyle.Marquee, this);
+                pe = TalleLix.Common.Progress.ShowProgressBar("ImportMembers", "Importing users...", false, usersToImport.Count, ProgressBarStyle.Marquee, this);
 
                 foreach (DirectoryEntry child in usersToImport)
                 {
-                    // Each ImportUser shows and hides its own "ImportUser" progress bar and
-                    // reports its own errors, so one failed user does not stop the rest.
+                    // Each ImportUser shows and hides its own "ImportUser" progress bar (this one
+                    // has another code, so it stays open) and reports its own errors, so one failed
+                    // user does not stop the rest.
                     ImportUser(child);
                     if (pe != null)
                         pe.IncreaseProgress();
@@ -675,12 +676,12 @@ namespace DomainAdminShared.Dialogs
             }
             catch (Exception e)
             {
-                TalleLix.Common.Progress.HideProgressBar("ImportUser", this);
+                TalleLix.Common.Progress.HideProgressBar("ImportMembers", this);
                 HandleUserCreationException(e);
             }
             finally
             {
-                TalleLix.Common.Progress.HideProgressBar("ImportUser", this);
+                TalleLix.Common.Progress.HideProgressBar("ImportMembers", this);
             }
         }
 
