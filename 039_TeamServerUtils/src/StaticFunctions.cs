@@ -22,7 +22,7 @@ namespace TeamServer.Utils
         /// <param name="emails"></param>
         public static void MailTo(string emails)
         {
-            System.Diagnostics.Process.Start("mailto:"+emails);
+            OpenURL("mailto:"+emails);
         }
 
         /// <summary>
@@ -31,7 +31,12 @@ namespace TeamServer.Utils
         /// <param name="url"></param>
         public static void OpenURL(string url)
         {
-            System.Diagnostics.Process.Start(url);
+            // Mono's shell execute finds the desktop's opener (xdg-open) but never runs it for a URL
+            // (it ends in "Cannot find the specified file"), so off Windows the opener is started itself.
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+                System.Diagnostics.Process.Start("xdg-open", "\"" + url + "\"");
+            else
+                System.Diagnostics.Process.Start(url);
         }
         
         private static void xmlLoad()//loads the xml doc
