@@ -236,11 +236,13 @@ namespace Console.Tests
         {
             Start(Admin, "secret");
             Click("tsmi_domainList_newUserGroup_Click");
-            ListViewItem group = Row("lv_departments", "User group");
+            // The list ends the label edit it began on the new row with the typed name.
+            ListViewItem group = List("lv_departments").Items.Cast<ListViewItem>().Single(i => i.Text == "User group");
             Click("lv_departments_AfterLabelEdit", new LabelEditEventArgs(group.Index, "Editors"));
             TSAccount account = TSSession.CurrentSession.Administration;
             account.ReloadUserGroups();
             Assert.NotNull(account.UserGroups.Cast<TSUserGroup>().Single(g => g.Name == "Editors"));
+            Assert.Contains("Everyone", account.UserGroups.Cast<TSUserGroup>().Select(g => g.Name));
 
             Click("tsmi_domainList_delete_Click");
             account.ReloadUserGroups();
@@ -433,12 +435,22 @@ namespace Console.Tests
             TSFolder archive = (TSFolder)Tree.SelectedNode.Tag;
             archive.ReloadFolders();
             Assert.Equal("Papers", archive.Folders[0].Name);
+            // Just the folder cut from the list leaves its place in the tree.
+            Assert.Same(Tree, root.TreeView);
+            Assert.Equal(new[] { "Archive" }, root.Nodes.Cast<TreeNode>().Select(n => n.Text));
 
             Tree.SelectedNode = root;
             Pump(() => true);
             Row("lv_data", "Archive");
-            answers.Add<FolderPermissionsDialog>(d => Find<Button>(d, "b_ok").PerformClick());
+            string[] permissions = null;
+            answers.Add<FolderPermissionsDialog>(d =>
+            {
+                permissions = Find<DataGridView>(d, "c_gridPermissions").Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[0].Value).ToArray();
+                Find<Button>(d, "b_ok").PerformClick();
+            });
             Click("tsmi_data_permissions_Click");
+            Assert.Equal(new[] { "Read", "Modify", "Create", "Modify Own", "Delete", "Delete Own", "Set Permissions (Department)",
+                "Set Permissions (Service Account)", "Set Web Access" }, permissions);
             Click("tsmi_data_delete_Click");
             TSFolder folder = TSSession.CurrentSession.RootFolder.PublicFolder;
             folder.ReloadFolders();
@@ -546,6 +558,53 @@ namespace Console.Tests
             DeleteFolders(root, "Site");
         }
 
+        /// <summary>
+        /// A recursive import of the directory stand-in's OU Staff takes each of its three users (or
+        /// shows why one was refused) and the import returns; the OU's progress window is not the
+        /// one each user's import closes.
+        /// </summary>
+        [Fact]
+        public void OrganizationalUnitIsImportedRecursively()
+        {
+            string bin = Path.GetDirectoryName(typeof(ConsoleTests).Assembly.Location), ldap = Path.Combine(ConsoleFixture.Root, "ldap");
+            Process slapd = Process.Start(new ProcessStartInfo("bash", Path.Combine(bin, "../stubs/ActiveDirectory/start.sh") + " " + ldap)
+                { UseShellExecute = false, RedirectStandardOutput = true });
+            string domain = slapd.StandardOutput.ReadToEnd().Trim();
+            slapd.WaitForExit();
+            try
+            {
+                Start(Admin, "secret");
+                answers.Add<DomainAdminShared.Dialogs.ImportUsersDialog>(d =>
+                {
+                    // As a user would, starts once the Outlook contacts tab has loaded (its progress window closed).
+                    System.Windows.Forms.Timer wait = new System.Windows.Forms.Timer { Interval = 100, Enabled = true };
+                    wait.Tick += delegate
+                    {
+                        if (Application.OpenForms.OfType<TalleLix.Common.Progress>().Any(f => f.Visible))
+                            return;
+                        wait.Dispose();
+                        TabPage directory = Find<TabPage>(d, "tp_active_directory");
+                        ((TabControl)directory.Parent).SelectedTab = directory;
+                        Find<TextBox>(d, "tb_domain").Text = domain;
+                        Find<Button>(d, "b_connect").PerformClick();
+                        Find<CheckBox>(d, "chb_recursive").Checked = true;
+                        TreeView tree = Find<TreeView>(d, "trv_domain_users");
+                        tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text.StartsWith("Staff"));
+                        Find<Button>(d, "b_import_domain_users").PerformClick();
+                        Find<Button>(d, "b_close").PerformClick();
+                    };
+                });
+                Click("importUsersToolStripMenuItem_Click");
+                TSSession.CurrentSession.Administration.ReloadUsers();
+                int imported = TSSession.CurrentSession.Administration.Users.Cast<TSUser>().Count(u => new[] { "alee", "bstone", "cdiaz" }.Contains(u.Login));
+                Assert.Equal(3, imported + answers.Messages.Count);
+            }
+            finally
+            {
+                Process.GetProcessById(int.Parse(File.ReadAllText(ldap + "/slapd.pid").Trim())).Kill();
+            }
+        }
+
         [Fact]
         public void LicencesAreShownAndActivationIsRefused()
         {
@@ -570,6 +629,7 @@ namespace Console.Tests
             answers.Add<CompanyDetailsDialog>(d =>
             {
                 Find<TextBox>(d, "tb_company_name").Text = "Example Ltd";
+                Find<TextBox>(d, "tb_email").Text = "office@example.com";
                 Find<CheckBox>(d, "chb_allow_self_disable").Checked = true;
                 Find<Button>(d, "b_ok").PerformClick();
             });
@@ -578,6 +638,17 @@ namespace Console.Tests
             account.Refresh();
             Assert.Equal("Example Ltd", TSSession.CurrentSession.Company.Name);
             Assert.True(TSSession.CurrentSession.AccountSettings.AllowSelfDisable);
+            form.Dispose();
+            TSSession.CloseSession();
+            Start(Admin, "secret");
+            string email = null;
+            answers.Add<CompanyDetailsDialog>(d =>
+            {
+                email = Find<TextBox>(d, "tb_email").Text;
+                Find<Button>(d, "b_cancel").PerformClick();
+            });
+            Click("companyDetailsToolStripMenuItem_Click");
+            Assert.Equal("office@example.com", email);
             Assert.Empty(answers.Messages);
         }
 
