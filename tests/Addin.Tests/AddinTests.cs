@@ -112,7 +112,13 @@ namespace Addin.Tests
                 DbCommand cmd = c.CreateCommand();
                 cmd.CommandText = "CREATE TABLE tsFolders (ItemID int, OlEntryID text, OlStoreID text, SynchOn bit);" +
                     "CREATE TABLE tsTree (ItemID int, AncestorID int);" +
-                    "INSERT INTO tsFolders VALUES (7, '" + folder.EntryID + "', '" + folder.StoreID + "', 1);";
+                    "INSERT INTO tsFolders VALUES (7, ?, ?, 1);";
+                foreach (string value in new[] { folder.EntryID, folder.StoreID })
+                {
+                    DbParameter parameter = cmd.CreateParameter();
+                    parameter.Value = value;
+                    cmd.Parameters.Add(parameter);
+                }
                 cmd.ExecuteNonQuery();
             }
         }

@@ -48,10 +48,15 @@ namespace Data.Tests
             return 1000 + n;
         }
 
-        public static object Scalar(string sql)
+        public static object Scalar(string sql, params object[] values)
         {
             using (DBConnection conn = DBConnection.CreateConnection(TSSettingsEx.AdminConnectionSettings))
-                return conn.CreateDBCommand(sql).ExecuteScalar();
+            {
+                DBCommand command = conn.CreateDBCommand(sql);
+                for (int i = 0; i < values.Length; i++)
+                    command.AddParameter("@p" + i, values[i]);
+                return command.ExecuteScalar();
+            }
         }
     }
 
@@ -68,7 +73,11 @@ namespace Data.Tests
             Assert.Equal("store-A", LocalDBUtils.GetUserStoreID());
             Assert.Equal(1, Convert.ToInt32(Env.Scalar("SELECT COUNT(*) FROM UsersDBs")));
             using (DBConnection conn = DBConnection.CreateConnection(TSSettingsEx.DbConnectionSettings))
-                Assert.Equal(7, Convert.ToInt32(conn.CreateDBCommand("SELECT COUNT(*) FROM tsACL WHERE UserID = " + user).ExecuteScalar()));
+            {
+                DBCommand command = conn.CreateDBCommand("SELECT COUNT(*) FROM tsACL WHERE UserID = ?");
+                command.AddParameter("@p", user);
+                Assert.Equal(7, Convert.ToInt32(command.ExecuteScalar()));
+            }
         }
 
         [Fact]
@@ -99,7 +108,7 @@ namespace Data.Tests
             int user = Env.FreshDatabases();
             Assert.Equal(LocalDBUtils.Status.CanCreate, LocalDBUtils.CanCreate(user));
 
-            Env.Scalar("INSERT INTO UsersDBs (ItemID, DBName, WinUserSID, OlStoreID) VALUES (9, 'TSUser9', 'other', 'store-A')");
+            Env.Scalar("INSERT INTO UsersDBs (ItemID, DBName, WinUserSID, OlStoreID) VALUES (?, ?, ?, ?)", 9, "TSUser9", "other", "store-A");
             Assert.Equal(LocalDBUtils.Status.PSTUsedByOtherUser, LocalDBUtils.CanCreate(user));
         }
     }

@@ -60,10 +60,9 @@ namespace OutlookItems.Tests
             return Convert.ToInt32(((IItemAdapter)ClassFactory.GetRemoteDataAdapter(Class.Folder)).CreateItem(ds).Tables["tsItems"].Rows[0]["ItemID"]);
         }
 
-        static object Local(string sql)
+        static object Local(string sql, params object[] values)
         {
-            using (DBConnection conn = DBConnection.CreateConnection(TSSettingsEx.DbConnectionSettings))
-                return conn.CreateDBCommand(sql).ExecuteScalar();
+            return StandIn.Scalar(TSSettingsEx.DbConnectionSettings.ConnectionString, sql, values);
         }
 
         static TSSession session;
@@ -122,8 +121,8 @@ namespace OutlookItems.Tests
         {
             Start();
             Assert.True(initialized);
-            Assert.Equal("Mine", Local("SELECT Name FROM tsItems WHERE ItemID = " + mine));
-            string entryID = Convert.ToString(Local("SELECT OlEntryID FROM tsFolders WHERE ItemID = " + team));
+            Assert.Equal("Mine", Local("SELECT Name FROM tsItems WHERE ItemID = ?", mine));
+            string entryID = Convert.ToString(Local("SELECT OlEntryID FROM tsFolders WHERE ItemID = ?", team));
             Assert.Equal(TeamFolder().EntryID, entryID);
         }
 
@@ -136,8 +135,8 @@ namespace OutlookItems.Tests
             contact.Save();
             OlItem item = ToLocal(contact, contact.EntryID);
             Assert.IsType<OlContactItem>(item);
-            Assert.Equal("ann@example.org", Local("SELECT Email1Address FROM tsOlContactItem WHERE ItemID = " + item.ItemID));
-            Assert.Equal("Lee", Local("SELECT LastName FROM tsOlContactItem WHERE ItemID = " + item.ItemID));
+            Assert.Equal("ann@example.org", Local("SELECT Email1Address FROM tsOlContactItem WHERE ItemID = ?", item.ItemID));
+            Assert.Equal("Lee", Local("SELECT LastName FROM tsOlContactItem WHERE ItemID = ?", item.ItemID));
             Outlook.ContactItem back = (Outlook.ContactItem)BackToOutlook(item);
             Assert.Equal("Ann", back.FirstName);
             Assert.Equal("ann@example.org", back.Email1Address);
@@ -155,9 +154,9 @@ namespace OutlookItems.Tests
             appointment.Save();
             OlItem item = ToLocal(appointment, appointment.EntryID);
             Assert.IsType<OlAppointmentItem>(item);
-            Assert.Equal(1L, Convert.ToInt64(Local("SELECT IsRecurring FROM tsOlAppointmentItem WHERE ItemID = " + item.ItemID)));
-            Assert.Equal(1L, Convert.ToInt64(Local("SELECT RecurrenceType FROM tsOlAppointmentItem WHERE ItemID = " + item.ItemID)));
-            Assert.Equal(new DateTime(2030, 3, 25), Convert.ToDateTime(Local("SELECT RecurrenceEndTime FROM tsOlAppointmentItem WHERE ItemID = " + item.ItemID)).Date);
+            Assert.Equal(1L, Convert.ToInt64(Local("SELECT IsRecurring FROM tsOlAppointmentItem WHERE ItemID = ?", item.ItemID)));
+            Assert.Equal(1L, Convert.ToInt64(Local("SELECT RecurrenceType FROM tsOlAppointmentItem WHERE ItemID = ?", item.ItemID)));
+            Assert.Equal(new DateTime(2030, 3, 25), Convert.ToDateTime(Local("SELECT RecurrenceEndTime FROM tsOlAppointmentItem WHERE ItemID = ?", item.ItemID)).Date);
             Outlook.AppointmentItem back = (Outlook.AppointmentItem)BackToOutlook(item);
             Assert.True(back.IsRecurring);
             Assert.Equal(Outlook.OlRecurrenceType.olRecursWeekly, back.GetRecurrencePattern().RecurrenceType);
@@ -176,8 +175,8 @@ namespace OutlookItems.Tests
 
             OlItem item = ToLocal(mail, mail.EntryID);
             Assert.IsType<OlMailItem>(item);
-            Assert.Contains("bob@example.org", Convert.ToString(Local("SELECT ToAddress FROM tsOlMailItem WHERE ItemID = " + item.ItemID)));
-            Assert.Contains("carol@example.org", Convert.ToString(Local("SELECT Cc FROM tsOlMailItem WHERE ItemID = " + item.ItemID)));
+            Assert.Contains("bob@example.org", Convert.ToString(Local("SELECT ToAddress FROM tsOlMailItem WHERE ItemID = ?", item.ItemID)));
+            Assert.Contains("carol@example.org", Convert.ToString(Local("SELECT Cc FROM tsOlMailItem WHERE ItemID = ?", item.ItemID)));
             Outlook.MailItem back = (Outlook.MailItem)BackToOutlook(item);
             Assert.Equal("Hello", back.Subject);
             Assert.Equal(2, back.Recipients.Count);
@@ -193,8 +192,8 @@ namespace OutlookItems.Tests
             task.Save();
             OlItem item = ToLocal(task, task.EntryID);
             Assert.IsType<OlTaskItem>(item);
-            Assert.Equal(40L, Convert.ToInt64(Local("SELECT PercentComplete FROM tsOlTaskItem WHERE ItemID = " + item.ItemID)));
-            Assert.Equal(new DateTime(2030, 2, 1), Convert.ToDateTime(Local("SELECT DueDate FROM tsOlTaskItem WHERE ItemID = " + item.ItemID)).Date);
+            Assert.Equal(40L, Convert.ToInt64(Local("SELECT PercentComplete FROM tsOlTaskItem WHERE ItemID = ?", item.ItemID)));
+            Assert.Equal(new DateTime(2030, 2, 1), Convert.ToDateTime(Local("SELECT DueDate FROM tsOlTaskItem WHERE ItemID = ?", item.ItemID)).Date);
             Outlook.TaskItem back = (Outlook.TaskItem)BackToOutlook(item);
             Assert.Equal("Report", back.Subject);
             Assert.Equal(40, back.PercentComplete);

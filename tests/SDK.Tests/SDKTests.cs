@@ -77,10 +77,9 @@ namespace SDK.Tests
             return Convert.ToInt32(adapter.CreateItem(ds).Tables["tsItems"].Rows[0]["ItemID"]);
         }
 
-        static object Local(string sql)
+        static object Local(string sql, params object[] values)
         {
-            using (DBConnection conn = DBConnection.CreateConnection(TSSettingsEx.DbConnectionSettings))
-                return conn.CreateDBCommand(sql).ExecuteScalar();
+            return StandIn.Scalar(TSSettingsEx.DbConnectionSettings.ConnectionString, sql, values);
         }
 
         /// <summary>One synchronisation, waited for through the session's synchronisation events.</summary>
@@ -112,8 +111,8 @@ namespace SDK.Tests
             int folderID = ServerCreate(Class.Folder, 502, "Projects");
             int itemID = ServerCreate(Class.Item, folderID, "Plan");
             SynchronizeOnce();
-            Assert.Equal("Projects", Local("SELECT Name FROM tsItems WHERE ItemID = " + folderID));
-            Assert.Equal("Plan", Local("SELECT Name FROM tsItems WHERE ItemID = " + itemID));
+            Assert.Equal("Projects", Local("SELECT Name FROM tsItems WHERE ItemID = ?", folderID));
+            Assert.Equal("Plan", Local("SELECT Name FROM tsItems WHERE ItemID = ?", itemID));
 
             // The next synchronisation gives the folder the server's permissions; an item made in it
             // through the SDK reaches the server with the one after.

@@ -51,9 +51,7 @@ namespace SDKForms.Tests
 
         protected override void ServerStarted()
         {
-            foreach (string sql in new[] { "INSERT INTO tsItems (ItemID, Revision, ClassID, OwnerID, ParentID, Name) VALUES (900, 1, 6, 100, 2, 'ann')",
-                "INSERT INTO tsUsers (ItemID, Revision, AccountDisabled) VALUES (900, 1, 0)" })
-                SDKFormsTests.Server(sql);
+            StandIn.AddUser(Root, 900, "ann", "Ann", "Lee", null, "pw");
         }
     }
 
@@ -73,16 +71,14 @@ namespace SDKForms.Tests
         static TSSession session;
         static int team;
 
-        public static object Server(string sql)
+        public static object Server(string sql, params object[] values)
         {
-            using (DBConnection conn = DBConnection.CreateConnection(new ConnectionStringSettings("server", "Data Source=" + Fixture.Root + "/data/TeamServer.db", "Mono.Data.Sqlite")))
-                return conn.CreateDBCommand(sql).ExecuteScalar();
+            return StandIn.Scalar("Data Source=" + Fixture.Root + "/data/TeamServer.db", sql, values);
         }
 
-        static object Local(string sql)
+        static object Local(string sql, params object[] values)
         {
-            using (DBConnection conn = DBConnection.CreateConnection(TSSettingsEx.DbConnectionSettings))
-                return conn.CreateDBCommand(sql).ExecuteScalar();
+            return StandIn.Scalar(TSSettingsEx.DbConnectionSettings.ConnectionString, sql, values);
         }
 
         /// <summary>One session for the class; the first call makes the public folder "Team" on the
@@ -183,8 +179,8 @@ namespace SDKForms.Tests
             {
                 Find<CheckBox>(form, "checkBoxSynchronize").Checked = true;
                 Find<Button>(form, "buttonSynchApply").PerformClick();
-                Assert.Equal(1L, Convert.ToInt64(Local("SELECT SynchOn FROM tsFolders WHERE ItemID = " + folder.ID)));
-                Assert.Equal(folder.EntryID, Convert.ToString(Local("SELECT OlEntryID FROM tsFolders WHERE ItemID = " + folder.ID)));
+                Assert.Equal(1L, Convert.ToInt64(Local("SELECT SynchOn FROM tsFolders WHERE ItemID = ?", folder.ID)));
+                Assert.Equal(folder.EntryID, Convert.ToString(Local("SELECT OlEntryID FROM tsFolders WHERE ItemID = ?", folder.ID)));
                 Assert.True(folder.FirstSynchFilter.DontSynchronize);
 
                 Find<CheckBox>(form, "checkBoxSynchronize").Checked = false;
@@ -192,7 +188,7 @@ namespace SDKForms.Tests
             }
             Assert.Contains(shown, s => s.StartsWith("Disable Synchronization"));
             Assert.False(folder.SynchronizationOn);
-            Assert.NotEqual(1L, Convert.ToInt64(Local("SELECT SynchOn FROM tsFolders WHERE ItemID = " + folder.ID)));
+            Assert.NotEqual(1L, Convert.ToInt64(Local("SELECT SynchOn FROM tsFolders WHERE ItemID = ?", folder.ID)));
             form.Close();
         }
 
@@ -251,13 +247,13 @@ namespace SDKForms.Tests
                 Find<CheckBox>(form, "checkBoxSharingPermitAccess").Checked = true;
                 Find<Button>(form, "buttonSharingSetPermissions").PerformClick();
                 Find<Button>(form, "buttonSharingApply").PerformClick();
-                Assert.Equal((long)TSPermissions.Read, Convert.ToInt64(Server("SELECT AccessMask FROM tsACL WHERE UserID = 900 AND ItemID = " + folder.ID)));
+                Assert.Equal((long)TSPermissions.Read, Convert.ToInt64(Server("SELECT AccessMask FROM tsACL WHERE UserID = 900 AND ItemID = ?", folder.ID)));
 
                 Find<CheckBox>(form, "checkBoxSharingPermitAccess").Checked = false;
                 Find<Button>(form, "buttonSharingApply").PerformClick();
             }
             Assert.Contains(shown, s => s.StartsWith("Stop Sharing"));
-            Assert.Null(Server("SELECT AccessMask FROM tsACL WHERE UserID = 900 AND ItemID = " + folder.ID));
+            Assert.Null(Server("SELECT AccessMask FROM tsACL WHERE UserID = 900 AND ItemID = ?", folder.ID));
             form.Close();
         }
 
@@ -290,14 +286,14 @@ namespace SDKForms.Tests
                 dontSynch.Checked = true;
                 form.GetType().GetMethod("c_cb_DontSynch_CheckedChanged", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { dontSynch, EventArgs.Empty });
                 Assert.False(folder.SynchronizationOn);
-                Assert.Equal(0L, Convert.ToInt64(Local("SELECT SynchOn FROM tsFolders WHERE ItemID = " + team)));
+                Assert.Equal(0L, Convert.ToInt64(Local("SELECT SynchOn FROM tsFolders WHERE ItemID = ?", team)));
 
                 dontSynch.Checked = false;
                 form.GetType().GetMethod("c_cb_DontSynch_CheckedChanged", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { dontSynch, EventArgs.Empty });
             }
             Assert.Equal(2, shown.Count);
             Assert.True(folder.SynchronizationOn);
-            Assert.Equal(1L, Convert.ToInt64(Local("SELECT SynchOn FROM tsFolders WHERE ItemID = " + team)));
+            Assert.Equal(1L, Convert.ToInt64(Local("SELECT SynchOn FROM tsFolders WHERE ItemID = ?", team)));
             Assert.Equal("Team", TeamServer.Client.OutlookItems.OlData.OdSession.OlNS.GetFolderFromID(folder.EntryID, folder.StoreID).Name);
             form.Close();
         }
@@ -312,7 +308,7 @@ namespace SDKForms.Tests
             PublicFolderDlg form = OpenPublicFolderDlg(out node);
             using (AddAnn())
                 Find<Button>(form, "c_btn_SetPermissions").PerformClick();
-            Assert.Equal((long)TSPermissions.Read, Convert.ToInt64(Server("SELECT AccessMask FROM tsACL WHERE UserID = 900 AND ItemID = " + team)));
+            Assert.Equal((long)TSPermissions.Read, Convert.ToInt64(Server("SELECT AccessMask FROM tsACL WHERE UserID = 900 AND ItemID = ?", team)));
             form.Close();
         }
     }

@@ -154,7 +154,7 @@ namespace Setup.Tests
         }
 
         /// <summary>
-        /// The Synchronizer here is a double (until the real one is built): an OutshareSynchronizer.exe serving IRemoteOutShare
+        /// The Synchronizer here is a double (the real one needs Outlook and an account): an OutshareSynchronizer.exe serving IRemoteOutShare
         /// at ipc://outshare/OutShare.rem that logs its starts (with arguments and process id) and
         /// the Close call, after which it exits.
         /// </summary>

@@ -79,7 +79,18 @@ namespace Shared.Tests
             }
         }
 
-        static void Execute(DbConnection connection, string sql, params object[] values)
+        /// <summary>One value read from, or one statement run on, a SQLite database; its values as parameters.</summary>
+        public static object Scalar(string connectionString, string sql, params object[] values)
+        {
+            using (DbConnection connection = DbProviderFactories.GetFactory("Mono.Data.Sqlite").CreateConnection())
+            {
+                connection.ConnectionString = connectionString;
+                connection.Open();
+                return Execute(connection, sql, values);
+            }
+        }
+
+        static object Execute(DbConnection connection, string sql, params object[] values)
         {
             using (DbCommand command = connection.CreateCommand())
             {
@@ -90,7 +101,7 @@ namespace Shared.Tests
                     parameter.Value = value;
                     command.Parameters.Add(parameter);
                 }
-                command.ExecuteNonQuery();
+                return command.ExecuteScalar();
             }
         }
     }

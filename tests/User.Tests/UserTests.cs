@@ -11,6 +11,7 @@ using TalleLix.User;
 using TeamServer.Client.SDK;
 using TeamServer.Configuration;
 using Shared.Tests;
+using static Shared.Tests.Forms;
 using Xunit;
 
 namespace User.Tests
@@ -73,18 +74,6 @@ namespace User.Tests
         static T Field<T>(object target, string name)
         {
             return (T)target.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
-        }
-
-        /// <summary>Runs the message loop until done or a minute passed.</summary>
-        static void Pump(Func<bool> done)
-        {
-            DateTime end = DateTime.Now.AddMinutes(1);
-            while (!done() && DateTime.Now < end)
-            {
-                Application.DoEvents();
-                Thread.Sleep(20);
-            }
-            Assert.True(done());
         }
 
         /// <summary>The contact picker with its import button opens the import dialog; the skip and
