@@ -7,15 +7,13 @@ namespace SynchronizerApp.Registration
 {
     /// <summary>
     /// First page of the account wizard the Synchronizer runs when it has no account: sign in with
-    /// an existing account (the login dialog, TalleLix.Login's ConnectFirst), or sign up for a new
-    /// one (Page2_SignUp). After a successful sign-in the local database is initialized
-    /// (Page3_InitDatabase). The Synchronizer advances this page in code before it shows the
-    /// wizard, and shows the wizard only when loginSuccess is set.
+    /// the account (the login dialog, TalleLix.Login's ConnectFirst). After a successful sign-in
+    /// the local database is initialized (Page3_InitDatabase). The Synchronizer advances this page
+    /// in code before it shows the wizard, and shows the wizard only when loginSuccess is set.
     /// </summary>
     public class Page1 : WizardPage
     {
         private WizardPage _next;
-        private WizardPage page_SignUp;
         private WizardPage page_InitDatabase;
 
         public Page1()
@@ -38,14 +36,6 @@ namespace SynchronizerApp.Registration
         public override bool BeforeNext()
         {
             base.BeforeNext();
-            if (rb_SignUp.Checked)
-            {
-                if (page_SignUp == null)
-                    page_SignUp = new Page2_SignUp(page_InitDatabase);
-                _next = page_SignUp;
-                return true;
-            }
-
             // A cancelled or failed login keeps this page.
             if (LoginForm.ConnectFirst(ParentForm) != DialogResult.OK)
                 return false;
@@ -57,16 +47,12 @@ namespace SynchronizerApp.Registration
         private System.Windows.Forms.Label label1;
         private System.Windows.Forms.Label label2;
         private System.Windows.Forms.GroupBox groupBox4;
-        private System.Windows.Forms.RadioButton rb_SignIn;
-        private System.Windows.Forms.RadioButton rb_SignUp;
 
         private void InitializeComponent()
         {
             this.label1 = new System.Windows.Forms.Label();
             this.label2 = new System.Windows.Forms.Label();
             this.groupBox4 = new System.Windows.Forms.GroupBox();
-            this.rb_SignIn = new System.Windows.Forms.RadioButton();
-            this.rb_SignUp = new System.Windows.Forms.RadioButton();
             this.SuspendLayout();
             // 
             // label1
@@ -93,26 +79,7 @@ namespace SynchronizerApp.Registration
             this.label2.Name = "label2";
             this.label2.Size = new System.Drawing.Size(370, 45);
             this.label2.TabIndex = 2;
-            this.label2.Text = "The Synchronizer works with your account on the server. Sign in with your account, " +
-                "or sign up for a new one.";
-            // 
-            // rb_SignIn
-            // 
-            this.rb_SignIn.Checked = true;
-            this.rb_SignIn.Location = new System.Drawing.Point(24, 105);
-            this.rb_SignIn.Name = "rb_SignIn";
-            this.rb_SignIn.Size = new System.Drawing.Size(350, 20);
-            this.rb_SignIn.TabIndex = 3;
-            this.rb_SignIn.TabStop = true;
-            this.rb_SignIn.Text = "I have an account: sign in";
-            // 
-            // rb_SignUp
-            // 
-            this.rb_SignUp.Location = new System.Drawing.Point(24, 130);
-            this.rb_SignUp.Name = "rb_SignUp";
-            this.rb_SignUp.Size = new System.Drawing.Size(350, 20);
-            this.rb_SignUp.TabIndex = 4;
-            this.rb_SignUp.Text = "I am new: sign up for an account";
+            this.label2.Text = "The Synchronizer works with your account on the server. Sign in with your account.";
             // 
             // Page1
             // 
@@ -121,8 +88,6 @@ namespace SynchronizerApp.Registration
             this.Controls.Add(this.groupBox4);
             this.Controls.Add(this.label1);
             this.Controls.Add(this.label2);
-            this.Controls.Add(this.rb_SignIn);
-            this.Controls.Add(this.rb_SignUp);
             this.Name = "Page1";
             this.ResumeLayout(false);
             this.PerformLayout();

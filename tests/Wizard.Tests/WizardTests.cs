@@ -113,49 +113,6 @@ namespace Wizard.Tests
             Assert.Equal(new string[0], shown);
         }
 
-        /// <summary>Sign-up: the account wizard's sign-up page registers a new domain on the server
-        /// (ACME_CORP, made from the company name) and its administrator signs in with it; a second
-        /// sign-up with the same domain name is refused with the page's message.</summary>
-        [Fact]
-        public void SignUpRegistersANewDomainWhoseAdministratorSignsIn()
-        {
-            TSSession.CloseSession();
-            string loginName = OutShareSettings.LoginName;
-            OutShareSettings.ConnectionMode = true;
-            Func<WizardTemplate> signUp = () =>
-            {
-                WizardTemplate wizard = WizardTemplate.StartWizard(new SynchronizerApp.Registration.Page1());
-                Find<RadioButton>(wizard, "rb_SignUp").Checked = true;
-                wizard.btnNext_Click(wizard, null);
-                foreach (string[] field in new[] { new[] { "tb_FName", "Bob" }, new[] { "tb_LName", "Stone" }, new[] { "tb_Email", "bob@acme.com" },
-                    new[] { "tb_Company", "Acme Corp" }, new[] { "tb_Login", "bob" }, new[] { "tb_Password", "bobpass" }, new[] { "tb_Answer", "blue" } })
-                    Find<TextBox>(wizard, field[0]).Text = field[1];
-                wizard.btnNext_Click(wizard, null);
-                return wizard;
-            };
-            try
-            {
-                WizardTemplate signedUp;
-                using (Answer<LoginForm>(f =>
-                {
-                    Find<TextBox>(f, "c_tbLogin").Text = "ACME_CORP\\bob";
-                    Find<TextBox>(f, "c_tbPassword").Text = "bobpass";
-                    Find<Button>(f, "c_btnLogin").PerformClick();
-                }))
-                    signedUp = signUp();
-                Assert.Equal(new string[0], shown);
-                Assert.Single(signedUp.Controls.Find("Page3_InitDatabase", true));
-                Assert.Equal("bob", TSSession.CurrentSession.CurrentUser.Login);
-                Assert.Single(signUp().Controls.Find("Page2_SignUp", true));
-                Assert.Equal(new[] { "The account could not be registered." }, shown);
-            }
-            finally
-            {
-                TSSession.CloseSession();
-                OutShareSettings.LoginName = loginName;
-            }
-        }
-
         static void SignedInAndInitialized()
         {
             if (TSSession.CurrentSession == null || TSSession.CurrentSession.ConnectionState != ConnectionStateEnum.Connected)
