@@ -186,6 +186,10 @@ namespace SynchronizerApp
                 }
                 else
                 {
+                    // Under Mono the first WindowsFormsSynchronizationContext of the process carries
+                    // every form's background-worker replies (the login's) to its thread, so it is
+                    // made here, on the main thread, before the progress thread makes its form.
+                    SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
                     startingProgressForm = TalleLix.Common.Progress.ShowProgress(null, SynchResources.PROGRESS_SYNCHRONIZER_STARTING,
                         100, ProgressBarStyle.Marquee, true, false);
                 }

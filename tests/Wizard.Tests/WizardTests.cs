@@ -84,10 +84,12 @@ namespace Wizard.Tests
 
 
         /// <summary>First run: as Program.RunWizard does, the account wizard's first page is advanced
-        /// in code; the sign-in dialog logs in, the local database is initialized, Finish ends the
-        /// wizard and the Synchronizer finds the user and his database.</summary>
+        /// in code; the sign-in dialog logs in and remembers the password, the local database is
+        /// initialized, Finish ends the wizard and the Synchronizer finds the user and his database.
+        /// The next start (Program.Main in a domain of its own, as the Outlook launcher runs it, with
+        /// its start-up progress window) signs in with the remembered password.</summary>
         [Fact]
-        public void AccountWizardSignsInAndInitializesTheLocalDatabase()
+        public void AccountWizardSignsInAndTheNextStartSignsInWithTheRememberedPassword()
         {
             TSSession.CloseSession();
             OutShareSettings.LoginName = "";
@@ -98,6 +100,7 @@ namespace Wizard.Tests
             {
                 Find<TextBox>(f, "c_tbLogin").Text = "admin@example.com";
                 Find<TextBox>(f, "c_tbPassword").Text = "secret";
+                Find<CheckBox>(f, "c_cb_RememberPsw").Checked = true;
                 Find<Button>(f, "c_btnLogin").PerformClick();
             }))
                 wizard.btnNext_Click(wizard, null);
@@ -111,6 +114,47 @@ namespace Wizard.Tests
             Assert.Equal(100, userID);
             Assert.True(LocalDBUtils.UserDBExists(userID));
             Assert.Equal(new string[0], shown);
+
+            string bin = Path.GetDirectoryName(typeof(Fixture).Assembly.Location);
+            AppDomain program = AppDomain.CreateDomain("OutshareSynchronizer", null, new AppDomainSetup { ApplicationBase = bin,
+                ConfigurationFile = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile });
+            program.DoCallBack(PrepareProgram);
+            // The program's main thread starts with no synchronization context, as a process's does.
+            Thread main = new Thread(() =>
+            {
+                SynchronizationContext.SetSynchronizationContext(null);
+                program.ExecuteAssembly(Path.Combine(bin, "OutshareSynchronizer.exe"), new string[0]);
+            });
+            main.Start();
+            try
+            {
+                Pump(() =>
+                {
+                    program.DoCallBack(ReportSignedIn);
+                    return (bool)program.GetData("signedIn");
+                });
+            }
+            finally
+            {
+                program.DoCallBack(SynchronizerApp.OshMainForm.Exit);
+                Assert.True(main.Join(TimeSpan.FromMinutes(1)));
+            }
+        }
+
+        /// <summary>In the program's domain, as the launcher does: the Outlook stand-in, and the
+        /// stand-in server's Remote.config.</summary>
+        static void PrepareProgram()
+        {
+            OutlookHost.Host.Register(Path.Combine(Fixture.Root, "Outlook"));
+            TeamServer.Configuration.TSCommon.ConfigDir = Fixture.Root;
+        }
+
+        /// <summary>Online, and the login dialog has taken the sign-in's result and closed.</summary>
+        static void ReportSignedIn()
+        {
+            Form login = (Form)typeof(LoginForm).GetField("form", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            AppDomain.CurrentDomain.SetData("signedIn", TSSession.CurrentSession != null
+                && TSSession.CurrentSession.ConnectionState == ConnectionStateEnum.Online && login != null && login.IsDisposed);
         }
 
         static void SignedInAndInitialized()
