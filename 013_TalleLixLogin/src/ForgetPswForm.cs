@@ -135,7 +135,6 @@ namespace TalleLix.Login
 			// 
 			// c_btn_OK
 			// 
-			this.c_btn_OK.DialogResult = System.Windows.Forms.DialogResult.OK;
 			this.c_btn_OK.Location = new System.Drawing.Point(167, 7);
 			this.c_btn_OK.Name = "c_btn_OK";
 			this.c_btn_OK.Size = new System.Drawing.Size(75, 23);
@@ -827,8 +826,7 @@ namespace TalleLix.Login
             // it is set silently disables that branch.
             if (c_btn_OK.Text == "Send")
             {
-                // c_btn_OK has DialogResult.OK, so a click would close the modal form. Resetting
-                // to None keeps it open while the worker runs.
+                // The dialog stays open while the worker runs.
                 DialogResult = DialogResult.None;
                 SetWaitCursor(true, "Sending password...");
                 bckgrWrk.RunWorkerAsync();

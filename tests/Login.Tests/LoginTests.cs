@@ -120,23 +120,42 @@ namespace Login.Tests
             form.Close();
         }
 
+        /// <summary>Forgot your password? &gt; Send: the dialog (modal, as the login form opens it)
+        /// mails a new password and stays, offering Log In, which closes it with OK.</summary>
         [Fact]
-        public void SendPasswordMailsANewPasswordToTheUsersAddress()
+        public void SendPasswordMailsANewPasswordToTheUsersAddressAndOffersToLogIn()
         {
             string outbox = Path.Combine(LoginFixture.Root, "data", "Outbox");
             ForgetPswForm form = new ForgetPswForm(null, false);
-            form.Show();
-            Find<TextBox>(form, "c_tbLogin").Text = "ann";
             Button ok = Find<Button>(form, "c_btn_OK");
-            Assert.Equal("Send", ok.Text);
-            ok.PerformClick();
-            Pump(() => shown.Count == 1);
-            Assert.Equal(new[] { "Log In", strings.GetString("FPF_PASSWORSENT") }, new[] { ok.Text, shown[0] });
+            string beforeSend = null;
+            string[] afterSend = null;
+            using (Answer<ForgetPswForm>(f =>
+            {
+                beforeSend = ok.Text;
+                Find<TextBox>(f, "c_tbLogin").Text = "ann";
+                ok.PerformClick();
+            }))
+            using (System.Windows.Forms.Timer logIn = new System.Windows.Forms.Timer { Interval = 200, Enabled = true })
+            {
+                // Log In is clicked a tick after the sent message was answered, once the send has
+                // finished, as a user would.
+                logIn.Tick += (s, e) =>
+                {
+                    if (afterSend != null)
+                        ok.PerformClick();
+                    else if (shown.Count == 1)
+                        afterSend = new[] { ok.Text, shown[0], form.Visible.ToString() };
+                };
+                Assert.Equal(DialogResult.OK, form.ShowDialog());
+            }
+            Assert.Equal("Send", beforeSend);
+            Assert.Equal(new[] { "Log In", strings.GetString("FPF_PASSWORSENT"), "True" }, afterSend);
             string mail = File.ReadAllText(Directory.GetFiles(outbox, "*.eml").Single());
             Assert.Contains("To: ann@example.com", mail);
             Assert.Contains("Your password: ", mail);
             Assert.Contains("ann@example.com", Find<Label>(form, "c_lblGreeting2").Text);
-            form.Close();
+            form.Dispose();
         }
     }
 }
