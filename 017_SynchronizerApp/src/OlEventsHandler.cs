@@ -519,7 +519,9 @@ namespace SynchronizerApp
             // The default folder is recreated under the parent that was captured when the timer
             // was set, and the user is then told the folder cannot be deleted.
             OlData.OdSession.Instance.RestoreFolderInOutlook(folder, data.parent);
-            MessageBox.Show(new OutlookActiveWindow(), SynchResources.ERR_OUTLOOKEVENT_DELETEROOT, SynchResources.ERR_OUTLOOKVENT_DELETEFOLDERCAPTION);     
+            // Shown on the tray form's thread, as timerEvent_deleteFolder's dialog, and with no
+            // owner: Mono's MessageBox throws for an owner without a window (OutlookActiveWindow).
+            OshMainForm.Start().BeginInvoke(new Action(() => MessageBox.Show(SynchResources.ERR_OUTLOOKEVENT_DELETEROOT, SynchResources.ERR_OUTLOOKVENT_DELETEFOLDERCAPTION)));
 		}
 
 		static void timerEvent_createFolder(object parent)

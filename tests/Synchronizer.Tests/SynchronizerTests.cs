@@ -60,7 +60,7 @@ namespace Synchronizer.Tests
         }
     }
 
-    public class SynchronizerTests : IClassFixture<Fixture>
+    public partial class SynchronizerTests : IClassFixture<Fixture>
     {
         static TSSession session;
         static int team, notices;

@@ -1,0 +1,52 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Resources;
+using System.Windows.Forms;
+using SynchronizerApp;
+using TalleLix.Common;
+using TalleLix.SDK;
+using TeamServer.Client.OutlookItems;
+using TeamServer.Client.OutlookItems.OlData;
+using Xunit;
+using static Shared.Tests.Forms;
+using Outlook = OutlookProvider;
+
+namespace Synchronizer.Tests
+{
+    /// <summary>Dialogs the Synchronizer shows for Outlook's events and the add-in's commands.</summary>
+    public partial class SynchronizerTests
+    {
+        /// <summary>Closes the modal dialogs other than the Synchronization and Sharing one (and the
+        /// progress windows) as they show, keeping their texts (a message box's text, else the dialog's title).</summary>
+        static System.Windows.Forms.Timer Told(List<string> told)
+        {
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 200, Enabled = true };
+            FieldInfo text = typeof(MessageBox).GetNestedTypes(BindingFlags.NonPublic).Select(t => t.GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)).First(f => f != null);
+            timer.Tick += (s, e) => Application.OpenForms.OfType<Form>().Where(f => f.Modal && !(f is SynchAndSharing) && !(f is Progress)).ToList().ForEach(f =>
+            {
+                told.Add(f.GetType().DeclaringType == typeof(MessageBox) ? (string)text.GetValue(f) : f.Text);
+                f.Close();
+            });
+            return timer;
+        }
+
+        /// <summary>The default folder Shared Folders deleted in Outlook is put back, and the user is
+        /// told in a box on the tray form's thread.</summary>
+        [Fact]
+        public void DeletedSharedFoldersIsRestoredAndTheUserTold()
+        {
+            Start();
+            Outlook.MAPIFolder root = OdSession.OlNS.Folders["OutShare Folders"];
+            List<string> told = new List<string>();
+            using (Told(told))
+            {
+                root.Folders["Shared Folders"].Delete();
+                Pump(() => told.Count == 1);
+            }
+            Assert.Equal(new ResourceManager("SynchronizerApp.SynchResources", typeof(OshMainForm).Assembly).GetString("ERR_OUTLOOKEVENT_DELETEROOT"), told[0]);
+            Assert.Equal("Shared Folders", root.Folders["Shared Folders"].Name);
+        }
+    }
+}
