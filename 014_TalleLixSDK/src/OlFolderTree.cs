@@ -1172,7 +1172,11 @@ namespace TalleLix.SDK
 
                 this.treeView1.AfterSelect -= this.AfterSelect;
                 this.treeView1.AfterSelect += this.AfterSelect;
+                // Expanded within an update, which repaints instead of scrolling: under Mono a scroll
+                // waits for the X server's reply, which the progress window's thread can take first.
+                this.treeView1.BeginUpdate();
                 rootNode.Expand();
+                this.treeView1.EndUpdate();
 
                 //if tree does not have checkBoxes set last selected node or
                 //the first synchronized node or the first synchronizable node as selected node

@@ -77,7 +77,14 @@ namespace SynchronizerApp
 		{
 			SetCurrentUser();
 
-			TalleLix.SDK.SynchAndSharing.createForm(null, tab, folderID);
+			// Made on the form's thread, as the wizard and the About box below: under Mono a dialog
+			// made on the remoting thread locks up against the main thread (its folder tree's Expand).
+			OshMainForm oshMainForm = OshMainForm.Start();
+			Action show = () => TalleLix.SDK.SynchAndSharing.createForm(null, tab, folderID);
+			if (oshMainForm.InvokeRequired)
+				oshMainForm.Invoke(show);
+			else
+				show();
 		}
 
 		public void PublicFolderProperties(string folderID, string storeID)

@@ -48,5 +48,45 @@ namespace Synchronizer.Tests
             Assert.Equal(new ResourceManager("SynchronizerApp.SynchResources", typeof(OshMainForm).Assembly).GetString("ERR_OUTLOOKEVENT_DELETEROOT"), told[0]);
             Assert.Equal("Shared Folders", root.Folders["Shared Folders"].Name);
         }
+
+        /// <summary>Synchronization and Sharing... from the add-in (over IPC, waiting for the dialog
+        /// as the add-in's asynchronous call does): the dialog opens on the folder, on the tray
+        /// form's thread (under Mono a dialog of the remoting thread locks up against it), fills its
+        /// folder tree, and OK saves the folder's synchronization.</summary>
+        [Fact]
+        public void SynchronizationAndSharingFromTheAddinFillsTheTreeAndSavesTheFolder()
+        {
+            Start();
+            Outlook.MAPIFolder contacts = OdSession.OlNS.GetDefaultFolder(Outlook.OlDefaultFolders.olFolderContacts);
+            IRemoteOutShare remote = Remote();
+            Action call = () => remote.SynchAndSharing(contacts.EntryID, contacts.StoreID, 1);
+            List<string> told = new List<string>();
+            string selected = null;
+            bool otherThread = true;
+            // The dialog runs its own message loop on this thread: it is answered from a timer.
+            using (Told(told))
+            using (System.Windows.Forms.Timer answer = new System.Windows.Forms.Timer { Interval = 200, Enabled = true })
+            {
+                answer.Tick += (s, e) =>
+                {
+                    SynchAndSharing dialog = Application.OpenForms.OfType<SynchAndSharing>().FirstOrDefault(f => f.Visible);
+                    TreeNode node = dialog == null ? null : Find<TreeView>(dialog, "treeView1").SelectedNode;
+                    if (node == null)
+                        return;
+                    answer.Stop();
+                    selected = node.Text;
+                    otherThread = dialog.InvokeRequired;
+                    Find<CheckBox>(dialog, "checkBoxSynchronize").Checked = true;
+                    Find<Button>(dialog, "buttonOK").PerformClick();
+                };
+                IAsyncResult called = call.BeginInvoke(null, null);
+                Pump(() => called.IsCompleted);
+                call.EndInvoke(called);
+            }
+            Assert.Equal("Contacts", selected);
+            Assert.False(otherThread);
+            Assert.Empty(told);
+            Assert.True(OlFolder.GetFolder(new OlFolderAdapter().GetItemID(contacts.EntryID, contacts.StoreID)).SynchronizationOn);
+        }
     }
 }
