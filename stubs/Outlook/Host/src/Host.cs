@@ -3,7 +3,8 @@
 // the managed MOM server of Mom.cs through .NET Remoting: the ComImport class is a well-known client
 // type of the "mom" channel, whose sink hands each call to the server objects; the interfaces they
 // return are transparent proxies of MomProxy. Main is the launcher: it registers the stand-in and
-// runs a program in the same process, as Outlook's COM registration would serve it.
+// runs a program in the same process, as Outlook's COM registration would serve it; the programs
+// that program starts get the stand-in too (MapiStore.Profile.Logon), as they would from Windows.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -22,6 +23,8 @@ namespace OutlookHost
     public static class Host
     {
         static bool registered;
+        /// <summary>The program the launcher runs; the processes it starts inherit it.</summary>
+        public const string ProgramVariable = "OUTLOOKHOST_PROGRAM";
 
         [DllImport("libc")]
         static extern void _exit(int status);
@@ -59,12 +62,19 @@ namespace OutlookHost
         [STAThread]
         static int Main(string[] args)
         {
+            // A launched program that restarts itself starts its ExecutablePath, under Mono this
+            // launcher, with its own arguments only: they go to the program this launcher ran.
+            string launched = Environment.GetEnvironmentVariable(ProgramVariable);
+            if (launched != null && (args.Length == 0 || !args[0].EndsWith(".exe", StringComparison.OrdinalIgnoreCase)))
+                args = new[] { launched }.Concat(args).ToArray();
             if (args.Length == 0)
             {
                 Console.Error.WriteLine("usage: mono OutlookHost.exe program.exe [arguments]");
                 return 2;
             }
             string program = Path.GetFullPath(args[0]);
+            // Inherited by the programs it starts: MapiStore.Profile.Logon registers the stand-in in them.
+            Environment.SetEnvironmentVariable(ProgramVariable, program);
             // The program starts in its own folder, as from its shortcut; that folder also stands for
             // the installation's system folder (Mono's is the empty path), where MOM.dll, Redemption.dll
             // and shareLite.dll are found.
