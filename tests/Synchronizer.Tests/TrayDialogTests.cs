@@ -50,13 +50,14 @@ namespace Synchronizer.Tests
         }
 
         /// <summary>Synchronization and Sharing... from the add-in (over IPC, waiting for the dialog
-        /// as the add-in's asynchronous call does): the dialog opens on the folder, on the tray
-        /// form's thread (under Mono a dialog of the remoting thread locks up against it), fills its
-        /// folder tree, and OK saves the folder's synchronization.</summary>
+        /// as the add-in's asynchronous call does), after a synchronization: the dialog opens on the
+        /// folder, on the tray form's thread (under Mono a dialog of the remoting thread locks up
+        /// against it), fills its folder tree, and OK saves the folder's synchronization.</summary>
         [Fact]
         public void SynchronizationAndSharingFromTheAddinFillsTheTreeAndSavesTheFolder()
         {
             Start();
+            Synchronize(() => new RemoteOutShare().SynchronizeAll());
             Outlook.MAPIFolder contacts = OdSession.OlNS.GetDefaultFolder(Outlook.OlDefaultFolders.olFolderContacts);
             IRemoteOutShare remote = Remote();
             Action call = () => remote.SynchAndSharing(contacts.EntryID, contacts.StoreID, 1);

@@ -4239,9 +4239,11 @@ namespace TeamServer.Client.DataSynchronization
 				if ( syncUpdater == null )
 				{
 					syncUpdater = new Updater( this.currentUserID );
-					syncUpdater.Connection = this.Connection;
 					syncUpdater.SynchAdapter = this.localAdapter;
 				}
+				// The connection released after each run is made again through Connection, as for
+				// the adapters (a single folder's synchronization after a run).
+				syncUpdater.Connection = this.Connection;
 				return syncUpdater;
 			}
 		}
