@@ -50,15 +50,11 @@ namespace Wizard.Tests
 
         protected override void ServerStarted()
         {
-            using (DBConnection conn = DBConnection.CreateConnection(new System.Configuration.ConnectionStringSettings("server", "Data Source=" + Root + "/data/TeamServer.db", "Mono.Data.Sqlite")))
-                foreach (string sql in new[] { "UPDATE tsUsers SET PersonID = 800 WHERE ItemID = 100",
-                    "UPDATE tsItems SET Name = 'admin@example.com' WHERE ItemID = 100",
-                    "INSERT INTO tsMailAddresses (EntryID, ItemID, EAddress, Active) VALUES (800, 800, 'admin@example.com', 1), (901, 901, 'ann@example.com', 1)",
-                    "INSERT INTO tsItems (ItemID, Revision, ClassID, OwnerID, ParentID, Name) VALUES (900, 1, 6, 100, 2, 'ann')",
-                    "INSERT INTO tsUsers (ItemID, Revision, AccountDisabled, PersonID) VALUES (900, 1, 0, 901)",
-                    "INSERT INTO tsPersons (ItemID, FirstName, LastName) VALUES (901, 'Ann', 'Lee'), (900, 'Ann', 'Lee')",
-                    "INSERT INTO tsMailAddresses (EntryID, ItemID, EAddress, Active) VALUES (902, 900, 'ann@example.com', 1)" })
-                    conn.CreateDBCommand(sql).ExecuteNonQuery();
+            // The Administrator named by his address, as users are on import.
+            string server = "Data Source=" + Root + "/data/TeamServer.db";
+            StandIn.Scalar(server, "UPDATE tsItems SET Name = ? WHERE ItemID = 100", "admin@example.com");
+            StandIn.Scalar(server, "INSERT INTO tsMailAddresses (EntryID, ItemID, EAddress, Active) SELECT 800, PersonID, ?, 1 FROM tsUsers WHERE ItemID = 100", "admin@example.com");
+            StandIn.AddUser(Root, 900, "ann", "Ann", "Lee", "ann@example.com", "pw");
         }
     }
 
