@@ -652,6 +652,40 @@ namespace Console.Tests
             Assert.Empty(answers.Messages);
         }
 
+        /// <summary>The size limit ticked in Company Details is stored and shown again; unticked, it is cleared.</summary>
+        [Fact]
+        public void SizeLimitIsStoredAndCleared()
+        {
+            foreach (bool restricted in new[] { true, false })
+            {
+                Start(Admin, "secret");
+                answers.Add<CompanyDetailsDialog>(d =>
+                {
+                    Find<CheckBox>(d, "chb_size_restricted").Checked = restricted;
+                    Find<NumericUpDown>(d, "nud_size").Value = 500;
+                    Find<Button>(d, "b_ok").PerformClick();
+                    // Refused, the dialog stays with its message.
+                    if (d.Visible)
+                        d.Close();
+                });
+                Click("companyDetailsToolStripMenuItem_Click");
+                form.Dispose();
+                TSSession.CloseSession();
+                Start(Admin, "secret");
+                object[] shown = null;
+                answers.Add<CompanyDetailsDialog>(d =>
+                {
+                    shown = new object[] { Find<CheckBox>(d, "chb_size_restricted").Checked, Find<NumericUpDown>(d, "nud_size").Value };
+                    Find<Button>(d, "b_cancel").PerformClick();
+                });
+                Click("companyDetailsToolStripMenuItem_Click");
+                form.Dispose();
+                TSSession.CloseSession();
+                Assert.Equal(new object[] { restricted, restricted ? 500m : 0m }, shown);
+            }
+            Assert.Empty(answers.Messages);
+        }
+
         [Fact]
         public void TransferInvitationIsMailedAndTransferRequestIsRefused()
         {

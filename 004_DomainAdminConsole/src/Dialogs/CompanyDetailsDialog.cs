@@ -73,8 +73,11 @@ namespace DomainAdminConsole.Dialogs
 					if (email.Length > 0)
 						company.EMails.Set(0, email, company.Name, true);
 					settings.AllowSelfDisable = chb_allow_self_disable.Checked;
-					settings.IsUserSizeRestricted = chb_size_restricted.Checked;
-					settings.UserSizeRestrict = (int)nud_size.Value;
+					// The account sets a limit through UserSizeRestrict; IsUserSizeRestricted only clears it.
+					if (chb_size_restricted.Checked)
+						settings.UserSizeRestrict = (int)nud_size.Value;
+					else
+						settings.IsUserSizeRestricted = false;
 					company.Save();
 				}
 				catch
