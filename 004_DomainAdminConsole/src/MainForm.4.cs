@@ -124,13 +124,25 @@ namespace DomainAdminConsole
             else if (dataObject is TSItemHeader)
             {
                 TSItemHeader ih = (TSItemHeader)dataObject;
-                // The cast assumes every item header in this console wraps an OlItem; any other
-                // item type throws outside the try and is not caught here.
-                OlItem olItem = (OlItem)ih.Item;
+                OlItem olItem;
+                bool locked;
+                // Reading the item from the server (the cast assumes every item header in this
+                // console wraps an OlItem) and locking it throw for an item gone from the server;
+                // that is reported as a failed rename.
+                try
+                {
+                    olItem = (OlItem)ih.Item;
+                    locked = olItem.Lock(true);
+                }
+                catch (Exception ex)
+                {
+                    WriteError("DataObject_Rename", "Could not rename the item.", ex);
+                    return;
+                }
 
                 // The subject is saved only while the item is locked. If the lock is refused,
                 // nothing is changed and only an error is shown.
-                if (olItem.Lock(true))
+                if (locked)
                 {
                     try
                     {

@@ -232,8 +232,9 @@ namespace DomainAdminConsole
                     {
                         MainForm.WriteError("tsmi_data_unlock_Click", "Could not unlock the item.", exc);
                     }
-                    // The list is refilled from the tree's selected folder so that the locked-by
-                    // column reflects the change.
+                    // The list is refilled from the tree's selected folder, its items read again,
+                    // so that the locked-by column reflects the change.
+                    ((TSFolder)tv_main.SelectedNode.Tag).ReloadItems();
                     fillFoldersInList((TSFolder)tv_main.SelectedNode.Tag);
                 }
             }

@@ -54,7 +54,8 @@ namespace TeamServer.Client.SDK
 		{
 			// Every read through this property rebinds the generic item to ItemAdapter and its
 			// current connection. This replaces the class-specific adapter that InitFromDB
-			// assigned, so base-class operations such as Save always go through the local adapter.
+			// assigned, so base-class operations such as Save always go through the item adapter
+			// (the local one with local data).
 			get { genItem.DataAdapter = this.ItemAdapter; return genItem;}
 		}
 
@@ -98,14 +99,16 @@ namespace TeamServer.Client.SDK
 			{
 				if(this.itemAdapter == null)
 				{
-					// The local adapter is created once. The connection is reassigned on every
-					// read so that a Connection set later is picked up. Any adapter assigned
-					// through the setter must be a TeamServer.DataAdapters.ItemAdapter, or the
-					// cast below throws.
-					itemAdapter = ClassFactory.GetLocalDataAdapter(Class.Item) as IItemAdapter;
+					// The adapter is created once: the local one with local data, else the server's
+					// (an online client such as the console keeps no database). The local one's
+					// connection is reassigned on every read so that a Connection set later is
+					// picked up; any adapter assigned through the setter must then be a
+					// TeamServer.DataAdapters.ItemAdapter, or the cast below throws.
+					itemAdapter = ClassFactory.GetDataAdapter(Class.Item) as IItemAdapter;
 				}
 
-				((TeamServer.DataAdapters.ItemAdapter)itemAdapter).Connection = Connection;
+				if (ClassFactory.UseLocalData)
+					((TeamServer.DataAdapters.ItemAdapter)itemAdapter).Connection = Connection;
 
 				return itemAdapter;
 			}

@@ -169,7 +169,7 @@ namespace TeamServer.Client.SDK
         private void InitAdapter()
         {
             if (TSItemHeader.itemAdapter == null)
-                TSItemHeader.itemAdapter = ClassFactory.GetLocalDataAdapter(Class.Item) as IItemAdapter;
+                TSItemHeader.itemAdapter = ClassFactory.GetDataAdapter(Class.Item) as IItemAdapter;
         }
         private void InitCreationClassID(int cID)
         {

@@ -467,25 +467,80 @@ namespace Console.Tests
         {
             Start(Admin, "secret");
             TSFolder publicFolder = TSSession.CurrentSession.RootFolder.PublicFolder;
-            System.Data.DataSet ds = TeamServer.Classes.Factory.ClassFactory.GetClassInfo(25).DataSet;
-            // A row in the items table and the class's (whose columns carry their tables' aliases: A7_Subject ...).
-            foreach (System.Data.DataTable table in new[] { "tsItems", "tsOlContactItem" }.Select(t => ds.Tables[t]))
-            {
-                System.Data.DataRow row = table.NewRow();
-                foreach (System.Data.DataColumn column in table.Columns)
-                    if (column.ColumnName.EndsWith("ItemID") || column.ColumnName.EndsWith("Revision") || column.ColumnName.EndsWith("Subject"))
-                        row[column] = column.ColumnName.EndsWith("ItemID") ? -1 : column.ColumnName.EndsWith("Revision") ? (object)1 : "Ann";
-                table.Rows.Add(row);
-            }
-            System.Data.DataRow item = ds.Tables["tsItems"].Rows[0];
-            item["ClassID"] = 25; item["Name"] = "Ann"; item["ParentID"] = publicFolder.ID; item["OwnerID"] = 100; item["DateModified"] = DateTime.Now;
-            ((TeamServer.Interfaces.IItemAdapter)TeamServer.Classes.Factory.ClassFactory.GetRemoteDataAdapter(25)).CreateItem(ds);
+            OutlookItem(25, "tsOlContactItem", "Ann", publicFolder.ID, 0);
 
             Tree.SelectedNode = (TreeNode)Field(form, "Node_PublicFolders");
             Pump(() => true);
             TSItemHeader contact = (TSItemHeader)Row("lv_data", "Ann").Tag;
             Assert.Equal(new object[] { "Ann", 25, publicFolder.ID }, new object[] { contact.Item.Name, contact.Item.ClassID, contact.Item.ParentID });
             Assert.Empty(answers.Messages);
+        }
+
+        /// <summary>
+        /// An Outlook item of the class in the folder, as the Synchronizer puts it on the server (through
+        /// its class's remote adapter): its row in the items table and the class's (whose columns carry
+        /// their tables' aliases: A7_Subject ...), locked by lockedBy (0: by no one).
+        /// </summary>
+        static void OutlookItem(int classID, string table, string subject, int parentID, int lockedBy)
+        {
+            System.Data.DataSet ds = TeamServer.Classes.Factory.ClassFactory.GetClassInfo(classID).DataSet;
+            foreach (System.Data.DataTable t in new[] { "tsItems", table }.Select(t => ds.Tables[t]))
+            {
+                System.Data.DataRow row = t.NewRow();
+                foreach (System.Data.DataColumn column in t.Columns)
+                    if (column.ColumnName.EndsWith("ItemID") || column.ColumnName.EndsWith("Revision") || column.ColumnName.EndsWith("Subject"))
+                        row[column] = column.ColumnName.EndsWith("ItemID") ? -1 : column.ColumnName.EndsWith("Revision") ? (object)1 : subject;
+                t.Rows.Add(row);
+            }
+            System.Data.DataRow item = ds.Tables["tsItems"].Rows[0];
+            item["ClassID"] = classID; item["Name"] = subject; item["ParentID"] = parentID; item["OwnerID"] = 100; item["DateModified"] = DateTime.Now;
+            item["LockedBy"] = lockedBy;
+            ((TeamServer.Interfaces.IItemAdapter)TeamServer.Classes.Factory.ClassFactory.GetRemoteDataAdapter(classID)).CreateItem(ds);
+        }
+
+        /// <summary>
+        /// Outlook items the Synchronizer put into a public folder (a contact, and a mail left locked by the
+        /// Administrator) are renamed, copied into another folder and unlocked from the console's list, on
+        /// the server through the items' adapters there (the console keeps no database); an item gone from
+        /// the server meanwhile is not renamed.
+        /// </summary>
+        [Fact]
+        public void OutlookItemsAreRenamedCopiedAndUnlocked()
+        {
+            Start(Admin, "secret");
+            TreeNode root = (TreeNode)Field(form, "Node_PublicFolders");
+            Tree.SelectedNode = root;
+            Pump(() => true);
+            foreach (string name in new[] { "Items", "Archive" })
+            {
+                Answer<NewFolderDialog>("b_ok", "tb_name", name);
+                Click("tsmi_data_newFolder_Click");
+            }
+            TSFolder folder = (TSFolder)Row("lv_data", "Items").Tag, archive = (TSFolder)Row("lv_data", "Archive").Tag;
+            OutlookItem(25, "tsOlContactItem", "Eve", folder.ID, 0);
+            OutlookItem(23, "tsOlMailItem", "Hello", folder.ID, 100);
+            Select(root, "Items");
+
+            Click("lv_data_AfterLabelEdit", new LabelEditEventArgs(Row("lv_data", "Eve").Index, "Eva"));
+            Assert.Equal(1, ServerCount("SELECT COUNT(*) FROM tsOlItem WHERE Subject = ? AND ItemID IN (SELECT ItemID FROM tsItems WHERE ParentID = ?)", "Eva", folder.ID));
+            Row("lv_data", "Hello");
+            Click("tsmi_data_unlock_Click");
+            Assert.Equal(0, ServerCount("SELECT COUNT(*) FROM tsItems WHERE ParentID = ? AND LockedBy <> 0", folder.ID));
+            Assert.Equal(new[] { "Eva/", "Hello/" }, List("lv_data").Items.Cast<ListViewItem>().Select(i => i.Text + "/" + i.SubItems[2].Text).OrderBy(t => t));
+
+            Row("lv_data", "Hello");
+            Click("tsmi_data_copy_Click");
+            Select(root, "Archive");
+            Click("tsmi_data_paste_Click");
+            Assert.Equal(new[] { "Hello" }, List("lv_data").Items.Cast<ListViewItem>().Select(i => i.Text));
+            Assert.Equal(1, ServerCount("SELECT COUNT(*) FROM tsItems WHERE ParentID = ? AND ClassID = ?", archive.ID, 23));
+            Assert.Empty(answers.Messages);
+
+            // The copy, deleted on the server meanwhile, is not renamed: the console says so.
+            TeamServer.Classes.TSItem.DeleteItem(((TSItemHeader)Row("lv_data", "Hello").Tag).ID);
+            Click("lv_data_AfterLabelEdit", new LabelEditEventArgs(Row("lv_data", "Hello").Index, "Gone"));
+            Assert.StartsWith("Could not rename the item.", Assert.Single(answers.Messages));
+            DeleteFolders(root, "Items", "Archive");
         }
 
         [Fact]
