@@ -157,19 +157,6 @@ namespace Console.Tests
             });
         }
 
-
-        /// <summary>Runs the message loop at least once, then until done or a minute passed.</summary>
-        static void Pump(Func<bool> done)
-        {
-            DateTime end = DateTime.Now.AddMinutes(1);
-            do
-            {
-                Application.DoEvents();
-                Thread.Sleep(20);
-            } while (!done() && DateTime.Now < end);
-            Assert.True(done());
-        }
-
         /// <summary>Starts the console's window for the login, signing in through its sign-in dialog.</summary>
         void Start(string login, params string[] passwords)
         {

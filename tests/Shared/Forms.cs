@@ -14,15 +14,15 @@ namespace Shared.Tests
             return (T)form.Controls.Find(name, true).Single();
         }
 
-        /// <summary>Runs the message loop until done or a minute passed.</summary>
+        /// <summary>Runs the message loop at least once, then until done or a minute passed.</summary>
         public static void Pump(Func<bool> done)
         {
             DateTime end = DateTime.Now.AddMinutes(1);
-            while (!done() && DateTime.Now < end)
+            do
             {
                 Application.DoEvents();
                 Thread.Sleep(20);
-            }
+            } while (!done() && DateTime.Now < end);
             Assert.True(done());
         }
 
