@@ -205,7 +205,8 @@ namespace Wizard.Tests
                 wizard.btnNext_Click(wizard, null);                          // -> users
                 TalleLix.User.TalleLixUsersPane pane = StaticOlFolderTree.UsersPane;
                 ListView users = Find<ListView>(pane, "c_userList");
-                Pump(() => Find<ComboBox>(pane, "c_combo_userSource").Items.Count > 1);
+                // The pane selects its source itself once loaded (SetSelected, posted); the contacts are picked after.
+                Pump(() => Find<ComboBox>(pane, "c_combo_userSource").Items.Count > 1 && Find<ComboBox>(pane, "c_combo_userSource").SelectedIndex >= 0);
                 Find<ComboBox>(pane, "c_combo_userSource").SelectedIndex = 0;             // Outlook's contacts: ann
                 Pump(() => users.VirtualMode && users.Items.Count == 1 && users.Items[0] != null);
                 users.SelectedIndices.Add(0);
