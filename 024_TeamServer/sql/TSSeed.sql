@@ -54,9 +54,12 @@ INSERT INTO tsClassFields (FieldID, ClassID, Builtin, FieldName, FriendlyName, D
 		1 - P."notnull", P.dflt_value, P.name
 	FROM tsClasses C, pragma_table_info(C.TableName) P;
 
--- ID counters: new local IDs count down from 999 (below DBConnection.CLIENT_POOL_END).
+-- ID counters: new local IDs count down from -1000000000: negative, the mark of an item not yet on the
+-- server that the synchronisation reads (NegativeChildrenCount, Updater.GetDuplicate, SynchronizeFolderCS),
+-- and far from the temporary IDs of unsaved items (TSItem: -1, -2, ...), which CheckDataTable would take
+-- for stored ones.
 INSERT INTO tsNextIDs (TableName, NextID, Locked)
-	SELECT name, 999, 0 FROM sqlite_master WHERE type = 'table' AND name IN ('tsItems', 'tsClasses', 'tsClassFields',
+	SELECT name, -1000000000, 0 FROM sqlite_master WHERE type = 'table' AND name IN ('tsItems', 'tsClasses', 'tsClassFields',
 		'tsBodies', 'tsAttachments', 'tsCustomProperties', 'tsUserProfiles', 'tsMailAddresses', 'tsPhones',
 		'tsAddresses', 'tsReminders', 'tsSchedulers', 'tsDictionaries', 'tsLicenses', 'tsLicAssign', 'tsSynchHistory');
 

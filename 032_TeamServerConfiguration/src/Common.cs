@@ -671,11 +671,11 @@ namespace TeamServer.Configuration
 		OverWriteRequest = 0x40,
 		ACTION_MODIFY = OverWriteRequest,
 		Failed = 0x80,
-		// States of SynchronizationAdapter.Delete that the synchronizer (026) names, and a found
-		// duplicate, which the enum lacks
+		// States of SynchronizationAdapter.Delete that the synchronizer (026) names, and a
+		// downloaded row not stored locally, which it checks for a duplicate of a local item
 		LockCollision = CouldNotLock,
 		DeleteFailed = NotAccessible,
-		DuplicateExists = 0x100
+		DuplicateExists = AddRequest
 	}
 
 	public enum MailTypes

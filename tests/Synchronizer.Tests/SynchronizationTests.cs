@@ -211,5 +211,35 @@ namespace Synchronizer.Tests
             Assert.Empty(conflicts.Items);
             Assert.Equal("gus@work.example.org", OutlookContact("Reed").Email1Address);
         }
+
+        /// <summary>A contact made both in Outlook and on the server before a synchronization (automatic
+        /// resolution off) is listed as a duplicate in the main window and resolved through its dialog.</summary>
+        [Fact]
+        public void ContactMadeOnBothSidesIsListedAndResolvedAsADuplicate()
+        {
+            Start();
+            OutShareSettings.DuplicatesAutoResolve = false;
+            Outlook.ContactItem contact = (Outlook.ContactItem)TeamFolder().Items.Add(Outlook.OlItemType.olContactItem);
+            contact.FirstName = "Ida"; contact.LastName = "Wren";
+            contact.Save();
+            Pump(() => OlItem.GetItem(contact.EntryID, TeamFolder().StoreID) != null);
+            ServerContact(team, "Ida", "Wren", "ida@example.org");
+            Synchronize(() => new RemoteOutShare().SynchronizeAll());
+
+            ListView conflicts = Find<ListView>(form, "lvConflicts");
+            Pump(() => conflicts.Items.Count > 0);
+            Assert.Equal("Duplicates", conflicts.Items[0].Text);
+            Assert.Contains("Wren", conflicts.Items[0].SubItems[1].Text);
+
+            // The dialog fills the Outlook contact's empty e-mail address from the server's (Merge).
+            using (Answer<ItemMerging>("btnMerge"))
+                Find<Button>(form, "btnResolve").PerformClick();
+            Assert.Empty(conflicts.Items);
+            Assert.Equal("ida@example.org", OutlookContact("Wren").Email1Address);
+            Synchronize(() => new RemoteOutShare().SynchronizeAll());
+            // The Outlook contact took the server contact's ID: one contact on either side.
+            Assert.Equal(1L, Convert.ToInt64(Server("SELECT COUNT(*) FROM tsOlContactItem WHERE LastName = ?", "Wren")));
+            Assert.Equal(Server("SELECT ItemID FROM tsOlContactItem WHERE LastName = ?", "Wren"), Local("SELECT ItemID FROM tsOlContactItem WHERE LastName = ?", "Wren"));
+        }
     }
 }
