@@ -82,6 +82,8 @@ namespace SynchronizerApp
 			events.OnSharedFolderAdded += new SynchFolderEvent(SynchEventsHandler.OnSharedFolderAdded);
 			events.OnSharedItemAdded += new SynchItemEvent(SynchEventsHandler.SynchronizationEvents_OnSharedItemAdded);
 			events.OnSharedItemDeleted += new TeamServer.Client.SDK.Synchronization.SynchIdEvent(SynchEventsHandler.SynchronizationEvents_OnSharedItemDeleted);
+			// A public folder deleted on the server goes from Outlook as a shared one does.
+			events.OnPublicItemDeleted += new TeamServer.Client.SDK.Synchronization.SynchIdEvent(SynchEventsHandler.SynchronizationEvents_OnSharedItemDeleted);
 			events.OnItemConflict += new ConflictEvent(SynchEventsHandler.OnItemConflict);
 		}
 	}

@@ -181,6 +181,33 @@ namespace Synchronizer.Tests
             Assert.Null(OutlookContact("Stone"));
         }
 
+        /// <summary>A folder another user makes in a synchronized public folder comes to Outlook; when he
+        /// renames it, it is renamed there, and when he deletes it, it goes from Outlook.</summary>
+        [Fact]
+        public void FolderRenamedThenDeletedOnTheServerIsRenamedThenDeletedInOutlook()
+        {
+            Start();
+            int id = ServerCreate(3, team, "Drafts", ds => Row(ds, "tsFolders")["SynchOn"] = true);
+            Synchronize(() => new RemoteOutShare().SynchronizeAll());
+            Assert.Equal("Drafts", TeamFolder().Folders[1].Name);
+
+            // Changes within a second of the last synchronization count as seen by it.
+            System.Threading.Thread.Sleep(1100);
+            TeamServer.Classes.TSFolder folder = (TeamServer.Classes.TSFolder)ClassFactory.CreateClass(Class.Folder);
+            folder.DataAdapter = (IItemAdapter)ClassFactory.GetRemoteDataAdapter((int)Class.Folder);
+            folder.Read(id);
+            Assert.True(folder.Lock(true));
+            folder.ItemName = "Plans";
+            folder.Save();
+            folder.Lock(false);
+            Synchronize(() => new RemoteOutShare().SynchronizeAll());
+            Assert.Equal("Plans", TeamFolder().Folders[1].Name);
+
+            ((ISynchronizationAdapter)ClassFactory.GetRemoteDataAdapter(TeamServer.Client.DataSynchronization.Synchronizer.SynchronizationClassGuid)).Delete(new[] { id });
+            Synchronize(() => new RemoteOutShare().SynchronizeAll());
+            Assert.Equal(0, TeamFolder().Folders.Count);
+        }
+
         /// <summary>A contact changed both in Outlook and on the server (automatic resolution off) is
         /// listed as a conflict in the main window and resolved through its dialog.</summary>
         [Fact]
