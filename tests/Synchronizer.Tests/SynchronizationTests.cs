@@ -21,17 +21,6 @@ namespace Synchronizer.Tests
     /// </summary>
     public partial class SynchronizerTests
     {
-        static object Server(string sql, params object[] values)
-        {
-            using (DBConnection conn = DBConnection.CreateConnection(new System.Configuration.ConnectionStringSettings("server", "Data Source=" + Fixture.Root + "/data/TeamServer.db", "Mono.Data.Sqlite")))
-            {
-                DBCommand command = conn.CreateDBCommand(sql);
-                for (int i = 0; i < values.Length; i++)
-                    command.AddParameter("@p" + i, values[i]);
-                return command.ExecuteScalar();
-            }
-        }
-
         /// <summary>A contact made in another user's Outlook, read as his Synchronizer reads it
         /// (OlContactItem from the Outlook item), for the given folder.</summary>
         static OlContactItem OtherUsersContact(int folderID, string firstName, string lastName, string email)
@@ -116,17 +105,6 @@ namespace Synchronizer.Tests
             Synchronize(() => new RemoteOutShare().SynchronizeAll());
             Assert.Equal("hart@example.org", Server("SELECT Email1Address FROM tsOlContactItem WHERE ItemID = ?", serverID));
             Assert.Equal(1L, Convert.ToInt64(Server("SELECT COUNT(*) FROM tsOlContactItem WHERE LastName = ?", "Hart")));
-        }
-
-        static object Local(string sql, params object[] values)
-        {
-            using (DBConnection conn = DBConnection.CreateConnection())
-            {
-                DBCommand command = conn.CreateDBCommand(sql);
-                for (int i = 0; i < values.Length; i++)
-                    command.AddParameter("@p" + i, values[i]);
-                return command.ExecuteScalar();
-            }
         }
 
         /// <summary>A public folder made as the console makes it (saved again with its folder type)

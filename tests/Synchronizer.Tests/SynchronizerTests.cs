@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Configuration;
 using System.Data;
 using System.IO;
 using System.Linq;
@@ -73,10 +72,16 @@ namespace Synchronizer.Tests
         }
 
 
-        static object Server(string sql)
+        /// <summary>One value read from, or one statement run on, the server's database; its values as parameters.</summary>
+        static object Server(string sql, params object[] values)
         {
-            using (DBConnection conn = DBConnection.CreateConnection(new ConnectionStringSettings("server", "Data Source=" + Fixture.Root + "/data/TeamServer.db", "Mono.Data.Sqlite")))
-                return conn.CreateDBCommand(sql).ExecuteScalar();
+            return StandIn.Scalar("Data Source=" + Fixture.Root + "/data/TeamServer.db", sql, values);
+        }
+
+        /// <summary>The same on the user's local database.</summary>
+        static object Local(string sql, params object[] values)
+        {
+            return StandIn.Scalar(TSSettingsEx.DbConnectionSettings.ConnectionString, sql, values);
         }
 
         /// <summary>An item of the class made on the server (by another client) through its remote adapter.</summary>
@@ -186,7 +191,7 @@ namespace Synchronizer.Tests
             // shareLite reports the new item; OlEventsHandler keeps it in the local database.
             Pump(() => OlItem.GetItem(contact.EntryID, TeamFolder().StoreID) != null);
             Synchronize(() => new RemoteOutShare().SynchronizeAll());
-            Assert.Equal(1L, Convert.ToInt64(Server("SELECT COUNT(*) FROM tsOlContactItem WHERE LastName = 'Moss'")));
+            Assert.Equal(1L, Convert.ToInt64(Server("SELECT COUNT(*) FROM tsOlContactItem WHERE LastName = ?", "Moss")));
         }
 
         /// <summary>A public folder the user may only read: a contact made there in Outlook is taken
@@ -195,8 +200,7 @@ namespace Synchronizer.Tests
         public void ContactAddedToAReadOnlyPublicFolderIsUndoneWithItsDialog()
         {
             Start();
-            using (DBConnection conn = DBConnection.CreateConnection(TSSettingsEx.DbConnectionSettings))
-                conn.CreateDBCommand("UPDATE tsACL SET AccessMask = 1, EffectiveAccessMask = 1 WHERE UserID = 100 AND ItemID = " + notices).ExecuteNonQuery();
+            Local("UPDATE tsACL SET AccessMask = 1, EffectiveAccessMask = 1 WHERE UserID = 100 AND ItemID = ?", notices);
             string told = null;
             using (System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer { Interval = 200, Enabled = true })
             {
