@@ -21,17 +21,6 @@ namespace Synchronizer.Tests
     /// </summary>
     public partial class SynchronizerTests
     {
-        static object Server(string sql, params object[] values)
-        {
-            using (DBConnection conn = DBConnection.CreateConnection(new System.Configuration.ConnectionStringSettings("server", "Data Source=" + Fixture.Root + "/data/TeamServer.db", "Mono.Data.Sqlite")))
-            {
-                DBCommand command = conn.CreateDBCommand(sql);
-                for (int i = 0; i < values.Length; i++)
-                    command.AddParameter("@p" + i, values[i]);
-                return command.ExecuteScalar();
-            }
-        }
-
         /// <summary>A contact made in another user's Outlook, read as his Synchronizer reads it
         /// (OlContactItem from the Outlook item), for the given folder.</summary>
         static OlContactItem OtherUsersContact(int folderID, string firstName, string lastName, string email)
@@ -118,17 +107,6 @@ namespace Synchronizer.Tests
             Assert.Equal(1L, Convert.ToInt64(Server("SELECT COUNT(*) FROM tsOlContactItem WHERE LastName = ?", "Hart")));
         }
 
-        static object Local(string sql, params object[] values)
-        {
-            using (DBConnection conn = DBConnection.CreateConnection())
-            {
-                DBCommand command = conn.CreateDBCommand(sql);
-                for (int i = 0; i < values.Length; i++)
-                    command.AddParameter("@p" + i, values[i]);
-                return command.ExecuteScalar();
-            }
-        }
-
         /// <summary>A public folder made as the console makes it (saved again with its folder type)
         /// and a contact another user puts there reach Outlook.</summary>
         [Fact]
@@ -181,6 +159,33 @@ namespace Synchronizer.Tests
             Assert.Null(OutlookContact("Stone"));
         }
 
+        /// <summary>A folder another user makes in a synchronized public folder comes to Outlook; when he
+        /// renames it, it is renamed there, and when he deletes it, it goes from Outlook.</summary>
+        [Fact]
+        public void FolderRenamedThenDeletedOnTheServerIsRenamedThenDeletedInOutlook()
+        {
+            Start();
+            int id = ServerCreate(3, team, "Drafts", ds => Row(ds, "tsFolders")["SynchOn"] = true);
+            Synchronize(() => new RemoteOutShare().SynchronizeAll());
+            Assert.Equal("Drafts", TeamFolder().Folders[1].Name);
+
+            // Changes within a second of the last synchronization count as seen by it.
+            System.Threading.Thread.Sleep(1100);
+            TeamServer.Classes.TSFolder folder = (TeamServer.Classes.TSFolder)ClassFactory.CreateClass(Class.Folder);
+            folder.DataAdapter = (IItemAdapter)ClassFactory.GetRemoteDataAdapter((int)Class.Folder);
+            folder.Read(id);
+            Assert.True(folder.Lock(true));
+            folder.ItemName = "Plans";
+            folder.Save();
+            folder.Lock(false);
+            Synchronize(() => new RemoteOutShare().SynchronizeAll());
+            Assert.Equal("Plans", TeamFolder().Folders[1].Name);
+
+            ((ISynchronizationAdapter)ClassFactory.GetRemoteDataAdapter(TeamServer.Client.DataSynchronization.Synchronizer.SynchronizationClassGuid)).Delete(new[] { id });
+            Synchronize(() => new RemoteOutShare().SynchronizeAll());
+            Assert.Equal(0, TeamFolder().Folders.Count);
+        }
+
         /// <summary>A contact changed both in Outlook and on the server (automatic resolution off) is
         /// listed as a conflict in the main window and resolved through its dialog.</summary>
         [Fact]
@@ -210,6 +215,36 @@ namespace Synchronizer.Tests
                 Find<Button>(form, "btnResolve").PerformClick();
             Assert.Empty(conflicts.Items);
             Assert.Equal("gus@work.example.org", OutlookContact("Reed").Email1Address);
+        }
+
+        /// <summary>A contact made both in Outlook and on the server before a synchronization (automatic
+        /// resolution off) is listed as a duplicate in the main window and resolved through its dialog.</summary>
+        [Fact]
+        public void ContactMadeOnBothSidesIsListedAndResolvedAsADuplicate()
+        {
+            Start();
+            OutShareSettings.DuplicatesAutoResolve = false;
+            Outlook.ContactItem contact = (Outlook.ContactItem)TeamFolder().Items.Add(Outlook.OlItemType.olContactItem);
+            contact.FirstName = "Ida"; contact.LastName = "Wren";
+            contact.Save();
+            Pump(() => OlItem.GetItem(contact.EntryID, TeamFolder().StoreID) != null);
+            ServerContact(team, "Ida", "Wren", "ida@example.org");
+            Synchronize(() => new RemoteOutShare().SynchronizeAll());
+
+            ListView conflicts = Find<ListView>(form, "lvConflicts");
+            Pump(() => conflicts.Items.Count > 0);
+            Assert.Equal("Duplicates", conflicts.Items[0].Text);
+            Assert.Contains("Wren", conflicts.Items[0].SubItems[1].Text);
+
+            // The dialog fills the Outlook contact's empty e-mail address from the server's (Merge).
+            using (Answer<ItemMerging>("btnMerge"))
+                Find<Button>(form, "btnResolve").PerformClick();
+            Assert.Empty(conflicts.Items);
+            Assert.Equal("ida@example.org", OutlookContact("Wren").Email1Address);
+            Synchronize(() => new RemoteOutShare().SynchronizeAll());
+            // The Outlook contact took the server contact's ID: one contact on either side.
+            Assert.Equal(1L, Convert.ToInt64(Server("SELECT COUNT(*) FROM tsOlContactItem WHERE LastName = ?", "Wren")));
+            Assert.Equal(Server("SELECT ItemID FROM tsOlContactItem WHERE LastName = ?", "Wren"), Local("SELECT ItemID FROM tsOlContactItem WHERE LastName = ?", "Wren"));
         }
     }
 }
