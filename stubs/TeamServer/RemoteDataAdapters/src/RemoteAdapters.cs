@@ -1,6 +1,7 @@
 // Stand-in for the TeamServer server (not part of this code): the remote adapters that are the 025
 // adapters themselves, running on the server's database. The clients create them as remoting proxies
 // (Classes.config remoteAdapter, or new RemoteXxxAdapter()); the server stand-in serves them.
+using System;
 using System.Data;
 using TeamServer.Configuration;
 using TeamServer.Data;
@@ -121,7 +122,50 @@ namespace TeamServer.RemoteDataAdapters
 
 	public class RemoteImportExportAdapter : ImportExportAdapter { }
 
-	public class RemoteSynchronizationAdapter : SynchronizationAdapter { }
+	public class RemoteSynchronizationAdapter : SynchronizationAdapter, ISynchronizationAdapter
+	{
+		/// <summary>
+		/// The folders other users share with the caller, which his Synchronizer brings down under Shared
+		/// Folders: folders of the Private Folder he does not own with a tsACL row of his own (ShareFolder's),
+		/// and its rights (AccessMask); 025's GetShared lists a client's own Shared Folders.
+		/// </summary>
+		public new DataTable GetShared()
+		{
+			DataTable shared = new DataTable("Folders");
+			shared.Columns.Add("AccessMask", typeof(int));
+			DBCommand command = ServerSql.Command(Connection, "SELECT I.Name, I.ItemID, I.ParentID, I.OwnerID, I.DateModified, F.DateCreated, F.SynchOn, A.AccessMask" +
+				" FROM tsItems I, tsFolders F, tsACL A, tsTree T, tsItems P WHERE F.ItemID = I.ItemID AND A.ItemID = I.ItemID AND A.UserID = ? AND A.AccessMask <> 0" +
+				" AND I.OwnerID <> A.UserID AND I.Deleted = 0 AND T.ItemID = I.ItemID AND T.AncestorID = P.ItemID AND P.ParentID = ? AND P.Name = ?",
+				Connection.CurrentUserID, (int)DefaultIDs.RootFolder, "Private Folder");
+			try { new DbDataAdapterHelper().FillDataTable(shared, command, Connection); }
+			finally { command.Dispose(); }
+			return shared;
+		}
+
+		/// <summary>
+		/// This server keeps every user's own folders in its one Private Folder, where each user has his
+		/// own on a server: a user's synchronization of it takes his own folders; another's there that he
+		/// has rights on is shared with him (GetShared).
+		/// </summary>
+		public override DataTable GetFoldersSynchData(int folderID, bool recursively)
+		{
+			return OwnFoldersOnly(folderID, base.GetFoldersSynchData(folderID, recursively));
+		}
+
+		public override DataTable GetFolderChanges(int folderID, bool foldersOnly, DateTime since)
+		{
+			return OwnFoldersOnly(folderID, base.GetFolderChanges(folderID, foldersOnly, since));
+		}
+
+		private DataTable OwnFoldersOnly(int folderID, DataTable rows)
+		{
+			if (folderID == Convert.ToInt32(ServerSql.Scalar(Connection, "SELECT ItemID FROM tsItems WHERE ParentID = ? AND Name = ?", (int)DefaultIDs.RootFolder, "Private Folder")))
+				foreach (DataRow row in rows.Select())
+					if (Convert.ToInt32(ServerSql.Scalar(Connection, "SELECT OwnerID FROM tsItems WHERE ItemID = ?", Convert.ToInt32(row["ItemID"]))) != Connection.CurrentUserID)
+						rows.Rows.Remove(row);
+			return rows;
+		}
+	}
 
 	/// <summary>ClassFactory's remote adapter of the classes made with the class builder.</summary>
 	public class RemoteGenericExtensionAdapter : GenericExtensionAdapter { }

@@ -3965,6 +3965,9 @@ namespace TeamServer.Client.DataSynchronization
 						((TSItem)item1).DataSet.Tables[TSCommon.cstrTableItems].Rows[ 0 ][ TSCommon.cstrColumnOwnerID ] = row[ TSCommon.cstrColumnOwnerID ];
 						((TSItem)item1).DataSet.Tables[TSCommon.cstrTableItems].Columns.Add( TSCommon.cstrColumnAccessMask, typeof( int ) );
 						((TSItem)item1).DataSet.Tables[TSCommon.cstrTableItems].Rows[ 0 ][ TSCommon.cstrColumnAccessMask ] = row[ TSCommon.cstrColumnAccessMask ];
+						// The folder classes read the rights as AllowPermission (TSFolder.AllowPermissions).
+						((TSItem)item1).DataSet.Tables[TSCommon.cstrTableItems].Columns.Add( "AllowPermission", typeof( int ) );
+						((TSItem)item1).DataSet.Tables[TSCommon.cstrTableItems].Rows[ 0 ][ "AllowPermission" ] = row[ TSCommon.cstrColumnAccessMask ];
 						((TSItem)item1).DataSet.Tables[TSCommon.cstrTableFolders].Rows[ 0 ][TSCommon.cstrColumnSynchOn ] = true;
 						((TSItem)item1).DataAdapter = this.ItemLocalAdapter;
 						try 

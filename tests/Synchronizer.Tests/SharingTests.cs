@@ -1,0 +1,90 @@
+using System;
+using System.Data;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using OutShare.OlItems.Common;
+using SynchronizerApp;
+using TeamServer.Classes.Factory;
+using TeamServer.Client.Security;
+using TeamServer.Configuration;
+using TeamServer.Interfaces;
+using Xunit;
+using static Shared.Tests.Forms;
+
+namespace Synchronizer.Tests
+{
+    /// <summary>
+    /// Sharing between users on the fixture of SynchronizerTests: ann (user 900, test data) shares a
+    /// folder of hers with the Administrator, whose Synchronizer this process is.
+    /// </summary>
+    public partial class SynchronizerTests
+    {
+        /// <summary>Runs the calls as ann's program makes them: on a thread of her own, whose calls
+        /// carry her credentials (the client's per-thread ClientConfiguration).</summary>
+        static T AsAnn<T>(Func<T> calls)
+        {
+            if (Convert.ToInt64(Server("SELECT COUNT(*) FROM tsUsers WHERE ItemID = 900")) == 0)
+            {
+                Shared.Tests.StandIn.AddUser(Fixture.Root, 900, "ann", "Ann", "Lee", "ann@example.com", "pw");
+                // Her Synchronizer keeps her folders in the server's Private Folder.
+                Server("INSERT INTO tsACL (ItemID, UserID, AccessMask, EffectiveAccessMask, DenyAccessMask, AccountID) VALUES (502, 900, ?, 0, 0, 1)",
+                    (int)(TSPermissions.Read | TSPermissions.View | TSPermissions.Create));
+            }
+            T result = default(T);
+            Exception failure = null;
+            Thread thread = new Thread(() =>
+            {
+                ClientConfiguration.AppClientConfiguration.Login = @"TeamServer\ann";
+                ClientConfiguration.AppClientConfiguration.Password = "pw";
+                try { result = calls(); }
+                catch (Exception e) { failure = e; }
+            });
+            thread.Start();
+            Pump(() => !thread.IsAlive);
+            if (failure != null)
+                throw new Exception("ann's call failed", failure);
+            return result;
+        }
+
+        /// <summary>A contacts folder of ann's on the server, shared with the Administrator with the given rights.</summary>
+        static int AnnsSharedFolder(string name, TSPermissions rights)
+        {
+            return AsAnn(() =>
+            {
+                int id = ServerCreate(3, 502, name, ds =>
+                {
+                    ds.Tables["tsItems"].Rows[0]["OwnerID"] = 900;
+                    Row(ds, "tsFolders")["SynchOn"] = true;
+                    DataRow type = ds.Tables["tsCustomProperties"].NewRow();
+                    type["EntryID"] = -1; type["ItemID"] = -1; type["RevisionFrom"] = 1; type["Name"] = "FolderType";
+                    type["CPValue"] = ((int)OlFolderType.OlFolderContacts).ToString(); type["DateCreated"] = DateTime.Now;
+                    ds.Tables["tsCustomProperties"].Rows.Add(type);
+                });
+                // The SDK's share (OlFolder.ShareToContacts).
+                ((IOshFolderAdapter)ClassFactory.GetRemoteDataAdapter(3)).ShareFolder(100, id, (int)rights);
+                return id;
+            });
+        }
+
+        /// <summary>A folder ann shares with the Administrator (Read) comes down into his Shared Folders
+        /// with its rights, not as a folder of his own in the Private Folder they both use on this server,
+        /// and he is asked whether to synchronize it.</summary>
+        [Fact]
+        public void FolderSharedByAnotherUserComesDownIntoSharedFoldersWithItsRights()
+        {
+            Start();
+            int folder = AnnsSharedFolder("Ann's Contacts", TSPermissions.Read);
+            string asked = null;
+            using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 200, Enabled = true })
+            {
+                timer.Tick += (s, e) => Application.OpenForms.OfType<TeamServer.Client.OutlookItems.SharingConfirmDlg>().ToList()
+                    .ForEach(f => { asked = f.Controls.OfType<Label>().First().Text; ((Button)f.AcceptButton).PerformClick(); });
+                Synchronize(() => new RemoteOutShare().SynchronizeAll());
+            }
+            Assert.Contains("\"Ann's Contacts\"", asked);
+            Assert.Equal(503L, Convert.ToInt64(Local("SELECT ParentID FROM tsItems WHERE ItemID = ?", folder)));
+            Assert.Equal((long)TSPermissions.Read, Convert.ToInt64(Local("SELECT AccessMask FROM tsACL WHERE UserID = 100 AND ItemID = ?", folder)));
+        }
+    }
+}
