@@ -10,8 +10,9 @@ namespace TeamServer.Client.DataSynchronization
 		[System.Flags]
 		internal enum PermissionsEnum
 		{
-			// The user may change the folder's items: create, modify or delete (all or his own)
-			HasWritePermissions = (int)(TSPermissions.Create | TSPermissions.Modify | TSPermissions.Delete | TSPermissions.ModifyOwn | TSPermissions.DeleteOwn),
+			// The user may have the folder's items: read them, or create, modify or delete them (all or
+			// his own); a synchronized folder's items come down with any of these (SynchronizeFolderSC)
+			HasWritePermissions = (int)(TSPermissions.Read | TSPermissions.Create | TSPermissions.Modify | TSPermissions.Delete | TSPermissions.ModifyOwn | TSPermissions.DeleteOwn),
 			// The folder is shared with the user for its free/busy information
 			HasSharedPermissions = (int)TSPermissions.ViewFreeBusy
 		}

@@ -6,11 +6,13 @@ using System.Windows.Forms;
 using OutShare.OlItems.Common;
 using SynchronizerApp;
 using TeamServer.Classes.Factory;
+using TeamServer.Client.OutlookItems.OlData;
 using TeamServer.Client.Security;
 using TeamServer.Configuration;
 using TeamServer.Interfaces;
 using Xunit;
 using static Shared.Tests.Forms;
+using Outlook = OutlookProvider;
 
 namespace Synchronizer.Tests
 {
@@ -67,14 +69,10 @@ namespace Synchronizer.Tests
             });
         }
 
-        /// <summary>A folder ann shares with the Administrator (Read) comes down into his Shared Folders
-        /// with its rights, not as a folder of his own in the Private Folder they both use on this server,
-        /// and he is asked whether to synchronize it.</summary>
-        [Fact]
-        public void FolderSharedByAnotherUserComesDownIntoSharedFoldersWithItsRights()
+        /// <summary>The Administrator's synchronization, answering Yes when asked to synchronize a
+        /// shared folder; returns what he was asked.</summary>
+        static string SynchronizeSayingYes()
         {
-            Start();
-            int folder = AnnsSharedFolder("Ann's Contacts", TSPermissions.Read);
             string asked = null;
             using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 200, Enabled = true })
             {
@@ -82,9 +80,50 @@ namespace Synchronizer.Tests
                     .ForEach(f => { asked = f.Controls.OfType<Label>().First().Text; ((Button)f.AcceptButton).PerformClick(); });
                 Synchronize(() => new RemoteOutShare().SynchronizeAll());
             }
-            Assert.Contains("\"Ann's Contacts\"", asked);
+            return asked;
+        }
+
+        /// <summary>The Outlook folder of that name under the OutShare store's Shared Folders, at any depth.</summary>
+        static Outlook.MAPIFolder SharedOutlookFolder(string name, Outlook.MAPIFolder under = null)
+        {
+            under = under ?? OdSession.OlNS.Folders["OutShare Folders"].Folders["Shared Folders"];
+            for (int i = 1; i <= under.Folders.Count; i++)
+            {
+                Outlook.MAPIFolder found = under.Folders[i].Name == name ? under.Folders[i] : SharedOutlookFolder(name, under.Folders[i]);
+                if (found != null)
+                    return found;
+            }
+            return null;
+        }
+
+        /// <summary>A folder ann shares with the Administrator (Read) comes down into his Shared Folders
+        /// with its rights, not as a folder of his own in the Private Folder they both use on this server;
+        /// he is asked whether to synchronize it, and Yes makes it in Outlook.</summary>
+        [Fact]
+        public void FolderSharedByAnotherUserComesDownIntoSharedFoldersWithItsRights()
+        {
+            Start();
+            int folder = AnnsSharedFolder("Ann's Contacts", TSPermissions.Read);
+            Assert.Contains("\"Ann's Contacts\"", SynchronizeSayingYes());
             Assert.Equal(503L, Convert.ToInt64(Local("SELECT ParentID FROM tsItems WHERE ItemID = ?", folder)));
             Assert.Equal((long)TSPermissions.Read, Convert.ToInt64(Local("SELECT AccessMask FROM tsACL WHERE UserID = 100 AND ItemID = ?", folder)));
+            Assert.NotNull(SharedOutlookFolder("Ann's Contacts"));
+        }
+
+        /// <summary>The items of a folder shared with Read alone come down into Outlook too.</summary>
+        [Fact]
+        public void ItemsOfAReadOnlySharedFolderReachOutlook()
+        {
+            Start();
+            int folder = AnnsSharedFolder("Ann's Friends", TSPermissions.Read);
+            // Read as ann's Synchronizer reads her Outlook contact (the Administrator has no copy of her folder yet).
+            DataSet contact = OtherUsersContact(team, "Joe", "Quill", null).DataSet;
+            contact.Tables["tsItems"].Rows[0]["ParentID"] = folder;
+            AsAnn(() => ((IItemAdapter)ClassFactory.GetRemoteDataAdapter(25)).CreateItem(contact));
+            SynchronizeSayingYes();
+            Outlook.Items items = SharedOutlookFolder("Ann's Friends").Items;
+            Assert.Equal(1, items.Count);
+            Assert.Equal("Quill", ((Outlook.ContactItem)items[1]).LastName);
         }
     }
 }

@@ -123,25 +123,26 @@ namespace TeamServer.Data
 
 		public string PermissionCheck(int userID, string sql, int currentUser)
 		{
-			// The default rights are View and RemoveView, and any one of them is enough
-			// to pass because the non-exact mask check is used.
-			return PermissionCheck(userID, sql, currentUser, TSPermissions.View | TSPermissions.RemoveView | TSPermissions.View);
+			// The default rights are View, RemoveView and Read (TreeRead3 in the first commit: an item
+			// the user may read, such as one of a folder shared with Read, PermissionAdapter's derived
+			// table), and any one of them is enough to pass because the non-exact mask check is used.
+			return PermissionCheck(userID, sql, currentUser, TSPermissions.View | TSPermissions.RemoveView | TSPermissions.Read);
 		}
 
 
 		public string PermissionCheck(int userID, string sql, string userIDplaceHolder)
 		{
-			return PermissionCheck(userID, sql, userIDplaceHolder, TSPermissions.View | TSPermissions.RemoveView | TSPermissions.View);
+			return PermissionCheck(userID, sql, userIDplaceHolder, TSPermissions.View | TSPermissions.RemoveView | TSPermissions.Read);
 		}
 		public ISQLSelect PermissionCheck(int userID, ISQLSelect sql, int currentUser)
 		{
 			return PermissionCheck(userID, sql, currentUser,
-					TSPermissions.View | TSPermissions.RemoveView | TSPermissions.View);
+					TSPermissions.View | TSPermissions.RemoveView | TSPermissions.Read);
 		}
 		public ISQLSelect PermissionCheck(int userID, ISQLSelect sql, string userIDplaceHolder)
 		{
 			return PermissionCheck(userID, sql, userIDplaceHolder,
-					TSPermissions.View | TSPermissions.RemoveView | TSPermissions.View);
+					TSPermissions.View | TSPermissions.RemoveView | TSPermissions.Read);
 		}
 
 		public virtual string CheckBitMask(string fieldName)

@@ -3969,6 +3969,12 @@ namespace TeamServer.Client.DataSynchronization
 						((TSItem)item1).DataSet.Tables[TSCommon.cstrTableItems].Columns.Add( "AllowPermission", typeof( int ) );
 						((TSItem)item1).DataSet.Tables[TSCommon.cstrTableItems].Rows[ 0 ][ "AllowPermission" ] = row[ TSCommon.cstrColumnAccessMask ];
 						((TSItem)item1).DataSet.Tables[TSCommon.cstrTableFolders].Rows[ 0 ][TSCommon.cstrColumnSynchOn ] = true;
+						// The folder's own fields (its FolderType, which the Outlook side reads) come from the
+						// server, as a transferred item's do (TransferItem).
+						DataTable properties = this.ItemRemoteAdapter.GetWholeItem( itemID ).Tables[ TSCommon.cstrTableCustomProperties ];
+						foreach ( DataRow property in properties.Rows )
+							property.SetAdded();
+						((TSItem)item1).DataSet.Merge( properties );
 						((TSItem)item1).DataAdapter = this.ItemLocalAdapter;
 						try 
 						{
