@@ -1281,8 +1281,8 @@ namespace SynchronizerApp
                                 TSLogger.LogData("SynchronizerApp.::OlEventsHandler", "set props");
                             }
 
-                            object outlookItem = OlData.OdSession.OlNS.GetItemFromID(odItem.EntryID, odItem.StoreID);
-                            ilItem.SetProperties(odItem, outlookItem);
+                            // ilItem keeps the database version (the Outlook item's properties set on
+                            // it would bring the forbidden change back with CreateInOutlook).
                             if (TSSettingsEx.LogEnabled)
                             {
                                 TSLogger.LogData("SynchronizerApp.::OlEventsHandler", "not enough permissions -> restore the item");

@@ -110,20 +110,77 @@ namespace Synchronizer.Tests
             Assert.NotNull(SharedOutlookFolder("Ann's Contacts"));
         }
 
+        /// <summary>A folder ann shares with the Administrator with Read alone, holding one contact of
+        /// hers, brought down by his synchronization; its Outlook folder.</summary>
+        static Outlook.MAPIFolder ReadOnlySharedFolderInOutlook(string name, string lastName)
+        {
+            int folder = AnnsSharedFolder(name, TSPermissions.Read);
+            // Read as ann's Synchronizer reads her Outlook contact (the Administrator has no copy of her folder yet).
+            DataSet contact = OtherUsersContact(team, "Joe", lastName, null).DataSet;
+            contact.Tables["tsItems"].Rows[0]["ParentID"] = folder;
+            AsAnn(() => ((IItemAdapter)ClassFactory.GetRemoteDataAdapter(25)).CreateItem(contact));
+            SynchronizeSayingYes();
+            return SharedOutlookFolder(name);
+        }
+
+        /// <summary>What the user is told (OnModify, closed) after the Outlook change.</summary>
+        static string Told(Action change)
+        {
+            string told = null;
+            using (System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer { Interval = 200, Enabled = true })
+            {
+                closer.Tick += (s, e) => Application.OpenForms.OfType<SynchronizerApp.ConfirmationDlg.OnModify>().ToList()
+                    .ForEach(f => { told = f.Controls.Find("label1", true)[0].Text + f.Controls.Find("label2", true)[0].Text; f.Close(); });
+                change();
+                Pump(() => told != null);
+            }
+            return told;
+        }
+
         /// <summary>The items of a folder shared with Read alone come down into Outlook too.</summary>
         [Fact]
         public void ItemsOfAReadOnlySharedFolderReachOutlook()
         {
             Start();
-            int folder = AnnsSharedFolder("Ann's Friends", TSPermissions.Read);
-            // Read as ann's Synchronizer reads her Outlook contact (the Administrator has no copy of her folder yet).
-            DataSet contact = OtherUsersContact(team, "Joe", "Quill", null).DataSet;
-            contact.Tables["tsItems"].Rows[0]["ParentID"] = folder;
-            AsAnn(() => ((IItemAdapter)ClassFactory.GetRemoteDataAdapter(25)).CreateItem(contact));
-            SynchronizeSayingYes();
-            Outlook.Items items = SharedOutlookFolder("Ann's Friends").Items;
+            Outlook.Items items = ReadOnlySharedFolderInOutlook("Ann's Friends", "Quill").Items;
             Assert.Equal(1, items.Count);
             Assert.Equal("Quill", ((Outlook.ContactItem)items[1]).LastName);
+        }
+
+        /// <summary>A contact deleted in Outlook from a folder shared with him with Read alone is put
+        /// back, and the user is told.</summary>
+        [Fact]
+        public void ContactDeletedFromAReadOnlySharedFolderIsRestoredWithItsDialog()
+        {
+            Start();
+            Outlook.MAPIFolder folder = ReadOnlySharedFolderInOutlook("Ann's Club", "Pike");
+            string told = Told(() => ((Outlook.ContactItem)folder.Items[1]).Delete());
+            Assert.Contains("permissions to delete", told);
+            Pump(() => folder.Items.Count == 1);
+            Assert.Equal("Pike", ((Outlook.ContactItem)folder.Items[1]).LastName);
+        }
+
+        /// <summary>A contact added or changed in Outlook in a folder shared with him with Read alone is
+        /// undone, and the user is told.</summary>
+        [Fact]
+        public void ContactAddedOrChangedInAReadOnlySharedFolderIsUndoneWithItsDialog()
+        {
+            Start();
+            Outlook.MAPIFolder folder = ReadOnlySharedFolderInOutlook("Ann's Team", "Reed");
+            string told = Told(() =>
+            {
+                Outlook.ContactItem added = (Outlook.ContactItem)folder.Items.Add(Outlook.OlItemType.olContactItem);
+                added.LastName = "Gray";
+                added.Save();
+            });
+            Assert.Contains("permissions to create", told);
+            Pump(() => folder.Items.Count == 1);
+
+            Outlook.ContactItem changed = (Outlook.ContactItem)folder.Items[1];
+            System.Threading.Thread.Sleep(1100);
+            told = Told(() => { changed.Email1Address = "reed@example.org"; changed.Save(); });
+            Assert.Contains("permissions to modify", told);
+            Pump(() => ((Outlook.ContactItem)folder.Items[1]).Email1Address != "reed@example.org");
         }
     }
 }
