@@ -62,6 +62,17 @@ namespace TeamServer.RemoteDataAdapters
 
 	public partial class RemoteFolderAdapter : FolderAdapter
 	{
+		/// <summary>A first start (Init) takes the Private Folder's folders as the user's own: his own only,
+		/// as his synchronization of it does (RemoteSynchronizationAdapter.OwnFoldersOnly).</summary>
+		public new DataSet GetFoldersRecursive(int parentID)
+		{
+			DataSet folders = base.GetFoldersRecursive(parentID);
+			for (int i = folders.Tables.Count - 1; i >= 0; i--)
+				if (folders.Tables[i].Columns.Contains("ItemID"))
+					RemoteSynchronizationAdapter.OwnFoldersOnly(Connection, parentID, folders.Tables[i]);
+			return folders;
+		}
+
 		public override DataSet CreateItem(DataSet ds)
 		{
 			return ServerSql.RecordNew(Connection, base.CreateItem(ds));
@@ -149,15 +160,15 @@ namespace TeamServer.RemoteDataAdapters
 		/// </summary>
 		public override DataTable GetFoldersSynchData(int folderID, bool recursively)
 		{
-			return OwnFoldersOnly(folderID, base.GetFoldersSynchData(folderID, recursively));
+			return OwnFoldersOnly(Connection, folderID, base.GetFoldersSynchData(folderID, recursively));
 		}
 
 		public override DataTable GetFolderChanges(int folderID, bool foldersOnly, DateTime since)
 		{
-			return OwnFoldersOnly(folderID, base.GetFolderChanges(folderID, foldersOnly, since));
+			return OwnFoldersOnly(Connection, folderID, base.GetFolderChanges(folderID, foldersOnly, since));
 		}
 
-		private DataTable OwnFoldersOnly(int folderID, DataTable rows)
+		internal static DataTable OwnFoldersOnly(DBConnection Connection, int folderID, DataTable rows)
 		{
 			if (folderID == Convert.ToInt32(ServerSql.Scalar(Connection, "SELECT ItemID FROM tsItems WHERE ParentID = ? AND Name = ?", (int)DefaultIDs.RootFolder, "Private Folder")))
 				foreach (DataRow row in rows.Select())
