@@ -87,6 +87,12 @@ namespace Setup.Tests
             };
         }
 
+        static void Collect()
+        {
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+        }
+
         [Fact]
         public void SDKConfigerWritesServerPortSettingsAndUpgradesUserDatabases()
         {
@@ -114,6 +120,9 @@ namespace Setup.Tests
             }
             finally
             {
+                // Its closed forms are finalized while the domain's fonts still stand (at the unload Mono
+                // may finalize a form after the default font and end the process).
+                domain.DoCallBack(Collect);
                 AppDomain.Unload(domain);
                 if (userDbPath != null)
                     key.SetValue("DBPath", userDbPath);
