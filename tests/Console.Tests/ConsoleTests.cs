@@ -405,14 +405,7 @@ namespace Console.Tests
         public void PublicFoldersAreMadeRenamedMovedSharedAndDeleted()
         {
             Start(Admin, "secret");
-            TreeNode root = (TreeNode)Field(form, "Node_PublicFolders");
-            Tree.SelectedNode = root;
-            Pump(() => true);
-            foreach (string name in new[] { "Docs", "Archive" })
-            {
-                Answer<NewFolderDialog>("b_ok", "tb_name", name);
-                Click("tsmi_data_newFolder_Click");
-            }
+            TreeNode root = NewFolders("Docs", "Archive");
             ListViewItem docs = Row("lv_data", "Docs");
             Click("lv_data_AfterLabelEdit", new LabelEditEventArgs(docs.Index, "Papers"));
             Assert.Equal("Papers", ((TSFolder)docs.Tag).Name);
@@ -495,14 +488,7 @@ namespace Console.Tests
         public void OutlookItemsAreRenamedCopiedAndUnlocked()
         {
             Start(Admin, "secret");
-            TreeNode root = (TreeNode)Field(form, "Node_PublicFolders");
-            Tree.SelectedNode = root;
-            Pump(() => true);
-            foreach (string name in new[] { "Items", "Archive" })
-            {
-                Answer<NewFolderDialog>("b_ok", "tb_name", name);
-                Click("tsmi_data_newFolder_Click");
-            }
+            TreeNode root = NewFolders("Items", "Archive");
             TSFolder folder = (TSFolder)Row("lv_data", "Items").Tag, archive = (TSFolder)Row("lv_data", "Archive").Tag;
             OutlookItem(25, "tsOlContactItem", "Eve", folder.ID, 0);
             OutlookItem(23, "tsOlMailItem", "Hello", folder.ID, 100);
@@ -534,14 +520,7 @@ namespace Console.Tests
         public void PublicFolderIsCopiedAndPasted()
         {
             Start(Admin, "secret");
-            TreeNode root = (TreeNode)Field(form, "Node_PublicFolders");
-            Tree.SelectedNode = root;
-            Pump(() => true);
-            foreach (string name in new[] { "Docs", "Archive" })
-            {
-                Answer<NewFolderDialog>("b_ok", "tb_name", name);
-                Click("tsmi_data_newFolder_Click");
-            }
+            TreeNode root = NewFolders("Docs", "Archive");
             Row("lv_data", "Docs");
             Click("tsmi_data_copy_Click");
             Select(root, "Archive");
@@ -552,6 +531,20 @@ namespace Console.Tests
             Assert.NotEqual(((TSFolder)root.Nodes.Cast<TreeNode>().Single(n => n.Text == "Docs").Tag).ID, archive.Folders[0].ID);
             Assert.Empty(answers.Messages);
             DeleteFolders(root, "Docs", "Archive");
+        }
+
+        /// <summary>Public folders made through the New Folder dialog under the Public Folders node, which is returned.</summary>
+        TreeNode NewFolders(params string[] names)
+        {
+            TreeNode root = (TreeNode)Field(form, "Node_PublicFolders");
+            Tree.SelectedNode = root;
+            Pump(() => true);
+            foreach (string name in names)
+            {
+                Answer<NewFolderDialog>("b_ok", "tb_name", name);
+                Click("tsmi_data_newFolder_Click");
+            }
+            return root;
         }
 
         void DeleteFolders(TreeNode root, params string[] names)
@@ -569,11 +562,7 @@ namespace Console.Tests
         public void WebAccessLinksAreListedSentUpdatedAndDeleted()
         {
             Start(Admin, "secret");
-            TreeNode root = (TreeNode)Field(form, "Node_PublicFolders");
-            Tree.SelectedNode = root;
-            Pump(() => true);
-            Answer<NewFolderDialog>("b_ok", "tb_name", "Site");
-            Click("tsmi_data_newFolder_Click");
+            TreeNode root = NewFolders("Site");
             int linkID = Convert.ToInt32(TSExternalAccess.CreateLink(((TSFolder)Row("lv_data", "Site").Tag).ID,
                 TSSession.CurrentSession.CurrentUserID, DateTime.Now.AddDays(5)).Rows[0]["EntryID"]);
             DateTime expires = DateTime.Today.AddDays(9);

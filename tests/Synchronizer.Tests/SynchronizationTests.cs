@@ -205,16 +205,22 @@ namespace Synchronizer.Tests
             ServerChange(id, team, "Gus", "Reed", "gus@work.example.org");
             Synchronize(() => new RemoteOutShare().SynchronizeAll());
 
+            // The dialog offers the newer (the server's) values; Merge keeps them.
+            MergeListed("Conflicts", "Reed");
+            Assert.Equal("gus@work.example.org", OutlookContact("Reed").Email1Address);
+        }
+
+        /// <summary>The first entry of the main window's list is of the kind and names the contact; Resolve...
+        /// and its dialog's Merge take it off the list.</summary>
+        static void MergeListed(string kind, string lastName)
+        {
             ListView conflicts = Find<ListView>(form, "lvConflicts");
             Pump(() => conflicts.Items.Count > 0);
-            Assert.Equal("Conflicts", conflicts.Items[0].Text);
-            Assert.Contains("Reed", conflicts.Items[0].SubItems[1].Text);
-
-            // The dialog offers the newer (the server's) values; Merge keeps them.
+            Assert.Equal(kind, conflicts.Items[0].Text);
+            Assert.Contains(lastName, conflicts.Items[0].SubItems[1].Text);
             using (Answer<ItemMerging>("btnMerge"))
                 Find<Button>(form, "btnResolve").PerformClick();
             Assert.Empty(conflicts.Items);
-            Assert.Equal("gus@work.example.org", OutlookContact("Reed").Email1Address);
         }
 
         /// <summary>A contact made both in Outlook and on the server before a synchronization (automatic
@@ -231,15 +237,8 @@ namespace Synchronizer.Tests
             ServerContact(team, "Ida", "Wren", "ida@example.org");
             Synchronize(() => new RemoteOutShare().SynchronizeAll());
 
-            ListView conflicts = Find<ListView>(form, "lvConflicts");
-            Pump(() => conflicts.Items.Count > 0);
-            Assert.Equal("Duplicates", conflicts.Items[0].Text);
-            Assert.Contains("Wren", conflicts.Items[0].SubItems[1].Text);
-
             // The dialog fills the Outlook contact's empty e-mail address from the server's (Merge).
-            using (Answer<ItemMerging>("btnMerge"))
-                Find<Button>(form, "btnResolve").PerformClick();
-            Assert.Empty(conflicts.Items);
+            MergeListed("Duplicates", "Wren");
             Assert.Equal("ida@example.org", OutlookContact("Wren").Email1Address);
             Synchronize(() => new RemoteOutShare().SynchronizeAll());
             // The Outlook contact took the server contact's ID: one contact on either side.

@@ -201,16 +201,12 @@ namespace Synchronizer.Tests
         {
             Start();
             Local("UPDATE tsACL SET AccessMask = 1, EffectiveAccessMask = 1 WHERE UserID = 100 AND ItemID = ?", notices);
-            string told = null;
-            using (System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer { Interval = 200, Enabled = true })
+            string told = Told(() =>
             {
-                closer.Tick += (s, e) => Application.OpenForms.OfType<SynchronizerApp.ConfirmationDlg.OnModify>().ToList()
-                    .ForEach(f => { told = f.Controls.Find("label1", true)[0].Text + f.Controls.Find("label2", true)[0].Text; f.Close(); });
                 Outlook.ContactItem contact = (Outlook.ContactItem)TeamFolder("Notices").Items.Add(Outlook.OlItemType.olContactItem);
                 contact.LastName = "Gray";
                 contact.Save();
-                Pump(() => told != null);
-            }
+            });
             Assert.Contains("permissions to create", told);
             Assert.Contains("Your system administrator", told);
             Assert.Null(OutlookContact("Gray", "Notices"));
