@@ -1276,10 +1276,6 @@ namespace SynchronizerApp
                                 return;
                             }
                             folder = OlFolder.GetFolder(folderID);
-                            if (TSSettingsEx.LogEnabled)
-                            {
-                                TSLogger.LogData("SynchronizerApp.::OlEventsHandler", "set props");
-                            }
 
                             // ilItem keeps the database version (the Outlook item's properties set on
                             // it would bring the forbidden change back with CreateInOutlook).

@@ -100,7 +100,7 @@ namespace TeamServer.DataAdapters
         public virtual DataTable GetItemsRecursive(int classID, int parentID)
         {
             return this.GetItemsRecursive(classID, parentID, Connection.CurrentUserID, 
-                TSPermissions.View | TSPermissions.Read | TSPermissions.Read);
+                TSPermissions.View | TSPermissions.Read);
         }
 
         public virtual DataTable GetItemsRecursive(int classID, int parentID, int userID, TSPermissions permissions)

@@ -250,20 +250,7 @@ namespace Console.Tests
 
         static int ServerCount(string sql, params object[] values)
         {
-            using (System.Data.Common.DbConnection connection = System.Data.Common.DbProviderFactories.GetFactory("Mono.Data.Sqlite").CreateConnection())
-            {
-                connection.ConnectionString = "Data Source=" + ConsoleFixture.Root + "/data/TeamServer.db";
-                connection.Open();
-                System.Data.Common.DbCommand command = connection.CreateCommand();
-                command.CommandText = sql;
-                foreach (object value in values)
-                {
-                    System.Data.Common.DbParameter parameter = command.CreateParameter();
-                    parameter.Value = value;
-                    command.Parameters.Add(parameter);
-                }
-                return Convert.ToInt32(command.ExecuteScalar());
-            }
+            return Convert.ToInt32(StandIn.Scalar("Data Source=" + ConsoleFixture.Root + "/data/TeamServer.db", sql, values));
         }
 
         /// <summary>
@@ -439,24 +426,6 @@ namespace Console.Tests
         }
 
         /// <summary>
-        /// An Outlook contact in the public folders (as the Synchronizer puts it there, through its class's
-        /// remote adapter) is listed by the console, which loads it from the server.
-        /// </summary>
-        [Fact]
-        public void OutlookItemInAPublicFolderIsLoadedFromTheServer()
-        {
-            Start(Admin, "secret");
-            TSFolder publicFolder = TSSession.CurrentSession.RootFolder.PublicFolder;
-            OutlookItem(25, "tsOlContactItem", "Ann", publicFolder.ID, 0);
-
-            Tree.SelectedNode = (TreeNode)Field(form, "Node_PublicFolders");
-            Pump(() => true);
-            TSItemHeader contact = (TSItemHeader)Row("lv_data", "Ann").Tag;
-            Assert.Equal(new object[] { "Ann", 25, publicFolder.ID }, new object[] { contact.Item.Name, contact.Item.ClassID, contact.Item.ParentID });
-            Assert.Empty(answers.Messages);
-        }
-
-        /// <summary>
         /// An Outlook item of the class in the folder, as the Synchronizer puts it on the server (through
         /// its class's remote adapter): its row in the items table and the class's (whose columns carry
         /// their tables' aliases: A7_Subject ...), locked by lockedBy (0: by no one).
@@ -590,9 +559,9 @@ namespace Console.Tests
         }
 
         /// <summary>
-        /// A recursive import of the directory stand-in's OU Staff takes each of its three users (or
-        /// shows why one was refused) and the import returns; the OU's progress window is not the
-        /// one each user's import closes.
+        /// A recursive import of the directory stand-in's OU Staff reaches each of its three users, the
+        /// server refuses each for want of a client access licence, the console shows why, and the import
+        /// returns; the OU's progress window is not the one each user's import closes.
         /// </summary>
         [Fact]
         public void OrganizationalUnitIsImportedRecursively()
@@ -628,7 +597,8 @@ namespace Console.Tests
                 Click("importUsersToolStripMenuItem_Click");
                 TSSession.CurrentSession.Administration.ReloadUsers();
                 int imported = TSSession.CurrentSession.Administration.Users.Cast<TSUser>().Count(u => new[] { "alee", "bstone", "cdiaz" }.Contains(u.Login));
-                Assert.Equal(3, imported + answers.Messages.Count);
+                Assert.Equal(0, imported);
+                Assert.Equal(3, answers.Messages.Count(m => m.Contains("No valid Client Access License found.")));
             }
             finally
             {

@@ -41,9 +41,9 @@ namespace Outlook.Tests
         public void ContactIsFoundByRestrictChangedAndReadBackByEntryID()
         {
             MAPIFolder contacts = ns.GetDefaultFolder(OlDefaultFolders.olFolderContacts);
-            ContactItem c = NewContact(contacts, "Ada", "Lovelace", "ada@example.org");
+            ContactItem c = NewContact(contacts, "Mira", "Holloway", "mira@example.org");
 
-            Items found = contacts.Items.Restrict("[pairs][and][LastName,=,and]'Lovelace'[MessageClass,=,and]'IPM.Contact'");
+            Items found = contacts.Items.Restrict("[pairs][and][LastName,=,and]'Holloway'[MessageClass,=,and]'IPM.Contact'");
             Assert.Equal(1, found.Count);
             ContactItem hit = (ContactItem)found[1];
             hit.JobTitle = "Analyst";
@@ -51,7 +51,7 @@ namespace Outlook.Tests
 
             ContactItem back = (ContactItem)ns.GetItemFromID(c.EntryID, contacts.StoreID);
             Assert.Equal("Analyst", back.JobTitle);
-            Assert.Equal("Ada Lovelace", back.FullName);
+            Assert.Equal("Mira Holloway", back.FullName);
         }
 
         [Fact]

@@ -45,12 +45,11 @@ namespace Shared.Tests
         }
 
         /// <summary>
-        /// A user of the stand-in's one domain as test data, put straight into the database of a stand-in
-        /// started with this root (its licence rule refuses to create users): item userID named login in
-        /// the domain's Users folder 2 with person userID + 1 (the names and, when given, the default
-        /// e-mail address, general as the console makes it), both owned by the Administrator (100), who has full control of them as of the
-        /// seed's items, member of Everyone (105), with rights on his own items as the server gives a new
-        /// user, and the password kept as the stand-in keeps it (its SHA-512 hash).
+        /// Puts a user of the stand-in's one domain into its database as test data (its licence rule
+        /// refuses to create users): item userID named login in the domain's Users folder (2), his person
+        /// userID + 1 with the names and, when given, the default e-mail address, both owned by the
+        /// Administrator (100) with his full control, as the seed's items; member of Everyone (105), with
+        /// the rights the server gives a new user on his own items; the password as its SHA-512 hash.
         /// </summary>
         public static void AddUser(string root, int userID, string login, string firstName, string lastName, string email, string password)
         {

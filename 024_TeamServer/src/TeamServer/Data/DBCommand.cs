@@ -123,9 +123,9 @@ namespace TeamServer.Data
 
 		public string PermissionCheck(int userID, string sql, int currentUser)
 		{
-			// The default rights are View, RemoveView and Read (TreeRead3 in the first commit: an item
-			// the user may read, such as one of a folder shared with Read, PermissionAdapter's derived
-			// table), and any one of them is enough to pass because the non-exact mask check is used.
+			// The default rights are View, RemoveView and Read (an item the user may read, such as one
+			// of a folder shared with Read, PermissionAdapter's derived table), and any one of them is
+			// enough to pass because the non-exact mask check is used.
 			return PermissionCheck(userID, sql, currentUser, TSPermissions.View | TSPermissions.RemoveView | TSPermissions.Read);
 		}
 
