@@ -95,7 +95,7 @@ CREATE TABLE tsAccounts (ItemID INT NOT NULL PRIMARY KEY, Revision INT DEFAULT 1
 	WebPage NVARCHAR(255), AdminMail NVARCHAR(255), AdminPhone NVARCHAR(50), DefaultAdminID INT, BillingUserID INT,
 	DefaultViewType INT, SizeRestriction INT, DisabledDate DATETIME, DisabledReason NVARCHAR(255));
 CREATE TABLE tsClientAppUpdates (ItemID INT NOT NULL PRIMARY KEY, Revision INT DEFAULT 1,
-	VersionAfter NVARCHAR(50));
+	VersionInfo NVARCHAR(50), Version INT, VersionAfter INT, SubVersion NVARCHAR(50), AppGuid NVARCHAR(40), Length INT);
 CREATE TABLE tsClientAppFolders (ItemID INT NOT NULL PRIMARY KEY, AppFolderGUID NVARCHAR(40), AppGuid NVARCHAR(40));
 
 -- Outlook items (029 TeamServer.Client.OutlookItems; classes 22..27): tsOlItem holds what every Outlook item has

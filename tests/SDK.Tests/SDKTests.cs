@@ -8,9 +8,11 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
+using System.Windows.Forms;
 using DBProvider;
 using TeamServer.Client.Core;
 using TeamServer.Client.SDK;
+using TeamServer.Client.Updates;
 using TeamServer.Configuration;
 using TeamServer.Data;
 using TeamServer.Interfaces;
@@ -139,6 +141,34 @@ namespace SDK.Tests
             int folderID = ServerCreate(Class.Folder, 502, "Shared");
             session.AccessControl.SetPermissions(900, folderID, TSPermissions.Read);
             Assert.Equal(TSPermissions.Read, session.AccessControl.GetPermissions(900, folderID, PermissionType.Access) & TSPermissions.Read);
+        }
+
+        /// <summary>
+        /// An application's update check (006 Updater, the user's notification Notify) offers the updates the
+        /// server has for it after the installed version (an upgrade of 1.0 to 2.0, which is also a full
+        /// install of 2.0), and the one the user picks is saved for the updater.
+        /// </summary>
+        [Fact]
+        public void UpdatesOfTheServerAreOfferedAndTheChoiceIsSaved()
+        {
+            Connect();
+            Guid application = Guid.NewGuid();
+            string server = "Data Source=" + SdkFixture.Root + "/data/TeamServer.db", folder = SdkFixture.Root + "/Planner";
+            StandIn.Scalar(server, "INSERT INTO tsItems (ItemID, Revision, ClassID, OwnerID, ParentID, Name, DateCreated, Published, Deleted, LockedBy, Indelible)" +
+                " VALUES (950, 1, 20, 100, 1, 'Planner', ?, 1, 0, 0, 0), (951, 1, 18, 100, 950, 'Planner 2.0', ?, 1, 0, 0, 0)", DateTime.Now.AddDays(-1), DateTime.Now);
+            StandIn.Scalar(server, "INSERT INTO tsClientAppFolders (ItemID, AppGuid) VALUES (950, ?)", application.ToString());
+            StandIn.Scalar(server, "INSERT INTO tsClientAppUpdates (ItemID, Revision, VersionInfo, Version, VersionAfter, SubVersion, Length) VALUES (951, 1, '2.0', 1, 2, '0', 1200)");
+            string offered = null;
+            Forms.Answer<Form>(form =>
+            {
+                offered = form.Text + ": " + Forms.Find<TextBox>(form, "tb_Upgrade").Text + " " + Forms.Find<TextBox>(form, "tb_Install").Text;
+                Forms.Find<RadioButton>(form, "rb_Install").Checked = true;
+                Forms.Find<Button>(form, "b_Install").PerformClick();
+            });
+
+            Assert.Equal(Updater.UPDATES_SELECTED, new Updater(application, "1.0", folder, Updater.NotifyTypesEnum.Notify).SelectUpdates());
+            Assert.Equal("Select updates for Planner (1.0): 2.0 (1200bytes). 2.0 (1200bytes).", offered);
+            Assert.Equal("951:1;", File.ReadAllText(folder + "/Update/" + application + ".sel"));
         }
     }
 }

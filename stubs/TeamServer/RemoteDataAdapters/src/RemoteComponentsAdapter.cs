@@ -15,12 +15,14 @@ namespace TeamServer.RemoteDataAdapters
 
 		/// <summary>
 		/// The application's updates made after the given one (all of them for 0), and the given one
-		/// when it has a newer revision, oldest first.
+		/// when it has a newer revision, oldest first, in a table named after the application.
 		/// </summary>
 		public DataTable GetNewUpdates(Guid appGuid, int lastUpdateID, int lastUpdateRevision)
 		{
-			return ServerSql.Table(Connection, "tsClientAppUpdates",
-				"SELECT I.ItemID, I.Revision, I.Name, I.DateCreated, U.VersionAfter FROM tsItems I, tsClientAppUpdates U, tsClientAppFolders C" +
+			string application = Convert.ToString(ServerSql.Scalar(Connection,
+				"SELECT I.Name FROM tsItems I, tsClientAppFolders C WHERE C.ItemID = I.ItemID AND C.AppGuid = ?", appGuid.ToString()));
+			return ServerSql.Table(Connection, application,
+				"SELECT I.ItemID, I.Revision, I.Name, I.DateCreated, U.Version, U.VersionAfter, U.SubVersion, U.Length FROM tsItems I, tsClientAppUpdates U, tsClientAppFolders C" +
 				" WHERE I.ClassID = ? AND U.ItemID = I.ItemID AND C.ItemID = I.ParentID AND C.AppGuid = ?" +
 				" AND (I.DateCreated > IFNULL((SELECT DateCreated FROM tsItems WHERE ItemID = ?), '') OR (I.ItemID = ? AND I.Revision > ?))" +
 				" ORDER BY I.DateCreated", (int)Class.ComponentUpdates, appGuid.ToString(), lastUpdateID, lastUpdateID, lastUpdateRevision);
