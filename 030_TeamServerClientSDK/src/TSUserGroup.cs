@@ -443,6 +443,16 @@ namespace TeamServer.Client.SDK
 			return false;
 		}
 
+		/// <summary>
+		/// Deletes the group; its member list, when loaded, stops following the account's events.
+		/// </summary>
+		public override void Delete()
+		{
+			base.Delete();
+			if(usersInGroup != null)
+				usersInGroup.Detach();
+		}
+
 		#endregion
 
 		#region Overrides

@@ -10,7 +10,7 @@ namespace TeamServer.Client.SDK
 	{
 		/// <summary>
 		/// The parent must be a TSUserGroup. Handlers are attached to static account events and to
-		/// the owning account, and are never detached here.
+		/// the owning account until the group is deleted (Detach).
 		/// </summary>
 		public TSUsersInGroupList(object parent):
 			base(parent)
@@ -22,6 +22,16 @@ namespace TeamServer.Client.SDK
 			acc.UserRemoved		+= new TSAccount.EventUserRemovedHandler(acc_UserRemoved);
 		}
 
+		/// <summary>
+		/// Stops following the account events, for a deleted group, whose ID can no longer be read.
+		/// </summary>
+		internal void Detach()
+		{
+			TSAccount.UserCreated -= new TSAccount.EventUserCreatedHandler(TSAccount_UserCreated);
+			TSAccount.UserDeleted -= new TSAccount.EventUserDeletedHandler(TSAccount_UserDeleted);
+			Parent.Parent.UserAdded -= new TSAccount.EventUserAddedHandler(acc_UserAdded);
+			Parent.Parent.UserRemoved -= new TSAccount.EventUserRemovedHandler(acc_UserRemoved);
+		}
         
         private void TSAccount_UserCreated(TSUser user, ArrayList groups) 
         {

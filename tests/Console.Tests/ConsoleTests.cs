@@ -734,5 +734,45 @@ namespace Console.Tests
             Assert.StartsWith("Transfers between domains are not served", answers.Messages[1]);
             Assert.Single(Outbox("dan@other.com"));
         }
+
+        /// <summary>A department made through New Department, selected in the tree.</summary>
+        TSAccount NewDepartment(string name)
+        {
+            Answer<DepartmentDetailsDialog>("b_ok", "tb_name", name);
+            Click("newDepartmentToolStripMenuItem_Click");
+            return (TSAccount)Select((TreeNode)Field(form, "Node_DepsAndUsers"), name).Tag;
+        }
+
+        /// <summary>Edit > Add User > Existing on the selected department, ticking these users.</summary>
+        void AddExisting(params string[] names)
+        {
+            answers.Add<AddUserToDepartmentDialog>(d =>
+            {
+                DataGridView all = Find<DataGridView>(d, "dgv_allUsers");
+                foreach (string name in names)
+                    d.GetType().GetMethod("dgv_allUsers_CellClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(d, new object[] { all,
+                        new DataGridViewCellEventArgs(0, all.Rows.Cast<DataGridViewRow>().Single(r => Convert.ToString(r.Cells[2].Value) == name).Index) });
+                Find<Button>(d, "b_add").PerformClick();
+            });
+            Click("addUserExistingToolStripMenuItem_Click");
+        }
+
+        /// <summary>After a group of a department was deleted, users are still added to the department.</summary>
+        [Fact]
+        public void UsersAreAddedToADepartmentAfterOneOfItsGroupsWasDeleted()
+        {
+            Start(Admin, "secret");
+            TSAccount department = NewDepartment("Sales EU");
+            Click("tsmi_domainList_newUserGroup_Click");
+            Row("lv_departments", "User group");
+            Click("lv_departments_SelectedIndexChanged", EventArgs.Empty);
+            Click("tsmi_domainList_delete_Click");
+            Select((TreeNode)Field(form, "Node_DepsAndUsers"), "Sales EU");
+            AddExisting("Ann Lee", "Bob Ray");
+            Assert.Empty(answers.Messages.Where(m => !m.StartsWith("Are you sure")));
+            Assert.Equal(2, ServerCount("SELECT COUNT(*) FROM tsUserInGroups WHERE UserID IN (900, 910) AND GroupID = ?",
+                department.UserGroups.GetByType(TSUserGroup.GroupTypesEnum.Users).ID));
+            Click("tsmi_domain_deleteDepartment_Click");
+        }
     }
 }
