@@ -596,9 +596,9 @@ namespace DomainAdminConsole
                 {
                     group = (TSUserGroup)depOrUG;
                     // For a user group row, the department is the group's parent, and membership
-                    // in it means being in its Everyone group. Removing from that group takes the
+                    // in it means being in its Users group. Removing from that group takes the
                     // user out of the department.
-                    group = group.Parent.UserGroups.GetByType(TSUserGroup.GroupTypesEnum.Everyone);
+                    group = group.Parent.UserGroups.GetByType(TSUserGroup.GroupTypesEnum.Users);
                 }
                 else
                 {

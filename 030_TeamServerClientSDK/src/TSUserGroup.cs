@@ -505,11 +505,12 @@ namespace TeamServer.Client.SDK
 			AdministratorsGroup = Administrators,
 			ADMINISTRATORS_UG = Administrators,
 			// The group every member of an account is in (the enum lacks it), and the names the
-			// console (004) uses for it and for the groups administrators make
+			// console (004) uses for it, for the Users group that holds a department's users
+			// (TSAccount.Users) and for the groups administrators make
 			Everyone		= 105,
 			All				= Everyone,
 			Department		= Everyone,
-			AdministratorsUserGroupType = Everyone,
+			AdministratorsUserGroupType = Users,
 			UsersUserGroupType = Custom
 		}
 	}

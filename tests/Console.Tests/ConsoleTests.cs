@@ -774,5 +774,29 @@ namespace Console.Tests
                 department.UserGroups.GetByType(TSUserGroup.GroupTypesEnum.Users).ID));
             Click("tsmi_domain_deleteDepartment_Click");
         }
+
+        /// <summary>
+        /// Users added through Edit > Add User > Existing leave the department by Remove from Department,
+        /// chosen in the department's own list and in the domain's list on the department's row.
+        /// </summary>
+        [Fact]
+        public void DepartmentMembersAreRemoved()
+        {
+            Start(Admin, "secret");
+            TSAccount department = NewDepartment("Service");
+            AddExisting("Ann Lee", "Cy Dee");
+            Row("lv_users", "Ann Lee");
+            Click("tsmi_user_removeFromDepartment_Click");
+            Tree.SelectedNode = (TreeNode)Field(form, "Node_DepsAndUsers");
+            Pump(() => true);
+            Row("lv_departments", "Service");
+            Click("lv_departments_SelectedIndexChanged", EventArgs.Empty);
+            Row("lv_users", "Cy Dee");
+            Click("tsmi_user_removeFromDepartment_Click");
+            Assert.Equal(0, ServerCount("SELECT COUNT(*) FROM tsUserInGroups WHERE UserID IN (900, 920) AND GroupID IN (SELECT ItemID FROM tsItems WHERE ParentID = ?)", department.ID));
+            Assert.Empty(answers.Messages.Where(m => !m.StartsWith("Are you sure")));
+            Select((TreeNode)Field(form, "Node_DepsAndUsers"), "Service");
+            Click("tsmi_domain_deleteDepartment_Click");
+        }
     }
 }
