@@ -383,7 +383,7 @@ namespace Console.Tests
             answers.Add<UserDetailsViewDialog>(d =>
             {
                 TabControl tabs = Find<TabControl>(d, "tabControl1");
-                // Without a licence (the stand-in has none) the licences tab cannot be read.
+                // Without a licence (the stand-in has none) the licences tab cannot be read: it says so, and the dialog goes on.
                 for (int i = tabs.TabCount - 1; i >= 0; i--)
                     try { tabs.SelectedIndex = i; }
                     catch (Exception e) { answers.Messages.Add(tabs.TabPages[i].Text + ": " + e.Message); }
@@ -397,7 +397,7 @@ namespace Console.Tests
             Click("tsmi_user_openToolStripMenuItem_Click");
             Pump(() => !Application.OpenForms.OfType<UserDetailsViewDialog>().Any());
             Assert.Single(Outbox("cy@example.com"));
-            Assert.Equal(new[] { "Licenses: Invalid dataset passed as a parameter", "Cy Dee\r\nThe password was sent to cy@example.com.",
+            Assert.Equal(new[] { "Invalid dataset passed as a parameter", "Cy Dee\r\nThe password was sent to cy@example.com.",
                 "An error occured while saving the user.\r\nNo valid Client Access License found." }, answers.Messages);
         }
 

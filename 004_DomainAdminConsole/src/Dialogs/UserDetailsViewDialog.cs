@@ -746,7 +746,20 @@ namespace DomainAdminConsole.Dialogs
             // and permsLoaded prevent reloading on later visits.
             if ( !licsLoaded && tabControl1.SelectedTab == tp_licenses )
             {
-                FillLicensesInfo();
+                // A licence that cannot be read is told, and the dialog stays.
+                try
+                {
+                    FillLicensesInfo();
+                }
+                catch ( ConnectionException ex )
+                {
+                    MainForm.ReConnect( false, this, ex );
+                }
+                catch ( Exception ex )
+                {
+                    MessageBox.Show( this, ex.Message, Resources.MSG_CAPTION,
+                                     MessageBoxButtons.OK, MessageBoxIcon.Error );
+                }
             }
             else if ( !permsLoaded && tabControl1.SelectedTab == tp_permissions )
             {
