@@ -798,5 +798,27 @@ namespace Console.Tests
             Select((TreeNode)Field(form, "Node_DepsAndUsers"), "Service");
             Click("tsmi_domain_deleteDepartment_Click");
         }
+
+        /// <summary>View User Permissions ticks Read on a public folder the user may read.</summary>
+        [Fact]
+        public void ReadOnAPublicFolderIsTicked()
+        {
+            Start(Admin, "secret");
+            TreeNode root = NewFolders("Notes");
+            StandIn.Scalar("Data Source=" + ConsoleFixture.Root + "/data/TeamServer.db", "INSERT INTO tsACL (ItemID, UserID, AccessMask, EffectiveAccessMask, DenyAccessMask, AccountID)" +
+                " VALUES (?, 910, 1, 1, 0, 1)", ((TSFolder)Row("lv_data", "Notes").Tag).ID);
+            Tree.SelectedNode = (TreeNode)Field(form, "Node_DepsAndUsers");
+            Pump(() => true);
+            Row("lv_users", "Bob Ray");
+            string[] ticked = null;
+            answers.Add<UserDetailsViewDialog>(d =>
+            {
+                ticked = Find<DataGridView>(d, "c_gridPermissions").Rows.Cast<DataGridViewRow>().Where(r => Convert.ToBoolean(r.Cells[1].Value)).Select(r => (string)r.Cells[0].Value).ToArray();
+                Find<Button>(d, "b_cancel").PerformClick();
+            });
+            Click("tsmi_user_viewPermissions_Click");
+            Assert.Equal(new[] { "Read" }, ticked);
+            DeleteFolders(root, "Notes");
+        }
     }
 }

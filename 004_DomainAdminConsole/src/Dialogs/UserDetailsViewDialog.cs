@@ -1208,7 +1208,7 @@ namespace DomainAdminConsole.Dialogs
                 plist = new PermissionList.PermissionListEntry[]
                         {
                             new PermissionList.PermissionListEntry( "View Free/Busy", TSPermissions.ViewFreeBusy ),
-                            new PermissionList.PermissionListEntry( TSPermissions.View ),
+                            new PermissionList.PermissionListEntry( TSPermissions.Read ),
                             new PermissionList.PermissionListEntry( TSPermissions.Modify ),
                             new PermissionList.PermissionListEntry( TSPermissions.Create ),
                             new PermissionList.PermissionListEntry( "Modify Own", TSPermissions.ModifyOwn ),
@@ -1223,7 +1223,7 @@ namespace DomainAdminConsole.Dialogs
             {
                 plist = new PermissionList.PermissionListEntry[]
                         {
-                            new PermissionList.PermissionListEntry( TSPermissions.View ),
+                            new PermissionList.PermissionListEntry( TSPermissions.Read ),
                             new PermissionList.PermissionListEntry( TSPermissions.Modify ),
                             new PermissionList.PermissionListEntry( TSPermissions.Create ),
                             new PermissionList.PermissionListEntry( "Modify Own", TSPermissions.ModifyOwn ),
