@@ -370,7 +370,7 @@ namespace Console.Tests
             answers.Add<UserDetailsViewDialog>(d =>
             {
                 TabControl tabs = Find<TabControl>(d, "tabControl1");
-                // Without a licence (the stand-in has none) the licences tab cannot be read.
+                // Without a licence (the stand-in has none) the licences tab cannot be read: it says so, and the dialog goes on.
                 for (int i = tabs.TabCount - 1; i >= 0; i--)
                     try { tabs.SelectedIndex = i; }
                     catch (Exception e) { answers.Messages.Add(tabs.TabPages[i].Text + ": " + e.Message); }
@@ -384,7 +384,7 @@ namespace Console.Tests
             Click("tsmi_user_openToolStripMenuItem_Click");
             Pump(() => !Application.OpenForms.OfType<UserDetailsViewDialog>().Any());
             Assert.Single(Outbox("cy@example.com"));
-            Assert.Equal(new[] { "Licenses: Invalid dataset passed as a parameter", "Cy Dee\r\nThe password was sent to cy@example.com.",
+            Assert.Equal(new[] { "Invalid dataset passed as a parameter", "Cy Dee\r\nThe password was sent to cy@example.com.",
                 "An error occured while saving the user.\r\nNo valid Client Access License found." }, answers.Messages);
         }
 
@@ -703,6 +703,92 @@ namespace Console.Tests
             Assert.Equal("The invitation was sent to dan@other.com.", answers.Messages[0]);
             Assert.StartsWith("Transfers between domains are not served", answers.Messages[1]);
             Assert.Single(Outbox("dan@other.com"));
+        }
+
+        /// <summary>A department made through New Department, selected in the tree.</summary>
+        TSAccount NewDepartment(string name)
+        {
+            Answer<DepartmentDetailsDialog>("b_ok", "tb_name", name);
+            Click("newDepartmentToolStripMenuItem_Click");
+            return (TSAccount)Select((TreeNode)Field(form, "Node_DepsAndUsers"), name).Tag;
+        }
+
+        /// <summary>Edit > Add User > Existing on the selected department, ticking these users.</summary>
+        void AddExisting(params string[] names)
+        {
+            answers.Add<AddUserToDepartmentDialog>(d =>
+            {
+                DataGridView all = Find<DataGridView>(d, "dgv_allUsers");
+                foreach (string name in names)
+                    d.GetType().GetMethod("dgv_allUsers_CellClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(d, new object[] { all,
+                        new DataGridViewCellEventArgs(0, all.Rows.Cast<DataGridViewRow>().Single(r => Convert.ToString(r.Cells[2].Value) == name).Index) });
+                Find<Button>(d, "b_add").PerformClick();
+            });
+            Click("addUserExistingToolStripMenuItem_Click");
+        }
+
+        /// <summary>After a group of a department was deleted, users are still added to the department.</summary>
+        [Fact]
+        public void UsersAreAddedToADepartmentAfterOneOfItsGroupsWasDeleted()
+        {
+            Start(Admin, "secret");
+            TSAccount department = NewDepartment("Sales EU");
+            Click("tsmi_domainList_newUserGroup_Click");
+            Row("lv_departments", "User group");
+            Click("lv_departments_SelectedIndexChanged", EventArgs.Empty);
+            Click("tsmi_domainList_delete_Click");
+            Select((TreeNode)Field(form, "Node_DepsAndUsers"), "Sales EU");
+            AddExisting("Ann Lee", "Bob Ray");
+            Assert.Empty(answers.Messages.Where(m => !m.StartsWith("Are you sure")));
+            Assert.Equal(2, ServerCount("SELECT COUNT(*) FROM tsUserInGroups WHERE UserID IN (900, 910) AND GroupID = ?",
+                department.UserGroups.GetByType(TSUserGroup.GroupTypesEnum.Users).ID));
+            Click("tsmi_domain_deleteDepartment_Click");
+        }
+
+        /// <summary>
+        /// Users added through Edit > Add User > Existing leave the department by Remove from Department,
+        /// chosen in the department's own list and in the domain's list on the department's row.
+        /// </summary>
+        [Fact]
+        public void DepartmentMembersAreRemoved()
+        {
+            Start(Admin, "secret");
+            TSAccount department = NewDepartment("Service");
+            AddExisting("Ann Lee", "Cy Dee");
+            Row("lv_users", "Ann Lee");
+            Click("tsmi_user_removeFromDepartment_Click");
+            Tree.SelectedNode = (TreeNode)Field(form, "Node_DepsAndUsers");
+            Pump(() => true);
+            Row("lv_departments", "Service");
+            Click("lv_departments_SelectedIndexChanged", EventArgs.Empty);
+            Row("lv_users", "Cy Dee");
+            Click("tsmi_user_removeFromDepartment_Click");
+            Assert.Equal(0, ServerCount("SELECT COUNT(*) FROM tsUserInGroups WHERE UserID IN (900, 920) AND GroupID IN (SELECT ItemID FROM tsItems WHERE ParentID = ?)", department.ID));
+            Assert.Empty(answers.Messages.Where(m => !m.StartsWith("Are you sure")));
+            Select((TreeNode)Field(form, "Node_DepsAndUsers"), "Service");
+            Click("tsmi_domain_deleteDepartment_Click");
+        }
+
+        /// <summary>View User Permissions ticks Read on a public folder the user may read.</summary>
+        [Fact]
+        public void ReadOnAPublicFolderIsTicked()
+        {
+            Start(Admin, "secret");
+            TreeNode root = NewFolders("Notes");
+            StandIn.Scalar("Data Source=" + ConsoleFixture.Root + "/data/TeamServer.db", "INSERT INTO tsACL (ItemID, UserID, AccessMask, EffectiveAccessMask, DenyAccessMask, AccountID)" +
+                " VALUES (?, 910, 1, 1, 0, 1)", ((TSFolder)Row("lv_data", "Notes").Tag).ID);
+            Tree.SelectedNode = (TreeNode)Field(form, "Node_DepsAndUsers");
+            Pump(() => true);
+            Row("lv_users", "Bob Ray");
+            string[] ticked = null;
+            answers.Add<UserDetailsViewDialog>(d =>
+            {
+                ticked = Find<DataGridView>(d, "c_gridPermissions").Rows.Cast<DataGridViewRow>().Where(r => Convert.ToBoolean(r.Cells[1].Value)).Select(r => (string)r.Cells[0].Value).ToArray();
+                Find<Button>(d, "b_cancel").PerformClick();
+            });
+            Click("tsmi_user_viewPermissions_Click");
+            Assert.Equal(new[] { "Read" }, ticked);
+            DeleteFolders(root, "Notes");
         }
     }
 }

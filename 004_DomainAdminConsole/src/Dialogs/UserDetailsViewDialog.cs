@@ -746,7 +746,20 @@ namespace DomainAdminConsole.Dialogs
             // and permsLoaded prevent reloading on later visits.
             if ( !licsLoaded && tabControl1.SelectedTab == tp_licenses )
             {
-                FillLicensesInfo();
+                // A licence that cannot be read is told, and the dialog stays.
+                try
+                {
+                    FillLicensesInfo();
+                }
+                catch ( ConnectionException ex )
+                {
+                    MainForm.ReConnect( false, this, ex );
+                }
+                catch ( Exception ex )
+                {
+                    MessageBox.Show( this, ex.Message, Resources.MSG_CAPTION,
+                                     MessageBoxButtons.OK, MessageBoxIcon.Error );
+                }
             }
             else if ( !permsLoaded && tabControl1.SelectedTab == tp_permissions )
             {
@@ -1195,7 +1208,7 @@ namespace DomainAdminConsole.Dialogs
                 plist = new PermissionList.PermissionListEntry[]
                         {
                             new PermissionList.PermissionListEntry( "View Free/Busy", TSPermissions.ViewFreeBusy ),
-                            new PermissionList.PermissionListEntry( TSPermissions.View ),
+                            new PermissionList.PermissionListEntry( TSPermissions.Read ),
                             new PermissionList.PermissionListEntry( TSPermissions.Modify ),
                             new PermissionList.PermissionListEntry( TSPermissions.Create ),
                             new PermissionList.PermissionListEntry( "Modify Own", TSPermissions.ModifyOwn ),
@@ -1210,7 +1223,7 @@ namespace DomainAdminConsole.Dialogs
             {
                 plist = new PermissionList.PermissionListEntry[]
                         {
-                            new PermissionList.PermissionListEntry( TSPermissions.View ),
+                            new PermissionList.PermissionListEntry( TSPermissions.Read ),
                             new PermissionList.PermissionListEntry( TSPermissions.Modify ),
                             new PermissionList.PermissionListEntry( TSPermissions.Create ),
                             new PermissionList.PermissionListEntry( "Modify Own", TSPermissions.ModifyOwn ),
