@@ -7,6 +7,7 @@
 // Closing the window closes the explorer and unloads the add-in, as quitting Outlook does.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Extensibility;
@@ -22,6 +23,9 @@ namespace OutlookAddinHost
         [STAThread]
         static int Main(string[] args)
         {
+            // The programs Outlook's process starts (the add-in starts the Synchronizer) reach the stand-in
+            // Outlook as from Windows: the managed ones run through its launcher, under their own names.
+            Environment.SetEnvironmentVariable("MONO_ENV_OPTIONS", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "OutlookHost.exe"));
             Outlook.Application app = new Outlook.Application();
             Outlook.MAPIFolder folder = app.Session.GetDefaultFolder(Outlook.OlDefaultFolders.olFolderInbox);
             foreach (string a in args.Where(a => a.StartsWith("folder:")))

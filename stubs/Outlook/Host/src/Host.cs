@@ -3,10 +3,12 @@
 // the managed MOM server of Mom.cs through .NET Remoting: the ComImport class is a well-known client
 // type of the "mom" channel, whose sink hands each call to the server objects; the interfaces they
 // return are transparent proxies of MomProxy. Main is the launcher: it registers the stand-in and
-// runs a program in the same process, as Outlook's COM registration would serve it; the programs
-// that program starts get the stand-in too (MapiStore.Profile.Logon), as they would from Windows.
+// runs a program in the same process, as Outlook's COM registration would serve it, under the
+// program's own process name; the managed programs it starts run through it too, as they would get
+// the COM server from Windows.
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -25,9 +27,15 @@ namespace OutlookHost
         static bool registered;
         /// <summary>The program the launcher runs; the processes it starts inherit it.</summary>
         public const string ProgramVariable = "OUTLOOKHOST_PROGRAM";
+        /// <summary>Runtime options of every Mono process started below the launcher: the launcher itself
+        /// goes before the program's assembly, so a started program runs through it.</summary>
+        const string RuntimeOptions = "MONO_ENV_OPTIONS";
 
         [DllImport("libc")]
         static extern void _exit(int status);
+
+        [DllImport("libc")]
+        static extern int execv(string path, string[] argv);
 
         /// <summary>Registers the MOM server stand-in in this AppDomain; profileRoot is where the
         /// MAPI profiles live (null: Outlook's own place under the local application data).</summary>
@@ -64,6 +72,10 @@ namespace OutlookHost
         {
             // A launched program that restarts itself starts its ExecutablePath, under Mono this
             // launcher, with its own arguments only: they go to the program this launcher ran.
+            string launcher = typeof(Host).Assembly.Location;
+            bool started = Environment.GetEnvironmentVariable(RuntimeOptions) == launcher;
+            if (args.Length > 0 && Path.GetFullPath(args[0]) == launcher)
+                args = args.Skip(1).ToArray();
             string launched = Environment.GetEnvironmentVariable(ProgramVariable);
             if (launched != null && (args.Length == 0 || !args[0].EndsWith(".exe", StringComparison.OrdinalIgnoreCase)))
                 args = new[] { launched }.Concat(args).ToArray();
@@ -72,9 +84,29 @@ namespace OutlookHost
                 Console.Error.WriteLine("usage: mono OutlookHost.exe program.exe [arguments]");
                 return 2;
             }
-            string program = Path.GetFullPath(args[0]);
-            // Inherited by the programs it starts: MapiStore.Profile.Logon registers the stand-in in them.
+            string program = Path.GetFullPath(args[0].Replace('\\', '/'));
+            // Inherited by the processes it starts: the managed programs among them run through this
+            // launcher too.
             Environment.SetEnvironmentVariable(ProgramVariable, program);
+            Environment.SetEnvironmentVariable(RuntimeOptions, launcher);
+            // Windows names a process after its executable, Mono after the runtime's file: the program
+            // runs in a copy of the runtime named after it, made beside it on first use. One that another
+            // program started runs apart from its starter, which under Mono names the processes it
+            // started after the file it ran for them.
+            string runtime = Process.GetCurrentProcess().MainModule.FileName;
+            string named = Path.Combine(Path.GetDirectoryName(program), Path.GetFileNameWithoutExtension(program));
+            if (Path.GetFileName(runtime) != Path.GetFileName(named))
+            {
+                if (!File.Exists(named))
+                    File.Copy(runtime, named);
+                string[] argv = new[] { named, program }.Concat(args.Skip(1)).ToArray();
+                if (started)
+                {
+                    Process.Start(new ProcessStartInfo(named, string.Join(" ", argv.Skip(1).Select(a => "'" + a.Replace("'", "'\\''") + "'"))) { UseShellExecute = false });
+                    return 0;
+                }
+                execv(named, argv.Concat(new string[] { null }).ToArray());
+            }
             // The program starts in its own folder, as from its shortcut; that folder also stands for
             // the installation's system folder (Mono's is the empty path), where MOM.dll, Redemption.dll
             // and shareLite.dll are found.

@@ -541,14 +541,6 @@ namespace MapiStore
             {
                 if (Current != null)
                     return Current;
-                // A process that a launched program started (it inherits the launcher's variable)
-                // gets the MOM server stand-in here, as Outlook's COM registration serves every process.
-                if (Environment.GetEnvironmentVariable("OUTLOOKHOST_PROGRAM") != null)
-                {
-                    Type host = Type.GetType("OutlookHost.Host, OutlookHost");
-                    if (host != null)
-                        host.GetMethod("Register").Invoke(null, new object[] { null });
-                }
                 Profile p = new Profile { Name = string.IsNullOrEmpty(name) ? "Outlook" : name };
                 p.Dir = System.IO.Path.Combine(Root, p.Name);
                 Directory.CreateDirectory(p.Dir);
