@@ -70,10 +70,10 @@ namespace OutlookHost
         [STAThread]
         static int Main(string[] args)
         {
-            // A launched program that restarts itself starts its ExecutablePath, under Mono this
-            // launcher, with its own arguments only: they go to the program this launcher ran.
             string launcher = typeof(Host).Assembly.Location;
             bool started = Environment.GetEnvironmentVariable(RuntimeOptions) == launcher;
+            // A launched program that restarts itself starts its ExecutablePath, under Mono this
+            // launcher, with its own arguments only: they go to the program this launcher ran.
             if (args.Length > 0 && Path.GetFullPath(args[0]) == launcher)
                 args = args.Skip(1).ToArray();
             string launched = Environment.GetEnvironmentVariable(ProgramVariable);
@@ -84,6 +84,7 @@ namespace OutlookHost
                 Console.Error.WriteLine("usage: mono OutlookHost.exe program.exe [arguments]");
                 return 2;
             }
+            // A started program's path may have Windows separators (the add-in's has).
             string program = Path.GetFullPath(args[0].Replace('\\', '/'));
             // Inherited by the processes it starts: the managed programs among them run through this
             // launcher too.
