@@ -366,7 +366,7 @@ namespace TalleLix.Login
 				// end of trick
 				if(!CreateForm()) 
 					return Connecting;
-				form.connectionMode = OutShareSettings.ConnectionMode ? (OutShareSettings.TryToReconnect ? ConnectionModeEnum.Online : ConnectionModeEnum.SelectiveOnline) : ConnectionModeEnum.Offline;
+				form.connectionMode = OutShareSettings.ConnectionMode ? (OutShareSettings.TryToReconnect ? ConnectionModeEnum.Autodetect : ConnectionModeEnum.SelectiveOnline) : ConnectionModeEnum.Offline;
 				form.c_tbLogin.Text = OutShareSettings.LoginName;
 				form.c_cb_RememberPsw.Checked = OutShareSettings.RememberPassword;
 				if(OutShareSettings.RememberPassword && form.GetPassword())
@@ -601,6 +601,9 @@ namespace TalleLix.Login
 			OutShareSettings.LoginName = TSSession.CurrentSession.CurrentUser.LoginString;
 			
 			TSSettings.ConnectionMonitoringFrequency = OutShareSettings.ReconnectionPeriod;
+			// Autodetect ("Try to reconnect") signs in again every ReconnectionPeriod minutes once the
+			// connection is lost.
+			TSSession.CurrentSession.ConnectionMode = connectionMode;
             
 			OutShareSettings.Save();
 			SetPassword();

@@ -3,6 +3,7 @@ using System.Collections;
 using System.IO;
 using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Messaging;
+using TeamServer.Interfaces;
 
 namespace TeamServer.Client.Security
 {
@@ -70,7 +71,16 @@ namespace TeamServer.Client.Security
 			out ITransportHeaders responseHeaders, out Stream responseStream)
 		{
 			ClientConfiguration configuration = WriteHeaders(requestHeaders);
-			nextSink.ProcessMessage(msg, requestHeaders, requestStream, out responseHeaders, out responseStream);
+			// The server's own exceptions come back in the response; what the transport throws is a
+			// server the client cannot reach, which the client takes as a ConnectionException.
+			try
+			{
+				nextSink.ProcessMessage(msg, requestHeaders, requestStream, out responseHeaders, out responseStream);
+			}
+			catch (Exception e)
+			{
+				throw new ConnectionException(e.Message, e);
+			}
 			// The formatter leaves a transport's stream open, which holds Mono's HTTP connection: read it
 			// here and close it.
 			if (!(responseStream is MemoryStream))
