@@ -27,7 +27,7 @@ namespace Login.Tests
     /// the user's folders (XDG_CONFIG_HOME) below Root. The Administrator is named by his address
     /// admin@example.com (as users are named by their addresses on import); user 900
     /// (ann@example.com) is the one who forgets her password; user 910 (cy@example.com) is named "#910"
-    /// as the console names the users it makes.
+    /// as the console names the users it makes; user 920 (di@example.com) loses the server.
     /// </summary>
     public class LoginFixture : StandInSession
     {
@@ -50,6 +50,7 @@ namespace Login.Tests
             StandIn.Scalar(server, "INSERT INTO tsMailAddresses (EntryID, ItemID, EAddress, Active) SELECT 800, PersonID, ?, 1 FROM tsUsers WHERE ItemID = 100", "admin@example.com");
             StandIn.AddUser(Root, 900, "ann", "Ann", "Lee", "ann@example.com", "pw");
             StandIn.AddUser(Root, 910, "#910", "Cy", "Dee", "cy@example.com", "pw");
+            StandIn.AddUser(Root, 920, "di", "Di", "Fay", "di@example.com", "pw");
         }
     }
 
@@ -58,9 +59,11 @@ namespace Login.Tests
         readonly List<string> shown = new List<string>();
         static readonly ResourceManager strings = new ResourceManager("TalleLix.Login.resources", typeof(LoginForm).Assembly);
         readonly System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer { Interval = 200, Enabled = true };
+        readonly LoginFixture fixture;
 
-        public LoginTests()
+        public LoginTests(LoginFixture fixture)
         {
+            this.fixture = fixture;
             // The forms' background workers report back to this thread, through its message loop;
             // the texts of message boxes are kept and the boxes closed.
             SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
@@ -175,6 +178,32 @@ namespace Login.Tests
             Assert.Contains("Your password: ", mail);
             Assert.Contains("ann@example.com", Find<Label>(form, "c_lblGreeting2").Text);
             form.Dispose();
+        }
+
+        /// <summary>Signed in with "Try to reconnect", the session goes offline when a call finds the
+        /// stand-in stopped, and its monitor (every ReconnectionPeriod minutes, here at once) signs in
+        /// again when the stand-in is back.</summary>
+        [Fact]
+        public void StoppedServerSendsTheSessionOfflineAndItsReturnBringsItBackOnline()
+        {
+            OutShareSettings.TryToReconnect = true;
+            OutShareSettings.ReconnectionPeriod = 0;
+            OutShareSettings.LoginName = "di@example.com";
+            LoginForm form = Type("pw");
+            Find<Button>(form, "c_btnLogin").PerformClick();
+            Pump(() => form.IsDisposed);
+            fixture.Server(false);
+            try
+            {
+                Assert.Throws<TeamServer.Interfaces.ConnectionException>(() => new TeamServer.ClientAdapters.FolderAdapterStub().GetRootFolderID());
+                Assert.Equal(ConnectionStateEnum.Offline, TSSession.CurrentSession.ConnectionState);
+            }
+            finally
+            {
+                fixture.Server(true);
+            }
+            Pump(() => TSSession.CurrentSession.ConnectionState == ConnectionStateEnum.Online);
+            TSSession.CloseSession();
         }
     }
 }

@@ -37,9 +37,14 @@ namespace Shared.Tests
             string classes = File.ReadAllText(Path.Combine(bin, "Classes.config"));
             File.WriteAllText(Path.Combine(root, "Classes.config"), classesConfig == null ? classes : classesConfig(classes));
             File.WriteAllText(Path.Combine(root, "Settings.config"), "<configuration><settings>" + settings + "</settings></configuration>");
+            return Run(root);
+        }
 
+        /// <summary>The stand-in of root started (again) on its port and database.</summary>
+        public static Process Run(string root)
+        {
             Process server = Process.Start(new ProcessStartInfo("mono", "TeamServer.StandIn.exe -password secret -data " + root + "/data -config " + root + "/Remote.config")
-                { WorkingDirectory = bin, UseShellExecute = false, RedirectStandardOutput = true });
+                { WorkingDirectory = Path.GetDirectoryName(typeof(StandIn).Assembly.Location), UseShellExecute = false, RedirectStandardOutput = true });
             Assert.StartsWith("TeamServer stand-in ready", server.StandardOutput.ReadLine());
             return server;
         }

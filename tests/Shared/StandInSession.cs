@@ -19,7 +19,7 @@ namespace Shared.Tests
     public class StandInSession : IDisposable
     {
         readonly string root;
-        readonly Process server;
+        Process server;
 
         public StandInSession(string root)
         {
@@ -54,6 +54,18 @@ namespace Shared.Tests
 
         protected virtual void ServerStarted()
         {
+        }
+
+        /// <summary>Stops the stand-in, or starts it again.</summary>
+        public void Server(bool running)
+        {
+            if (running)
+                server = StandIn.Run(root);
+            else
+            {
+                server.Kill();
+                server.WaitForExit();
+            }
         }
 
         public void Dispose()
