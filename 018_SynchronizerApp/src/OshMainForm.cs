@@ -260,6 +260,8 @@ namespace SynchronizerApp
 		private void Session_ConnectionStateChanged(ConnectionStateEnum state)
 		{
 			synchStatus = null;
+			// A run that finds the server gone ends offline with no synchronization event.
+			synchronizing &= state == ConnectionStateEnum.Online;
 			UpdateState();
 			if (state == ConnectionStateEnum.Online)
 				OshSynchronizer.Resume(delay);
