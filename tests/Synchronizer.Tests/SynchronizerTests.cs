@@ -65,9 +65,11 @@ namespace Synchronizer.Tests
         static TSSession session;
         static int team, notices;
         static OshMainForm form;
+        static Fixture fixture;
 
-        public SynchronizerTests()
+        public SynchronizerTests(Fixture fixture)
         {
+            SynchronizerTests.fixture = fixture;
             SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
         }
 
