@@ -113,6 +113,7 @@ namespace SynchronizerApp
             this.dgvConflictValues.Size = new System.Drawing.Size(490, 216);
             this.dgvConflictValues.TabIndex = 0;
             this.dgvConflictValues.CurrentCellDirtyStateChanged += new System.EventHandler(this.dgvConflictValues_CurrentCellDirtyStateChanged);
+            this.dgvConflictValues.CellContentClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.dgvConflictValues_CurrentCellDirtyStateChanged);
             this.dgvConflictValues.CellValueChanged += new System.Windows.Forms.DataGridViewCellEventHandler(this.dgvConflictValues_CellValueChanged);
             // 
             // ColField
@@ -126,7 +127,6 @@ namespace SynchronizerApp
             // 
             this.ColUseLocal.HeaderText = "Use Local Value";
             this.ColUseLocal.Name = "ColUseLocal";
-            this.ColUseLocal.ReadOnly = true;
             this.ColUseLocal.Resizable = System.Windows.Forms.DataGridViewTriState.True;
             this.ColUseLocal.SortMode = System.Windows.Forms.DataGridViewColumnSortMode.Automatic;
             this.ColUseLocal.Width = 108;
@@ -144,7 +144,6 @@ namespace SynchronizerApp
             // 
             this.ColUseServer.HeaderText = "Use Server Value";
             this.ColUseServer.Name = "ColUseServer";
-            this.ColUseServer.ReadOnly = true;
             // 
             // ColServerValue
             // 

@@ -751,7 +751,8 @@ namespace SynchronizerApp
        
         private void dgvConflictValues_CurrentCellDirtyStateChanged(object sender, EventArgs e)
         {
-            // Check box edits are committed at once so that CellValueChanged fires on every click.
+            // Check box edits are committed at once so that CellValueChanged fires on every click
+            // (also joined to CellContentClick: Mono raises no dirty-state change for a check box click).
             // Otherwise it would fire only when the cell loses focus, and the partner box would
             // lag behind.
             this.dgvConflictValues.CommitEdit(DataGridViewDataErrorContexts.Commit);

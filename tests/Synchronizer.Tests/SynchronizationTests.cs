@@ -1,5 +1,7 @@
 using System;
 using System.Data;
+using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using SynchronizerApp;
 using TalleLix.Common;
@@ -211,14 +213,14 @@ namespace Synchronizer.Tests
         }
 
         /// <summary>The first entry of the main window's list is of the kind and names the contact; Resolve...
-        /// and its dialog's Merge take it off the list.</summary>
-        static void MergeListed(string kind, string lastName)
+        /// and its dialog's Merge (after choose, when given) take it off the list.</summary>
+        static void MergeListed(string kind, string lastName, Action<ItemMerging> choose = null)
         {
             ListView conflicts = Find<ListView>(form, "lvConflicts");
             Pump(() => conflicts.Items.Count > 0);
             Assert.Equal(kind, conflicts.Items[0].Text);
             Assert.Contains(lastName, conflicts.Items[0].SubItems[1].Text);
-            using (Answer<ItemMerging>("btnMerge"))
+            using (Answer<ItemMerging>("btnMerge", choose))
                 Find<Button>(form, "btnResolve").PerformClick();
             Assert.Empty(conflicts.Items);
         }
@@ -244,6 +246,36 @@ namespace Synchronizer.Tests
             // The Outlook contact took the server contact's ID: one contact on either side.
             Assert.Equal(1L, Convert.ToInt64(Server("SELECT COUNT(*) FROM tsOlContactItem WHERE LastName = ?", "Wren")));
             Assert.Equal(Server("SELECT ItemID FROM tsOlContactItem WHERE LastName = ?", "Wren"), Local("SELECT ItemID FROM tsOlContactItem WHERE LastName = ?", "Wren"));
+        }
+
+        /// <summary>A conflict resolved by hand: "Use Local Value" clicked on the row of the value changed
+        /// in Outlook (the server's change is newer and offered) keeps that value.</summary>
+        [Fact]
+        public void ConflictMergedByHandKeepsTheLocalValueTicked()
+        {
+            Start();
+            OutShareSettings.ConflictsAutoResolve = false;
+            int id = ServerContact(team, "Kit", "Vale");
+            Synchronize(() => new RemoteOutShare().SynchronizeAll());
+            Outlook.ContactItem contact = OutlookContact("Vale");
+            System.Threading.Thread.Sleep(1100);
+            contact.Email1Address = "kit@home.example.org";
+            contact.Save();
+            Pump(() => "kit@home.example.org".Equals(Local("SELECT Email1Address FROM tsOlContactItem WHERE ItemID = ?", id)));
+            ServerChange(id, team, "Kit", "Vale", "kit@work.example.org");
+            Synchronize(() => new RemoteOutShare().SynchronizeAll());
+
+            MergeListed("Conflicts", "Vale", f =>
+            {
+                DataGridView grid = Find<DataGridView>(f, "dgvConflictValues");
+                DataGridViewRow row = grid.Rows.Cast<DataGridViewRow>().Single(r => "kit@home.example.org".Equals(r.Cells["ColLocalValue"].Value));
+                // The user's click on the check box.
+                System.Drawing.Rectangle box = grid.GetCellDisplayRectangle(grid.Columns["ColUseLocal"].Index, row.Index, false);
+                MouseEventArgs click = new MouseEventArgs(MouseButtons.Left, 1, box.X + box.Width / 2, box.Y + box.Height / 2, 0);
+                foreach (string name in new[] { "OnMouseDown", "OnMouseUp", "OnMouseClick" })
+                    typeof(DataGridView).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { click });
+            });
+            Assert.Equal("kit@home.example.org", OutlookContact("Vale").Email1Address);
         }
     }
 }
