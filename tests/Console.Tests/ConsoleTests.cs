@@ -326,7 +326,7 @@ namespace Console.Tests
             Row("lv_users", "Dan Ode");
             Click("tsmi_user_deleteUser_Click");
             Assert.Equal(new[] { "Are you sure you want to delete the user Dan Ode?" }, answers.Messages);
-            Assert.Equal(0, ServerCount("SELECT COUNT(*) FROM tsItems WHERE ItemID IN (930, 931)"));
+            Assert.Equal(0, ServerCount("SELECT COUNT(*) FROM tsItems WHERE ItemID IN (930, 1930)"));
             Assert.DoesNotContain("Dan Ode", List("lv_users").Items.Cast<ListViewItem>().Select(i => i.Text));
         }
 

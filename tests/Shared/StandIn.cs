@@ -47,7 +47,8 @@ namespace Shared.Tests
         /// <summary>
         /// A user of the stand-in's one domain as test data, put straight into the database of a stand-in
         /// started with this root (its licence rule refuses to create users): item userID named login in
-        /// the domain's Users folder 2 with person userID + 1 (the names and, when given, the default
+        /// the domain's Users folder 2 with person userID + 1000 (a server ID: the client takes IDs below 1000
+        /// as its own and renumbers them; the names and, when given, the default
         /// e-mail address, general as the console makes it), both owned by the Administrator (100), who has full control of them as of the
         /// seed's items, member of Everyone (105), with rights on his own items as the server gives a new
         /// user, and the password kept as the stand-in keeps it (its SHA-512 hash).
@@ -58,7 +59,7 @@ namespace Shared.Tests
             {
                 connection.ConnectionString = "Data Source=" + root + "/data/TeamServer.db";
                 connection.Open();
-                int personID = userID + 1;
+                int personID = userID + 1000;
                 DateTime now = DateTime.Now;
                 Execute(connection, "INSERT INTO tsItems (ItemID, Revision, ClassID, OwnerID, ParentID, Name, DateModified, DateCreated, Published, Deleted, LockedBy, Indelible)" +
                     " VALUES (?, 1, 6, 100, 2, ?, ?, ?, 1, 0, 0, 0), (?, 1, 10, 100, 2, ?, ?, ?, 1, 0, 0, 0)",

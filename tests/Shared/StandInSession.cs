@@ -35,7 +35,12 @@ namespace Shared.Tests
             server = StandIn.Start(root, "<DbProvider value=\"DBProvider\"/><XmlSchemasPath value=\"" + root + "/DataSets\"/><FilesPath value=\"" + root
                 + "/Files\"/>", out configuration, ClassesConfig);
             ServerStarted();
+            Join(root);
+        }
 
+        /// <summary>This AppDomain as a client program of the stand-in started with this root.</summary>
+        public static void Join(string root)
+        {
             ConnectionStringSettings admin = TSSettingsEx.ConnectionSettings(TSSettingsEx.AdminConnectionName);
             TSSettingsEx.AdminConnectionSettings = new ConnectionStringSettings(admin.Name, string.Format(admin.ConnectionString, root + "/DB/TSMain.mdb"), admin.ProviderName);
             LocalDBAccess.DefaultStoreID = "store";

@@ -1,0 +1,33 @@
+using System;
+using Shared.Tests;
+using TeamServer.Client.SDK;
+using Xunit;
+
+namespace Synchronizer.Tests
+{
+    /// <summary>Another user's Synchronizer on the fixture of SynchronizerTests.</summary>
+    public partial class SynchronizerTests
+    {
+        /// <summary>ann's first sign-in (in a domain of its own, as her Synchronizer is a process of its
+        /// own) makes her local database with her person, and her first synchronisation finds it there.</summary>
+        [Fact]
+        public void AnotherUsersFirstSynchronisationSucceeds()
+        {
+            Start();
+            AsAnn(() =>
+            {
+                AppDomain program = AppDomain.CreateDomain("ann", null, AppDomain.CurrentDomain.SetupInformation);
+                program.DoCallBack(AnnsFirstSynchronisation);
+                AppDomain.Unload(program);
+                return 0;
+            });
+        }
+
+        static void AnnsFirstSynchronisation()
+        {
+            StandInSession.Join(Fixture.Root);
+            TSSession.Connect(@"TeamServer\ann", "pw", ConnectionModeEnum.Online).AttachThreadToSession();
+            Synchronize(SynchronizationManager.SynchronizeOnce);
+        }
+    }
+}
