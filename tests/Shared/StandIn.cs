@@ -52,9 +52,10 @@ namespace Shared.Tests
         /// <summary>
         /// Puts a user of the stand-in's one domain into its database as test data (its licence rule
         /// refuses to create users): item userID named login in the domain's Users folder (2), his person
-        /// userID + 1 with the names and, when given, the default e-mail address, both owned by the
-        /// Administrator (100) with his full control, as the seed's items; member of Everyone (105), with
-        /// the rights the server gives a new user on his own items; the password as its SHA-512 hash.
+        /// userID + 1000 (a server ID: the client takes IDs below 1000 as its own and renumbers them) with
+        /// the names and, when given, the default e-mail address, both owned by the Administrator (100)
+        /// with his full control, as the seed's items; member of Everyone (105), with the rights the server
+        /// gives a new user on his own items; the password as its SHA-512 hash.
         /// </summary>
         public static void AddUser(string root, int userID, string login, string firstName, string lastName, string email, string password)
         {
@@ -62,7 +63,7 @@ namespace Shared.Tests
             {
                 connection.ConnectionString = "Data Source=" + root + "/data/TeamServer.db";
                 connection.Open();
-                int personID = userID + 1;
+                int personID = userID + 1000;
                 DateTime now = DateTime.Now;
                 Execute(connection, "INSERT INTO tsItems (ItemID, Revision, ClassID, OwnerID, ParentID, Name, DateModified, DateCreated, Published, Deleted, LockedBy, Indelible)" +
                     " VALUES (?, 1, 6, 100, 2, ?, ?, ?, 1, 0, 0, 0), (?, 1, 10, 100, 2, ?, ?, ?, 1, 0, 0, 0)",
