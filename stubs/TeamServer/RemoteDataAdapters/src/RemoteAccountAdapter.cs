@@ -39,16 +39,35 @@ namespace TeamServer.RemoteDataAdapters
 		/// the e-mail address and a user with the login, password and secret answer in the Users folder, member
 		/// of Everyone and of the account's groups, with full control of the domain's items (as user 100 of the
 		/// first domain's, TSServer.sql). It makes no licences, and the server's user licence rule
-		/// (UserLicenses) refuses the administrator without them. False when the domain name is taken.
+		/// (UserLicenses), applied when the administrator's user row is written, refuses him without them:
+		/// nothing is kept. False when the domain name is taken.
 		/// </summary>
 		public bool RegisterAccount(Hashtable table)
 		{
 			string domain = (string)table[AccountData.CompanyDetails.Domain];
 			if (!CheckDomainName(domain))
 				return false;
+			try
+			{
+				Connection.Open(this);
+				Connection.BeginTransaction(this, IsolationLevel.ReadUncommitted);
+				Register(table, domain);
+				Connection.Commit(this);
+				Connection.Close(this);
+				return true;
+			}
+			catch
+			{
+				Connection.Rollback(this);
+				Connection.Close(this);
+				throw;
+			}
+		}
+
+		private void Register(Hashtable table, string domain)
+		{
 			DateTime now = DateTime.Now;
 			int accountID = Connection.GetNewID("tsItems"), userID = Connection.GetNewID("tsItems");
-			UserLicenses.Check(Connection, accountID);
 			string company = (string)table[AccountData.CompanyDetails.CompanyName], email = (string)table[AccountData.AdminData.Email];
 			NewItem(accountID, Class.Account, 0, domain, accountID, userID, now);
 			int usersFolderID = NewItem(Connection.GetNewID("tsItems"), Class.Folder, accountID, AccountTriggers.ACCOUNT_USERS_FOLDER_NAME, accountID, userID, now);
@@ -69,6 +88,7 @@ namespace TeamServer.RemoteDataAdapters
 			ServerSql.Execute(Connection, "INSERT INTO tsUsers (ItemID, Revision, PWD, Description, DateCreated, AccountDisabled, PersonID, SecretQ, SecretA)" +
 				" VALUES (?, 1, ?, ?, ?, 0, ?, ?, ?)", userID, RemoteUserAdapter.HashPassword((string)table[AccountData.AdminData.Password]), "Administrator", now,
 				personID, Convert.ToString(table[AccountData.AdminData.SecretQuestion]), table[AccountData.AdminData.Answer]);
+			UserLicenses.Check(Connection, accountID);
 
 			if (!string.IsNullOrEmpty(company))
 			{
@@ -78,7 +98,6 @@ namespace TeamServer.RemoteDataAdapters
 					table[AccountData.CompanyAddress.State], table[AccountData.CompanyAddress.Country], table[AccountData.CompanyAddress.Zip]);
 				new RemoteCompanyAdapter().RelateToAccount(companyID, accountID);
 			}
-			return true;
 		}
 
 		/// <summary>

@@ -256,20 +256,36 @@ namespace TeamServer.RemoteDataAdapters
 
 		/// <summary>
 		/// A user without password in the Users folder of the signed-in user's account and the Everyone
-		/// group, listed in tsTempUsers (Disconnect deletes it); the purpose is not stored.
+		/// group, listed in tsTempUsers (Disconnect deletes it); the purpose is not stored. He is a new
+		/// user: the licence rule applies when his row is written, in the call's transaction.
 		/// </summary>
 		public new int CreateTemporaryUser(string tmpUserName, TemporaryUserPurposes userPurpose)
 		{
-			int usersFolderID = new AccountTriggers(Connection, "tsAccounts").GetUsersFolderID(GetAccountID(Connection.CurrentUserID));
-			int userID = Connection.GetNewID("tsItems");
-			DateTime now = DateTime.Now;
-			ServerSql.Execute(Connection, "INSERT INTO tsItems (ItemID, Revision, ClassID, OwnerID, ParentID, Name, DateModified, DateCreated," +
-				" Published, Deleted, LockedBy, Indelible) VALUES (?, 1, ?, ?, ?, ?, ?, ?, 0, 0, 0, 0)", userID, (int)Class.User, userID, usersFolderID, tmpUserName, now, now);
-			ServerSql.Execute(Connection, "INSERT INTO tsUsers (ItemID, Revision, DateCreated, AccountDisabled, PersonID) VALUES (?, 1, ?, 0, 0)", userID, now);
-			ServerSql.Execute(Connection, "INSERT INTO tsTempUsers (ItemID) VALUES (?)", userID);
-			ServerSql.Execute(Connection, "INSERT INTO tsUserInGroups (UserID, GroupID) VALUES (?, ?)", userID, (int)UserGroupType.Everyone);
-			new TreeAdapter(Connection).AddItem(userID, usersFolderID);
-			return userID;
+			try
+			{
+				Connection.Open(this);
+				Connection.BeginTransaction(this, IsolationLevel.ReadUncommitted);
+				int accountID = GetAccountID(Connection.CurrentUserID);
+				int usersFolderID = new AccountTriggers(Connection, "tsAccounts").GetUsersFolderID(accountID);
+				int userID = Connection.GetNewID("tsItems");
+				DateTime now = DateTime.Now;
+				ServerSql.Execute(Connection, "INSERT INTO tsItems (ItemID, Revision, ClassID, OwnerID, ParentID, Name, DateModified, DateCreated," +
+					" Published, Deleted, LockedBy, Indelible) VALUES (?, 1, ?, ?, ?, ?, ?, ?, 0, 0, 0, 0)", userID, (int)Class.User, userID, usersFolderID, tmpUserName, now, now);
+				ServerSql.Execute(Connection, "INSERT INTO tsUsers (ItemID, Revision, DateCreated, AccountDisabled, PersonID) VALUES (?, 1, ?, 0, 0)", userID, now);
+				UserLicenses.Check(Connection, accountID);
+				ServerSql.Execute(Connection, "INSERT INTO tsTempUsers (ItemID) VALUES (?)", userID);
+				ServerSql.Execute(Connection, "INSERT INTO tsUserInGroups (UserID, GroupID) VALUES (?, ?)", userID, (int)UserGroupType.Everyone);
+				new TreeAdapter(Connection).AddItem(userID, usersFolderID);
+				Connection.Commit(this);
+				Connection.Close(this);
+				return userID;
+			}
+			catch
+			{
+				Connection.Rollback(this);
+				Connection.Close(this);
+				throw;
+			}
 		}
 
 		/// <summary>
@@ -327,22 +343,6 @@ namespace TeamServer.RemoteDataAdapters
 				if (id != 0)
 					try { Delete(id); }
 					catch (Exception e) { TSLogger.LogError("RemoteUserAdapter.BeforeDelete", e); }
-		}
-
-		/// <summary>A new user is refused unless the server's licences allow the account's users (UserLicenses).</summary>
-		protected override void AfterInsert(DataSet ds)
-		{
-			base.AfterInsert(ds);
-			if (ds.Tables.Contains(TABLEUSERS) && ds.Tables[TABLEUSERS].Rows.Count > 0)
-				UserLicenses.Check(Connection, GetAccountID(Connection.CurrentUserID));
-		}
-
-		/// <summary>So is a change of a user's row.</summary>
-		protected override void AfterUpdate(DataSet ds)
-		{
-			base.AfterUpdate(ds);
-			if (ds.Tables.Contains(TABLEUSERS) && ds.Tables[TABLEUSERS].Rows.Count > 0)
-				UserLicenses.Check(Connection, GetAccountID(Connection.CurrentUserID));
 		}
 
 		/// <summary>Disabling or enabling a user changes his row: the licence rule applies after it, in its transaction.</summary>

@@ -1,7 +1,7 @@
 // Stand-in for the TeamServer server (not part of this code): a .NET Remoting host on this machine.
 // On first start it makes its SQLite database from the shipped schema (bin/DB/TSSchema.sql, TSSeed.sql)
 // and its own tables (bin/DB/TSServer.sql): one domain (TeamServer, an account under the root) with its
-// user Administrator in the Administrators groups. It keeps the server's user licence rule (UserLicenses).
+// user Administrator in the Administrators groups. The calls it serves keep the server's user licence rule (ServerConnection).
 // It opens the channels of the clients' Remote.config on 127.0.0.1 and serves each remote object there.
 //
 //   mono TeamServer.StandIn.exe -password <Administrator's password> [-data <folder>] [-config <Remote.config>]
@@ -62,8 +62,6 @@ namespace TeamServer.StandIn
 			TSSettingsEx.AdminConnectionSettings = settings;
 			if (!File.Exists(database))
 				CreateDatabase(settings, Path.Combine(bin, "DB"));
-
-			UserLicenses.Check = LicensingAdapter.CheckUsersLicenses;
 
 			// The set-up runs as the Administrator.
 			Thread.SetData(Thread.GetNamedDataSlot("CurrentUserID"), 100);

@@ -122,11 +122,12 @@ namespace TeamServer.StandIn
 			return userID;
 		}
 
-		/// <summary>The thread slots the data layer reads, and its per-thread connection's cached user.</summary>
+		/// <summary>The thread slots the data layer reads, and its per-thread connection (the server's) with its cached user.</summary>
 		private static void SetUser(int userID)
 		{
 			Thread.SetData(Thread.GetNamedDataSlot("CurrentUserID"), userID);
 			Thread.SetData(Thread.GetNamedDataSlot("AppFolderID"), (int)DefaultIDs.RootFolder);
+			ServerConnection.Use();
 			DBConnection.GetConnection().SetCurrentUser(userID);
 		}
 
