@@ -98,6 +98,29 @@ namespace Import.Tests
             Assert.Null(UserImport.ImportFromCSV(Path.Combine(fixture.Root, "none.csv")));
         }
 
+        /// <summary>
+        /// A user's rows (tsItems of class User and tsUsers) handed to the item adapter, as a client
+        /// calls it, are refused by the server for want of a client access licence, and nothing is stored.
+        /// </summary>
+        [Fact]
+        public void UserRowsThroughTheItemAdapterAreRefusedWithoutAClientAccessLicence()
+        {
+            string server = "Data Source=" + fixture.Root + "/data/TeamServer.db";
+            long items = Convert.ToInt64(StandIn.Scalar(server, "SELECT COUNT(*) FROM tsItems"));
+            DataSet ds = ClassFactory.GetClassInfo(Class.User).DataSet;
+            DataRow item = ds.Tables["tsItems"].NewRow();
+            item["ItemID"] = -1; item["Revision"] = 1; item["ClassID"] = (int)Class.User; item["Name"] = "mallory";
+            item["ParentID"] = 2; item["OwnerID"] = 100; item["DateModified"] = DateTime.Now;
+            ds.Tables["tsItems"].Rows.Add(item);
+            DataRow user = ds.Tables["tsUsers"].NewRow();
+            user["ItemID"] = -1; user["Revision"] = 1; user["AccountDisabled"] = false; user["DateCreated"] = DateTime.Now;
+            ds.Tables["tsUsers"].Rows.Add(user);
+
+            Assert.Equal("No valid Client Access License found.", Assert.Throws<ApplicationLicenseVerificationFailedException>(() => Items.CreateItem(ds)).Message);
+            Assert.Equal(items, Convert.ToInt64(StandIn.Scalar(server, "SELECT COUNT(*) FROM tsItems")));
+            Assert.False(((IUserAdapter)ClassFactory.GetRemoteDataAdapter(Class.User)).IsUserExists("mallory"));
+        }
+
         static IItemAdapter Items
         {
             get { return (IItemAdapter)ClassFactory.GetRemoteDataAdapter(Class.Item); }

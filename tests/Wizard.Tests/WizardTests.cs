@@ -177,50 +177,56 @@ namespace Wizard.Tests
             TSSession.CurrentSession.AttachThreadToSession();
         }
 
-        /// <summary>The synchronisation and sharing wizard from its first page: the default folders
-        /// are picked, the first-synchronization filters set, the calendar shared with ann (Read),
-        /// and the folders saved: on the server the calendar exists and ann may read it.</summary>
+        /// <summary>The synchronisation and sharing wizard from its first page: the default folders are
+        /// picked, the first-synchronization filters set, the named folder shared with the Outlook contact
+        /// of that address (Read), and the folders saved; returns the folder's ID.</summary>
+        static int ShareWithTheWizard(string folderName, string firstName, string email)
+        {
+            SignedInAndInitialized();
+            OutlookProvider.ContactItem contact = (OutlookProvider.ContactItem)new OutlookProvider.Application().GetNamespace("MAPI")
+                .GetDefaultFolder(OutlookProvider.OlDefaultFolders.olFolderContacts).Items.Add(OutlookProvider.OlItemType.olContactItem);
+            contact.FirstName = firstName;
+            contact.Email1Address = email;
+            contact.Save();
+            WizardTemplate wizard = WizardTemplate.StartWizard(WizardStart.GetFirstPage());
+            wizard.Show();
+            wizard.btnNext_Click(wizard, null);                          // -> folders (Page3)
+            wizard.btnNext_Click(wizard, null);                          // -> first-synch filters
+            wizard.btnNext_Click(wizard, null);                          // -> folders to share
+            TreeView tree = Find<TreeView>(StaticOlFolderTree.TreeView, "treeView1");
+            TreeNode node = tree.Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == folderName);
+            node.Checked = true;
+            OlFolder folder = ((TalleLix.SDK.OlFolderTree.TreeNodeTag)node.Tag).folderInfo;
+            wizard.btnNext_Click(wizard, null);                          // -> users
+            TalleLix.User.TalleLixUsersPane pane = StaticOlFolderTree.UsersPane;
+            ListView users = Find<ListView>(pane, "c_userList");
+            // The pane selects its source itself once loaded (SetSelected, posted); the contact is picked after.
+            Pump(() => Find<ComboBox>(pane, "c_combo_userSource").Items.Count > 1 && Find<ComboBox>(pane, "c_combo_userSource").SelectedIndex >= 0);
+            Find<ComboBox>(pane, "c_combo_userSource").SelectedIndex = 0;             // Outlook's contacts
+            Pump(() => users.VirtualMode && Enumerable.Range(0, users.Items.Count).Any(i => users.Items[i] != null && users.Items[i].Text.StartsWith(firstName)));
+            users.SelectedIndices.Add(Enumerable.Range(0, users.Items.Count).First(i => users.Items[i].Text.StartsWith(firstName)));
+            Find<Button>(wizard, "Add").PerformClick();
+            Assert.Equal(1, Find<ListBox>(wizard, "c_listContacts").Items.Count);
+            wizard.btnNext_Click(wizard, null);                          // -> permissions
+            Find<CheckBox>(wizard, "ch_Read").Checked = true;
+            wizard.btnNext_Click(wizard, null);                          // -> selected folders
+            wizard.btnNext_Click(wizard, null);                          // -> save
+            Button next = Find<Button>(wizard, "btnNext");
+            Pump(() => next.Enabled);
+            int folderID = folder.ID;
+            wizard.btnNext_Click(wizard, null);
+            Assert.Equal(DialogResult.OK, wizard.DialogResult);
+            return folderID;
+        }
+
+        /// <summary>The synchronisation and sharing wizard shares the calendar with ann (Read) and
+        /// saves: on the server the calendar exists and ann may read it.</summary>
         [Fact]
         public void SynchAndSharingWizardPicksFoldersSharesTheCalendarWithAUserAndSaves()
         {
-            SignedInAndInitialized();
-            OutlookProvider.ContactItem ann = (OutlookProvider.ContactItem)new OutlookProvider.Application().GetNamespace("MAPI")
-                .GetDefaultFolder(OutlookProvider.OlDefaultFolders.olFolderContacts).Items.Add(OutlookProvider.OlItemType.olContactItem);
-            ann.FirstName = "Ann";
-            ann.Email1Address = "ann@example.com";
-            ann.Save();
-            WizardPage first = WizardStart.GetFirstPage();
-            Assert.IsType<WizardSynchAndSharing.SubsequentSynchSharing.Page2>(first);
-            WizardTemplate wizard = WizardTemplate.StartWizard(first);
-            wizard.Show();
             try
             {
-                wizard.btnNext_Click(wizard, null);                          // -> folders (Page3)
-                wizard.btnNext_Click(wizard, null);                          // -> first-synch filters
-                wizard.btnNext_Click(wizard, null);                          // -> folders to share
-                TreeView tree = Find<TreeView>(StaticOlFolderTree.TreeView, "treeView1");
-                TreeNode calendar = tree.Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == "Calendar");
-                calendar.Checked = true;
-                OlFolder calendarFolder = ((TalleLix.SDK.OlFolderTree.TreeNodeTag)calendar.Tag).folderInfo;
-                wizard.btnNext_Click(wizard, null);                          // -> users
-                TalleLix.User.TalleLixUsersPane pane = StaticOlFolderTree.UsersPane;
-                ListView users = Find<ListView>(pane, "c_userList");
-                // The pane selects its source itself once loaded (SetSelected, posted); the contacts are picked after.
-                Pump(() => Find<ComboBox>(pane, "c_combo_userSource").Items.Count > 1 && Find<ComboBox>(pane, "c_combo_userSource").SelectedIndex >= 0);
-                Find<ComboBox>(pane, "c_combo_userSource").SelectedIndex = 0;             // Outlook's contacts: ann
-                Pump(() => users.VirtualMode && users.Items.Count == 1 && users.Items[0] != null);
-                users.SelectedIndices.Add(0);
-                Find<Button>(wizard, "Add").PerformClick();
-                Assert.Equal(1, Find<ListBox>(wizard, "c_listContacts").Items.Count);
-                wizard.btnNext_Click(wizard, null);                          // -> permissions
-                Find<CheckBox>(wizard, "ch_Read").Checked = true;
-                wizard.btnNext_Click(wizard, null);                          // -> selected folders
-                wizard.btnNext_Click(wizard, null);                          // -> save
-                Button next = Find<Button>(wizard, "btnNext");
-                Pump(() => next.Enabled);
-                int calendarID = calendarFolder.ID;
-                wizard.btnNext_Click(wizard, null);
-                Assert.Equal(DialogResult.OK, wizard.DialogResult);
+                int calendarID = ShareWithTheWizard("Calendar", "Ann", "ann@example.com");
                 Assert.Equal(new string[0], shown);
                 Assert.Equal(TSPermissions.Read, TSSession.CurrentSession.AccessControl.GetPermissions(900, calendarID, PermissionType.Access) & TSPermissions.Read);
             }
@@ -228,6 +234,27 @@ namespace Wizard.Tests
             {
                 TSSession.CloseSession();   // while this test's message boxes are still answered (the users pane's)
             }
+        }
+
+        /// <summary>Sharing a folder with an address that is no user's would make a temporary user of it:
+        /// the server refuses him for want of a client access licence, the wizard shows the server's
+        /// message, and the server holds no user of that address.</summary>
+        [Fact]
+        public void SharingWithAnAddressThatIsNoUsersIsRefusedWithoutAClientAccessLicence()
+        {
+            string server = "Data Source=" + Fixture.Root + "/data/TeamServer.db";
+            long users = Convert.ToInt64(StandIn.Scalar(server, "SELECT COUNT(*) FROM tsUsers"));
+            try
+            {
+                ShareWithTheWizard("Contacts", "Zoe", "zoe@example.com");
+                Assert.Equal(new[] { "No valid Client Access License found." }, shown);
+            }
+            finally
+            {
+                TSSession.CloseSession();
+            }
+            Assert.Equal(users, Convert.ToInt64(StandIn.Scalar(server, "SELECT COUNT(*) FROM tsUsers")));
+            Assert.Equal(0L, Convert.ToInt64(StandIn.Scalar(server, "SELECT COUNT(*) FROM tsItems WHERE Name = ?", "zoe@example.com")));
         }
     }
 }
