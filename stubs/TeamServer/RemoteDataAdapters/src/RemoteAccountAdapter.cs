@@ -102,8 +102,8 @@ namespace TeamServer.RemoteDataAdapters
 
 		/// <summary>
 		/// The groups of a new account, the kinds the first domain has (TSServer.sql): Administrators and Users,
-		/// which UserTriggers.OnInsert joins a user of the account to, and Everyone, the group of its members the
-		/// console lists and adds them through.
+		/// which UserTriggers.OnInsert joins a user of the account to (the console adds a department's users
+		/// to its Users group), and Everyone, the group of its members.
 		/// </summary>
 		private int[] NewGroups(int accountID, int ownerID, DateTime now)
 		{
