@@ -146,7 +146,7 @@ namespace TeamServer.RemoteDataAdapters
 			shared.Columns.Add("AccessMask", typeof(int));
 			DBCommand command = ServerSql.Command(Connection, "SELECT I.Name, I.ItemID, I.ParentID, I.OwnerID, I.DateModified, F.DateCreated, F.SynchOn, A.AccessMask" +
 				" FROM tsItems I, tsFolders F, tsACL A, tsTree T, tsItems P WHERE F.ItemID = I.ItemID AND A.ItemID = I.ItemID AND A.UserID = ? AND A.AccessMask <> 0" +
-				" AND I.OwnerID <> A.UserID AND I.Deleted = 0 AND T.ItemID = I.ItemID AND T.AncestorID = P.ItemID AND P.ParentID = ? AND P.Name = ?",
+				" AND I.OwnerID <> A.UserID AND I.Deleted = 0 AND T.ItemID = I.ItemID AND T.AncestorID = P.ItemID AND I.ItemID <> P.ItemID AND P.ParentID = ? AND P.Name = ?",
 				Connection.CurrentUserID, (int)DefaultIDs.RootFolder, "Private Folder");
 			try { new DbDataAdapterHelper().FillDataTable(shared, command, Connection); }
 			finally { command.Dispose(); }
