@@ -55,7 +55,10 @@ namespace Shared.Tests
         /// userID + 1000 (a server ID: the client takes IDs below 1000 as its own and renumbers them) with
         /// the names and, when given, the default e-mail address, both owned by the Administrator (100)
         /// with his full control, as the seed's items; member of Everyone (105), with the rights the server
-        /// gives a new user on his own items; the password as its SHA-512 hash.
+        /// gives a new user on his own items; the password as its SHA-512 hash. He may read the Users
+        /// folder (2), his person's folder, which his synchronisation takes for his personal data, and read
+        /// and create in Public Folders (501) and Private Folder (502): a synchronisation lists only the
+        /// folders the user has a tsACL row of his own on, and uploads a local folder not listed as new.
         /// </summary>
         public static void AddUser(string root, int userID, string login, string firstName, string lastName, string email, string password)
         {
@@ -81,6 +84,8 @@ namespace Shared.Tests
                     Execute(connection, "INSERT INTO tsACL (ItemID, UserID, AccessMask, EffectiveAccessMask, DenyAccessMask, AccountID) VALUES (?, ?, 3, 0, 0, 1), (?, 100, 14719, 0, 0, 1)",
                         itemID, userID, itemID);
                 }
+                Execute(connection, "INSERT INTO tsACL (ItemID, UserID, AccessMask, EffectiveAccessMask, DenyAccessMask, AccountID) VALUES (2, ?, 17, 0, 0, 1), (501, ?, 25, 0, 0, 1), (502, ?, 25, 0, 0, 1)",
+                    userID, userID, userID);
             }
         }
 

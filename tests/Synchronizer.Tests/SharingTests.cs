@@ -27,12 +27,7 @@ namespace Synchronizer.Tests
         static T AsAnn<T>(Func<T> calls)
         {
             if (Convert.ToInt64(Server("SELECT COUNT(*) FROM tsUsers WHERE ItemID = 900")) == 0)
-            {
                 Shared.Tests.StandIn.AddUser(Fixture.Root, 900, "ann", "Ann", "Lee", "ann@example.com", "pw");
-                // Her Synchronizer keeps her folders in the server's Private Folder.
-                Server("INSERT INTO tsACL (ItemID, UserID, AccessMask, EffectiveAccessMask, DenyAccessMask, AccountID) VALUES (502, 900, ?, 0, 0, 1)",
-                    (int)(TSPermissions.Read | TSPermissions.View | TSPermissions.Create));
-            }
             T result = default(T);
             Exception failure = null;
             Thread thread = new Thread(() =>
