@@ -308,7 +308,13 @@ namespace Synchronizer.Tests
             timer.Tick += (s, e) => Application.OpenForms.OfType<T>().Where(f => f.Modal).Take(button == "" ? 9 : 1).ToList().ForEach(f =>
             {
                 seen?.Invoke(f);
-                if (button == "") f.Close(); else ((Button)f.Controls.Find(button, true)[0]).PerformClick();
+                if (button == "") f.Close();
+                else
+                {
+                    // Once: a second click while the first one's work pumps messages would act twice.
+                    timer.Stop();
+                    ((Button)f.Controls.Find(button, true)[0]).PerformClick();
+                }
             });
             return timer;
         }
