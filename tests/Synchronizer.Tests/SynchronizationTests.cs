@@ -193,23 +193,30 @@ namespace Synchronizer.Tests
         [Fact]
         public void ContactChangedOnBothSidesIsListedAndResolvedAsAConflict()
         {
-            Start();
-            OutShareSettings.ConflictsAutoResolve = false;
-            int id = ServerContact(team, "Gus", "Reed");
-            Synchronize(() => new RemoteOutShare().SynchronizeAll());
-            Outlook.ContactItem contact = OutlookContact("Reed");
-
-            // Changes within a second of the last synchronization count as seen by it.
-            System.Threading.Thread.Sleep(1100);
-            contact.Email1Address = "gus@home.example.org";
-            contact.Save();
-            Pump(() => "gus@home.example.org".Equals(Local("SELECT Email1Address FROM tsOlContactItem WHERE ItemID = ?", id)));
-            ServerChange(id, team, "Gus", "Reed", "gus@work.example.org");
-            Synchronize(() => new RemoteOutShare().SynchronizeAll());
+            ChangedOnBothSides("Gus", "Reed", "gus@home.example.org", "gus@work.example.org");
 
             // The dialog offers the newer (the server's) values; Merge keeps them.
             MergeListed("Conflicts", "Reed");
             Assert.Equal("gus@work.example.org", OutlookContact("Reed").Email1Address);
+        }
+
+        /// <summary>A contact of the team folder whose e-mail address is changed in Outlook (local) and then on the
+        /// server (automatic resolution off), and synchronized.</summary>
+        static void ChangedOnBothSides(string first, string last, string local, string server)
+        {
+            Start();
+            OutShareSettings.ConflictsAutoResolve = false;
+            int id = ServerContact(team, first, last);
+            Synchronize(() => new RemoteOutShare().SynchronizeAll());
+            Outlook.ContactItem contact = OutlookContact(last);
+
+            // Changes within a second of the last synchronization count as seen by it.
+            System.Threading.Thread.Sleep(1100);
+            contact.Email1Address = local;
+            contact.Save();
+            Pump(() => local.Equals(Local("SELECT Email1Address FROM tsOlContactItem WHERE ItemID = ?", id)));
+            ServerChange(id, team, first, last, server);
+            Synchronize(() => new RemoteOutShare().SynchronizeAll());
         }
 
         /// <summary>The first entry of the main window's list is of the kind and names the contact; Resolve...
@@ -253,17 +260,7 @@ namespace Synchronizer.Tests
         [Fact]
         public void ConflictMergedByHandKeepsTheLocalValueTicked()
         {
-            Start();
-            OutShareSettings.ConflictsAutoResolve = false;
-            int id = ServerContact(team, "Kit", "Vale");
-            Synchronize(() => new RemoteOutShare().SynchronizeAll());
-            Outlook.ContactItem contact = OutlookContact("Vale");
-            System.Threading.Thread.Sleep(1100);
-            contact.Email1Address = "kit@home.example.org";
-            contact.Save();
-            Pump(() => "kit@home.example.org".Equals(Local("SELECT Email1Address FROM tsOlContactItem WHERE ItemID = ?", id)));
-            ServerChange(id, team, "Kit", "Vale", "kit@work.example.org");
-            Synchronize(() => new RemoteOutShare().SynchronizeAll());
+            ChangedOnBothSides("Kit", "Vale", "kit@home.example.org", "kit@work.example.org");
 
             MergeListed("Conflicts", "Vale", f =>
             {
