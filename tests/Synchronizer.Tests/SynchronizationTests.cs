@@ -109,26 +109,54 @@ namespace Synchronizer.Tests
             Assert.Equal(1L, Convert.ToInt64(Server("SELECT COUNT(*) FROM tsOlContactItem WHERE LastName = ?", "Hart")));
         }
 
-        /// <summary>A public folder made as the console makes it (saved again with its folder type)
-        /// and a contact another user puts there reach Outlook.</summary>
-        [Fact]
-        public void PublicFolderMadeAsTheConsoleDoesReachesOutlookWithItsContact()
+        /// <summary>A public folder made on the server as the console's New Folder makes it (saved again with its
+        /// folder type).</summary>
+        static int ConsoleFolder(string name)
         {
-            Start();
             TeamServer.Classes.TSFolder folder = (TeamServer.Classes.TSFolder)ClassFactory.CreateClass(Class.Folder);
             folder.DataAdapter = (IItemAdapter)ClassFactory.GetRemoteDataAdapter((int)Class.Folder);
-            folder.Create(501, "Projects");
+            folder.Create(501, name);
             folder.Save();
             Assert.True(folder.Lock(true));
             folder.CustomProperties["FolderType"] = "2";
             folder.Save();
             folder.Lock(false);
+            return folder.ItemID;
+        }
+
+        /// <summary>A public folder made as the console makes it and a contact another user puts there
+        /// reach Outlook.</summary>
+        [Fact]
+        public void PublicFolderMadeAsTheConsoleDoesReachesOutlookWithItsContact()
+        {
+            Start();
+            int id = ConsoleFolder("Projects");
             Synchronize(() => new RemoteOutShare().SynchronizeAll());
             Assert.NotNull(TeamFolder("Projects"));
 
-            ServerContact(folder.ItemID, "Dee", "Park");
+            ServerContact(id, "Dee", "Park");
             Synchronize(() => new RemoteOutShare().SynchronizeAll());
             Assert.NotNull(OutlookContact("Park", "Projects"));
+        }
+
+        /// <summary>A contact added in Outlook to a public folder the console made after Init (the folder came
+        /// down with a synchronization, with his rights on it) reaches the server.</summary>
+        [Fact]
+        public void ContactAddedInAPublicFolderMadeAfterInitReachesTheServer()
+        {
+            Start();
+            ConsoleFolder("Minutes");
+            Synchronize(() => new RemoteOutShare().SynchronizeAll());
+            Outlook.ContactItem contact = (Outlook.ContactItem)TeamFolder("Minutes").Items.Add(Outlook.OlItemType.olContactItem);
+            contact.LastName = "Lamb";
+            // Without his rights the contact is taken out again, with a dialog (closed here).
+            using (Answer<Form>(""))
+            {
+                contact.Save();
+                Pump(() => OlItem.GetItem(contact.EntryID, TeamFolder("Minutes").StoreID) != null);
+            }
+            Synchronize(() => new RemoteOutShare().SynchronizeAll());
+            Assert.Equal(1L, Convert.ToInt64(Server("SELECT COUNT(*) FROM tsOlContactItem WHERE LastName = ?", "Lamb")));
         }
 
         /// <summary>Another user's change of a contact in a synchronized public folder reaches Outlook.</summary>

@@ -77,6 +77,18 @@ namespace TeamServer.RemoteDataAdapters
 		{
 			return ServerSql.RecordNew(Connection, base.CreateItem(ds));
 		}
+
+		/// <summary>A folder comes with the caller's rights on it (AccessMask), as the server's reads of items
+		/// joined with his permissions give them; the Synchronizer keeps them for a folder it brings down
+		/// (026 TransferItem).</summary>
+		public override DataSet GetWholeItem(int itemID, int classID)
+		{
+			DataSet folder = base.GetWholeItem(itemID, classID);
+			DataColumn accessMask = new DataColumn("AccessMask", typeof(int));
+			accessMask.DefaultValue = GetEffectivePermissions(Connection.CurrentUserID, itemID);
+			folder.Tables["tsItems"].Columns.Add(accessMask);
+			return folder;
+		}
 	}
 
 	public class RemoteOlMailAdapter : OlMailAdapter
