@@ -2753,7 +2753,7 @@ namespace TeamServer.DataAdapters {
 		}
 		private DBCommand cmdItemExists2 = null;
 
-		public int Exists(int parentID, string name, int classID) {
+		public virtual int Exists(int parentID, string name, int classID) {
 			DBCommand cmd = Command_ItemExists2;
 			cmd.Parameter(0).Value = parentID;
 			cmd.Parameter(1).Value = name;

@@ -77,6 +77,17 @@ namespace TeamServer.RemoteDataAdapters
 		{
 			return ServerSql.RecordNew(Connection, base.CreateItem(ds));
 		}
+
+		/// <summary>A name in the Private Folder is looked for among the caller's own folders there, as in the
+		/// private folder a server keeps for each user (GetPrivateFolderID): another user's folder of that name
+		/// is not his, and his upload of a new one (ItemAdapter.Update) is no change of it.</summary>
+		public override int Exists(int parentID, string name, int classID)
+		{
+			if (parentID != Convert.ToInt32(ServerSql.Scalar(Connection, "SELECT ItemID FROM tsItems WHERE ParentID = ? AND Name = ?", (int)DefaultIDs.RootFolder, "Private Folder")))
+				return base.Exists(parentID, name, classID);
+			return Convert.ToInt32(ServerSql.Scalar(Connection, "SELECT ItemID FROM tsItems WHERE ParentID = ? AND Name = ? AND ClassID = ? AND OwnerID = ?",
+				parentID, name, classID, Connection.CurrentUserID));
+		}
 	}
 
 	public class RemoteOlMailAdapter : OlMailAdapter
