@@ -155,5 +155,28 @@ namespace Data.Tests
             }
             Assert.Equal(48000, new FolderAdapter().GetSize(a));
         }
+
+        /// <summary>While a save's transaction holds the folder it wrote, a new connection (as the
+        /// resend's folder pick, 029 OlResend.StartThread) reads tsFolders without waiting.</summary>
+        [Fact]
+        public void ANewConnectionReadsTheFoldersWhileASaveHoldsItsTransaction()
+        {
+            DBConnection conn = DBConnection.GetConnection();
+            conn.Open(this);
+            conn.BeginTransaction(this, IsolationLevel.ReadUncommitted);
+            try
+            {
+                int a = NewFolder("A", 503);
+                DBCommand cmd = DBConnection.CreateConnection().CreateDBCommand("SELECT ItemID FROM tsFolders WHERE ItemID = ?");
+                cmd.AddParameter("@ItemID", a);
+                cmd.CommandTimeout = 1;
+                Assert.Equal(a, Convert.ToInt32(cmd.ExecuteSingleRowReader()[0]));
+            }
+            finally
+            {
+                conn.Rollback(this);
+                conn.Close(this);
+            }
+        }
     }
 }

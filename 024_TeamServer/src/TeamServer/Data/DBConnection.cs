@@ -1514,8 +1514,10 @@ namespace TeamServer.Data
 
 				connection.Open();
 				// SQLite keeps the schema's relations (ON UPDATE CASCADE) only when asked, per connection.
+				// It reads uncommitted, as the transactions ask (ReadUncommitted), so a read on another
+				// connection of the shared cache does not wait for a save's table locks.
 				if (providerName == "Mono.Data.Sqlite")
-					CreateDataCommand("PRAGMA foreign_keys = ON").ExecuteNonQuery();
+					CreateDataCommand("PRAGMA foreign_keys = ON; PRAGMA read_uncommitted = 1").ExecuteNonQuery();
                 if (connection is System.Data.OleDb.OleDbConnection)
                 {
                     (connection as System.Data.OleDb.OleDbConnection).ResetState();
@@ -1615,7 +1617,7 @@ namespace TeamServer.Data
 				return;
 
 			// SQLite takes only ReadCommitted and Serializable; a level it refuses (ReadUncommitted)
-			// becomes ReadCommitted.
+			// becomes ReadCommitted (the connection reads uncommitted from Open).
 			try { this.currentTransaction = this.connection.BeginTransaction(level); }
 			catch (ArgumentException) { this.currentTransaction = this.connection.BeginTransaction(IsolationLevel.ReadCommitted); }
 
