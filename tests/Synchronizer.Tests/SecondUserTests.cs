@@ -2,11 +2,11 @@ using System;
 using System.IO;
 using OutShare.OlItems.Common;
 using Shared.Tests;
+using SynchronizerApp;
 using TeamServer.Classes.Factory;
 using TeamServer.Client.OutlookItems;
 using TeamServer.Client.OutlookItems.OlData;
 using TeamServer.Client.SDK;
-using SynchronizerApp;
 using Xunit;
 using Outlook = OutlookProvider;
 

@@ -95,7 +95,7 @@ namespace TeamServer.RemoteDataAdapters
 		/// is not his, and his upload of a new one (ItemAdapter.Update) is no change of it.</summary>
 		public override int Exists(int parentID, string name, int classID)
 		{
-			if (parentID != Convert.ToInt32(ServerSql.Scalar(Connection, "SELECT ItemID FROM tsItems WHERE ParentID = ? AND Name = ?", (int)DefaultIDs.RootFolder, "Private Folder")))
+			if (parentID != base.Exists((int)DefaultIDs.RootFolder, "Private Folder", (int)Class.Folder))
 				return base.Exists(parentID, name, classID);
 			return Convert.ToInt32(ServerSql.Scalar(Connection, "SELECT ItemID FROM tsItems WHERE ParentID = ? AND Name = ? AND ClassID = ? AND OwnerID = ?",
 				parentID, name, classID, Connection.CurrentUserID));
