@@ -213,6 +213,19 @@ namespace SDKForms.Tests
             form.Close();
         }
 
+        /// <summary>Outlook's Junk E-mail folder, which the tree looks up from Outlook 2003 on (the
+        /// version Outlook registers), is not one to pick.</summary>
+        [Fact]
+        public void SynchAndSharingTheJunkFolderIsNotPicked()
+        {
+            Start();
+            SynchAndSharing form = OpenSynchAndSharing("Calendar");
+            OlFolderTree tree = Field<OlFolderTree>(form, "olFolderTree1");
+            tree.SelectedNode = tree.ReturnNode(0).Nodes.Cast<TreeNode>().Single(n => n.Text == "Junk E-mail");
+            Assert.Equal("Calendar", tree.CurrentlySelectedFolder().Name);
+            form.Close();
+        }
+
         /// <summary>One synchronisation, waited for through the session's synchronisation events.</summary>
         static void SynchronizeOnce()
         {

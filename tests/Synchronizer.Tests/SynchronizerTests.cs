@@ -323,6 +323,8 @@ namespace Synchronizer.Tests
         public void ReportABugZipsTheLogsIntoADraft()
         {
             Start();
+            // An error to report: the report zips the error logs.
+            TeamServer.Logger.TSLogger.LogError("Synchronizer.Tests", new Exception("A problem to report"));
             new RemoteOutShare().ReportABug();
             Bag draft = Profile.Logon(null).Default.GetDefaultFolder(16).Items.Last().Props;
             Assert.EndsWith(".zip", draft.List("Attachments").First().Str("FileName"));

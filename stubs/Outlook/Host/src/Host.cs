@@ -2,10 +2,11 @@
 // which can be had here. Register() makes `new MOM.ApplicationClass()` (the MOM interop, 007) reach
 // the managed MOM server of Mom.cs through .NET Remoting: the ComImport class is a well-known client
 // type of the "mom" channel, whose sink hands each call to the server objects; the interfaces they
-// return are transparent proxies of MomProxy. Main is the launcher: it registers the stand-in and
-// runs a program in the same process, as Outlook's COM registration would serve it, under the
-// program's own process name; the managed programs it starts run through it too, as they would get
-// the COM server from Windows.
+// return are transparent proxies of MomProxy; it also registers Outlook's version as an Outlook 2003
+// installation does (HKCR\Outlook.Application\CurVer, 11 as the PIA stand-in's Version). Main is the
+// launcher: it registers the stand-in and runs a program in the same process, as Outlook's COM
+// registration would serve it, under the program's own process name; the managed programs it starts
+// run through it too, as they would get the COM server from Windows.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -19,6 +20,7 @@ using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
 using MapiStore;
+using Microsoft.Win32;
 
 namespace OutlookHost
 {
@@ -48,6 +50,7 @@ namespace OutlookHost
                 if (registered)
                     return;
                 registered = true;
+                Registry.SetValue(@"HKEY_CLASSES_ROOT\Outlook.Application\CurVer", "", "Outlook.Application.11");
                 ChannelServices.RegisterChannel(new MomChannel(), false);
                 RemotingConfiguration.RegisterWellKnownClientType(typeof(MOM.ApplicationClass), "mom://localhost/MOM.Application");
                 Profile.Changed += MomFolders.Raise;
