@@ -159,6 +159,33 @@ namespace Synchronizer.Tests
             Assert.Equal(1L, Convert.ToInt64(Server("SELECT COUNT(*) FROM tsOlContactItem WHERE LastName = ?", "Lamb")));
         }
 
+        /// <summary>A folder and a contact made in Outlook in a public folder the console made have their creation
+        /// date on the server after their upload (the console lists a folder with it).</summary>
+        [Fact]
+        public void FolderAndContactMadeInOutlookInAPublicFolderHaveTheirCreationDateOnTheServer()
+        {
+            Start();
+            ConsoleFolder("Records");
+            Synchronize(() => new RemoteOutShare().SynchronizeAll());
+            // As the program's Main does, for this test.
+            OlDataEvents.FolderAdd += new OlDataEvents.FolderAddHandler(OlEventsHandler.OnFolderAdd);
+            try
+            {
+                TeamFolder("Records").Folders.Add("Sub", Outlook.OlDefaultFolders.olFolderContacts);
+            }
+            finally
+            {
+                OlDataEvents.FolderAdd -= new OlDataEvents.FolderAddHandler(OlEventsHandler.OnFolderAdd);
+            }
+            Outlook.ContactItem contact = (Outlook.ContactItem)TeamFolder("Records").Items.Add(Outlook.OlItemType.olContactItem);
+            contact.FirstName = "Lou"; contact.LastName = "Lind";
+            contact.Save();
+            Pump(() => OlItem.GetItem(contact.EntryID, TeamFolder("Records").StoreID) != null);
+            Synchronize(() => new RemoteOutShare().SynchronizeAll());
+            Assert.IsType<DateTime>(Server("SELECT DateCreated FROM tsItems WHERE Name = ? AND ClassID = 3", "Sub"));
+            Assert.IsType<DateTime>(Server("SELECT I.DateCreated FROM tsItems I JOIN tsOlContactItem C ON C.ItemID = I.ItemID WHERE C.LastName = ?", "Lind"));
+        }
+
         /// <summary>Another user's change of a contact in a synchronized public folder reaches Outlook.</summary>
         [Fact]
         public void ContactChangedOnTheServerIsChangedInOutlook()

@@ -78,7 +78,8 @@ namespace TeamServer.Data
 				BeforeUpdate(row, updatedTable);
 
                 // DateCreated is re-stamped on update only for classes that allow revisions.
-                // Otherwise the stored creation date is kept.
+                // Otherwise the row's date is written as it comes (the server keeps its stored one where
+                // a client sends none).
                 if (ClassFactory.GetClassInfo(classID).AllowRevisions)
                 {
                     row["DateCreated"] = System.DateTime.Now;

@@ -61,3 +61,13 @@ CREATE TABLE zsDic2 (EntryID INTEGER NOT NULL PRIMARY KEY, Data VARCHAR (256), R
 INSERT INTO zsDic1 (EntryID, Data) VALUES (1, 'United States'), (2, 'Canada'), (3, 'United Kingdom'), (4, 'Germany');
 INSERT INTO zsDic2 (EntryID, Data, RefID) VALUES (1, 'New York', 1), (2, 'California', 1), (3, 'Texas', 1),
 	(4, 'Ontario', 2), (5, 'Quebec', 2);
+
+-- An item's creation date, as a server keeps it: stamped when the item is made (024's ItemTriggers stamps
+-- none on tsItems) and kept when a client's update sends none (a synchronisation sends the client's row,
+-- whose dates may be empty, over the stored one).
+CREATE TRIGGER tsItems_DateCreated AFTER INSERT ON tsItems WHEN NEW.DateCreated IS NULL
+	BEGIN UPDATE tsItems SET DateCreated = datetime('now', 'localtime') WHERE ItemID = NEW.ItemID; END;
+CREATE TRIGGER tsItems_DateCreatedKept AFTER UPDATE OF DateCreated ON tsItems WHEN NEW.DateCreated IS NULL
+	BEGIN UPDATE tsItems SET DateCreated = OLD.DateCreated WHERE ItemID = NEW.ItemID; END;
+CREATE TRIGGER tsFolders_DateCreatedKept AFTER UPDATE OF DateCreated ON tsFolders WHEN NEW.DateCreated IS NULL
+	BEGIN UPDATE tsFolders SET DateCreated = OLD.DateCreated WHERE ItemID = NEW.ItemID; END;
