@@ -160,7 +160,7 @@ namespace Synchronizer.Tests
         }
 
         /// <summary>A folder and a contact made in Outlook in a public folder the console made have their creation
-        /// date on the server after their upload (the console lists a folder with it).</summary>
+        /// date on the server after their upload, the contact under its name (the console lists them so).</summary>
         [Fact]
         public void FolderAndContactMadeInOutlookInAPublicFolderHaveTheirCreationDateOnTheServer()
         {
@@ -183,7 +183,7 @@ namespace Synchronizer.Tests
             Pump(() => OlItem.GetItem(contact.EntryID, TeamFolder("Records").StoreID) != null);
             Synchronize(() => new RemoteOutShare().SynchronizeAll());
             Assert.IsType<DateTime>(Server("SELECT DateCreated FROM tsItems WHERE Name = ? AND ClassID = 3", "Sub"));
-            Assert.IsType<DateTime>(Server("SELECT I.DateCreated FROM tsItems I JOIN tsOlContactItem C ON C.ItemID = I.ItemID WHERE C.LastName = ?", "Lind"));
+            Assert.IsType<DateTime>(Server("SELECT I.DateCreated FROM tsItems I JOIN tsOlItem O ON O.ItemID = I.ItemID WHERE O.Subject = ?", "Lou Lind"));
         }
 
         /// <summary>Another user's change of a contact in a synchronized public folder reaches Outlook.</summary>

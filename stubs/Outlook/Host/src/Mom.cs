@@ -384,6 +384,9 @@ namespace OutlookHost
 
         public void Save()
         {
+            // Outlook gives a contact made without a subject its full name as subject.
+            if (Class == 40 && Work.Str("Subject") == "")
+                Work.Set("Subject", Value(Work, "FullName"));
             It.Save(Work);
             dirty = false;
         }
