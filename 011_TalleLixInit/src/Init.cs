@@ -35,7 +35,8 @@ namespace TalleLix.Init
 		/// <summary>
 		/// Writes one folder to the local database. Returns without doing anything for a null
 		/// folder or an empty tsItems table. If a folder of the same name already exists under
-		/// parentID with the same ID, it is only re-saved as modified. If it exists with a
+		/// parentID with the same ID, it is only re-saved as modified (with forceSynch's SynchOn,
+		/// and as submitted data, not a local change). If it exists with a
 		/// different ID, it is deleted and the folder is inserted again as new.
 		/// </summary>
 		private static void CreateFolder(TSFolder source, int parentID, bool forceSynch, bool isPublicFolder)
@@ -52,6 +53,8 @@ namespace TalleLix.Init
 			// saving.
 			sourceItems.Rows[0]["_SC"] = true;
 			source.DataAdapter = localFolderAdapter;
+            if (forceSynch)
+                source.DataTable.Rows[0]["SynchOn"] = true;
 
 			int folderID = localFolderAdapter.Exists(parentID, source.ItemName, 3);
 			if (folderID != 0)
@@ -59,6 +62,8 @@ namespace TalleLix.Init
 				{
 					//that folder already exists, create task item has already been invoked 
 					//and the folder inself has been created.
+					//The server's data is stored as submitted, not as a local change to send.
+					source.SetAsSubmitted();
 					source.SetModified();
 					source.Save();
 					return;
@@ -68,8 +73,6 @@ namespace TalleLix.Init
 					localFolderAdapter.Delete(folderID);
 			
 			source.SetNew();
-            if (forceSynch)
-                source.DataTable.Rows[0]["SynchOn"] = true;
 			// A failed insert is only logged, and permission setup and the date update still run
 			// for this ItemID.
 			try {

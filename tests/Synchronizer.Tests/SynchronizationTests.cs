@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using SynchronizerApp;
 using TalleLix.Common;
+using TalleLix.Init;
 using TeamServer.Classes.Factory;
 using TeamServer.Client.OutlookItems;
 using TeamServer.Client.OutlookItems.OlData;
@@ -189,6 +190,52 @@ namespace Synchronizer.Tests
             Assert.Null(OutlookContact("Stone"));
         }
 
+        /// <summary>The folder renamed on the server as the console renames it, after a second (changes within a
+        /// second of the last synchronization count as seen by it).</summary>
+        static void ServerRename(int id, string name)
+        {
+            System.Threading.Thread.Sleep(1100);
+            TeamServer.Classes.TSFolder folder = (TeamServer.Classes.TSFolder)ClassFactory.CreateClass(Class.Folder);
+            folder.DataAdapter = (IItemAdapter)ClassFactory.GetRemoteDataAdapter((int)Class.Folder);
+            folder.Read(id);
+            Assert.True(folder.Lock(true));
+            folder.ItemName = name;
+            folder.Save();
+            folder.Lock(false);
+        }
+
+        /// <summary>A top-level public folder the console made, then renamed, is renamed in Outlook.</summary>
+        [Fact]
+        public void TopLevelPublicFolderRenamedOnTheServerIsRenamedInOutlook()
+        {
+            Start();
+            int id = ConsoleFolder("Agenda");
+            Synchronize(() => new RemoteOutShare().SynchronizeAll());
+            Assert.NotNull(TeamFolder("Agenda"));
+            ServerRename(id, "Agenda 2");
+            Synchronize(() => new RemoteOutShare().SynchronizeAll());
+            Assert.NotNull(TeamFolder("Agenda 2"));
+        }
+
+        /// <summary>After Init runs again over the same local database (the account wizard), a public folder the
+        /// console made stays synchronized: a folder in it renamed on the server is renamed in Outlook.</summary>
+        [Fact]
+        public void PublicFolderStaysSynchronizedAfterInitRunsAgainAndARenameInItArrives()
+        {
+            Start();
+            int id = ServerCreate(3, ConsoleFolder("Reports"), "Q1", ds => Row(ds, "tsFolders")["SynchOn"] = true);
+            Synchronize(() => new RemoteOutShare().SynchronizeAll());
+            // The wizard runs while the Synchronizer is closed; its Outlook session is opened again as at its start.
+            OdSession.CloseInstance(true, 10);
+            Assert.True(Init.InitializeDatabase(session));
+            session.AttachThreadToSession();
+            OdSession.RegistryForOutlookEvents();
+            OlResend.StartThreads();
+            ServerRename(id, "Q2");
+            Synchronize(() => new RemoteOutShare().SynchronizeAll());
+            Assert.Equal("Q2", TeamFolder("Reports").Folders[1].Name);
+        }
+
         /// <summary>A folder another user makes in a synchronized public folder comes to Outlook; when he
         /// renames it, it is renamed there, and when he deletes it, it goes from Outlook.</summary>
         [Fact]
@@ -199,15 +246,7 @@ namespace Synchronizer.Tests
             Synchronize(() => new RemoteOutShare().SynchronizeAll());
             Assert.Equal("Drafts", TeamFolder().Folders[1].Name);
 
-            // Changes within a second of the last synchronization count as seen by it.
-            System.Threading.Thread.Sleep(1100);
-            TeamServer.Classes.TSFolder folder = (TeamServer.Classes.TSFolder)ClassFactory.CreateClass(Class.Folder);
-            folder.DataAdapter = (IItemAdapter)ClassFactory.GetRemoteDataAdapter((int)Class.Folder);
-            folder.Read(id);
-            Assert.True(folder.Lock(true));
-            folder.ItemName = "Plans";
-            folder.Save();
-            folder.Lock(false);
+            ServerRename(id, "Plans");
             Synchronize(() => new RemoteOutShare().SynchronizeAll());
             Assert.Equal("Plans", TeamFolder().Folders[1].Name);
 
