@@ -45,7 +45,9 @@ namespace SynchronizerApp
 		{
 			SetCurrentUser();
 
-			Baloon.Show(BaloonMessage.PreparingToSynchronizeData);
+			// On the form's thread, as the form's own balloons: under Mono a balloon's window and timer
+			// are its thread's, and the remoting thread pumps none (only in a dialog's loop, later).
+			OshMainForm.Start().BeginInvoke(new MethodInvoker(delegate { Baloon.Show(BaloonMessage.PreparingToSynchronizeData); }));
 
 			SynchronizationManager.SynchronizeOnce();
 		}
@@ -60,7 +62,7 @@ namespace SynchronizerApp
 
 			if (folderID != 0)
 			{
-				Baloon.ShowForFolder(BaloonMessage.PreparingToSynchronizeData, folderName);
+				OshMainForm.Start().BeginInvoke(new MethodInvoker(delegate { Baloon.ShowForFolder(BaloonMessage.PreparingToSynchronizeData, folderName); }));
 
 				SynchronizationManager.SynchronizeOnce(folderID);
 			}

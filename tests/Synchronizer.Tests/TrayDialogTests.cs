@@ -89,5 +89,19 @@ namespace Synchronizer.Tests
             Assert.Empty(told);
             Assert.True(OlFolder.GetFolder(new OlFolderAdapter().GetItemID(contacts.EntryID, contacts.StoreID)).SynchronizationOn);
         }
+
+        /// <summary>The balloon a synchronization ends with is shown on the tray form's thread, also when
+        /// the run was started off it, as the schedule's timer starts it, and so ends on a pool thread:
+        /// under Mono a balloon of such a thread hung a later synchronization (its DoEvents).</summary>
+        [Fact]
+        public void SynchronizationCompletedBalloonIsShownOnTheTraysThread()
+        {
+            Start();
+            string completed = new ResourceManager("OutShare.Common.resources", typeof(Baloon).Assembly).GetString("BALOON_SYNCHCOMPLETED_TEXT");
+            Synchronize(() => System.Threading.ThreadPool.QueueUserWorkItem(state => TeamServer.Client.SDK.SynchronizationManager.SynchronizeOnce()));
+            Form balloon = null;
+            Pump(() => (balloon = Application.OpenForms.OfType<Form>().LastOrDefault(f => f.GetType().Name == "BalloonWindow" && f.Text == completed)) != null);
+            Assert.False(balloon.InvokeRequired);
+        }
     }
 }
