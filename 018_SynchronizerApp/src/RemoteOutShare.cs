@@ -93,7 +93,13 @@ namespace SynchronizerApp
 		{
 			SetCurrentUser();
 
-			TalleLix.SDK.PublicFolderDlg.createForm(null);
+			// On the form's thread, as SynchAndSharing above (its folder tree's ExpandAll).
+			OshMainForm oshMainForm = OshMainForm.Start();
+			Action show = () => TalleLix.SDK.PublicFolderDlg.createForm(null);
+			if (oshMainForm.InvokeRequired)
+				oshMainForm.Invoke(show);
+			else
+				show();
 		}
 
 		public bool IsSynchronizationRunning()

@@ -103,5 +103,32 @@ namespace Synchronizer.Tests
             Pump(() => (balloon = Application.OpenForms.OfType<Form>().LastOrDefault(f => f.GetType().Name == "BalloonWindow" && f.Text == completed)) != null);
             Assert.False(balloon.InvokeRequired);
         }
+
+        /// <summary>Public Folder Properties from the add-in (over IPC) opens its dialog on the tray
+        /// form's thread (under Mono a dialog of the remoting thread locks up against it).</summary>
+        [Fact]
+        public void PublicFolderPropertiesFromTheAddinOpensOnTheTraysThread()
+        {
+            Start();
+            IRemoteOutShare remote = Remote();
+            Action call = () => remote.PublicFolderProperties(null, null);
+            bool otherThread = true;
+            using (System.Windows.Forms.Timer answer = new System.Windows.Forms.Timer { Interval = 200, Enabled = true })
+            {
+                answer.Tick += (s, e) =>
+                {
+                    PublicFolderDlg dialog = Application.OpenForms.OfType<PublicFolderDlg>().FirstOrDefault(f => f.Visible);
+                    if (dialog == null)
+                        return;
+                    answer.Stop();
+                    otherThread = dialog.InvokeRequired;
+                    dialog.BeginInvoke(new MethodInvoker(dialog.Close));
+                };
+                IAsyncResult called = call.BeginInvoke(null, null);
+                Pump(() => called.IsCompleted);
+                call.EndInvoke(called);
+            }
+            Assert.False(otherThread);
+        }
     }
 }
