@@ -1,4 +1,5 @@
 using System;
+using System.Threading;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using TeamServer.Configuration;
@@ -28,6 +29,14 @@ namespace TalleLix.Common
 
         private static NotifyIcon icon;
 
+        /// <summary>
+        /// The thread that made the icon, which shows its balloons: under Mono a balloon's window and
+        /// timer belong to the thread that shows it, and a worker that later pumps (the synchronization's
+        /// DoEvents) hung on hiding it.
+        /// </summary>
+        private static Thread iconThread;
+        private static WindowsFormsSynchronizationContext iconContext;
+
         #endregion
 
         #region Public methods
@@ -39,6 +48,8 @@ namespace TalleLix.Common
         public static void Initialize(NotifyIcon iconN)
         {
             icon = iconN;
+            iconThread = Thread.CurrentThread;
+            iconContext = SynchronizationContext.Current as WindowsFormsSynchronizationContext;
         }
 
         /// <summary>
@@ -47,6 +58,11 @@ namespace TalleLix.Common
         /// </summary>
         public static void Show(BaloonMessage bmessage)
         {
+            if (iconContext != null && Thread.CurrentThread != iconThread)
+            {
+                iconContext.Post(delegate { Show(bmessage); }, null);
+                return;
+            }
             try
             {
                 if (icon == null)
@@ -110,6 +126,11 @@ namespace TalleLix.Common
 
         public static void ShowForFolder(BaloonMessage bmessage, string folderName)
         {
+            if (iconContext != null && Thread.CurrentThread != iconThread)
+            {
+                iconContext.Post(delegate { ShowForFolder(bmessage, folderName); }, null);
+                return;
+            }
             try
             {
                 if (icon == null)

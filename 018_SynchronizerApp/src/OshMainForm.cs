@@ -282,13 +282,9 @@ namespace SynchronizerApp
 			synchronizing = false;
 			synchStatus = SynchResources.STATUS_SYNCHOK;
 			UpdateStateLater();
-			// The balloon too, on the form's thread: under Mono its window and timer belong to the
-			// thread that shows it, and the engine's thread (pumping in its DoEvents) hung on it.
 			if (IsHandleCreated)
-			{
 				BeginInvoke(new MethodInvoker(ListConflicts));
-				BeginInvoke(new MethodInvoker(delegate { Baloon.Show(BaloonMessage.SynchCompleted); }));
-			}
+			Baloon.Show(BaloonMessage.SynchCompleted);
 		}
 
 		private bool SynchronizationFailed(int itemID, Exception ex)

@@ -45,9 +45,7 @@ namespace SynchronizerApp
 		{
 			SetCurrentUser();
 
-			// On the form's thread, as the form's own balloons: under Mono a balloon's window and timer
-			// are its thread's, and the remoting thread pumps none (only in a dialog's loop, later).
-			OshMainForm.Start().BeginInvoke(new MethodInvoker(delegate { Baloon.Show(BaloonMessage.PreparingToSynchronizeData); }));
+			Baloon.Show(BaloonMessage.PreparingToSynchronizeData);
 
 			SynchronizationManager.SynchronizeOnce();
 		}
@@ -62,7 +60,7 @@ namespace SynchronizerApp
 
 			if (folderID != 0)
 			{
-				OshMainForm.Start().BeginInvoke(new MethodInvoker(delegate { Baloon.ShowForFolder(BaloonMessage.PreparingToSynchronizeData, folderName); }));
+				Baloon.ShowForFolder(BaloonMessage.PreparingToSynchronizeData, folderName);
 
 				SynchronizationManager.SynchronizeOnce(folderID);
 			}
