@@ -113,17 +113,8 @@ namespace Synchronizer.Tests
             IRemoteOutShare remote = Remote();
             Action call = () => remote.PublicFolderProperties(null, null);
             bool otherThread = true;
-            using (System.Windows.Forms.Timer answer = new System.Windows.Forms.Timer { Interval = 200, Enabled = true })
+            using (Answer<PublicFolderDlg>("", dialog => otherThread = dialog.InvokeRequired))
             {
-                answer.Tick += (s, e) =>
-                {
-                    PublicFolderDlg dialog = Application.OpenForms.OfType<PublicFolderDlg>().FirstOrDefault(f => f.Visible);
-                    if (dialog == null)
-                        return;
-                    answer.Stop();
-                    otherThread = dialog.InvokeRequired;
-                    dialog.BeginInvoke(new MethodInvoker(dialog.Close));
-                };
                 IAsyncResult called = call.BeginInvoke(null, null);
                 Pump(() => called.IsCompleted);
                 call.EndInvoke(called);
