@@ -83,7 +83,14 @@ namespace DomainAdminConsole
 
                         if (node != null)
                         {
+                            TreeNode before = node.PrevVisibleNode;
                             node.Remove();
+                            // The last node of the tree leaves no selection behind (Mono's tree); the
+                            // node before it is selected then.
+                            if (tv_main.SelectedNode == null)
+                            {
+                                tv_main.SelectedNode = before;
+                            }
                         }
 
                         // By this point the selected node may have moved to a neighbour of the

@@ -502,6 +502,25 @@ namespace Console.Tests
             DeleteFolders(root, "Docs", "Archive");
         }
 
+        /// <summary>
+        /// Deleting the last folder of the tree from the tree's selection (Board/Plans, Board then the
+        /// last): the node before it is selected, and no error is shown.
+        /// </summary>
+        [Fact]
+        public void LastFolderOfTheTreeIsDeletedFromTheTree()
+        {
+            Start(Admin, "secret");
+            TreeNode board = Select(NewFolders("Board"), "Board");
+            Answer<NewFolderDialog>("b_ok", "tb_name", "Plans");
+            Click("tsmi_data_newFolder_Click");
+            Select(board, "Plans");
+            Click("tsmi_data_delete_Click");
+            Assert.Same(board, Tree.SelectedNode);
+            Click("tsmi_data_delete_Click");
+            Assert.NotNull(Tree.SelectedNode);
+            Assert.Equal(new[] { "Are you sure you want to delete the folder Plans?", "Are you sure you want to delete the folder Board?" }, answers.Messages);
+        }
+
         /// <summary>Public folders made through the New Folder dialog under the Public Folders node, which is returned.</summary>
         TreeNode NewFolders(params string[] names)
         {
