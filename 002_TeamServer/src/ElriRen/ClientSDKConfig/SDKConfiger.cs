@@ -565,7 +565,7 @@ namespace TeamServer.ClientSDKConfig
                 files = Directory.GetFiles(installDBPath, updatePatern + currDBVersion.ToString() + "_*.sql",
                                             SearchOption.TopDirectoryOnly);
 
-                while (prevUserDBVersion != newUserDBVersion || files.Length > 0)
+                while (prevUserDBVersion != newUserDBVersion && files.Length > 0)
                 {
                     currUpdFileVers = files[0];
                     updateFiles.Add(currUpdFileVers);
