@@ -64,6 +64,7 @@ namespace TeamServer.ClientSDKConfig
             set
             {
                 this.serverAddress = value;
+                this.txtServerAddr.Text = value;
             }
         }
 
@@ -76,6 +77,7 @@ namespace TeamServer.ClientSDKConfig
             set
             {
                 this.portTCP = value;
+                this.txtTCPport.Text = value.ToString();
             }
         }
 
@@ -88,6 +90,9 @@ namespace TeamServer.ClientSDKConfig
             set
             {
                 this.isTCP = value;
+                this.rbtTCP.Checked = value;
+                this.txtTCPport.Enabled = value;
+                this.lblTCPport.Enabled = value;
             }
         }
 
@@ -100,6 +105,7 @@ namespace TeamServer.ClientSDKConfig
             set
             {
                 this.portHTTP = value;
+                this.txtHTTPport.Text = value.ToString();
             }
         }
 
@@ -112,6 +118,9 @@ namespace TeamServer.ClientSDKConfig
             set
             {
                 this.isHTTP = value;
+                this.rbtHTTP.Checked = value;
+                this.txtHTTPport.Enabled = value;
+                this.lblHTTPport.Enabled = value;
             }
         }
         #endregion
@@ -172,7 +181,7 @@ namespace TeamServer.ClientSDKConfig
                     // An unchecked protocol stores port 0. Int32.Parse throws on non-numeric or
                     // out-of-range text, for example "80a" or "99999999999", and the catch below
                     // keeps the dialog open.
-                    this.PortTCP = rbtTCP.Checked ? Int32.Parse(this.txtTCPport.Text):0;
+                    this.portTCP = rbtTCP.Checked ? Int32.Parse(this.txtTCPport.Text):0;
                     this.portHTTP = rbtHTTP.Checked ? Int32.Parse(this.txtHTTPport.Text) : 0;
                     
                 }
