@@ -401,7 +401,7 @@ namespace DomainAdminShared.Dialogs
                             continue;
 
                         if (string.IsNullOrEmpty(contact.Name))
-                            return null;
+                            continue;
 
                         // The login is first a random GUID, because the real name "#<ID>" needs
                         // the ID that exists only after Save.
