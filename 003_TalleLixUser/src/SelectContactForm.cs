@@ -129,6 +129,22 @@ namespace TalleLix.User
 			c_btnOK.Enabled = IsConnected;
 		}
 
+		protected override void OnVisibleChanged(EventArgs e)
+		{
+			if (Visible)
+			{
+				TSSession.ConnectionStateChanged -= event_connectionStateChanged;
+				TSSession.ConnectionStateChanged += event_connectionStateChanged;
+			}
+			base.OnVisibleChanged(e);
+		}
+
+		protected override void OnFormClosed(FormClosedEventArgs e)
+		{
+			TSSession.ConnectionStateChanged -= event_connectionStateChanged;
+			base.OnFormClosed(e);
+		}
+
 		protected SelectContactForm(bool isAdmin, TalleLixUsersPane.ViewType viewType, TSAccount account) : this(isAdmin, SelfShow, viewType, account) {}
 
 		protected SelectContactForm(bool isAdmin, bool selfShow, TalleLixUsersPane.ViewType viewType, TSAccount account) : this(isAdmin, selfShow, viewType)
@@ -211,6 +227,7 @@ namespace TalleLix.User
 		{
 			if( disposing )
 			{
+				TSSession.ConnectionStateChanged -= event_connectionStateChanged;
 				if(components != null)
 				{
 					components.Dispose();
