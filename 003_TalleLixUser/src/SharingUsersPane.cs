@@ -822,6 +822,8 @@ namespace TalleLix.User
 		/// </summary>
 		protected override void Dispose(bool disposing)
 		{
+			if(disposing)
+				TSSession.ConnectionStateChanged -= connectionHandler;
 			if(disposing && components != null)
 			{
 				components.Dispose();
