@@ -1053,7 +1053,7 @@ namespace DomainAdminConsole.Dialogs
 					                        // so only Length - 1 further slots are consumed. A
 					                        // count of 3 uses this row and removes 2 more free
 					                        // slots.
-					                        SetUserInList(user, 0, EmptyItemsList[0], assignsDept.Length);
+					                        SetUserInList(user, deptGroupID, EmptyItemsList[0], assignsDept.Length);
 
 					                        RemoveEmptyUserListItems(assignsDept.Length - 1, deptGroupID);
 				                        }
