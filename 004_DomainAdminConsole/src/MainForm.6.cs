@@ -350,7 +350,21 @@ namespace DomainAdminConsole
                     // Removing the department from its parent's collection is the delete itself.
                     // The tree node is dropped afterwards so the view matches.
                     department.Parent.Departments.Remove(department);
-                    tv_main.SelectedNode.Remove();
+                    if (tv_main.ContextMenuStrip == cms_domain)
+                    {
+                        tv_main.SelectedNode.Remove();
+                    }
+                    else if (tv_main.SelectedNode != null)
+                    {
+                        foreach (TreeNode node in tv_main.SelectedNode.Nodes)
+                        {
+                            if (node.Tag is TSAccount && ((TSAccount)node.Tag).ID == department.ID)
+                            {
+                                node.Remove();
+                                break;
+                            }
+                        }
+                    }
                     // Null arguments re-run the selection handler just to refresh the panes for
                     // the newly selected node.
                     tv_main_AfterSelect(null, null);
