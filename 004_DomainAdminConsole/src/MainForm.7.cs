@@ -790,8 +790,8 @@ namespace DomainAdminConsole
         }
 
         /// <summary>
-        /// Offers a reconnect when offline. Both branches return false, so the result tells callers
-        /// nothing about the connection state.
+        /// Offers a reconnect when offline. It returns true when online and false when the
+        /// connection was found lost.
         /// </summary>
         public static bool CheckConnection(Form sourceForm)
         {
@@ -800,7 +800,7 @@ namespace DomainAdminConsole
                 MainForm.ReConnect(false, sourceForm, null);
                 return false;
             }
-            return false;
+            return true;
         }
 
         /// <summary>
