@@ -31,9 +31,17 @@ namespace OutlookNativeProvider
 
             try
             {
-                // The newly attached store is assumed to be the last top-level folder; if another
-                // store sorts after it, that one is renamed instead.
-                Outlook.MAPIFolder store = ns.Folders.GetLast();
+                // The newly attached store is found by matching its file path, and its root
+                // folder is renamed.
+                Outlook.MAPIFolder store = null;
+                foreach (Outlook.Store s in ns.Stores)
+                {
+                    if (string.Equals(s.FilePath, PSTpath, System.StringComparison.OrdinalIgnoreCase))
+                    {
+                        store = s.GetRootFolder();
+                        break;
+                    }
+                }
                 if (store != null)
                 {
                     store.Name = PSTName;

@@ -118,6 +118,20 @@ namespace Microsoft.Office.Interop.Outlook
         public void AddStore(object Store) { MapiStore.Profile.Logon(null).AddStore((string)Store, null); }
 
         public Folders Folders { get { return new Folders(); } }
+
+        public IEnumerable<Store> Stores { get { return Profile.Logon(null).Stores.Select(s => new Store(s)); } }
+    }
+
+    /// <summary>A store of the profile: its file and root folder.</summary>
+    public class Store
+    {
+        readonly MapiStore.Store s;
+
+        internal Store(MapiStore.Store s) { this.s = s; }
+
+        public string FilePath { get { return System.IO.Path.GetFullPath(s.Path); } }
+
+        public MAPIFolder GetRootFolder() { return new MAPIFolder(s.Root); }
     }
 
     /// <summary>The stores of the profile, as their root folders.</summary>
@@ -128,8 +142,8 @@ namespace Microsoft.Office.Interop.Outlook
         {
             get
             {
-                List<Store> stores = Profile.Logon(null).Stores;
-                Store s = Index is int ? stores[(int)Index - 1] : stores.FirstOrDefault(x => x.Name == (string)Index);
+                List<MapiStore.Store> stores = Profile.Logon(null).Stores;
+                MapiStore.Store s = Index is int ? stores[(int)Index - 1] : stores.FirstOrDefault(x => x.Name == (string)Index);
                 if (s == null)
                     throw new System.Runtime.InteropServices.COMException("The folder could not be found.", unchecked((int)0x8004010F));
                 return new MAPIFolder(s.Root);
@@ -138,7 +152,7 @@ namespace Microsoft.Office.Interop.Outlook
 
         public MAPIFolder GetLast()
         {
-            Store s = Profile.Logon(null).Stores.LastOrDefault();
+            MapiStore.Store s = Profile.Logon(null).Stores.LastOrDefault();
             return s == null ? null : new MAPIFolder(s.Root);
         }
     }
