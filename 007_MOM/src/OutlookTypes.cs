@@ -65,8 +65,11 @@ namespace MOM
     {
     }
 
-    [ComImport, Guid("34A4964B-6FBF-5B68-8BC1-B958513D826F")]
-    public interface MsoFeatureInstall
+    // Office's feature-install setting, passed as a 32-bit value.
+    public enum MsoFeatureInstall
     {
+        msoFeatureInstallNone = 0,
+        msoFeatureInstallOnDemand = 1,
+        msoFeatureInstallOnDemandWithUI = 2
     }
 }
