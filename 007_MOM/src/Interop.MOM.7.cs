@@ -267,14 +267,14 @@ namespace MOM
             // they occupy two adjacent vtable slots, getter first, and their order must be kept.
             [MethodImpl(MethodImplOptions.InternalCall)]
             [DispId(1745027073)]
-            [return: MarshalAs(UnmanagedType.Interface)]
+            [return: MarshalAs(UnmanagedType.I4)]
             get;
             // The In attribute makes the value travel one way only, so nothing the client changes
             // is copied back into the caller's variable.
             [MethodImpl(MethodImplOptions.InternalCall)]
             [DispId(1745027073)]
             [param: In()]
-            [param: MarshalAs(UnmanagedType.Interface)]
+            [param: MarshalAs(UnmanagedType.I4)]
             set;
         }
         
@@ -611,12 +611,12 @@ namespace MOM
         {
             [MethodImpl(MethodImplOptions.InternalCall)]
             [DispId(1745027073)]
-            [return: MarshalAs(UnmanagedType.Interface)]
+            [return: MarshalAs(UnmanagedType.I4)]
             get;
             [MethodImpl(MethodImplOptions.InternalCall)]
             [DispId(1745027073)]
             [param: In()]
-            [param: MarshalAs(UnmanagedType.Interface)]
+            [param: MarshalAs(UnmanagedType.I4)]
             set;
         }
         
