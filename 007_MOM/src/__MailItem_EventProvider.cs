@@ -817,8 +817,24 @@ namespace MOM
 
 		public void Dispose()
 		{
-			// This only suppresses finalization. Attached handlers stay advised until each one is
-			// removed.
+			// Ends every remaining subscription and releases the connection point, then
+			// suppresses finalization.
+			lock (this)
+			{
+				if (m_ConnectionPoint != null)
+				{
+					if (m_aEventSinkHelpers != null)
+					{
+						foreach (__MailItem_SinkHelper sinkHelper in m_aEventSinkHelpers)
+						{
+							m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
+						}
+						m_aEventSinkHelpers = null;
+					}
+					Marshal.ReleaseComObject(m_ConnectionPoint);
+					m_ConnectionPoint = null;
+				}
+			}
 			System.GC.SuppressFinalize(this);
 		}
 	}
