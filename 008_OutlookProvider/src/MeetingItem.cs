@@ -174,9 +174,9 @@ namespace OutlookProvider
 			get { return (OutlookProvider.MAPIFolder)NameSpace.WrapObject(momMeetingItem.get_SaveSentMessageFolder()); }
 			set
 			{
-				// The wrapper is handed to the object model as a plain object. The local is
+				// The underlying COM folder is handed to the object model as a plain object. The local is
 				// cleared right after the call, so this method keeps no reference to it.
-				object o = value;
+				object o = value != null ? value.momMAPIFolder : null;
 				momMeetingItem.set_SaveSentMessageFolder(o);
 				o = null;
 			}
