@@ -784,9 +784,17 @@ namespace OutlookProvider
             return new OutlookProvider.UserProperty(((MOM._UserProperties)momUserProperties).Add(Name, (MOM.OlUserPropertyType)iType, AddToFolderFields, DisplayFormat));
         }
         /// <summary>
-        /// Whatever Find returns is wrapped directly. Custom is forwarded as a variant.
+        /// A null result from Find is returned as null rather than wrapped. Custom is forwarded as a variant.
         /// </summary>
-        public OutlookProvider.UserProperty Find(string Name, object Custom) { return new OutlookProvider.UserProperty(((MOM._UserProperties)momUserProperties).Find(Name, Custom)); }
+        public OutlookProvider.UserProperty Find(string Name, object Custom)
+        {
+            object property = ((MOM._UserProperties)momUserProperties).Find(Name, Custom);
+            if (property == null)
+            {
+                return null;
+            }
+            return new OutlookProvider.UserProperty(property);
+        }
     }
     /// <summary>
     /// Wraps one reminder. Item returns the raw interop item the reminder belongs to.
