@@ -55,6 +55,7 @@ namespace TalleLix.Common
 
                 // ShowDialog returns only after the form closes, so it is disposed and cleared
                 // here, and the next CreateForm builds a new one.
+                if (isModal)
                 lock (form)
                 {
                     //After closing it delete it for the next launching
