@@ -90,6 +90,7 @@ namespace TalleLix.Common
             public ProgressBarStyle style;
             public bool delay;
             public bool autoResize;
+            public ManualResetEvent subscribed = new ManualResetEvent(false);
         }
 		
         private Label		c_Text;
@@ -234,8 +235,9 @@ namespace TalleLix.Common
                 thread.Name = TeamServer.Utils.Functions.GetUniqueThreadName("ShowProgress_");
                 thread.Start(parameters);
 
-                // Gives the new thread time to create the form and subscribe its handlers before
-                // the caller starts raising events; this is not guaranteed.
+                // Waits until the new thread has created the form and subscribed its handlers
+                // before the caller starts raising events.
+                parameters.subscribed.WaitOne();
                 System.Threading.Thread.Sleep(100);
             }
             catch (Exception e)
@@ -337,6 +339,7 @@ namespace TalleLix.Common
                 pp.events.increaseProgress += new ProgressEvent(form.OnIncreaseProgress);
                 pp.events.setProgress += new SetProgressEvent(form.OnSetProgress);
                 pp.events.init += new InitProgressEvent(form.OnInit);
+                pp.subscribed.Set();
 
                 if (pp.delay)
                 {
@@ -345,21 +348,20 @@ namespace TalleLix.Common
                     System.Threading.Thread.Sleep(new TimeSpan(0, 0, 3));
 
                     // OnClose sets alreadyFinished under the same lock, so a close during the wait
-                    // stops the dialog from ever appearing. The lock stays held while the dialog
-                    // is open; Monitor is reentrant, so OnClose can still take it on this thread
-                    // after Invoke.
+                    // stops the dialog from ever appearing. The lock is released before the dialog
+                    // opens; a close that arrives before its handle exists completes in Progress_Shown.
                     lock (form.objectForLock)
                     {
                         if (form.alreadyFinished)
                         {
                             return;
                         }
-                        if (form != null && !form.IsDisposed)
-                        {
-                            form.ShowDialog();
-                        }
-                        else return;
                     }
+                    if (form != null && !form.IsDisposed)
+                    {
+                        form.ShowDialog();
+                    }
+                    else return;
                 }
                 else
                 {
@@ -369,6 +371,11 @@ namespace TalleLix.Common
             catch (Exception e)
             {
                 TSLogger.LogError("CommonProgressBar/Progress.cs/threadStartFunction", e);
+                ProgressParameters failed = p as ProgressParameters;
+                if (failed != null)
+                {
+                    failed.subscribed.Set();
+                }
             }
         }
 
@@ -476,9 +483,22 @@ namespace TalleLix.Common
                     return;
                 }
 
+                bool handleCreated;
                 lock (objectForLock)
                 {
                     alreadyFinished = true;
+                    handleCreated = this.IsHandleCreated;
+                }
+
+                // Before the handle exists, the form thread closes the dialog in Progress_Shown.
+                if (!handleCreated)
+                {
+                    return;
+                }
+                if (this.InvokeRequired)
+                {
+                    this.Invoke(new ProgressEvent(OnClose));
+                    return;
                 }
 
                 this.Close();
@@ -519,7 +539,14 @@ namespace TalleLix.Common
 
         private void Progress_Shown(object sender, EventArgs e)
         {
-
+            lock (objectForLock)
+            {
+                if (!alreadyFinished)
+                {
+                    return;
+                }
+            }
+            this.Close();
         }
 
 
