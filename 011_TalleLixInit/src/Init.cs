@@ -459,8 +459,8 @@ namespace TalleLix.Init
 		/// With no parent, the folder maps to the root of the default store, taken as the Inbox's
 		/// parent. Otherwise an existing child with the same name is reused, and only when none
 		/// exists is a new one added. In every case the local item's EntryID and StoreID are linked
-		/// to the mail folder. Returns null if Folders.Add fails, and the caller must Dispose the
-		/// result.
+		/// to the mail folder. If Folders.Add fails the exception is passed on, and the caller must
+		/// Dispose the result.
 		/// </summary>
 		private static Outlook.MAPIFolder CreateOutlookFolder(TSFolder folder, Outlook.MAPIFolder parent)
 		{
@@ -500,7 +500,7 @@ namespace TalleLix.Init
                         try {
                             childFolder = parent.Folders.Add(folder.ItemName, OlFolder.ConvertFolderType(folderType));
                         }
-                        catch { }
+                        catch { throw; }
                     }
                 }
                 if (childFolder != null) {
