@@ -747,7 +747,17 @@ namespace TalleLix.Login
 
                 if (e.Error.Message != "Data is null")
                 {
-                    c_lblGreeting2.Text = "Unable to send email - " + e.Error.Message;
+                    MessageBox.Show(this, "Unable to send email - " + e.Error.Message,
+                        resources.ERROR_CAPTION,
+                        MessageBoxButtons.OK,
+                        MessageBoxIcon.Hand );
+                }
+                else
+                {
+                    MessageBox.Show(this, "Unable to send email",
+                        resources.ERROR_CAPTION,
+                        MessageBoxButtons.OK,
+                        MessageBoxIcon.Hand );
                 }
                 // The form stays open after a failed send so the user can retry or use the secret
                 // question.
