@@ -100,7 +100,8 @@ namespace TalleLix.SDK.SharingSettingsUserControls
             // "A; C; ", which becomes "A; C".
             foreach (int l in cf.Labels)
             {
-                ls += OlAppointmentItem.LabelsArray[l] + "; ";
+                if (l >= 0 && l < OlAppointmentItem.LabelsArray.Length)
+                    ls += OlAppointmentItem.LabelsArray[l] + "; ";
             }
             // With no labels the string stays empty and is not cut.
             if (ls.Length > 2)
