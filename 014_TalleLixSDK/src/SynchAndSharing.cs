@@ -1457,6 +1457,7 @@ namespace TalleLix.SDK
 				MessageBox.Show(this, resources.IDD_ERR_SAVING_SYNCHSHARINGSETTINGS,
 					resources.IDD_WRN_CAPTION, MessageBoxButtons.OK, MessageBoxIcon.Error);
 				TSLogger.LogError("TalleLix.SDK::SynchAndSharing::SaveOlFolder", x);
+				return false;
 			}
 			
 			return true;
