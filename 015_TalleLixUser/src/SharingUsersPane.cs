@@ -93,6 +93,7 @@ namespace TalleLix.User
 
 		TSPermissions allowPerms_beforeSetParent = TSPermissions.Modify;
 		TSPermissions denyPerms_beforeSetParent;
+		private Hashtable permsBeforeSetParent = new Hashtable();
 
 		public TSFolder tsFolder;
 
@@ -889,10 +890,9 @@ namespace TalleLix.User
 			if( c_cb_inherit.Checked )
 			{
 
-				// Keeps the editor's masks so unchecking can restore them. One pair is kept for
-				// the whole pane, not one per contact.
-				allowPerms_beforeSetParent			= (TSPermissions)this.c_permissions.AllowPermissions;
-				denyPerms_beforeSetParent			= (TSPermissions)this.c_permissions.DenyPermissions;
+				// Keeps the editor's masks so unchecking can restore them. One pair is kept per
+				// contact.
+				permsBeforeSetParent[ lItem.Tag ]	= new TSPermissions[] { (TSPermissions)this.c_permissions.AllowPermissions, (TSPermissions)this.c_permissions.DenyPermissions };
 
 				// Inherited rights are the parent folder's allow and deny for this contact, each
 				// ORed with ByParent. Needs tsFolder and its Parent.
@@ -907,8 +907,9 @@ namespace TalleLix.User
 
 			}else
 			{
-				contact.Permissions					= allowPerms_beforeSetParent;
-				contact.DenyPermissions				= denyPerms_beforeSetParent;
+				TSPermissions[] saved				= (TSPermissions[])permsBeforeSetParent[ lItem.Tag ];
+				contact.Permissions					= saved != null ? saved[0] : allowPerms_beforeSetParent;
+				contact.DenyPermissions				= saved != null ? saved[1] : denyPerms_beforeSetParent;
 				contact._wasChanged						= true;
 
 				c_permissions.DenyPermissions		= (int)contact.DenyPermissions;
@@ -1015,6 +1016,7 @@ namespace TalleLix.User
 		{
 			if( disposing )
 			{
+				TSSession.ConnectionStateChanged -= this.connectionHandler;
 				if (components != null) 
 				{
 					components.Dispose();
