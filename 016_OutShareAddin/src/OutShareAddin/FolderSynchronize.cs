@@ -207,8 +207,13 @@ namespace OutShareAddin
       public static void sasCallback(IAsyncResult ar)
       {
          TSLogger.LogDebug("AddIn.FolderSynchronize::sasCallback", "Start Sub");
-         RemoteAsyncDelegate del = (RemoteAsyncDelegate) ((AsyncResult) ar).AsyncDelegate;
-         del.EndInvoke(ar);
+         try {
+            RemoteAsyncDelegate del = (RemoteAsyncDelegate) ((AsyncResult) ar).AsyncDelegate;
+            del.EndInvoke(ar);
+         }
+         catch (Exception ex) {
+            TSLogger.LogError("OutShareAddin:FolderSynchronize:sasCallback", ex);
+         }
          TSLogger.LogDebug("AddIn.FolderSynchronize::sasCallback", "End Sub");
       }
 
