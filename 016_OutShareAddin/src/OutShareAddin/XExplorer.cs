@@ -306,6 +306,8 @@ namespace OutShareAddin
         private void TimerInitSynchronizer(object parameter)
         {
             TSLogger.LogData("AddIn.XExplorer::TimerInitSynchronizer", "Start Sub");
+            try
+            {
             ConnectSynchronizer();
             ((Office._CommandBarButton)this.SynchronizeAll).Enabled = true;
             ((Office._CommandBarButton)this.SynchCurrFold).Enabled = true;
@@ -326,6 +328,11 @@ namespace OutShareAddin
             ((Office._CommandBarButton)this.WebAccessManag).Enabled = this.onlineState;
             this.timer.Dispose();
             this.timer = null;
+            }
+            catch (Exception ex)
+            {
+                TSLogger.LogError("AddIn.XExplorer::TimerInitSynchronizer", ex);
+            }
             TSLogger.LogData("AddIn.XExplorer::TimerInitSynchronizer", "End Sub");
         }
 
@@ -1442,7 +1449,7 @@ namespace OutShareAddin
                                 Connect.Dispose(parentFolder);
                                 parentFolder = null;
                             }
-                            if (parent == null) break;
+                            if (!(parent is Outlook.MAPIFolder)) break;
                             parentFolder = parent as Outlook.MAPIFolder;
                             folderPathList.Add(parentFolder.Name);
                         }
