@@ -689,6 +689,7 @@ namespace SynchronizerApp
             catch (Exception ex)
             {
                 TSLogger.LogError("SynchronizerApp.ItemMerging::MergeManually", ex);
+                throw;
             }
             
 
