@@ -564,6 +564,7 @@ namespace SynchronizerApp
                     TSLogger.LogData("SynchronizerApp::OlEventsHandler::OnFolderRemove", "event recieved");
                     TeamServer.Client.SDK.TSSession.CurrentSession.AttachThreadToSession();
                     MAPIFolder parentFolder = null;
+                    bool restoreStarted = false;
                     try
                     {
                         parentFolder = OlData.OdSession.OlNS.GetFolderFromID(parentEntryID, parentStoreID);
@@ -585,6 +586,7 @@ namespace SynchronizerApp
                                     // The meaning of 503 is not shown. The public folder below
                                     // takes its ID from the session instead.
                                     RestoreDefaultFolder(parentFolder, 503);
+                                    restoreStarted = true;
                                     TSLogger.LogData("   SynchronizerApp.OlEventsHandler.OnFolderRemove->SharedFolder", "Restored default shared folder");
                                 }
                                 try
@@ -595,6 +597,7 @@ namespace SynchronizerApp
                                 {
                                     TSLogger.LogError("***SynchronizerApp.OlEventsHandler.OnFolderRemove->PublicFolder", comE);
                                     RestoreDefaultFolder(parentFolder, TeamServer.Client.SDK.TSSession.CurrentSession.RootFolder.PublicFolderID);
+                                    restoreStarted = true;
                                     TSLogger.LogData("   SynchronizerApp.OlEventsHandler.OnFolderRemove->PublicFolder", "Restored default public folder");
                                 }
 
@@ -668,7 +671,7 @@ namespace SynchronizerApp
                             synchFolder.Dispose(true);
                             synchFolder = null;
                         }
-                        if (parentFolder != null)
+                        if (parentFolder != null && !restoreStarted)
                         {
                             parentFolder.Dispose();
                         }
@@ -807,12 +810,12 @@ namespace SynchronizerApp
                         //After this code of modified check --> zero it is set in the db via trigger 
                         TSLogger.LogData("OlEventHandler", "Check last modified");
                         // Converts the client's OLE-automation modification time to the local
-                        // offset by adding whole hours only. For example, an offset of +5:30 adds
-                        // 5 hours. The result, without milliseconds, is compared with the stored
+                        // offset by adding the current local UTC offset, minutes included. The
+                        // result, without milliseconds, is compared with the stored
                         // time. In public or shared folders, a match means the event came from the
                         // sync itself and is ignored.
                         DateTime olDt = DateTime.FromOADate(Convert.ToDouble(odItem.GetProperty(CDOConstants.CdoPR_LAST_MODIFICATION_TIME)));
-                        if (OlItem.GetDateTimeWithoutMillisecs(olDt.AddHours(DateTime.Now.Subtract(DateTime.UtcNow).Hours)) == OlItem.OlAdapter.GetOlLastModified(itemID))
+                        if (OlItem.GetDateTimeWithoutMillisecs(olDt.Add(TimeZone.CurrentTimeZone.GetUtcOffset(DateTime.Now))) == OlItem.OlAdapter.GetOlLastModified(itemID))
                         {
                             TSLogger.LogData("OlEventHandler", "Last modified the same");
 
