@@ -98,6 +98,9 @@ namespace SynchronizerApp.Synchronization
             // The panel is attached here rather than in the constructor because the cell has no
             // grid until it is added to one.
             panel.Parent = DataGridView;
+            panel.Visible = true;
+            DataGridView.Scroll -= DataGridView_Scroll;
+            DataGridView.Scroll += DataGridView_Scroll;
             advancedBorderStyle.All =
                  DataGridViewAdvancedCellBorderStyle.Single;
         }
@@ -110,6 +113,23 @@ namespace SynchronizerApp.Synchronization
             System.Windows.Forms.DataGridViewAdvancedBorderStyle advancedBorderStyle)
         {
             base.PaintBorder(graphics, clipBounds, bounds, cellStyle, advancedBorderStyle);
+        }
+
+        private void DataGridView_Scroll(object sender, ScrollEventArgs e)
+        {
+            panel.Visible = false;
+            ((DataGridView)sender).Invalidate();
+        }
+
+        protected override void OnDataGridViewChanged()
+        {
+            base.OnDataGridViewChanged();
+            DataGridView oldGrid = panel.Parent as DataGridView;
+            if (oldGrid != null && oldGrid != DataGridView)
+            {
+                oldGrid.Scroll -= DataGridView_Scroll;
+                panel.Parent = null;
+            }
         }
 
         private void Initialize()
