@@ -140,7 +140,7 @@ namespace TeamServer.Archivator
 
             ArchivatorParams pars = new ArchivatorParams();
             //ZIP file-ot hasznalom, ezert meg kell mondanom, hogy a bent levo mappakat ne tegye bele
-            pars.RecurseFlag = true;
+            pars.RecurseFlag = false;
             // Directory entries and stored path names are turned off so that every listed file
             // lands at the archive root under its bare name; two listed files with the same name
             // in different folders end up with the same entry name.
