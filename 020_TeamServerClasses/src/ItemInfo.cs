@@ -40,9 +40,8 @@ namespace TeamServer.Classes
 
 		public void Set(string property, object value)
 		{
-			// A key stored with a null value is treated as absent, so Add would then throw for the
-			// existing key.
-			if (this.properties[property] == null)
+			// A key stored with a null value still exists, so it is updated rather than added again.
+			if (!this.properties.ContainsKey(property))
 				this.properties.Add(property, value);
 			else
 				this.properties[property] = value;
@@ -196,7 +195,7 @@ namespace TeamServer.Classes
 			set { item = value; }
 		}
 
-		[XmlAttribute("data")]
+		[XmlElement("data")]
 		public DataSet ItemData
 		{
 			get { return (item!=null) ? item.DataSet : null; }
