@@ -280,11 +280,11 @@ namespace TeamServer.Classes
 			set
 			{
 				if(this.ItemID == 1) return;
-				// Writability is checked against CurrentItemRow, but the value goes into
-				// CurrentRow.
+				// Writability is checked against CurrentItemRow, and the value goes into
+				// CurrentItemRow.
 				string columnName = IsValidForWrite(CurrentItemRow,"TotalSize");
 				if(columnName != null)
-					CurrentRow[columnName] = value;
+					CurrentItemRow[columnName] = value;
 			}
 		}
 
