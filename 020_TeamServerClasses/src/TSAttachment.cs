@@ -284,9 +284,8 @@ namespace TeamServer.Classes
 			// that.
 			row["BodyID"] = 0;
             WriteToTempFile(body, row);
-            // The body table built here has no ItemSize column, so this assignment throws after
-            // the file has been written.
-            row["ItemSize"] = body.Length;
+            // The size is kept on the attachment row once the file has been written.
+            CurrentRow["AttachmentSize"] = body.Length;
 			CurrentRow["BodyID"]=0;
 		}
 
@@ -299,7 +298,7 @@ namespace TeamServer.Classes
             }
 
             // Get file path
-            String tempFileName = Convert.ToString(row["Body"]);
+            String tempFileName = row.IsNull("Body") ? null : new System.Text.UnicodeEncoding().GetString((byte[])row["Body"]);
 
             // Generate path, if file does not exist
             if (string.IsNullOrEmpty(tempFileName))
@@ -516,7 +515,7 @@ namespace TeamServer.Classes
             String fileName = Convert.ToString(row["FileName"]);
             // Rows added with an in-memory body upload the bytes straight away; other rows upload
             // the file named in FileName.
-            if (row.Table.Columns.Contains("Body"))
+            if (row.Table.Columns.Contains("Body") && !row.IsNull("Body"))
             {
                 row["BodyID"] = this.ParentItem.AttachmentFileAdapter.UploadFile(0, fileName, 0, row["Body"] as byte[]);
                 // After upload only the bare file name is kept, dropping the local directory.
@@ -599,7 +598,7 @@ namespace TeamServer.Classes
 			if (!this.table.Columns.Contains("Body"))
 			{
 				// The Body column is added to the shared table when first needed; after that,
-				// UploadBody sends bytes for every row.
+				// UploadBody sends bytes for every row that holds a body.
 				this.table.Columns.Add("Body", typeof(byte[]));
 			}
 
