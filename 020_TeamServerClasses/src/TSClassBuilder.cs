@@ -340,10 +340,9 @@ namespace TeamServer.Classes
 		{
 			get
 			{
-				// A null check does not detect DBNull, so a DBNull in an existing column reaches
-				// the string cast.
+				// Both null and DBNull in an existing column fall through to the lookup below.
 				bool hasColumn = IsValid("SuperClassName");
-				if (hasColumn && currentRow["SuperClassName"] != null)
+				if (hasColumn && currentRow["SuperClassName"] != null && currentRow["SuperClassName"] != DBNull.Value)
 					return(string)currentRow["SuperClassName"];
 
 				int cid = SuperClassID;
@@ -601,6 +600,7 @@ namespace TeamServer.Classes
 		{
 			foreach (DataTable dt in dataSet.Tables)
 			{
+				dt.AcceptChanges();
 				foreach (DataRow dr in dt.Rows)
 				{
 					dr.AcceptChanges();
@@ -760,9 +760,9 @@ namespace TeamServer.Classes
 		public void RemoveField (int classID, string fieldName)
 		{
 			int fieldID = 0;
-			DataRow[] fieldRows = FieldTable.Select ("FieldName='" + (fieldName ?? "").Replace("'", "''") + "'");
-			// A local hit is deleted only when exactly one loaded field has that name, in any
-			// class. Otherwise the ID is looked up on the server.
+			DataRow[] fieldRows = FieldTable.Select ("ClassID = " + classID + " AND FieldName='" + (fieldName ?? "").Replace("'", "''") + "'");
+			// A local hit is deleted only when exactly one loaded field of that class has that
+			// name. Otherwise the ID is looked up on the server.
 			if (fieldRows != null && fieldRows.Length == 1)
 			{
 				fieldRows[0].Delete();
