@@ -215,7 +215,7 @@ namespace TeamServer.Classes
 				TSBasic.MergeDataSet (dataSet, CurDT) ;
 				DataRow drDic = DataTable.Rows[0];
 				dictionaryID = (int)drDic[0];
-				this.Description = (string)drDic["Description"];
+				this.Description = drDic["Description"] == DBNull.Value ? null : (string)drDic["Description"];
 				this.FriendlyName = (string)drDic["FriendlyName"];
 				// A null RefID is stored as 0, meaning no referred dictionary.
 				this.refferedDictionary = 
