@@ -381,10 +381,16 @@ namespace TeamServer.Classes
 					// The item stays locked while the body and attributes are updated and the temp
 					// file is renamed.
 					this.Lock(true);
-					this.Update();
-					if(this.tmpfile!=null)
-                        tmpfile.MoveTo(GenTempFileName());
-					this.Lock(false);
+					try
+					{
+						this.Update();
+						if(this.tmpfile!=null)
+							tmpfile.MoveTo(GenTempFileName());
+					}
+					finally
+					{
+						this.Lock(false);
+					}
 					break;
 
 			}
@@ -425,7 +431,7 @@ namespace TeamServer.Classes
         }
         /// <summary>
         /// Prefix, suffix and the ItemID and Revision values do not affect the name; each call
-        /// returns a new unique name from Path.GetTempFileName, placed in the Temp folder under
+        /// returns a new unique name from Path.GetRandomFileName, placed in the Temp folder under
         /// TSSettings.FilesPath.
         /// </summary>
         public static string GenTempFileName(int ItemID, int Revision, string prefix, string suffix, string extension)
@@ -435,9 +441,9 @@ namespace TeamServer.Classes
             if (System.IO.Directory.Exists(path) == false)
                 System.IO.Directory.CreateDirectory(path);
 
-            // Path.GetTempFileName also creates an empty file in the system temp folder; only its
-            // name is reused here.
-            location = Path.GetTempFileName();
+            // Path.GetRandomFileName gives a unique name without creating a file; only its name
+            // is reused here.
+            location = Path.GetRandomFileName();
             location = Path.Combine(path, Path.GetFileNameWithoutExtension(location) + extension);
             return location;
         }
