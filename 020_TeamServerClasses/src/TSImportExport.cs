@@ -35,23 +35,23 @@ namespace TeamServer.Classes
 		}
 		public DataTable TableToDataTable(int classID)
 		{
-			return dataAdapter.TableToDataTable(classID);
+			return DataAdapter.TableToDataTable(classID);
 		}
 		public DataTable TableToDataTable(string TableName)
 		{
-			return dataAdapter.TableToDataTable(TableName);
+			return DataAdapter.TableToDataTable(TableName);
 		}
 		public XmlDocument TableToXmlDocument(int classID)
 		{
-			return dataAdapter.TableToXmlDocument(classID);
+			return DataAdapter.TableToXmlDocument(classID);
 		}
 		public XmlDocument TableToXmlDocument(string TableName)
 		{
-			return dataAdapter.TableToXmlDocument(TableName);
+			return DataAdapter.TableToXmlDocument(TableName);
 		}
 		public XmlDataDocument TableToXmlDataDocument(int classID)
 		{
-			return dataAdapter.TableToXmlDataDocument(classID);
+			return DataAdapter.TableToXmlDataDocument(classID);
 		}
 
 
@@ -65,7 +65,7 @@ namespace TeamServer.Classes
 			int res;
 			do
 			{
-				byte[] buf = this.dataAdapter.DownloadFile(fileName, offset * len, len);
+				byte[] buf = this.DataAdapter.DownloadFile(fileName, offset * len, len);
 				res = buf.Length;
 				if (res > 0)
 				{
@@ -80,12 +80,12 @@ namespace TeamServer.Classes
 		}
 		public Stream LongTableToCsvStream(string TableName)
 		{
-			string fileName = dataAdapter.TableToServerFile(TableName);
+			string fileName = DataAdapter.TableToServerFile(TableName);
 			return DownloadFile(fileName);
 		}
 		public Stream TableToCsvStream(string TableName)
 		{
-			byte[] buf = dataAdapter.TableToCsvByteArray(TableName);
+			byte[] buf = DataAdapter.TableToCsvByteArray(TableName);
 			MemoryStream output = new MemoryStream(buf);
 			return output;
 		}
@@ -144,7 +144,7 @@ namespace TeamServer.Classes
 					// The name returned by each call is passed into the next one.
 					if (buf.Length == 0)
 						read = false;
-					fileName = (string)adapter.UploadFile(fileName, total, buf);
+					fileName = (string)DataAdapter.UploadFile(fileName, total, buf);
 					total += buf.Length;
 				}
 				while(read);
@@ -182,9 +182,8 @@ namespace TeamServer.Classes
 
 				byte[] buf = brdr.ReadBytes((int)fstrm.Length);
 
-				// The table name "tsiItem" and the value true are passed here in place of
-				// TableName and ForceUpdate.
-				this.adapter.ToTable(buf, "tsiItem", true, ContinueUpdateOnError);
+				// The caller's TableName and ForceUpdate are passed here.
+				this.DataAdapter.ToTable(buf, TableName, ForceUpdate, ContinueUpdateOnError);
 				brdr.Close();
 				brdr = null;
 				fstrm.Close();
@@ -208,7 +207,7 @@ namespace TeamServer.Classes
 
 		private ImportLog OutlookTable(int classID, DataTable table)
 		{
-			return this.adapter.OutlookTable((int)classID, table, null);
+			return this.DataAdapter.OutlookTable((int)classID, table, null);
 		}
 
 		public void LongFileToTable(string fileName, string TableName, bool ForceUpdate, bool ContinueUpdateOnError)
@@ -220,11 +219,11 @@ namespace TeamServer.Classes
 		}
 		public int[] ToItemTable(Stream csv, bool addItemID, int ParentID)
 		{
-			return this.adapter.ToItemTable(csv,addItemID,ParentID);
+			return this.DataAdapter.ToItemTable(csv,addItemID,ParentID);
 		}
 		public int[] ToItemTable(Stream csv, bool addItemID)
 		{
-			return this.adapter.ToItemTable(csv,addItemID);
+			return this.DataAdapter.ToItemTable(csv,addItemID);
 		}
 	}
 	#endregion
