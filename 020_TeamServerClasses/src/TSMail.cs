@@ -242,12 +242,18 @@ namespace TeamServer.Classes
 		/// </summary>
 		public override void Update()
 		{
-			// The lock covers both writing the fields and the update; an exception in between
-			// skips the unlock.
+			// The lock covers both writing the fields and the update; it is released
+			// even when either of them throws.
 			Lock(true);
-			FlushData();
-			base.Update();
-			Lock(false);
+			try
+			{
+				FlushData();
+				base.Update();
+			}
+			finally
+			{
+				Lock(false);
+			}
 		}
 
         #endregion
