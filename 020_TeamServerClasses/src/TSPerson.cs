@@ -251,11 +251,10 @@ namespace TeamServer.Classes
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden), Browsable(false)]
 		public int Goverment_ID_Number
 		{
-			// The getter reads the column "Goverment_ID_Number", but the setter writes
-			// "GovernmentIDNumber".
+			// The getter and the setter both use the column "GovernmentIDNumber".
 			get
 			{
-				return Convert.ToInt32(get_property(CurrentRow, "Goverment_ID_Number"));
+				return Convert.ToInt32(get_property(CurrentRow, "GovernmentIDNumber"));
 			}
 			set
 			{
@@ -266,11 +265,10 @@ namespace TeamServer.Classes
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden), Browsable(false)]
 		public int Organizational_ID_Number
 		{
-			// The getter reads the column "Organizational_ID_Number", but the setter writes
-			// "OrganizationalIDNumber".
+			// The getter and the setter both use the column "OrganizationalIDNumber".
 			get
 			{
-				return Convert.ToInt32(get_property(CurrentRow, "Organizational_ID_Number"));
+				return Convert.ToInt32(get_property(CurrentRow, "OrganizationalIDNumber"));
 			}
 			set
 			{
