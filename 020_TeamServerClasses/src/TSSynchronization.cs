@@ -60,8 +60,9 @@ namespace TeamServer.Classes
 			DateTime tempLastUpdated = DateTime.Now;
 			int[] res = Adapter.GetUpdatedItemsSince(parentID, lastSynchUpdatedTime);
 			
-			// Throws if no handler is attached, since the event is invoked without a null check.
-			foreach( int id in res) { ItemUpdatedEvent(this, new ItemUpdatedArgs(id));}
+			// Handlers are notified only when at least one is attached.
+			EventHandler handler = ItemUpdatedEvent;
+			if (handler != null) { foreach( int id in res) { handler(this, new ItemUpdatedArgs(id));} }
 			this.lastSynchUpdatedTime = tempLastUpdated;
 			
 			return res;
