@@ -289,7 +289,11 @@ namespace TeamServer.Classes
 			// This runs only after base.Save, because a password set on an unsaved row can only be
 			// changed once the user exists on the server.
 			if (_password != null)
-				ChangePassword(null, _password);
+			{
+				string pendingPassword = _password;
+				_password = null;
+				ChangePassword(null, pendingPassword);
+			}
 		}
 
 		/// <summary>
@@ -376,9 +380,9 @@ namespace TeamServer.Classes
 			if (CurrentItemRow.RowState == DataRowState.Added)
 				ItemID = -1;
 			PrepareDataSetForUpdate();
-			// The contact is read through the info field, so PersonInfo must already have been
-			// used. Both datasets are sent together in a single CreateItem call.
-			info.PrepareDataSetForUpdate();
+			// The contact is read through PersonInfo, which creates it when it has not been
+			// used yet. Both datasets are sent together in a single CreateItem call.
+			PersonInfo.PrepareDataSetForUpdate();
 
 			DataSet ds = UserAdapter.CreateItem(dataSet, info.DataSet);
 			// Server ids are applied to the contact before PersonID is copied from it, and only
