@@ -22,6 +22,7 @@ namespace TeamServer.Classes
 
 		public TSUserGroup (System.ComponentModel.IContainer container) : base(container)
 		{
+			Users = new System.Collections.Hashtable();
 		}
 
 		/// <summary>
