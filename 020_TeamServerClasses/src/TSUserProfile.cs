@@ -64,9 +64,9 @@ namespace TeamServer.Classes
 		/// </summary>
 		public void SetAsActive()
 		{			
-            // Returns early when ActiveProfileID is valid, so the user row is only changed when it
-            // is not.
-            if (IsValid("ActiveProfileID")) return;
+            // ActiveProfileID is a column of the user table, not of the profile table; the user row
+            // is only changed when that table has it.
+            if (!user.DataTable.Columns.Contains("ActiveProfileID")) return;
 			// Finds the user row by primary key; nothing happens if the row is absent.
 			DataRow row = user.DataTable.Rows.Find(user.ItemID);
 			if (row==null) return;
