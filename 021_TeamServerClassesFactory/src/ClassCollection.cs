@@ -80,8 +80,26 @@ namespace TeamServer.Classes.Factory
 			}
 			set
 			{
-				// Only the list slot is replaced; the dictionaries keep pointing at the old class.
+				// The list slot is replaced and the dictionaries are moved from the old class to the new one.
+				ClassInfo oldClass = (ClassInfo) List[index];
 				List[index] = value;
+				ClassInfo mapped;
+				if(oldClass != null && classesByClassID.TryGetValue(oldClass.ClassID, out mapped) && ReferenceEquals(mapped, oldClass))
+				{
+					classesByClassID.Remove(oldClass.ClassID);
+				}
+				if(oldClass != null && classesByClassGUID.TryGetValue(oldClass.ClassGUID, out mapped) && ReferenceEquals(mapped, oldClass))
+				{
+					classesByClassGUID.Remove(oldClass.ClassGUID);
+				}
+				if(value.ClassID > 0)
+				{
+					classesByClassID[value.ClassID] = value;
+				}
+				if(value.ClassGUID != Guid.Empty)
+				{
+					classesByClassGUID[value.ClassGUID] = value;
+				}
 			}
 		}
 
