@@ -132,7 +132,7 @@ namespace TeamServer.Classes.Factory
 		}
 
 		/// <summary>
-		/// No sdkType attribute is written, so an SDK type set on classInfo is not kept in the
+		/// The sdkType attribute is written so an SDK type set on classInfo is kept in the
 		/// file.
 		/// </summary>
 		public void AddClass(ClassInfo classInfo)
@@ -165,6 +165,10 @@ namespace TeamServer.Classes.Factory
 			attr.Value = classInfo.RemoteDataAdapterInfo;
 			classElement.Attributes.Append(attr);
 
+			attr = xmlConfig.CreateAttribute("sdkType");
+			attr.Value = classInfo.SDKTypeAndAssemblyInfo;
+			classElement.Attributes.Append(attr);
+
 			// add to this class' configuration
 			xmlClassConfiguration.AppendChild(classElement);
 			
@@ -190,11 +194,11 @@ namespace TeamServer.Classes.Factory
 			}
 
 			XmlAttributeCollection xmlAttr = xmlClass.Attributes;
-			// Assumes the matched element already has type, localAdapter and remoteAdapter
-			// attributes; a missing one makes the indexer return null and this throws.
+			// Assumes the matched element already has a type attribute; missing localAdapter and
+			// remoteAdapter attributes are added.
 			xmlAttr["type"].Value = classInfo.ClassTypeAndAssemblyInfo;
-			xmlAttr["localAdapter"].Value = classInfo.LocalDataAdapterInfo;
-			xmlAttr["remoteAdapter"].Value = classInfo.RemoteDataAdapterInfo;
+			((XmlElement)xmlClass).SetAttribute("localAdapter", classInfo.LocalDataAdapterInfo);
+			((XmlElement)xmlClass).SetAttribute("remoteAdapter", classInfo.RemoteDataAdapterInfo);
 		}
 		#endregion
 	}
