@@ -1107,7 +1107,10 @@ namespace TeamServer.Classes.Factory
 		//========================================================================================
 		{
 			if(classInfo == null) return; // Non-registered class type specified
+			FieldCollection oldFields = classInfo.ClassFields;
+			classInfo.ClassFields = null;
 			ReadDbClassInfo(classInfo); // Fill ClassInfo completely: fields, etc
+			if(classInfo.ClassFields == null) classInfo.ClassFields = oldFields;
 			classInfo.CreateDataTable();
 			classInfo.CreateDataSet();
 			WriteXmlSchemas(classInfo);
