@@ -114,10 +114,12 @@ namespace TeamServer.Classes.Factory
         /// </summary>
         private string FindField(string fieldName)
         {
+            if (fields == null)
+                return null;
             foreach (FieldInfo fieldInfo in fields)
             {
                 if (fieldInfo.FieldName == fieldName)
-                    return tableAlias + "_" + fieldName;
+                    return TableAlias + "_" + fieldName;
             }
             return null;
         }
@@ -215,7 +217,7 @@ namespace TeamServer.Classes.Factory
             get
             {
                 if (columnPrefix == null)
-                    columnPrefix = tableAlias + "_";
+                    columnPrefix = TableAlias + "_";
                 return columnPrefix;
             }
         }
@@ -1093,6 +1095,7 @@ namespace TeamServer.Classes.Factory
             ClassInfo classInfo = new ClassInfo(classID, className, classGUID);
             classInfo.dataSet = dataSet != null ? dataSet.Clone() : null;
             classInfo.baseClassID = baseClassID;
+            classInfo.ownerID = ownerID;
             classInfo.tableName = tableName;
             classInfo.tableAlias = tableAlias;
             classInfo.isBuiltin = isBuiltin;
