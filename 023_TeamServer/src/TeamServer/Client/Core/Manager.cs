@@ -166,10 +166,12 @@ namespace TeamServer.Client.Core
 			// Shared by every registered channel; milliseconds, so 60000 is one minute.
 			properties.Add("timeout", 60000);
 
-			// Every listed channel is registered, active or not; unknown protocols are ignored and
-			// protocol matching is case-sensitive.
+			// Every active channel is registered; inactive channels and unknown protocols are
+			// ignored and protocol matching is case-sensitive.
 			foreach (Configuration.Channel item in configuration.Channels)
 			{
+				if (!item.Active)
+					continue;
 				if (item.Protocol == "tcp") 
 				{
 					ChannelServices.RegisterChannel(new TcpChannel(properties, new SecurityClientChannelSinkProvider(), null));
