@@ -60,6 +60,18 @@ namespace TeamServer.Data
 			// runs the class pass.
 			DataTable dataTable = ds.Tables.Contains(this.dsClass) ? ds.Tables[this.dsClass] : null;
 			DataTable dataTable2 = ds.Tables.Contains(this.dsField) ? ds.Tables[this.dsField] : null;
+			if (dataTable != null)
+			{
+				foreach (DataRow classRow in dataTable.Rows)
+				{
+					int checkID = (int)classRow["ClassID", DataRowVersion.Original];
+					ClassInfo checkInfo = ClassFactory.GetClassInfo(checkID);
+					if (checkInfo != null && !this.IsTableEmpty(checkInfo.TableName))
+					{
+						throw new Exception("Cannot drop non-empty table. At first, delete all records belonging to class " + checkID);
+					}
+				}
+			}
 			if (dataTable2 != null)
 			{
 				foreach (DataRow fieldInfo in dataTable2.Rows)
