@@ -69,30 +69,36 @@ namespace TeamServer.Data
 
 		private object GetClassProperty(int classID, string propertyName)
 		{
-			DataRow dataRow = this.classTable.Rows.Find(classID);
-			if (dataRow == null)
+			lock (this.classDS)
 			{
-				throw new System.Exception("There is no class in the system with class Identifier " + System.Convert.ToString(classID));
+				DataRow dataRow = this.classTable.Rows.Find(classID);
+				if (dataRow == null)
+				{
+					throw new System.Exception("There is no class in the system with class Identifier " + System.Convert.ToString(classID));
+				}
+				if (dataRow.IsNull(propertyName))
+				{
+					return null;
+				}
+				return dataRow[propertyName];
 			}
-			if (dataRow.IsNull(propertyName))
-			{
-				return null;
-			}
-			return dataRow[propertyName];
 		}
 
 		private object GetFieldProperty(int fieldID, string propertyName)
 		{
-			DataRow dataRow = this.fieldTable.Rows.Find(fieldID);
-			if (dataRow == null)
+			lock (this.classDS)
 			{
-				throw new System.Exception("There is no field in the system with Identifier " + System.Convert.ToString(fieldID));
+				DataRow dataRow = this.fieldTable.Rows.Find(fieldID);
+				if (dataRow == null)
+				{
+					throw new System.Exception("There is no field in the system with Identifier " + System.Convert.ToString(fieldID));
+				}
+				if (dataRow.IsNull(propertyName))
+				{
+					return null;
+				}
+				return dataRow[propertyName];
 			}
-			if (dataRow.IsNull(propertyName))
-			{
-				return null;
-			}
-			return dataRow[propertyName];
 		}
 
 		private object GetFieldProperty(int classID, string fieldName, string propertyName)
@@ -100,12 +106,15 @@ namespace TeamServer.Data
 			object result = null;
 			// The name is concatenated into the filter without escaping. Only the first match is
 			// used.
-			DataRow[] array = this.fieldTable.Select("ClassID = " + classID + " AND FieldName = '" + fieldName + "'");
-			if (array.Length == 0)
+			lock (this.classDS)
 			{
-				return null;
+				DataRow[] array = this.fieldTable.Select("ClassID = " + classID + " AND FieldName = '" + fieldName + "'");
+				if (array.Length == 0)
+				{
+					return null;
+				}
+				result = array[0][propertyName];
 			}
-			result = array[0][propertyName];
 			if (result == System.DBNull.Value)
 			{
 				return null;
@@ -115,13 +124,16 @@ namespace TeamServer.Data
 
 		public void Refresh()
 		{
-			// The cache is cleared before it is refilled, so readers see empty tables while the
-			// refill runs.
-			this.classDS.Clear();
-			DBConnection conn = DBConnection.CreateConnection();
-			this.Fill(conn);
-			conn.Dispose();
-			conn = null;
+			// The cache is cleared before it is refilled; readers wait on the same lock until the
+			// refill completes.
+			lock (this.classDS)
+			{
+				this.classDS.Clear();
+				DBConnection conn = DBConnection.CreateConnection();
+				this.Fill(conn);
+				conn.Dispose();
+				conn = null;
+			}
 		}
 
 		public string GetClassName(int classID)
