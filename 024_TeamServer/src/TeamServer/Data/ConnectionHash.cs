@@ -34,8 +34,8 @@ namespace TeamServer.Data
 		public static DBConnection Get(string connString)
 		{
 			DBConnection conn = null;
-			string connKey = GetDBName(connString);
-			// Strings naming the same file name in different folders share one connection.
+			string connKey = connString;
+			// Only identical connection strings share one connection.
 			if (connections.ContainsKey(connKey))
 			{
 				conn = (DBConnection) connections[connKey];
@@ -51,7 +51,7 @@ namespace TeamServer.Data
 		public static void Remove(string connString)
 		{
 			// Drops the cache entry only and does not close the connection.
-			string connKey = GetDBName(connString);
+			string connKey = connString;
 			connections.Remove(connKey);
 		}
 
