@@ -225,6 +225,15 @@ namespace TeamServer.Data
 
 				//Separate the WHERE clause from the main SQL Query
 				String head = ""; //head will hold our "WHERE clause" hopefully
+				String tail = "";
+				int tailIndex = command.IndexOf(" GROUP BY ");
+				if (tailIndex < 0)
+					tailIndex = command.IndexOf(" ORDER BY ");
+				if (tailIndex > 0 && command.Substring(tailIndex).Split('(').Length == command.Substring(tailIndex).Split(')').Length)
+				{
+					tail = command.Substring(tailIndex);
+					command = command.Remove(tailIndex);
+				}
 
 				// Only the first " WHERE " is split off, so a subquery containing WHERE moves its
 				// tail into head.
@@ -254,9 +263,11 @@ namespace TeamServer.Data
 				statement.Append(" ");
 
 
-				// Takes the first occurrence of ITEMID. An index below 1 (absent or at position 0)
-				// falls back to CT.ItemID, so the query must then alias a table as CT.
+				// Takes the first ITEMID that is not the end of a longer name. An index below 1
+				// (absent or at position 0) falls back to CT.ItemID, so the query must then alias a table as CT.
 				int indexItemID = command.IndexOf("ITEMID");
+				while (indexItemID > 0 && (Char.IsLetterOrDigit(command[indexItemID - 1]) || command[indexItemID - 1] == '_'))
+					indexItemID = command.IndexOf("ITEMID", indexItemID + 1);
 				string itemIDColumn;
 				if (indexItemID < 1) //no specifed primary column
 				{
@@ -266,12 +277,12 @@ namespace TeamServer.Data
 				{
 					//Retrieve the table prefix of ItemID column
 					int index = indexItemID;
-					// Walks back to the preceding space or comma to pick up the table prefix; e.g.
-					// "SELECT T.ITEMID" gives "T.ITEMID". The index is tested after it is used.
+					// Walks back to the preceding whitespace or comma to pick up the table prefix; e.g.
+					// "SELECT T.ITEMID" gives "T.ITEMID". The index is tested before it is used.
 					do
 					{
 						index--;
-					} while ((command[index] != ' ') && ((command[index] != ',') && (index >= 0)));
+					} while ((index >= 0) && !Char.IsWhiteSpace(command[index]) && (command[index] != ','));
 					// The length counts the six characters of ITEMID after the prefix start.
 					itemIDColumn = command.Substring(index + 1, (indexItemID + 5) - index);
 				}
@@ -290,9 +301,9 @@ namespace TeamServer.Data
 				statement.Append(") AS ACL ");
 				statement.Append(head);
 
-				// With no WHERE in the original, head is empty and the text starts with " AND "
-				// without a WHERE.
-				statement.Append(" AND ");
+				// With no WHERE in the original, head is empty and the conditions start a new
+				// WHERE.
+				statement.Append(head.Length > 0 ? " AND " : " WHERE ");
 				statement.Append(itemIDColumn);
 				statement.Append(" = ACL.ItemID ");
 
@@ -311,6 +322,7 @@ namespace TeamServer.Data
 				}
 				statement.Append(" AND ");
 				statement.Append(CheckNegativeMask("ACL.AccessMask", Convert.ToInt16(excludePermissions)));
+				statement.Append(tail);
 
 				sql = statement.ToString();
 			}
@@ -358,6 +370,8 @@ namespace TeamServer.Data
 				sqlSelect.AddField("ACL.DenyPermission");
 
 				int indexItemID = command.IndexOf("ITEMID");
+				while (indexItemID > 0 && (Char.IsLetterOrDigit(command[indexItemID - 1]) || command[indexItemID - 1] == '_'))
+					indexItemID = command.IndexOf("ITEMID", indexItemID + 1);
 				string itemIDColumn;
 				if (indexItemID < 1) //no specifed primary column
 				{
@@ -367,10 +381,11 @@ namespace TeamServer.Data
 				{
 					//Retrieve the table prefix of ItemID column
 					int index = indexItemID;
+					// Conditions come back in parentheses, so an opening one also ends the prefix.
 					do
 					{
 						index--;
-					} while ((command[index] != ' ') && ((command[index] != ',') && (index >= 0)));
+					} while ((index >= 0) && !Char.IsWhiteSpace(command[index]) && (command[index] != ',') && (command[index] != '('));
 					itemIDColumn = command.Substring(index + 1, (indexItemID + 5) - index);
 				}
 				if (String.IsNullOrEmpty(userIDplaceHolder))
