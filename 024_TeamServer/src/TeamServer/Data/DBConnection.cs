@@ -862,7 +862,7 @@ namespace TeamServer.Data
 					if (oldIDRow.RowState == DataRowState.Deleted || oldIDRow.RowState == DataRowState.Detached)
 						continue;
 
-					int oldID = Convert.ToInt32(oldIDRow[idFieldName]);
+					object oldID = oldIDRow[idFieldName];
 					if (DBConnection.IsFromServer(oldID))
 						countIncrease--;
 				}
@@ -884,13 +884,6 @@ namespace TeamServer.Data
 				// current value.
 				conn.BeginTransaction(this, IsolationLevel.ReadUncommitted);
 
-				string strSelect = "SELECT NextID FROM tsNextIDs WHERE TableName = ?";
-				strSelect = GetNormalizedCommandText(strSelect, "@TableName");
-
-				cmdSelect = conn.CreateDBCommand(strSelect);
-				cmdSelect.AddParameter("@TableName", DbType.String, tableName);
-				nextID = Convert.ToInt32(cmdSelect.ExecuteScalar());
-
 				string strUpdate = "UPDATE tsNextIDs SET NextID = NextID - ? WHERE TableName = ?";
 				strUpdate = GetNormalizedCommandText(strUpdate, "@CountIncrease,@TableName");
 
@@ -898,11 +891,21 @@ namespace TeamServer.Data
 				cmdSelect.AddParameter("@CountIncrease", DbType.Int32, countIncrease);
 				cmdSelect.AddParameter("@TableName", DbType.String, tableName);
 				cmdSelect.ExecuteNonQuery();
+
+				string strSelect = "SELECT NextID FROM tsNextIDs WHERE TableName = ?";
+				strSelect = GetNormalizedCommandText(strSelect, "@TableName");
+
+				cmdSelect = conn.CreateDBCommand(strSelect);
+				cmdSelect.AddParameter("@TableName", DbType.String, tableName);
+				object result = cmdSelect.ExecuteScalar();
+				if (result != null && result != DBNull.Value)
+					nextID = Convert.ToInt32(result) + countIncrease;
 				conn.Commit(this);
 				conn.Close(this);
 			}
 			catch
 			{
+				nextID = 0;
 				conn.Rollback(this);
 				conn.Close(this);
 			}
@@ -1291,7 +1294,7 @@ namespace TeamServer.Data
 					break;
 			}
 
-			sb.Append(QuoteIdentifier(Convert.ToString(row["FieldName"])));
+			sb.Append(QuoteIdentifier(Convert.ToString(row["FieldName", row.RowState == DataRowState.Deleted ? DataRowVersion.Original : DataRowVersion.Default])));
 
 			if (row.RowState != DataRowState.Deleted) 
 			{
@@ -1435,8 +1438,9 @@ namespace TeamServer.Data
 			{
 				if (row.RowState != DataRowState.Unchanged)
 				{
-					int FieldID = (int)row["FieldID"];
-					string FieldName = (string)row["FieldName"];
+					DataRowVersion version = row.RowState == DataRowState.Deleted ? DataRowVersion.Original : DataRowVersion.Default;
+					int FieldID = (int)row["FieldID", version];
+					string FieldName = (string)row["FieldName", version];
 
 					FieldInfo Info = (FieldInfo)Fields[FieldName];
 					
@@ -1450,14 +1454,14 @@ namespace TeamServer.Data
 
 						if (bDefaultConstraintExists)
 						{
-                            string fieldName = (string)row["FieldName"];
+                            string fieldName = (string)row["FieldName", version];
 							DropDefaultConstraint(tableName, fieldName);
 						}
 					}
 					catch {}
 
 					this.AlterField(tableName, row, Types, Info);
-					FieldName = (string)row["FieldName"];
+					FieldName = (string)row["FieldName", version];
 				}
 			}
 		}
