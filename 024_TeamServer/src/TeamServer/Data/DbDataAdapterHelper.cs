@@ -187,21 +187,21 @@ namespace TeamServer.Data
 							exc = e;
 							System.Threading.Thread.Sleep(delayTime);
 							conn.Open(this);
-							if (dataAdapter.SelectCommand.Connection == null)
+							if (dataAdapter.SelectCommand != null && dataAdapter.SelectCommand.Connection == null)
 								dataAdapter.SelectCommand.Connection = conn.Connection;
-							if (dataAdapter.SelectCommand.Transaction == null && conn.Transaction != null)
+							if (dataAdapter.SelectCommand != null && dataAdapter.SelectCommand.Transaction == null && conn.Transaction != null)
 								dataAdapter.SelectCommand.Transaction = conn.Transaction;
-							if (dataAdapter.DeleteCommand.Connection == null)
+							if (dataAdapter.DeleteCommand != null && dataAdapter.DeleteCommand.Connection == null)
 								dataAdapter.DeleteCommand.Connection = conn.Connection;
-							if (dataAdapter.DeleteCommand.Transaction == null && conn.Transaction != null)
+							if (dataAdapter.DeleteCommand != null && dataAdapter.DeleteCommand.Transaction == null && conn.Transaction != null)
 								dataAdapter.DeleteCommand.Transaction = conn.Transaction;
-							if (dataAdapter.InsertCommand.Connection == null)
+							if (dataAdapter.InsertCommand != null && dataAdapter.InsertCommand.Connection == null)
 								dataAdapter.InsertCommand.Connection = conn.Connection;
-							if (dataAdapter.InsertCommand.Transaction == null && conn.Transaction != null)
+							if (dataAdapter.InsertCommand != null && dataAdapter.InsertCommand.Transaction == null && conn.Transaction != null)
 								dataAdapter.InsertCommand.Transaction = conn.Transaction;
-							if (dataAdapter.UpdateCommand.Connection == null)
+							if (dataAdapter.UpdateCommand != null && dataAdapter.UpdateCommand.Connection == null)
 								dataAdapter.UpdateCommand.Connection = conn.Connection;
-							if (dataAdapter.UpdateCommand.Transaction == null && conn.Transaction != null)
+							if (dataAdapter.UpdateCommand != null && dataAdapter.UpdateCommand.Transaction == null && conn.Transaction != null)
 								dataAdapter.UpdateCommand.Transaction = conn.Transaction;
 						}
 						catch (SqlException e)
@@ -219,21 +219,21 @@ namespace TeamServer.Data
 							exc = e;
 							System.Threading.Thread.Sleep(delayTime);
 							conn.Open(this);
-							if (dataAdapter.SelectCommand.Connection == null)
+							if (dataAdapter.SelectCommand != null && dataAdapter.SelectCommand.Connection == null)
 								dataAdapter.SelectCommand.Connection = conn.Connection;
-							if (dataAdapter.SelectCommand.Transaction == null && conn.Transaction != null)
+							if (dataAdapter.SelectCommand != null && dataAdapter.SelectCommand.Transaction == null && conn.Transaction != null)
 								dataAdapter.SelectCommand.Transaction = conn.Transaction;
-							if (dataAdapter.DeleteCommand.Connection == null)
+							if (dataAdapter.DeleteCommand != null && dataAdapter.DeleteCommand.Connection == null)
 								dataAdapter.DeleteCommand.Connection = conn.Connection;
-							if (dataAdapter.DeleteCommand.Transaction == null && conn.Transaction != null)
+							if (dataAdapter.DeleteCommand != null && dataAdapter.DeleteCommand.Transaction == null && conn.Transaction != null)
 								dataAdapter.DeleteCommand.Transaction = conn.Transaction;
-							if (dataAdapter.InsertCommand.Connection == null)
+							if (dataAdapter.InsertCommand != null && dataAdapter.InsertCommand.Connection == null)
 								dataAdapter.InsertCommand.Connection = conn.Connection;
-							if (dataAdapter.InsertCommand.Transaction == null && conn.Transaction != null)
+							if (dataAdapter.InsertCommand != null && dataAdapter.InsertCommand.Transaction == null && conn.Transaction != null)
 								dataAdapter.InsertCommand.Transaction = conn.Transaction;
-							if (dataAdapter.UpdateCommand.Connection == null)
+							if (dataAdapter.UpdateCommand != null && dataAdapter.UpdateCommand.Connection == null)
 								dataAdapter.UpdateCommand.Connection = conn.Connection;
-							if (dataAdapter.UpdateCommand.Transaction == null && conn.Transaction != null)
+							if (dataAdapter.UpdateCommand != null && dataAdapter.UpdateCommand.Transaction == null && conn.Transaction != null)
 								dataAdapter.UpdateCommand.Transaction = conn.Transaction;
 						}
 					}
@@ -272,21 +272,21 @@ namespace TeamServer.Data
 							exc = e;
 							System.Threading.Thread.Sleep(delayTime);
 							conn.Open(this);
-							if (dataAdapter.SelectCommand.Connection == null)
+							if (dataAdapter.SelectCommand != null && dataAdapter.SelectCommand.Connection == null)
 								dataAdapter.SelectCommand.Connection = conn.Connection;
-							if (dataAdapter.SelectCommand.Transaction == null && conn.Transaction != null)
+							if (dataAdapter.SelectCommand != null && dataAdapter.SelectCommand.Transaction == null && conn.Transaction != null)
 								dataAdapter.SelectCommand.Transaction = conn.Transaction;
-							if (dataAdapter.DeleteCommand.Connection == null)
+							if (dataAdapter.DeleteCommand != null && dataAdapter.DeleteCommand.Connection == null)
 								dataAdapter.DeleteCommand.Connection = conn.Connection;
-							if (dataAdapter.DeleteCommand.Transaction == null && conn.Transaction != null)
+							if (dataAdapter.DeleteCommand != null && dataAdapter.DeleteCommand.Transaction == null && conn.Transaction != null)
 								dataAdapter.DeleteCommand.Transaction = conn.Transaction;
-							if (dataAdapter.InsertCommand.Connection == null)
+							if (dataAdapter.InsertCommand != null && dataAdapter.InsertCommand.Connection == null)
 								dataAdapter.InsertCommand.Connection = conn.Connection;
-							if (dataAdapter.InsertCommand.Transaction == null && conn.Transaction != null)
+							if (dataAdapter.InsertCommand != null && dataAdapter.InsertCommand.Transaction == null && conn.Transaction != null)
 								dataAdapter.InsertCommand.Transaction = conn.Transaction;
-							if (dataAdapter.UpdateCommand.Connection == null)
+							if (dataAdapter.UpdateCommand != null && dataAdapter.UpdateCommand.Connection == null)
 								dataAdapter.UpdateCommand.Connection = conn.Connection;
-							if (dataAdapter.UpdateCommand.Transaction == null && conn.Transaction != null)
+							if (dataAdapter.UpdateCommand != null && dataAdapter.UpdateCommand.Transaction == null && conn.Transaction != null)
 								dataAdapter.UpdateCommand.Transaction = conn.Transaction;
 						}
 						catch (SqlException e)
@@ -304,21 +304,21 @@ namespace TeamServer.Data
 							exc = e;
 							System.Threading.Thread.Sleep(delayTime);
 							conn.Open(this);
-							if (dataAdapter.SelectCommand.Connection == null)
+							if (dataAdapter.SelectCommand != null && dataAdapter.SelectCommand.Connection == null)
 								dataAdapter.SelectCommand.Connection = conn.Connection;
-							if (dataAdapter.SelectCommand.Transaction == null && conn.Transaction != null)
+							if (dataAdapter.SelectCommand != null && dataAdapter.SelectCommand.Transaction == null && conn.Transaction != null)
 								dataAdapter.SelectCommand.Transaction = conn.Transaction;
-							if (dataAdapter.DeleteCommand.Connection == null)
+							if (dataAdapter.DeleteCommand != null && dataAdapter.DeleteCommand.Connection == null)
 								dataAdapter.DeleteCommand.Connection = conn.Connection;
-							if (dataAdapter.DeleteCommand.Transaction == null && conn.Transaction != null)
+							if (dataAdapter.DeleteCommand != null && dataAdapter.DeleteCommand.Transaction == null && conn.Transaction != null)
 								dataAdapter.DeleteCommand.Transaction = conn.Transaction;
-							if (dataAdapter.InsertCommand.Connection == null)
+							if (dataAdapter.InsertCommand != null && dataAdapter.InsertCommand.Connection == null)
 								dataAdapter.InsertCommand.Connection = conn.Connection;
-							if (dataAdapter.InsertCommand.Transaction == null && conn.Transaction != null)
+							if (dataAdapter.InsertCommand != null && dataAdapter.InsertCommand.Transaction == null && conn.Transaction != null)
 								dataAdapter.InsertCommand.Transaction = conn.Transaction;
-							if (dataAdapter.UpdateCommand.Connection == null)
+							if (dataAdapter.UpdateCommand != null && dataAdapter.UpdateCommand.Connection == null)
 								dataAdapter.UpdateCommand.Connection = conn.Connection;
-							if (dataAdapter.UpdateCommand.Transaction == null && conn.Transaction != null)
+							if (dataAdapter.UpdateCommand != null && dataAdapter.UpdateCommand.Transaction == null && conn.Transaction != null)
 								dataAdapter.UpdateCommand.Transaction = conn.Transaction;
 						}
 					}
@@ -357,21 +357,21 @@ namespace TeamServer.Data
 							exc = e;
 							System.Threading.Thread.Sleep(delayTime);
 							conn.Open(this);
-							if (dataAdapter.SelectCommand.Connection == null)
+							if (dataAdapter.SelectCommand != null && dataAdapter.SelectCommand.Connection == null)
 								dataAdapter.SelectCommand.Connection = conn.Connection;
-							if (dataAdapter.SelectCommand.Transaction == null && conn.Transaction != null)
+							if (dataAdapter.SelectCommand != null && dataAdapter.SelectCommand.Transaction == null && conn.Transaction != null)
 								dataAdapter.SelectCommand.Transaction = conn.Transaction;
-							if (dataAdapter.DeleteCommand.Connection == null)
+							if (dataAdapter.DeleteCommand != null && dataAdapter.DeleteCommand.Connection == null)
 								dataAdapter.DeleteCommand.Connection = conn.Connection;
-							if (dataAdapter.DeleteCommand.Transaction == null && conn.Transaction != null)
+							if (dataAdapter.DeleteCommand != null && dataAdapter.DeleteCommand.Transaction == null && conn.Transaction != null)
 								dataAdapter.DeleteCommand.Transaction = conn.Transaction;
-							if (dataAdapter.InsertCommand.Connection == null)
+							if (dataAdapter.InsertCommand != null && dataAdapter.InsertCommand.Connection == null)
 								dataAdapter.InsertCommand.Connection = conn.Connection;
-							if (dataAdapter.InsertCommand.Transaction == null && conn.Transaction != null)
+							if (dataAdapter.InsertCommand != null && dataAdapter.InsertCommand.Transaction == null && conn.Transaction != null)
 								dataAdapter.InsertCommand.Transaction = conn.Transaction;
-							if (dataAdapter.UpdateCommand.Connection == null)
+							if (dataAdapter.UpdateCommand != null && dataAdapter.UpdateCommand.Connection == null)
 								dataAdapter.UpdateCommand.Connection = conn.Connection;
-							if (dataAdapter.UpdateCommand.Transaction == null && conn.Transaction != null)
+							if (dataAdapter.UpdateCommand != null && dataAdapter.UpdateCommand.Transaction == null && conn.Transaction != null)
 								dataAdapter.UpdateCommand.Transaction = conn.Transaction;
 						}
 						catch (SqlException e)
@@ -389,21 +389,21 @@ namespace TeamServer.Data
 							exc = e;
 							System.Threading.Thread.Sleep(delayTime);
 							conn.Open(this);
-							if (dataAdapter.SelectCommand.Connection == null)
+							if (dataAdapter.SelectCommand != null && dataAdapter.SelectCommand.Connection == null)
 								dataAdapter.SelectCommand.Connection = conn.Connection;
-							if (dataAdapter.SelectCommand.Transaction == null && conn.Transaction != null)
+							if (dataAdapter.SelectCommand != null && dataAdapter.SelectCommand.Transaction == null && conn.Transaction != null)
 								dataAdapter.SelectCommand.Transaction = conn.Transaction;
-							if (dataAdapter.DeleteCommand.Connection == null)
+							if (dataAdapter.DeleteCommand != null && dataAdapter.DeleteCommand.Connection == null)
 								dataAdapter.DeleteCommand.Connection = conn.Connection;
-							if (dataAdapter.DeleteCommand.Transaction == null && conn.Transaction != null)
+							if (dataAdapter.DeleteCommand != null && dataAdapter.DeleteCommand.Transaction == null && conn.Transaction != null)
 								dataAdapter.DeleteCommand.Transaction = conn.Transaction;
-							if (dataAdapter.InsertCommand.Connection == null)
+							if (dataAdapter.InsertCommand != null && dataAdapter.InsertCommand.Connection == null)
 								dataAdapter.InsertCommand.Connection = conn.Connection;
-							if (dataAdapter.InsertCommand.Transaction == null && conn.Transaction != null)
+							if (dataAdapter.InsertCommand != null && dataAdapter.InsertCommand.Transaction == null && conn.Transaction != null)
 								dataAdapter.InsertCommand.Transaction = conn.Transaction;
-							if (dataAdapter.UpdateCommand.Connection == null)
+							if (dataAdapter.UpdateCommand != null && dataAdapter.UpdateCommand.Connection == null)
 								dataAdapter.UpdateCommand.Connection = conn.Connection;
-							if (dataAdapter.UpdateCommand.Transaction == null && conn.Transaction != null)
+							if (dataAdapter.UpdateCommand != null && dataAdapter.UpdateCommand.Transaction == null && conn.Transaction != null)
 								dataAdapter.UpdateCommand.Transaction = conn.Transaction;
 						}
 					}
