@@ -154,8 +154,8 @@ namespace TeamServer.Data
 
 			ArrayList bodyIDList = new ArrayList();
 			object bodyID = cmd.ExecuteScalar();
-			if (bodyID != null)
-				bodyIDList.Add(bodyID);			
+			if (bodyID != null && bodyID != DBNull.Value)
+				bodyIDList.Add(Convert.ToInt32(bodyID));			
 
 			cmd.Dispose();
 			cmd = null;
@@ -226,7 +226,7 @@ namespace TeamServer.Data
 			}
 
 			string filename=(string)row["FileName"];
-			string exten=filename.Substring(filename.IndexOf('.'));
+			string exten=Path.GetExtension(filename);
 
 			int[] ids = null;
 			using (DBConnection connection = DBConnection.CreateConnection())
