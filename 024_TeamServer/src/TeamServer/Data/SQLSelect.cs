@@ -48,7 +48,7 @@ namespace TeamServer.Data
 		/// <param name="sqlSelect">SQL SELECT statement to be parsed</param>
 		public void AddSelect(string sqlSelect)
 		{
-			// Upper-cases the whole statement, so quoted literals come out upper case in ToString.
+			// Upper-cases the statement outside quoted literals, which keep their case in ToString.
 			sqlSelect = NormalizeString(sqlSelect);
 
 			//get rid of SELECT
@@ -103,7 +103,7 @@ namespace TeamServer.Data
 			sqlSelect = sqlSelect.Trim();
 
 			//get rid of lower case chars 
-			sqlSelect = sqlSelect.ToUpper();
+			sqlSelect = UpperOutsideQuotes(sqlSelect);
 
 			//get rid of all another whitespace chars
 			sqlSelect = sqlSelect.Replace('\n', ' ');
@@ -112,6 +112,18 @@ namespace TeamServer.Data
 			sqlSelect = sqlSelect.Replace('\t', ' ');
 			sqlSelect = sqlSelect.Replace('\r', ' ');
 			return sqlSelect;
+		}
+
+		private string UpperOutsideQuotes(string s)
+		{
+			StringBuilder sb = new StringBuilder(s.Length);
+			bool inQuotes = false;
+			foreach (char ch in s)
+			{
+				if (ch == '\'') inQuotes = !inQuotes;
+				sb.Append(inQuotes ? ch : char.ToUpper(ch));
+			}
+			return sb.ToString();
 		}
 
 		/// <summary>
@@ -133,7 +145,7 @@ namespace TeamServer.Data
 				//such as NVL(mf.Priority, NVL(pf.Priority, NVL(cf.Priority, 0)))
 				if (c == '(') 
 				{
-					word = "(";
+					word += "(";
 					int brackets = 1;
 					while (brackets != 0) 
 					{
@@ -692,9 +704,9 @@ namespace TeamServer.Data
 				query.Append(" WHERE ");
 				foreach (string condition in conditions) 
 				{
-					query.Append(" ");
+					query.Append(" (");
 					query.Append(condition);
-					query.Append(" AND ");
+					query.Append(") AND ");
 				}
 				// Removes the trailing " AND " (5 characters).
 				query.Length = query.Length - 5;
