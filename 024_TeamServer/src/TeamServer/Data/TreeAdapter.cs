@@ -197,6 +197,7 @@ namespace TeamServer.Data
 				"SELECT T1.ItemID  "                     +
 				"FROM tsTree T1 WHERE T1.AncestorID = ?"  +
 				") AND T.AncestorLevel < ? ";
+			sqlText = Connection.GetNormalizedCommandText(sqlText, "@AncestorID,@AncestorLevel");
 
 			// Keeps the links inside the subtree, which are at or below the item's depth, and
 			// drops the links from every subtree member to the item's old ancestors, which sit
@@ -218,14 +219,15 @@ namespace TeamServer.Data
 				"WHERE T.ItemID in ("                  +
 				"SELECT T1.ItemID  FROM tsTree T1 WHERE T1.AncestorID = ?)"; 
 
+			cmdText = Connection.GetNormalizedCommandText(cmdText, "@AncestorLevel,@AncestorID");
 			// Uses the conn field rather than the Connection property, so the field must already
 			// be set before this runs.
 			DBCommand cmd4 = conn.CreateDBCommand(cmdText);
 			// Shifts every level in the subtree by the depth change. Example: an item at depth 3
 			// moved under a parent at depth 5 gets 5 - 3 + 1 = 3 added, so its self row becomes
 			// level 6.
-			cmd4.AddParameter("AncestorLevel",hierarchiLevel);
-			cmd4.AddParameter("AncestorID",itemID);
+			cmd4.AddParameter("@AncestorLevel",hierarchiLevel);
+			cmd4.AddParameter("@AncestorID",itemID);
 			cmd4.ExecuteNonQuery();
 			cmd4.Dispose();
 			cmd4 = null;
