@@ -190,16 +190,19 @@ namespace TeamServer.DataAdapters
             {
                 //Get all Attachments documents and merge to the DataSet
                 table = GetAttachments(0, true, ds.Tables[tableName]);
-                ds.Merge(table);
+                if (table != null)
+                {
+                    ds.Merge(table);
 
-                table.Clear();
-                table.Dispose();
-                table = null;
+                    table.Clear();
+                    table.Dispose();
+                    table = null;
+                }
             }
 
             //Add the relations
             table = ds.Tables[tableName];
-            if (!ds.Relations.Contains(tableName) && ds.Tables.Contains(parentTable))
+            if (table != null && !ds.Relations.Contains(tableName) && ds.Tables.Contains(parentTable))
             {
                 DataColumn parent = ds.Tables[parentTable].Columns["ItemID"];
                 DataColumn child  = table.Columns["ItemID"];
@@ -360,16 +363,17 @@ namespace TeamServer.DataAdapters
 
                                 // Update the reference count on the body
                                 FileTriggers trigger =  (FileTriggers)conn.GetTrigger(attachmentClassID, tableName);
-                                // The new body gains a reference. If the body changed, the
+                                // If the body changed, the new body gains a reference and the
                                 // previous one goes to DeleteBody.
-                                trigger.IncreaseBodyReference(Convert.ToInt32(dr["BodyID"]));
                                 if (Convert.ToInt32(dr["BodyID"]) != bodyID)
                                 {
+                                    trigger.IncreaseBodyReference(Convert.ToInt32(dr["BodyID"]));
                                     trigger.DeleteBody(bodyID);
                                 }
                             }
                             catch
                             {
+                                throw;
                             }
                         }
                     }
