@@ -184,11 +184,11 @@ namespace TeamServer.DataAdapters
 
             if (Connection.DbClient == DbClient.Access)
             {
-                cmdText = "UPDATE tsClassFields SET FriendlyName = @FriendlyName, AllowNull = @AllowNull, DefaultValue = @DefaultValue, Description = ?, DataTypeID = ?, Length = ? WHERE FieldID = ?";
+                cmdText = "UPDATE tsClassFields SET FriendlyName = @FriendlyName, AllowNull = @AllowNull, DefaultValue = @DefaultValue, Description = @Description, DataTypeID = @DataTypeID, Length = @Length WHERE FieldID = @FieldID";
             }
             else
             {
-                cmdText = "UPDATE tsClassFields SET FriendlyName = ?, AllowNull = ?, DefaultValue = ?, Description = @Description, DataTypeID = @DataTypeID, Length = @Length WHERE FieldID = @FieldID";
+                cmdText = "UPDATE tsClassFields SET FriendlyName = ?, AllowNull = ?, DefaultValue = ?, Description = ?, DataTypeID = ?, Length = ? WHERE FieldID = ?";
             }
             cmdUpdateField = Connection.CreateDBCommand(cmdText);
 
@@ -394,6 +394,7 @@ namespace TeamServer.DataAdapters
                 cmdSelectClass.Transaction = Connection.Transaction;
                 ((IDbDataParameter)cmdSelectClass.Parameters["@ClassID"]).Value = classID;
             }
+            cmdSelectClass.CommandText = string.Format(Connection.DbClient == DbClient.Access ? "SELECT {0} FROM tsClasses WHERE ClassID = @ClassID" : "SELECT {0} FROM tsClasses WHERE ClassID = ?", CheckFieldList(fieldList ?? "*"));
 
             classBuildAdapter.SelectCommand = cmdSelectClass.Command;
             DataAdapterHelper.FillDataTable(result, classBuildAdapter, Connection);
@@ -534,7 +535,7 @@ namespace TeamServer.DataAdapters
             {
                 DataAdapterHelper.UpdateDataSet(ds, fieldBuildAdapter, Connection);
             }
-            catch { }
+            catch { throw; }
             try
             {
                 foreach (DataRow row in ds.Tables[dsClass].Rows)
@@ -545,7 +546,7 @@ namespace TeamServer.DataAdapters
                 }
                 DataAdapterHelper.UpdateDataSet(ds, classBuildAdapter, Connection);
             }
-            catch { }
+            catch { throw; }
         }
 
 
@@ -562,9 +563,9 @@ namespace TeamServer.DataAdapters
             table.Constraints.Add("PK", dataCol, true);
 
             dataCol = null;
-            table = null;
             if (!empty)
-                Fill(0, table);
+                table.Merge(Fill(0, table));
+            table = null;
             return ds;
         }
 
@@ -768,6 +769,7 @@ namespace TeamServer.DataAdapters
 
                 foreach (DataRow row in ds.Tables[dsClass].Rows)
                 {
+                    if (row.RowState == DataRowState.Deleted) continue;
                     classInfo = ClassFactory.GetClassInfo((int)row["ClassID"]);
                     if (classInfo != null && row.RowState != DataRowState.Added && row.RowState != DataRowState.Deleted)
                         Connection.AlterTable(classInfo, row.GetChildRows(ds.Relations[0]), DataTypes);
@@ -1313,8 +1315,8 @@ namespace TeamServer.DataAdapters
                 throw new UnauthorizedAccessException();
             }
             DataTable table = new DataTable(tblField);
-            cmdSelectClassField = Connection.CreateDBCommand("SELECT * FROM tsClassFields");
-            fieldBuildAdapter.SelectCommand = cmdSelectClassField.Command;
+            DBCommand cmdSelectAllFields = Connection.CreateDBCommand("SELECT * FROM tsClassFields");
+            fieldBuildAdapter.SelectCommand = cmdSelectAllFields.Command;
             DataAdapterHelper.FillDataTable(table, fieldBuildAdapter, Connection);
             table.Constraints.Add("PK", table.Columns["FieldID"], true);
             return table;
