@@ -40,7 +40,7 @@ namespace TeamServer.DataAdapters
 		{
 			get
 			{
-				return "FROM " + TableName + " CT " + sqlInnerJoinLastRevision;
+				return "SELECT CT.* FROM " + TableName + " CT " + string.Format(sqlInnerJoinLastRevision, "LR", "CT");
 			}
 		}
 
@@ -74,8 +74,8 @@ namespace TeamServer.DataAdapters
 					sqlDeleteItem = Connection.GetNormalizedCommandText("DELETE FROM " + TableName + " WHERE ItemID = ?", "@ItemID");
 					sqlDeleteItemRev = Connection.GetNormalizedCommandText("DELETE FROM " + TableName + " WHERE ItemID = ? AND Revision = ?", "@ItemID,@Revision");
 					
-					// sqlSelectItem still holds the {0}/{1} placeholders of
-					// sqlInnerJoinLastRevision, because no string.Format is applied before the
+					// sqlSelectItem fills the {0}/{1} placeholders of
+					// sqlInnerJoinLastRevision with string.Format before the
 					// command text is normalized.
 					selectItemCommand = Connection.CreateDBCommand(Connection.GetNormalizedCommandText(sqlSelectItem, "@ItemID"));
 					selectItemCommand.AddParameter("@ItemID", DbType.Int32, ITEM);
@@ -469,7 +469,11 @@ namespace TeamServer.DataAdapters
 				{
 					DataTable currentTable = ds.Tables[TableName];
 					if (currentTable == null)
+					{
+						conn.Commit(this);
+						conn.Close(this);
 						return mResult;
+					}
 					// Deleted rows are taken from ds after base.Update has run, so they are
 					// handled as extra deletes in the same transaction.
 					DataTable deleted = currentTable.GetChanges(DataRowState.Deleted);
@@ -495,8 +499,8 @@ namespace TeamServer.DataAdapters
 					}
 					// End Update and remove attachments and related
 				}
-				// The early return for a missing class table above leaves the method without
-				// Commit or Close.
+				// The early return for a missing class table above commits and closes on
+				// its own.
 				conn.Commit(this);
 				conn.Close(this);
 			}
