@@ -105,6 +105,11 @@ namespace TeamServer.DataAdapters
 		/// <param name="itemServer"></param>
 		public void ReplaceLocal(TSItem itemLocal, TSItem itemServer)
 		{
+			ReplaceLocal(itemLocal, itemServer, true);
+		}
+
+		private void ReplaceLocal(TSItem itemLocal, TSItem itemServer, bool ownTransaction)
+		{
 			// if the items are the same 
 			if (itemLocal.ItemID == itemServer.ItemID)
 				return;
@@ -119,8 +124,11 @@ namespace TeamServer.DataAdapters
 
 			try
 			{                                      
-				Connection.Open(this);
-				Connection.BeginTransaction(this, IsolationLevel.ReadUncommitted);
+				if (ownTransaction)
+				{
+					Connection.Open(this);
+					Connection.BeginTransaction(this, IsolationLevel.ReadUncommitted);
+				}
 			
 				// Set the dataset of the local item as resolved 
 				itemLocal.SetAsSubmitted();
@@ -156,16 +164,23 @@ namespace TeamServer.DataAdapters
 				// folder.
 				itemAdapter.Move(_itemID, itemLocal.ParentID);
 
-				Connection.Commit(this);
-				Connection.Close(this);
+				if (ownTransaction)
+				{
+					Connection.Commit(this);
+					Connection.Close(this);
+				}
 			}
 			catch (Exception)
 			{
-				Connection.Rollback(this);
-				Connection.Close(this);
-				// Errors are swallowed here and the caller is not told. Only the in-memory DataSet
-				// is restored, because the rollback covers the database.
+				if (ownTransaction)
+				{
+					Connection.Rollback(this);
+					Connection.Close(this);
+				}
+				// The error is passed on to the caller. Only the in-memory DataSet is restored
+				// here, because the rollback covers the database.
 				itemLocal.DataSet = _tempDataSet;
+				throw;
 			}
 			finally
 			{
@@ -261,9 +276,8 @@ namespace TeamServer.DataAdapters
 					catch (PermissionException)
 					{
                         // If the lock is refused, the server version wins instead of the local
-                        // one. This runs ReplaceLocal, which opens its own transaction while this
-                        // one is still open.
-                        ReplaceLocal(_originalItem, item);
+                        // one. This runs ReplaceLocal inside the transaction that is already open.
+                        ReplaceLocal(_originalItem, item, false);
 					}
 				}
 			
@@ -358,7 +372,7 @@ namespace TeamServer.DataAdapters
 					}
 					catch (PermissionException)
 					{
-                        ReplaceLocal(locItem, item);
+                        ReplaceLocal(locItem, item, false);
 					}
 				}
 			
