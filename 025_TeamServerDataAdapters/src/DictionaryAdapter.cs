@@ -108,7 +108,8 @@ namespace TeamServer.DataAdapters
 		public DictionaryAdapter(string DictionaryName)
 		{
 			// The fetched table is discarded, so this constructor only checks that the dictionary
-			// exists. dicAdapter is not created, so the later calls that use it fail.
+			// exists. dicAdapter is created first so that GetData and later calls can use it.
+			dicAdapter = this.Connection.CreateDataAdapter();
 			this.GetData(DictionaryName);
 		}
 		
