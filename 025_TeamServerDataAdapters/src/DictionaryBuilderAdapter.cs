@@ -309,7 +309,7 @@ namespace TeamServer.DataAdapters
             {
                 if (inclInDescr != null)
                 {
-                    resultSQL +=" WHERE TableName LIKE ?";
+                    resultSQL +=" WHERE Description LIKE ?";
                     paramNames = "@Descr";
                 }
             }
