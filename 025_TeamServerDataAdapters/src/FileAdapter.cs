@@ -310,7 +310,7 @@ namespace TeamServer.DataAdapters
             dr[ITEM] = 1;
             dr[REVISION] = 1;
             dr["FileName"] = filename;
-            dr["FileExtention"] = Path.GetExtension(filename);
+            dr["FileExtension"] = Path.GetExtension(filename);
             dr["BodyID"] = 0;
             ds.Tables["tsFiles"].Rows.Add(dr);
 
@@ -335,7 +335,7 @@ namespace TeamServer.DataAdapters
             dr[ITEM] = 1;
             dr[REVISION] = 1;
             dr["FileName"] = filename;
-            dr["FileExtention"] = Path.GetExtension(filename);
+            dr["FileExtension"] = Path.GetExtension(filename);
             dr["BodyID"] = bodyID;
             ds.Tables["tsFiles"].Rows.Add(dr);
 
@@ -445,6 +445,7 @@ namespace TeamServer.DataAdapters
             // Create temporary file name
             int bodyID = Convert.ToInt32(dr[sqlQuery]);
             String tmp_filename = System.IO.Path.GetTempFileName();
+            System.IO.File.Delete(tmp_filename);
             tmp_filename = System.IO.Path.Combine(TSSettings.FilesPath, System.IO.Path.GetFileName(tmp_filename));
             System.IO.FileStream file_stream = System.IO.File.Create(tmp_filename);
             DBCommand tmp_cmd = Connection.CreateDBCommand("");
@@ -520,6 +521,7 @@ namespace TeamServer.DataAdapters
 
             // Create temporary file name:
             String tmp_filename = System.IO.Path.GetTempFileName();
+            System.IO.File.Delete(tmp_filename);
             tmp_filename = System.IO.Path.Combine(TSSettings.FilesPath, System.IO.Path.GetFileName(tmp_filename));
             System.IO.FileStream file_stream = File.Create(tmp_filename);
             DBCommand tmp_cmd = Connection.CreateDBCommand("");
@@ -621,6 +623,7 @@ namespace TeamServer.DataAdapters
                 {
                     cn.Rollback(this);
                     cn.Close(this);
+                    throw;
                 }
                 finally
                 {
