@@ -782,9 +782,9 @@ namespace TeamServer.DataAdapters
             }
             if (Convert.ToChar(field[0]) == '"') { field.RemoveAt(0); }
             if (field.Count > 0 && Convert.ToChar(field[field.Count - 1]) == '"') { field.RemoveAt(field.Count - 1); }
-            char[] val = new char[field.Count];
-            field.CopyTo(val);
-            string result = new string(val).Trim();
+            byte[] val = new byte[field.Count];
+            for (int i = 0; i < field.Count; i++) { val[i] = (byte)Convert.ToChar(field[i]); }
+            string result = Encoding.UTF8.GetString(val).Trim();
             result = result.Replace("\"\"", "\"");
             return result;
         }
@@ -845,7 +845,6 @@ namespace TeamServer.DataAdapters
             byte[] bin = new byte[n];
             int k = 0;
             int r = 8192;
-            if (n == 0) return null;
             do
             {
                 r = ((k + r) < n) ? r : n - k;
@@ -864,7 +863,7 @@ namespace TeamServer.DataAdapters
                     cc = inputStream.ReadByte();
                     break;
             }
-            return bin;
+            return n == 0 ? null : bin;
         }
 
         void searchEOL()
