@@ -621,9 +621,9 @@ namespace TeamServer.DataAdapters
 					DataRow row = dt.NewRow();
 					for(i = 0; i < columnNames.Count; i ++)
 					{
+						string colName = firstFieldString[(int)columnNames[i]];
 						try
 						{
-							string colName = firstFieldString[i];
 							if((int)columnNames[i] > fields.Length - 1)
 								fld =  "";
 							else
@@ -655,26 +655,26 @@ namespace TeamServer.DataAdapters
 						}
 						catch(Exception ex)
 						{
-							if (row.Table.Columns[i].DataType.Equals(System.Type.GetType("System.Byte")))
+							if (row.Table.Columns[colName].DataType.Equals(System.Type.GetType("System.Byte")))
 							{
 								try
 								{
 									bool b = XmlConvert.ToBoolean(fld.ToLower());
 									if(b)
-										row[i] = 1;
+										row[colName] = 1;
 									else
-										row[i] = 0;
+										row[colName] = 0;
 								}
 								catch
 								{
-									row[i] = XmlConvert.ToByte(fld);
+									row[colName] = XmlConvert.ToByte(fld);
 								}
 							}
-							else if (row.Table.Columns[i].DataType.Equals(System.Type.GetType("System.Boolean")))
-								row[i] = XmlConvert.ToBoolean(fld);
-							else if (	row.Table.Columns[i].DataType.Equals(System.Type.GetType("System.Decimal")) 
-								||		row.Table.Columns[i].DataType.Equals(System.Type.GetType("System.Single")))
-								row[i] = fld.Replace('.', ',');
+							else if (row.Table.Columns[colName].DataType.Equals(System.Type.GetType("System.Boolean")))
+								row[colName] = XmlConvert.ToBoolean(fld);
+							else if (	row.Table.Columns[colName].DataType.Equals(System.Type.GetType("System.Decimal")) 
+								||		row.Table.Columns[colName].DataType.Equals(System.Type.GetType("System.Single")))
+								row[colName] = fld.Replace('.', ',');
 							else
 								throw ex;
 						}
@@ -683,7 +683,7 @@ namespace TeamServer.DataAdapters
 					dt.Rows.Add(row);
 				}
 			}
-			catch{}
+			catch{ throw; }
 			return colNames;
 		}
 
@@ -758,7 +758,7 @@ namespace TeamServer.DataAdapters
 				Connection.BeginTransaction(this, IsolationLevel.ReadUncommitted);
 				
 				Connection.SetAdapterCommandsFromCommand(adapter, "SELECT " + tableColumns + " FROM " + TableName);
-				adapter.ContinueUpdateOnError = true;
+				adapter.ContinueUpdateOnError = ContinueUpdateOnError;
 				DataAdapterHelper.UpdateDataTable(dt, adapter, Connection);
 				
 				Connection.Commit(this);
@@ -827,8 +827,8 @@ namespace TeamServer.DataAdapters
 					GetTempFilePath(fileName);
 				}
 
-				// append to blocks, to the end of file
-				FileStream fsDest = new FileStream(fileName, FileMode.Append, FileAccess.Write); 
+				// open the file to write the block at its offset
+				FileStream fsDest = new FileStream(fileName, FileMode.OpenOrCreate, FileAccess.Write); 
 
 				if(fsDest.Length < offset)
 				{
@@ -901,6 +901,7 @@ namespace TeamServer.DataAdapters
 		public void ToTable(XmlDocument doc, bool ContinueUpdateOnError)
 		{
 			DataTable TempTable = new DataTable();
+			bool committed = false;
 			try
 			{
 				Connection.Open(this);
@@ -914,11 +915,11 @@ namespace TeamServer.DataAdapters
 				DataAdapterHelper.UpdateDataTable(TempTable, adapter, Connection);
 
 				Connection.Commit(this);
+				committed = true;
+				Connection.Close(this);
 				//if TempTable has errors, send first error to client
 				if(TempTable.HasErrors)
 					throw new Exception("Import error: Data Store cannot accept some rows.");
-
-				Connection.Close(this);
 			}
 			catch(Exception ex)
 			{
@@ -934,7 +935,7 @@ namespace TeamServer.DataAdapters
 							errorText += "Error in line " + iLine.ToString() + " -> " + dr.RowError + ";";
 						}
 					}
-					if(!ContinueUpdateOnError)
+					if(!committed)
 					{
 						Connection.Rollback(this);
 						Connection.Close(this);
@@ -999,6 +1000,7 @@ namespace TeamServer.DataAdapters
 
 		public void ToTable(XmlDataDocument doc, bool ContinueUpdateOnError)
 		{
+			bool committed = false;
 			try
 			{
 				Connection.Open(this);
@@ -1012,6 +1014,7 @@ namespace TeamServer.DataAdapters
 				}
 
 				Connection.Commit(this);
+				committed = true;
 				Connection.Close(this);
 
 				// if TempTable has errors, send first error to client
@@ -1036,7 +1039,7 @@ namespace TeamServer.DataAdapters
 						}
 					}
 				}
-				if(!ContinueUpdateOnError)
+				if(!committed)
 				{
 					Connection.Rollback(this);
 					Connection.Close(this);
@@ -1329,7 +1332,7 @@ namespace TeamServer.DataAdapters
 				for(int i = 0; i < colParserInfo.Count; i ++)
 				{						
 					if(columnsA.Length - 1  < ((IdType)colParserInfo[i]).Id)
-						row[i]	= null;
+						row[i]	= DBNull.Value;
 					else
 					{
 						System.Type colDatatType	= ((IdType)colParserInfo[i]).ColType;
@@ -1384,7 +1387,7 @@ namespace TeamServer.DataAdapters
 				bool hasEditor = false;
 
 
-				foreach(DataColumn dc in table.Columns)
+				foreach(DataColumn dc in new ArrayList(table.Columns))
 				{
 					if(dc.ColumnName == "ParentID")
 						hasParent = true;
