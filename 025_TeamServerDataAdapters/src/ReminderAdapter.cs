@@ -141,9 +141,14 @@ namespace TeamServer.DataAdapters
 			ArrayList idPairs = new ArrayList();
 			IDPair idPair;
 			idPair.NewRev = -1;
-			// Only added rows are sent. GetChanges returns null when nothing was added, and T.Rows
-			// would then throw.
+			// Only added rows are sent. GetChanges returns null when nothing was added, and empty
+			// identifiers are returned then.
 			DataTable T = table.GetChanges(DataRowState.Added);
+			if (T == null)
+			{
+				identifiers.IDs = new IDPair[0];
+				return (identifiers);
+			}
 			int[] Ids = null;
 			// IDs are fetched on a separate connection that is disposed at once, outside the
 			// transaction opened below.
