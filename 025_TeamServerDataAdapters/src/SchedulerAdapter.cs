@@ -70,7 +70,7 @@ namespace TeamServer.DataAdapters
 		/// </summary>
 		public override DataTable FillAssigned(DateTime timeFrom, DateTime timeTo)
 		{
-			DataTable T = new DataTable("tsReminders");
+			DataTable T = new DataTable(DSTableName);
 			bool timeStartDefined = timeFrom != DateTime.MinValue;
 			bool timeEndDefined = timeTo != DateTime.MaxValue;
 			DBCommand cmd = Connection.CreateDBCommand(
