@@ -416,7 +416,8 @@ namespace TeamServer.DataAdapters
 			string sql = @"select distinct  I.ItemID from tsUpdatedFields UF, tsItems I
 					 where   UF.ItemID = I.ItemID
                         and I.ParentID = ? 
-                        and UF.DateModified > ?";
+                        and UF.DateModified > ?
+                        and I.ClassID = " + TSClassID.Folder;
 			
 			DBCommand cmd = Connection.CreateDBCommand(Connection.GetNormalizedCommandText(sql, "@ParentID,@DateModified"));
 			cmd.PermissionCheck(userID, sql, userID, TSPermissions.Read);
@@ -852,6 +853,7 @@ namespace TeamServer.DataAdapters
 				catch(Exception e)
 				{
 					TSLogger.LogError("TeamServer.DataAdapters.SynchronizationAdapter::delete(" + itemID.ToString() + ", " + classID.ToString(), e);
+					throw;
 				}
 			}
 		}
@@ -1018,7 +1020,7 @@ namespace TeamServer.DataAdapters
 					cmd.ExecuteNonQuery();
 					Application.DoEvents();
 
-					cmd.CommandText = CommandText_DeleteUpdatedItems;
+					cmd.CommandText = Connection.GetNormalizedCommandText(CommandText_DeleteUpdatedItems, "@ParentID");
 					cmd.ExecuteNonQuery();
 					Application.DoEvents();
 					
@@ -1797,6 +1799,7 @@ namespace TeamServer.DataAdapters
 					if(TSSettingsEx.LogEnabled)
 						TSLogger.LogData("TeamServer.DataAdapters.SynchronizationAdapter::UpdateID", "Update ID from " + oldID + " to " + newID + " [" + Connection.ToString() + "]");
 					
+					UpdateID("tsItems", oldID, newID);
 					UpdateID("tsItems", oldID, newID, "ParentID");
 					
 					DBCommand cmd = Connection.CreateDBCommand("DELETE FROM tsUpdatedItems WHERE ItemID = " + newID);
@@ -1874,6 +1877,7 @@ namespace TeamServer.DataAdapters
 
 				if(rows.Length == 0)
 				{
+					r.AcceptChanges();
 					r.SetAdded();
 					cpTable.ImportRow(r);
 				}
@@ -2027,6 +2031,7 @@ namespace TeamServer.DataAdapters
 			}
 			catch(Exception e)
 			{
+				itemAdapter.Lock(itemID, false);
 				throw e;
 			}
 			finally
@@ -2112,7 +2117,7 @@ namespace TeamServer.DataAdapters
 			cmd.Dispose();
 			cmd = null;
 
-			if(obj == DBNull.Value)
+			if(obj == null || obj == DBNull.Value)
 				return 0;
 
 			string res = Convert.ToString(obj);
@@ -2217,9 +2222,9 @@ namespace TeamServer.DataAdapters
 
 				foreach(DataRow r in table.Rows)
 				{
-					id = Convert.ToInt32(r[Col_ItemID]);
 					if(r.RowState == DataRowState.Deleted || r.RowState == DataRowState.Detached)
 						continue;
+					id = Convert.ToInt32(r[Col_ItemID]);
 
 					r.AcceptChanges();
 					if((ItemActionsEnums)exist[id] == ItemActionsEnums.AddRequest)
