@@ -952,10 +952,10 @@ namespace TeamServer.DataAdapters
             //create the update command
             DBCommand updateCommand = Connection.CreateDBCommand(Connection.GetNormalizedCommandText(sqlUpdateUserProfile, "@Name,@ProfileName,@ItemID,@EntryID"));
 
-            updateCommand.AddParameter("@Name", DbType.String, -1, "XMLDescription");
+            updateCommand.AddParameter("@Name", DbType.String, -1, "ProfileName");
             // Parameters are positional, so their order must match the SET and WHERE placeholders
             // in sqlUpdateUserProfile.
-            updateCommand.AddParameter("@ProfileName", DbType.Int32, -1, "ProfileName");
+            updateCommand.AddParameter("@ProfileName", DbType.String, -1, "XMLDescription");
             updateCommand.AddParameter("@ItemID", DbType.Int32, 4, ITEM);
             updateCommand.AddParameter("@EntryID", DbType.Int32, 4, "EntryID");
             ((IDbDataAdapter)userProfileAdapter).UpdateCommand = (IDbCommand)updateCommand.Command;
@@ -1094,6 +1094,7 @@ namespace TeamServer.DataAdapters
             DataAdapterHelper.UpdateDataTable(profileTable, adapter, Connection);
 
             adapter.Dispose(); adapter = null;
+            userProfileAdapter = null;
             return updated;
         }
 
@@ -1156,7 +1157,8 @@ namespace TeamServer.DataAdapters
 
             select.AddParameter("@ItemID", itemID);
             // A NULL PersonID converts to 0, and then the person delete is skipped.
-            int personItemID = Convert.ToInt32(select.ExecuteScalar());
+            object personObj = select.ExecuteScalar();
+            int personItemID = personObj == DBNull.Value ? 0 : Convert.ToInt32(personObj);
 
             if (personItemID != 0)
             {
