@@ -224,6 +224,7 @@ namespace TeamServer.DataAdapters
 				{
 					case DataRowState.Added:
 						AddUserToGroup((int)row["GroupID"], (int)row["UserID"]);
+						row.AcceptChanges();
 						break;
 					case DataRowState.Deleted:
 						row.RejectChanges();
