@@ -299,7 +299,8 @@ namespace TeamServer.Client.DataSynchronization
                 return;
 
             Thread.CurrentThread.Priority = ThreadPriority.Normal;
-            Thread.CurrentThread.Name = Functions.GetUniqueThreadName("Synchronizer_");
+            if ( Thread.CurrentThread.Name == null )
+                Thread.CurrentThread.Name = Functions.GetUniqueThreadName("Synchronizer_");
             // The local database's connections take the user from this (pool) thread's slot.
             SyncUpdater.AttachThreadToSession( currentUserID );
 			nextRootFolderID = 0;
@@ -524,7 +525,7 @@ namespace TeamServer.Client.DataSynchronization
 		#region void ShowConsole()
 		public void ShowConsole()
 		{
-			if ( console.IsDisposed )
+			if ( console == null || console.IsDisposed )
 			{
 				console = new SynchConsole();
 			}
@@ -3997,7 +3998,7 @@ namespace TeamServer.Client.DataSynchronization
 							} 
 							catch ( DuplicateNameException ) 
 							{
-								int duplicate = this.ItemLocalAdapter.Exists( 1, ((TSItem)item1).ItemName, ((TSItem)item1).ClassID );
+								int duplicate = this.ItemLocalAdapter.Exists( ((TSItem)item1).ParentID, ((TSItem)item1).ItemName, ((TSItem)item1).ClassID );
 								this.ItemLocalAdapter.Delete( duplicate );
 								((TSItem)item1).Save();
 							}// catch
