@@ -31,7 +31,7 @@ namespace TeamServer.Client.DataSynchronization.SAdapters
 			"SELECT EntryID, ItemID, RevisionFrom, RevisionTill, Name ,\r\n\t\t\t " +
 			" CPValue, DateCreated \r\n\t\t\t " +
 			" FROM tsCustomProperties \r\n\t\t\t " +
-			" WHERE (ItemID  =  ?) AND (RevisionFrom =  ?)\r\n              UNION \r\n              " +
+			" WHERE (ItemID  =  ?) AND (RevisionFrom <=  ?)\r\n              UNION \r\n              " +
 			" SELECT EntryID, ItemID, RevisionFrom, RevisionTill, Name,\r\n\t\t\t " +
 			" CPValue, DateCreated \r\n\t\t\t " +
 			" FROM tsCustomPropertiesArchive\r\n\t\t\t " +
@@ -196,9 +196,8 @@ namespace TeamServer.Client.DataSynchronization.SAdapters
             : this(itemID, dbconn)
         {
             Revision = revision;
-            // GetLast loads the latest rows again; the revision number set here is not used by
-            // that query.
-            GetLast(ItemID);
+            // Loads the rows valid at the revision number set here.
+            GetRevision(Revision, ItemID);
         } 
 
 		#endregion
@@ -276,6 +275,7 @@ namespace TeamServer.Client.DataSynchronization.SAdapters
                 // A local DataSet with this name hides the field ds; the result is copied out of
                 // it.
                 DataSet ds = new DataSet(dsTableName);
+                ds.Tables.Add(dsTableName);
 				DBCommand SelCom = conn.CreateDBCommand(sqlGetCPforItem);  
 				adapter.SelectCommand = SelCom.Command;
 				adapter.SelectCommand.Transaction = SelCom.Command.Transaction;
@@ -398,8 +398,12 @@ namespace TeamServer.Client.DataSynchronization.SAdapters
 			try
 			{    
                 DataSet ds = new DataSet(dsTableName);
-                // Reuses whatever select command the adapter last had and adds parameters to it;
+                ds.Tables.Add(dsTableName);
+                // Sets the update query as the select command and adds parameters to it;
                 // their order must match the placeholders, since they bind by position.
+                DBCommand SelCom = conn.CreateDBCommand(sqlUpdData);
+                adapter.SelectCommand = SelCom.Command;
+                adapter.SelectCommand.Transaction = SelCom.Command.Transaction;
                 IDbCommand cmd = adapter.SelectCommand;
    
 				//Fill Select command 
@@ -444,6 +448,10 @@ namespace TeamServer.Client.DataSynchronization.SAdapters
 			try
 			{
                 DataSet ds = new DataSet(dsTableName);
+                ds.Tables.Add(dsTableName);
+                DBCommand SelCom = conn.CreateDBCommand(sqlUpdRevFrom);
+                adapter.SelectCommand = SelCom.Command;
+                adapter.SelectCommand.Transaction = SelCom.Command.Transaction;
                 IDbCommand cmd = adapter.SelectCommand;
 
 				//Fill Select command 
@@ -779,7 +787,7 @@ namespace TeamServer.Client.DataSynchronization.SAdapters
 			ins.AddParameter("CPValue", DbType.String, 50, "CPValue");
 			ins.AddParameter("DateCreated", DbType.DateTime, 8, "DateCreated");
 			ins.Transaction = db.Transaction;
-			adapter.Update(temp);
+			adapter.Update(temp.Tables[TableName]);
 			return 0;
 		}
 		
