@@ -356,7 +356,8 @@ namespace TeamServer.Client.DataSynchronization
 		internal void OnItemIDModified(TSItem item, int oldID, DataSet resDS)
 		{
 
-			rootEvents.InvokeItemIDModified(oldID, item.ItemID);
+			if (rootEvents != null)
+				rootEvents.InvokeItemIDModified(oldID, item.ItemID);
 
 			// Looked up before the re-key, so it finds subscribers of the item's parent, not of
 			// the item itself.
