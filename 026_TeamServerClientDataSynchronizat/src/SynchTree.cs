@@ -138,6 +138,9 @@ namespace TeamServer.Client.DataSynchronization
 				{
 					table = ida.GetItem(id,"ItemID, ParentID, Name, ClassID");
 					// Assumes the server returns at least one row for each new id.
+					object parent = table.Rows[0]["ParentID"];
+					if(parent == DBNull.Value || Convert.ToInt32(parent) != folder.ItemID)
+						continue;
 					collection.Add(table.Rows[0]);
 				}
 				
