@@ -52,9 +52,11 @@ namespace TeamServer.Client.DataSynchronization
 
         protected override void OnUpdate()
         {
-            // Called only when a check reported a change; it throws if nobody has subscribed to
+            // Called only when a check reported a change; it does nothing if nobody has subscribed to
             // ItemUpdatedEvent.
-            itemUpdated(this,new SynchEventArgs(item.ItemID));
+            EventHandler handler = itemUpdated;
+            if (handler != null)
+                handler(this,new SynchEventArgs(item.ItemID));
         }
 
 		/// <summary>
