@@ -139,24 +139,32 @@ namespace TeamServer.Client.DataSynchronization
 		{
 			// Stop may have disposed and cleared the timer while this callback was already queued;
 			// leaving here avoids touching a null timer.
-			if (timer == null)
+			System.Threading.Timer t = timer;
+			if (t == null)
 				return;
 			// Stops the timer before the work runs, so a slow server check cannot overlap with the
 			// next tick; the period is restored at the end.
-			timer.Change (-1,-1);
+			try { t.Change (-1,-1); }
+			catch (ObjectDisposedException) { return; }
 			
-			TimerEventArgs e = new TimerEventArgs ();
-			monitor_TimerEvent (this, e);
+			try
+			{
+				TimerEventArgs e = new TimerEventArgs ();
+				monitor_TimerEvent (this, e);
 
-			// The updated event runs only when the check reported a change, and it ends in
-			// OnUpdate.
-			if(e.updated)
-				InvokeEvent(this.updatedHandler, null);
+				// The updated event runs only when the check reported a change, and it ends in
+				// OnUpdate.
+				if(e.updated)
+					InvokeEvent(this.updatedHandler, null);
+			}
+			catch (Exception)
+			{
+			}
 			
 			// Re-arms the timer for the next period; SyncTimeout is in seconds, so 30 gives 30000
-			// ms. If the check above throws, this line is never reached and the timer stays
-			// stopped.
-			timer.Change (1000*SyncTimeout,1000*SyncTimeout);
+			// ms. If the check above throws, the timer is still re-armed for the next period.
+			try { t.Change (1000*SyncTimeout,1000*SyncTimeout); }
+			catch (ObjectDisposedException) { }
         }
 
         /// <summary>
