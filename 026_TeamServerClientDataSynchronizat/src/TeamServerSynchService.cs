@@ -56,15 +56,25 @@ namespace TeamServer.Client.DataSynchronization
 			   "Synchronizer.rem",
 			   WellKnownObjectMode.Singleton);
 			
-			TextWriter tw = File.CreateText("d:\\file.txt");
-			tw.WriteLine(String.Format("Listening on {0}", channel.GetChannelUri()));
-			
-			foreach(WellKnownServiceTypeEntry key in RemotingConfiguration.GetRegisteredWellKnownServiceTypes())
+			TextWriter tw = null;
+			try
 			{
-				tw.WriteLine(key.ObjectUri);
+				tw = File.CreateText("d:\\file.txt");
+				tw.WriteLine(String.Format("Listening on {0}", channel.GetChannelUri()));
+				
+				foreach(WellKnownServiceTypeEntry key in RemotingConfiguration.GetRegisteredWellKnownServiceTypes())
+				{
+					tw.WriteLine(key.ObjectUri);
+				}
 			}
-			
-			tw.Close();
+			catch {}
+			finally
+			{
+				if (tw != null)
+				{
+					tw.Close();
+				}
+			}
 		}
  
 		/// <summary>
