@@ -1078,7 +1078,7 @@ namespace TeamServer.Client.DataSynchronization
 
 			ArrayList idList = null;
 
-			foreach(DataRow row in dataTable.Rows)
+			foreach(DataRow row in new ArrayList(dataTable.Rows))
 			{
 				try
 				{
@@ -1092,13 +1092,13 @@ namespace TeamServer.Client.DataSynchronization
 						row.AcceptChanges();
 						continue;
 					}
+					updCmd.CommandText = q1;
 					updCmd.Parameter(0).Value = row["EntryID"];
 					updCmd.Parameter(1).Value = idList[0];
 					updCmd.ExecuteNonQuery();
 
-					// The command is switched to the tsBodies statement after the first
-					// attachment, and the attachment statement is never restored. Later rows
-					// therefore run only the tsBodies statement.
+					// The command is switched to the tsBodies statement after the attachment
+					// update, and the attachment statement is set again for each row.
 					updCmd.CommandText = q2;
 					updCmd.Parameter(0).Value = row["BodyID"];
 					updCmd.Parameter(1).Value = idList[1];
