@@ -1036,9 +1036,18 @@ namespace TeamServer.Client.OutlookItems
       if (TSSettingsEx.LogEnabled)
         TSLogger.LogDebug("TeamServer.Client.OutlookItems::OlItem:GetItem()",
           "Getting item");
-      OlItemAdapter olItemAdapter = new OlItemAdapter(DBConnection.CreateConnection());
+      DBConnection conn = DBConnection.CreateConnection();
+      try
+      {
+        OlItemAdapter olItemAdapter = new OlItemAdapter(conn);
       
-      olItemAdapter.GetItemIDAndClassID(entryID, storeID, ref itemID, ref classID);
+        olItemAdapter.GetItemIDAndClassID(entryID, storeID, ref itemID, ref classID);
+      }
+      finally
+      {
+        conn.Dispose();
+        conn = null;
+      }
 
       // No local row for these IDs yields null.
       if (itemID == 0 || classID == 0)
@@ -1128,8 +1137,11 @@ namespace TeamServer.Client.OutlookItems
     public static OlItem CreateItem(OdItem odItem, int parentID,
       DBConnection conn)
     {
+      OlItemAdapter olItemAdapter = new OlItemAdapter(conn);
+      OlFolderAdapter olFolderAdapter = new OlFolderAdapter();
+      olFolderAdapter.Connection = conn;
       return CreateItem(odItem, OlFolder.GetFolder(parentID, conn),
-        (OlItemAdapter)null, (OlFolderAdapter)null);
+        olItemAdapter, olFolderAdapter);
     }
 
     public static OlItem CreateItem(OdItem odItem, OlFolder parent,
@@ -1176,10 +1188,12 @@ namespace TeamServer.Client.OutlookItems
 
       //item doesn't exist - create new one
       Thread.Sleep(TSSystemTimeMonitor.Delay);
+      bool ownsParent = false;
       if (parent == null)
       {
         int parentID = olFolderAdapter.GetItemID(odItem.Folder.EntryID, odItem.Folder.StoreID);
         parent = OlFolder.GetFolder(parentID);
+        ownsParent = true;
         Thread.Sleep(TSSystemTimeMonitor.Delay);
       }
       // The item lives in a different folder than the given parent. It is handled under its real
@@ -1206,10 +1220,11 @@ namespace TeamServer.Client.OutlookItems
           return null;
         }
 
-        // The folder passed in is disposed and replaced by the item's actual folder. If no folder
-        // is found for it, parent is not reassigned.
-        if (parent != null)
+        // The item's actual folder replaces the parent. A folder passed in by the caller stays
+        // with the caller. If no folder is found for it, no item is built.
+        if (parent != null && ownsParent)
           parent.Dispose();
+        parent = null;
             
         int parentID = olFolderAdapter.GetItemID(odItem.Folder.EntryID, odItem.Folder.StoreID);
         if (parentID != 0)
