@@ -2096,6 +2096,8 @@ namespace TeamServer.Client.OutlookItems
                             }
                             else
                             {
+                                if (this.IsRecurring && recurrencePattern != null)
+                                    exceptions = recurrencePattern.Exceptions;
                                 int bodyType = 1;
                                 int op_type = 1;
                                 int isRecurringAppointmentAttachment = 0;
@@ -2149,7 +2151,7 @@ namespace TeamServer.Client.OutlookItems
                                     Thread.Sleep(TSSystemTimeMonitor.Delay);
                                     Application.DoEvents();
 
-                                    if (this.IsRecurring && exceptions != null && exceptions.Count > 0)
+                                    if (this.IsRecurring && exceptions != null && exceptions.Count > 0 && isRecurringAppointmentAttachment > 0)
                                     {
                                         if (isRecurringAppointmentAttachment > 0)
                                         {
@@ -2234,6 +2236,7 @@ namespace TeamServer.Client.OutlookItems
 
                                     bodyType = 1;
                                     op_type = 1;
+                                    isRecurringAppointmentAttachment = 0;
                                 }
                             }
                             OdSession.Dispose(exceptions);
