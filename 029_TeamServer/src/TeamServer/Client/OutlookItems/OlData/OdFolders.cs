@@ -34,9 +34,12 @@ namespace TeamServer.Client.OutlookItems.OlData
 		/// <returns></returns>
 		public OdFolder Find(string ID, string entryID, string storeID)
 		{
-			// A new wrapper is always returned, even when the underlying find yields null, so
-			// callers cannot test the result for null.
-			return new OdFolder(folders.Find(ID, entryID, storeID));
+			// Null is returned when the underlying find yields null, so callers can test the
+			// result for null.
+			var found = folders.Find(ID, entryID, storeID);
+			if (found == null)
+				return null;
+			return new OdFolder(found);
 		}
 		
 		/// <summary>
