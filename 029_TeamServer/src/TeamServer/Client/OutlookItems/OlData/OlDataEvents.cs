@@ -270,6 +270,7 @@ namespace TeamServer.Client.OutlookItems.OlData
 
         public void onItemAdded(shareLite.Item item, ref bool ignoreEvent)
         {
+            bool marked = false;
             lock (eventLockObject)
             {
                 try
@@ -288,6 +289,7 @@ namespace TeamServer.Client.OutlookItems.OlData
                             return;
                         }
                         itemsInResend.Add(item.ID);
+                        marked = true;
                     }
 
                     if(null != itemAddedHandler)
@@ -306,11 +308,11 @@ namespace TeamServer.Client.OutlookItems.OlData
                 }
                 finally
                 {
-                    // Runs on every path, including the duplicate-skip return. That return
-                    // therefore also removes the ID added by the outer call.
+                    // Runs on every path, but removes the ID only if this call added it, so the
+                    // duplicate-skip return leaves the outer call's mark in place.
                     lock (itemsInResend)
                     {
-                        itemsInResend.Remove(item.ID);
+                        if (marked) itemsInResend.Remove(item.ID);
                     }
                 }
 
@@ -319,6 +321,7 @@ namespace TeamServer.Client.OutlookItems.OlData
 
         public void onItemChanged(shareLite.Item item, ref bool ignoreEvent)
         {
+            bool marked = false;
             lock (eventLockObject)
             {
                 try
@@ -334,6 +337,7 @@ namespace TeamServer.Client.OutlookItems.OlData
                             return;
                         }
                         itemsInResend.Add(item.ID);
+                        marked = true;
                     }
 
                     if (null != itemChangedHandler)
@@ -352,7 +356,7 @@ namespace TeamServer.Client.OutlookItems.OlData
                 {
                     lock (itemsInResend)
                     {
-                        itemsInResend.Remove(item.ID);
+                        if (marked) itemsInResend.Remove(item.ID);
                     }
                 }
             }
