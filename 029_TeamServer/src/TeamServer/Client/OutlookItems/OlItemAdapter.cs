@@ -161,8 +161,11 @@ namespace TeamServer.Client.OutlookItems
             {
                 // Disposing and nulling the field keeps one call from reusing a command built by
                 // another.
-                cmdItemExists.Dispose();
-                cmdItemExists = null;
+                if (cmdItemExists != null)
+                {
+                    cmdItemExists.Dispose();
+                    cmdItemExists = null;
+                }
             }
         }
 		#endregion
@@ -210,8 +213,11 @@ namespace TeamServer.Client.OutlookItems
             }
             finally
             {
-                cmdGetItemID.Dispose();
-                cmdGetItemID = null;
+                if (cmdGetItemID != null)
+                {
+                    cmdGetItemID.Dispose();
+                    cmdGetItemID = null;
+                }
             }
         }
 		#endregion
@@ -763,8 +769,7 @@ namespace TeamServer.Client.OutlookItems
             get
             {
                 cmdGetEntryIDAndStoreIDAndType = Connection.CreateDBCommand(string.Format(SelectEntryIDAndStoreIDAndTypeByItemID, TableName));
-                cmdGetEntryIDAndStoreIDAndType.AddParameter("EntryID", DbType.String);
-                cmdGetEntryIDAndStoreIDAndType.AddParameter("StoreID", DbType.String);
+                cmdGetEntryIDAndStoreIDAndType.AddParameter("ItemID", DbType.Int32);
 
                 return cmdGetEntryIDAndStoreIDAndType;
             }
