@@ -148,6 +148,12 @@ namespace TeamServer.Client.OutlookItems
     /// </summary>
     private static void SaveItemThread_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
     {
+      if (AppClosingEvent)
+        return;
+
+      if (e.Cancelled)
+        return;
+
       StartThreads(false);
     }
 
@@ -1099,12 +1105,12 @@ namespace TeamServer.Client.OutlookItems
                       {
                         // All items in one batch must share a class, because a single item adapter
                         // for that class sends the whole DataSet. When the class changes, the
-                        // pending batch goes out first with the adapter for the new ClassID. This
+                        // pending batch goes out first with the adapter for the previous ClassID. This
                         // adapter replaces the earlier reference without disposing it; only the
                         // last one is disposed in finally.
                         if (classID != 0 && classID != olItem.ClassID)
                         {
-                          itemAdapter = (IItemAdapter)ClassFactory.GetLocalDataAdapter(olItem.ClassID);
+                          itemAdapter = (IItemAdapter)ClassFactory.GetLocalDataAdapter(classID);
                           ((TeamServer.DataAdapters.ItemAdapter)itemAdapter).DoNotCheckPermissions = true;
                           ((TeamServer.DataAdapters.ItemAdapter)itemAdapter).Connection = conn;
                           int folderChanged = ResendHelper.SendBatch(folderID, folderEntryID, storeID, newOlItems, itemAdapter, folderAdapter, conn);
