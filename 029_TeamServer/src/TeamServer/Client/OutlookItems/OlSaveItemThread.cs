@@ -170,7 +170,8 @@ namespace TeamServer.Client.OutlookItems
  
         protected sealed override void OnDoWork(DoWorkEventArgs e)
         {
-            Thread.CurrentThread.Name = Functions.GetUniqueThreadName("SaveItemThread_");
+            if (Thread.CurrentThread.Name == null)
+                Thread.CurrentThread.Name = Functions.GetUniqueThreadName("SaveItemThread_");
             try
             {
                 ThreadFunction(e);    
