@@ -82,7 +82,8 @@ namespace TeamServer.Client.OutlookItems
         {
             // Runs on a thread-pool thread. The unique name tells apart runs that overlap when one
             // run takes longer than the interval.
-            Thread.CurrentThread.Name = Functions.GetUniqueThreadName("ShortResend_");
+            if (Thread.CurrentThread.Name == null)
+                Thread.CurrentThread.Name = Functions.GetUniqueThreadName("ShortResend_");
             StartShortResend();
         }
 
