@@ -187,7 +187,7 @@ namespace TeamServer.Client.OutlookItems
         public OlTaskItem(OdItem odItem, object outlookItem, string name, OlFolder parent) : base(name, classID, parent) { SetProperties(odItem, outlookItem); }
         protected internal OlTaskItem(DataSet ds) : base(ds) { }
         internal OlTaskItem(int itemID) : base(itemID, -1, classID) { }
-        internal OlTaskItem(int itemID, int revision) : base(itemID, -1, classID) { }
+        internal OlTaskItem(int itemID, int revision) : base(itemID, revision, classID) { }
         protected internal OlTaskItem(int itemID, int revision, int classID) : base(itemID, revision, classID) { }
         protected internal OlTaskItem(TSItemHeader header) : base(header) { }
         protected internal OlTaskItem(TSItemHeader header, int revision) : base(header, revision) { }
