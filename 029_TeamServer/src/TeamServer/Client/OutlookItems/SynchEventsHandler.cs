@@ -134,6 +134,8 @@ namespace TeamServer.Client.OutlookItems
                     {
                         MAPIFolder newFolder = OlData.OdSession.OlNS.GetDefaultFolder(OlDefaultFolders.olFolderInbox);
                         adapter.SetEntryIDAndStoreID(folder.ID, ((MAPIFolder)newFolder.Parent).EntryID, OlData.OdSession.Instance.DefaultStoreID);
+                        olFolder.EntryID = ((MAPIFolder)newFolder.Parent).EntryID;
+                        olFolder.StoreID = OlData.OdSession.Instance.DefaultStoreID;
                     }
                     else
                     {
@@ -865,7 +867,7 @@ namespace TeamServer.Client.OutlookItems
 			if(claimedItem != null)
 			{
 				//Check if synchronization on for parent folder
-				bool syncOn = isSynchronizationOn((OlFolder)item.Parent);
+				bool syncOn = claimedItem.OlAdapter.IsSynchronizarionOn(item.ParentID);
 				claimedItem.OlAdapter.SetSynchronizable(item.ID, syncOn);
 			}
 		}
