@@ -375,7 +375,15 @@ namespace TeamServer.Client.SDK
 				if(cChannel.Active == true)
 				{
 					// The same port text is written to every active channel.
-					cChannel.Port	 = System.Convert.ToInt32(conPort.Text);
+					try
+					{
+						cChannel.Port	 = System.Convert.ToInt32(conPort.Text);
+					}catch
+					{
+						MessageBox.Show("Invalid port number");
+						conPort.Focus();
+						return;
+					}
 				}
 			}
 
