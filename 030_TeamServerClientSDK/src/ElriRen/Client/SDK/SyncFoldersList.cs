@@ -65,6 +65,8 @@ namespace TeamServer.Client.SDK
 		public bool isMatchFilter(DS.DataSet item)
 		{
 			// Accepts only ClassID 3, the records SyncItemsList refuses.
+			if(item.Tables["tsItems"].Rows.Count == 0)
+				return false;
 			return Convert.ToInt32(item.Tables["tsItems"].Rows[0]["ClassID"]) == 3;
 		}
 		#endregion
