@@ -104,7 +104,7 @@ namespace TeamServer.Client.SDK
 		/// </summary>
 		/// <param name="file">FileInfo object representing a file.</param>
 		/// <param name="header">the header for this entry, represents the parent, id, and name.</param>
-		internal TSFile(FileInfo file, TSItemHeader header) :this(file.Name, 4, header)
+		internal TSFile(FileInfo file, TSItemHeader header) :this(file, 4, header)
 		{}
 
 		/// <summary>
