@@ -602,9 +602,8 @@ namespace TeamServer.Client.SDK
 				throw new Exception("Unabled to create item from given dataset.");
 			}
 
-			// This calls ClassFactory directly, so an unregistered class is not loaded on demand
-			// here, unlike in CreateItem.
-			GenericClasses.TSItem gi = ((GenericClasses.TSItem)ClassFactory.CreateClass(itemClassID));
+			// CreateItem loads an unregistered class on demand.
+			GenericClasses.TSItem gi = CreateItem(itemClassID);
 
 			gi.DataSet = ds;
 
@@ -821,6 +820,9 @@ namespace TeamServer.Client.SDK
 			InitHeader();
 
 			attachments = null;
+			fields = null;
+			customFields = null;
+			history = null;
 		}
 
 		protected void InitHandlers()
@@ -923,6 +925,7 @@ namespace TeamServer.Client.SDK
 			else
 			{
 				InitHeader();
+				header.Parent = new TSFolder(targetID);
 			}
 		}
 
@@ -1043,12 +1046,12 @@ namespace TeamServer.Client.SDK
 				{
 					if(i > 0) whereClause += " AND "; 
 					string value;
-					// DateTime uses ToString() in the current culture. Strings get quotes, with
+					// DateTime uses ToString() in the invariant culture. Strings get quotes, with
 					// embedded quotes doubled, as in O'Neil → 'O''Neil'. Other values are inserted
 					// as they stand.
 					if(sfs.Conditions[i] is DateTime)
 					{
-						value = string.Format("'{0}'",((DateTime)sfs.Conditions[i]).ToString());
+						value = string.Format("'{0}'",((DateTime)sfs.Conditions[i]).ToString(System.Globalization.CultureInfo.InvariantCulture));
 					}
 					else if(sfs.Conditions[i] is string)
 					{
