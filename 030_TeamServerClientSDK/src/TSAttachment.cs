@@ -40,10 +40,12 @@ namespace TeamServer.Client.SDK
 		{
 			get 
 			{
+				this.basic.MoveTo(this.id);
 				return this.basic.CustomInfo;
 			}
 			set 
 			{
+				this.basic.MoveTo(this.id);
 				this.basic.CustomInfo = value;
 			}
 		}
@@ -107,6 +109,7 @@ namespace TeamServer.Client.SDK
 		{
 			get
 			{
+				basic.MoveTo(id);
 				string	path = basic.FullFileName;
 						
 				// A missing or deleted cached file triggers a download, and the path is read again
