@@ -154,12 +154,15 @@ namespace TeamServer.Client.SDK
 		}
 
 		/// <summary>
-		/// Unlike the ID overload, this one does not copy IsContainer or AllowRevision from the
+		/// Like the ID overload, this one copies IsContainer and AllowRevision from the
 		/// base class.
 		/// </summary>
 		private void initBaseClass(Guid baseUniqID)
 		{
 			baseClass = new TSClassInfo(ClassFactory.GetClassInfo(baseUniqID));
+
+			isContainer = baseClass.IsContainer;
+			allowRevision = baseClass.AllowRevision;
 		}
 
 		private void initFields()
