@@ -178,6 +178,8 @@ namespace TeamServer.Client.SDK
                 fn  = fn.Substring(i, fn.Length - i);
             }
             // Unlike the other members, this does not check genInfo for null first.
+            if (genInfo.ClassFields == null)
+                return false;
             foreach (TeamServer.Classes.Factory.FieldInfo fi in genInfo.ClassFields)
                 if (fn.CompareTo(fi.FieldName.ToLower()) == 0)
                     return true;  
