@@ -37,8 +37,8 @@ namespace TeamServer.Client.SDK
 				if (index < 0 || index >= origItem.CustomProperties.DataTable.Rows.Count)
 					throw new System.IndexOutOfRangeException("Index is out of range.");
 				TSItemField item = new TSItemField((string)origItem.CustomProperties.DataTable.Rows[index][NAME_COL]);
-				// The value cell is cast to string, so a DBNull cell makes this cast throw.
-				item.Value = (string)origItem.CustomProperties.DataTable.Rows[index][VALUE_COL] ;
+				// The value cell is read as a string, so a DBNull cell gives a null value.
+				item.Value = origItem.CustomProperties.DataTable.Rows[index][VALUE_COL] as string;
 				item.FieldType = typeof(string);
 				return item;
 			}
