@@ -268,9 +268,8 @@ namespace TeamServer.Client.SDK
 			object value = origItem.GetProperty(fullName);
 			if (value == null) throw new NullReferenceException("Column with name " + name + " has undefined (null) value.");
 
-			// The value is converted through UInt16, so negative or larger values throw even
-			// though the return type is Int64.
-			return Convert.ToUInt16(value);
+			// The value is converted through Int16 and widened to the Int64 return type.
+			return Convert.ToInt16(value);
 		}
 
 		/// <summary>
@@ -356,10 +355,15 @@ namespace TeamServer.Client.SDK
 		/// have to search for the field.</returns>
 		private bool isSimpleName(string fieldName)
 		{
-			// Any underscore marks the name as already prefixed, so a simple field name that
-			// contains an underscore is passed through unchanged.
+			// An underscore marks the name as already prefixed, unless a class table has a
+			// column with exactly that name.
 			if (fieldName.Contains("_"))
+			{
+				foreach (TeamServer.Classes.Factory.ClassInfo cs in ccol)
+					if (cs.DataTable.Columns.Contains(fieldName))
+						return true;
 				return false;
+			}
 			return true;
 		}
 		/// <summary>
