@@ -175,17 +175,22 @@ namespace TeamServer.Client.SDK
         }
 
         /// <summary>
-        /// These overloads neither reload the list nor clear the cache, so removed dictionaries can
-        /// still be returned until the list is rebuilt.
+        /// These overloads reload the list and drop the removed dictionary from the cache.
         /// </summary>
         public void Remove(string friendlyName)
         {
             genDicBuilder.Remove(friendlyName);
+            hash.Remove(friendlyName);
+            loadList();
         }
 
         public void Remove(int id)
         {
+            DataRow row = GetRow("EntryID", id);
+            string name = row != null ? Functions.GetNotNullString(row["FriendlyName"]) : null;
             genDicBuilder.Remove(id);
+            if (name != null) hash.Remove(name);
+            loadList();
         }
         #endregion Methods
 
