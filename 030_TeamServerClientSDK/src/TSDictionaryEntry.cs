@@ -36,9 +36,8 @@ namespace TeamServer.Client.SDK
             }
             set
             {
-                // Stores the ID of the entry that value itself references, not value's own ID; a
-                // null value throws.
-                refID = value.ReferencedEntry != null ? value.ReferencedEntry.ID:0;
+                // Stores value's own ID; a null value throws.
+                refID = value.ID;
             }
 		}
 		public TSDictionary Dictionary { get{ return parent; } }
