@@ -55,12 +55,12 @@ namespace TeamServer.Client.SDK
             list[0].DisplayAs = DisplayAs;
             list[0].EMailAddress = email;
             list[0].Type = type;
-            // Remove(1) removes from the full list by position, not from the type-filtered list,
-            // and the filtered list itself never shrinks; with more than one match this loop does
-            // not end.
+            // Each extra entry of this type is removed from the store and the full list, then
+            // dropped from the type-filtered list.
             while (list.Count > 1)
             {
-                this.Remove(1);
+                this.Remove(list[1]);
+                list.RemoveAt(1);
             }
             return list[0];
         }
