@@ -188,8 +188,14 @@ namespace TeamServer.Client.SDK
                 }
                 genFolder.ItemName = value;
                 genFolder.Lock(true);
-                genFolder.Save();
-                genFolder.Lock(false);
+                try
+                {
+                    genFolder.Save();
+                }
+                finally
+                {
+                    genFolder.Lock(false);
+                }
             }
         }
 
@@ -424,6 +430,7 @@ namespace TeamServer.Client.SDK
                     if (genFolder.ParentID > 0)
                     {                        
                         parent = CreateFolder(new object[] {genFolder.ParentID});
+                        parent.isRoot = parent.ParentID <= 0;
                     }                    
                 }
                 return parent;
@@ -900,6 +907,7 @@ namespace TeamServer.Client.SDK
 
             int newID = FolderAdapter.Copy(genFolder.ItemID, targetID, name);
             TSFolder t = CreateFolder(new object[] { newID });
+            t.isRoot = t.ParentID <= 0;
             return t;
         }
 
@@ -913,6 +921,7 @@ namespace TeamServer.Client.SDK
             // read from the server.
             FolderAdapter.Move(genFolder.ItemID, targetID);
             parent = CreateFolder(new object[] { targetID });
+            parent.isRoot = parent.ParentID <= 0;
         }
 
         /// <summary>
