@@ -154,7 +154,10 @@ namespace TeamServer.Client.SDK
 			// Set keeps one entry per type: the first is overwritten and every further match is
 			// deleted. For example, three home numbers collapse to one.
 			while (list.Count > 1)
-				Remove(1);
+			{
+				Remove(list[1]);
+				list.RemoveAt(1);
+			}
 			return list[0];
 
 		}
@@ -180,7 +183,10 @@ namespace TeamServer.Client.SDK
 			else
 				list[0].SetNumber(number);
 			while (list.Count > 1)
-				Remove(1);
+			{
+				Remove(list[1]);
+				list.RemoveAt(1);
+			}
 			return list[0];
 		}
 
