@@ -138,7 +138,7 @@ namespace TeamServer.Client.SDK
 			// returned when nothing matches.
 			int index = IndexOf(name);
 			if(index >= 0 && index < List.Count)
-				List.RemoveAt(index);
+				this.RemoveAt(index);
 			return;
 		}
 
