@@ -104,9 +104,9 @@ namespace TeamServer.Client.SDK
 			int i = 0;
 			foreach(TSUser u in List)
 			{
-				// Falls back to ID equality, so two unsaved users that both have the same
-				// non-positive ID count as the same user.
-				if(object.ReferenceEquals(u, user) || u.ID == user.ID)
+				// Falls back to ID equality only for saved users with a positive ID; unsaved
+				// users match by reference alone.
+				if(object.ReferenceEquals(u, user) || (user.ID > 0 && u.ID == user.ID))
 					return i;
 				i++;
 			}
