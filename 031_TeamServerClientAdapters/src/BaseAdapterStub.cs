@@ -180,7 +180,8 @@ namespace TeamServer.ClientAdapters
 					}
 					else if (e is LicenseVerificationFailedException)
 					{
-						onLoginFailed(e, null);
+						if (onLoginFailed != null)
+							onLoginFailed(e, null);
 						// For calls that also run locally, the error is swallowed so the local
 						// adapter can still serve the call.
 						if (!localCall)
@@ -188,7 +189,8 @@ namespace TeamServer.ClientAdapters
 					}
 					else if(e is ConnectionException || e is System.UnauthorizedAccessException)
 					{
-						onConectionFault(this, null);
+						if (onConectionFault != null)
+							onConectionFault(this, null);
 						// Going offline ends the retries; a local follow-up call then absorbs the
 						// failure.
 						if (ClassFactory.Online)
