@@ -135,9 +135,7 @@ namespace TeamServer.ClientAdapters
 
 		public DataTable GetItems(int classID, DataTable table)
 		{
-			// Forwards only the table, so classID is not passed on; the overload resolved is the
-			// single DataTable one.
-			return (DataTable)this.Invoke(_type, "GetItems", table);
+			return (DataTable)this.Invoke(_type, "GetItems", classID, table);
 		}
 
 		public DataSet GetItems(int classID, DataSet ds)
