@@ -150,11 +150,15 @@ namespace TeamServer.Configuration
         {
             get
             {
-                // Zero marks "not yet read". A missing or non-integer ThreadCount also gives 0, so
-                // the configuration is read again on every get until a non-zero value is set.
+                // Zero marks "not yet read". A ThreadCount that is not a plain integer is parsed
+                // as the memory-scaled list, which gives 1 or 2.
                 if (threadCount == 0)
                 {
                     threadCount = GetIntValue("ThreadCount");
+                }
+                if (threadCount == 0)
+                {
+                    GetSystemMonitorParameters();
                 }
                 return threadCount;
             }
@@ -345,7 +349,7 @@ namespace TeamServer.Configuration
 
                 // Minutes become milliseconds. 5 gives 300,000, and anything above 30 is capped at
                 // 30, giving 1,800,000.
-                millisecondsTimeout = value * 60 * 1000;
+                millisecondsTimeout = value < 0 ? Timeout.Infinite : value * 60 * 1000;
             }
         }
 
