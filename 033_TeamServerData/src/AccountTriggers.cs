@@ -93,8 +93,8 @@ namespace TeamServer.Data
             object val = cmd.ExecuteScalar();
 
             // A missing account reads as false. A NULL column value becomes DBNull, which
-            // Convert.ToBoolean converts to false.
-            if (val == null)
+            // also reads as false.
+            if (val == null || val == DBNull.Value)
             {
                 return false;
             }
@@ -116,9 +116,9 @@ namespace TeamServer.Data
 
             object val = cmd.ExecuteScalar();
 
-            // A missing account gives 0. A NULL column value becomes DBNull, which Convert.ToInt32
-            // converts to 0.
-            if (val == null)
+            // A missing account gives 0. A NULL column value becomes DBNull, which
+            // also gives 0.
+            if (val == null || val == DBNull.Value)
             {
                 return 0;
             }
