@@ -157,7 +157,7 @@ namespace TeamServer.Data {
 				classID = (int)row ["ClassID"];
 				
 				ClassInfo ci = ClassFactory .GetClassInfo (classID);
-				if (ci.ClassFields [fieldID].IsBuiltin)
+				if (ci.ClassFields [fieldID] != null && ci.ClassFields [fieldID].IsBuiltin)
 					row .RejectChanges ();
 			}
 
@@ -324,9 +324,12 @@ namespace TeamServer.Data {
 					throw new Exception("Current user is not set");
 				
 				clas ["IsItemClass"] = true;
-				// The alias comes from the aliases already stored, so two inserts in one batch can
-				// get the same value.
-				clas ["TableAlias"] = GetNextTableAlias();
+				// The alias comes from the aliases already stored and is moved past any alias
+				// already given to another class in the same batch.
+				string newAlias = GetNextTableAlias();
+				while (AliasInBatch (clas, newAlias))
+					newAlias = IncreaseLetter (newAlias, newAlias.Length - 1);
+				clas ["TableAlias"] = newAlias;
 				clas ["IsItemClass"] = true;			
 			}
 		}
@@ -357,6 +360,16 @@ namespace TeamServer.Data {
 			
 			//step 2 - increase the alias
 			return this.IncreaseLetter(alias, alias.Length - 1);
+		}
+
+		private bool AliasInBatch(DataRow clas, string alias)
+		{
+			foreach (DataRow other in clas.Table.Rows)
+			{
+				if (other != clas && other.RowState != DataRowState.Deleted && alias.Equals(other["TableAlias"]))
+					return true;
+			}
+			return false;
 		}
 
 		private static string SetLetter(string str, int letterN, char letter)
