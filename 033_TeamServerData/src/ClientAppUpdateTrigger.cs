@@ -109,7 +109,7 @@ namespace TeamServer.Data
 			extractVersions(row);
 			row["version"] = row["versionAfter"];
 
-			DataRow rootRow = null;
+			DataRow rootRow = row;
 			DataRow parentRow = row.GetParentRow(row.Table.DataSet.Relations[row.Table.TableName]);
 			while(parentRow != null)
 			{
