@@ -181,12 +181,22 @@ public class DBCommand : IDbCommand
             {
                 // the filter part of sql
                 string sqlWhere = "";
-                // A WHERE clause is cut off and re-appended after the ACL table. If the query has
-                // no " where ", the " AND " appended further down follows the ACL alias directly.
-                int idx = query.IndexOf(" where ");
+                // a trailing GROUP BY or ORDER BY part of sql
+                string sqlTail = "";
+                int idx = query.IndexOf(" group by ");
+                if (idx < 0)
+                    idx = query.IndexOf(" order by ");
                 if (idx > 0)
                 {
-                    sqlWhere = query.Substring(idx);
+                    sqlTail = query.Substring(idx);
+                    query = query.Remove(idx);
+                }
+                // A WHERE clause is cut off and its condition re-appended, in brackets, after the
+                // ACL table. A GROUP BY or ORDER BY part is re-appended at the end.
+                idx = query.IndexOf(" where ");
+                if (idx > 0)
+                {
+                    sqlWhere = query.Substring(idx + " where ".Length);
                     query = query.Remove(idx);
                 }
 
@@ -239,9 +249,9 @@ public class DBCommand : IDbCommand
                 newSql.Append(" , (");
                 // The ACL table is chosen by currentUser; userID is not used in the SQL.
                 newSql.Append( PermissionAdapter.GetSqlStringForDerivedTable(currentUser));
-                newSql.Append(") AS ACL ");
-                newSql.Append(sqlWhere);
-                newSql.Append(" AND ");
+                newSql.Append(") AS ACL WHERE ");
+                if (sqlWhere.Length > 0)
+                    newSql.Append("(" + sqlWhere + ") AND ");
                 newSql.Append(itemIDvar);
                 newSql.Append(" = ACL.ItemID ");
 
@@ -260,6 +270,7 @@ public class DBCommand : IDbCommand
 
                 newSql.Append(" AND ");
                 newSql.Append(this.CheckNegativeMask("ACL.AccessMask", Convert.ToInt16(excludePermissions)));
+                newSql.Append(sqlTail);
 
                 sql = newSql.ToString();
             }
@@ -380,8 +391,8 @@ public class DBCommand : IDbCommand
 		}
 
 		/// <summary>
-		/// Dispatches on the runtime type. Null and any unlisted type are sent as strings through
-		/// Convert.ToString.
+		/// Dispatches on the runtime type. Null is sent as a database NULL; any unlisted type is
+		/// sent as a string through Convert.ToString.
 		/// </summary>
 		public void AddParameter( string name, object val)
 		{
@@ -420,6 +431,14 @@ public class DBCommand : IDbCommand
 			else if( val is Guid)
 			{
 				AddParameter( name, (Guid)val);
+			}
+			else if (val is byte[])
+			{
+				AddParameter(name, (byte[])val);
+			}
+			else if (val == null)
+			{
+				AddParameter(name, DbType.String, DBNull.Value);
 			}
 			else
 			{
@@ -1003,9 +1022,8 @@ public class DBCommand : IDbCommand
 					offset += bufferSize;
 					bytes = reader.GetBytes( 0, offset, buffer, 0, bufferSize);
 				}
-                // Writes bytes-1 bytes of the final chunk. If the final read returns 0, the count
-                // is -1 and Write throws.
-                fileWriter.Write(buffer, 0, (int)bytes-1);
+                // Writes the bytes of the final chunk; a final read of 0 writes nothing.
+                fileWriter.Write(buffer, 0, (int)bytes);
 				// The returned length is the whole stream length, which includes any content the
 				// stream already held.
 				length = fileStream.Length;
