@@ -976,14 +976,13 @@ namespace TeamServer.Data
                         cmd.AddParameter("CountIncrease", DbType.Int32, newIdCount);
                         cmd.AddParameter("TableName2", DbType.String, tableName);
                         cmd.Transaction = conn.Transaction;
-                        // An exception from the ID read is swallowed, so resID keeps the lock row
-                        // count (1); the "too busy" check below only catches a lock that was never
-                        // acquired.
+                        // An exception from the ID read is swallowed and resID is cleared, so the
+                        // "too busy" check below also catches a failed read.
                         resID = (int)cmd.ExecuteMultiCommandScalar();
                         cmd.Dispose();
                         cmd = null;
                     }
-                    catch { }
+                    catch { resID = 0; }
                     finally
                     {
                         dbCmd.CommandText = UnLockUpdate;
@@ -1292,7 +1291,7 @@ namespace TeamServer.Data
                     break;
             }
 
-            str.Append(field["FieldName"]);
+            str.Append(field["FieldName", field.RowState == DataRowState.Deleted ? DataRowVersion.Original : DataRowVersion.Current]);
 
             DataRow typeInfo;
             int DataTypeID;
@@ -1460,7 +1459,7 @@ namespace TeamServer.Data
             {
                 if (field.RowState != DataRowState.Unchanged)
                 {
-                    name = (string)field["FieldName"];
+                    name = (string)field["FieldName", field.RowState == DataRowState.Deleted ? DataRowVersion.Original : DataRowVersion.Current];
                     fieldInfo = Fields[name];
 
                     try
