@@ -72,6 +72,8 @@ namespace TeamServer.Data {
             if (DecreaseBodyReference(bodyID) <= 0)
             {
                 cmdDeleteBody.Parameter(0).Value = bodyID;
+                // Include this command in the current transaction
+                cmdDeleteBody.Transaction = conn.Transaction;
                 cmdDeleteBody.ExecuteNonQuery();
             }
 
@@ -219,13 +221,15 @@ namespace TeamServer.Data {
             }
             // Try to get the FileName from the server filename
             string strServerName = (string)row["FileName"];
-            string strExtenxion = strServerName.Substring(strServerName.IndexOf('.'));
+            string strExtenxion = strServerName.IndexOf('.') >= 0 ? strServerName.Substring(strServerName.IndexOf('.')) : "";
             int[] idList = DBConnection.GetNewID(FileTriggers.tblBody, null, "EntryID", 1);
             int nID = idList[0];
             //Update our current row with the ID to save in the Files table
             row["BodyID"] = nID;
             cmdInsertBody.Transaction = conn.Transaction;
             cmdInsertBody.ExecuteNonQuery(nID, strServerName, (int)objFile.Length, strExtenxion, DateTime.Now);
+            // The new body is referenced by this file
+            IncreaseBodyReference(nID);
 
             // Save the blob to the database
             DBCommand cmd = conn.CreateDBCommand("");
