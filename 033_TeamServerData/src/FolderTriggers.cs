@@ -193,7 +193,7 @@ namespace TeamServer.Data
 			int administratorsGroup = -1;
 			
 			administratorsGroup = UserGroupTriggers.GetGroupByType(accountID, UserGroupType.DBObjectAdministrators, Connection);
-			PermissionAdapter.UpdateUserGroupPermissions((int)UserGroupType.DBObjectAdministrators, folderID, (TSPermissions)((int)TSPermissions.Use + (int)TSPermissions.List + (int)TSPermissions.Read + (int)TSPermissions.Update + (int)TSPermissions.Delete + (int)TSPermissions.PermissionSet + (int)TSPermissions.SupportsDragDrop), Connection);
+			PermissionAdapter.UpdateUserGroupPermissions(administratorsGroup, folderID, (TSPermissions)((int)TSPermissions.Use + (int)TSPermissions.List + (int)TSPermissions.Read + (int)TSPermissions.Update + (int)TSPermissions.Delete + (int)TSPermissions.PermissionSet + (int)TSPermissions.SupportsDragDrop), Connection);
 
 			//administrators permissions
 			PermissionAdapter._setPermissions(administratorsGroup, folderID, (TSPermissions)((int)TSPermissions.Use + (int)TSPermissions.List + (int)TSPermissions.Read + (int)TSPermissions.Update + (int)TSPermissions.Delete + (int)TSPermissions.PermissionSet + (int)TSPermissions.SupportsDragDrop), Connection);
@@ -268,7 +268,7 @@ namespace TeamServer.Data
 
 			administratorsGroup = UserGroupTriggers.GetGroupByType(accountID, UserGroupType.DBObjectAdministrators, Connection);
 			usersGroup = UserGroupTriggers.GetGroupByType(accountID, UserGroupType.DBObjectUsers, Connection);
-			PermissionAdapter.UpdateUserGroupPermissions((int)UserGroupType.DBObjectAdministrators, folderID, (TSPermissions)((int)TSPermissions.Use + (int)TSPermissions.List + (int)TSPermissions.Read + (int)TSPermissions.Update + (int)TSPermissions.Delete + (int)TSPermissions.PermissionSet + (int)TSPermissions.SupportsDragDrop), Connection);
+			PermissionAdapter.UpdateUserGroupPermissions(administratorsGroup, folderID, (TSPermissions)((int)TSPermissions.Use + (int)TSPermissions.List + (int)TSPermissions.Read + (int)TSPermissions.Update + (int)TSPermissions.Delete + (int)TSPermissions.PermissionSet + (int)TSPermissions.SupportsDragDrop), Connection);
 
 			//administrators permissions
 			PermissionAdapter._setPermissions(administratorsGroup, folderID, (TSPermissions)((int)TSPermissions.Use + (int)TSPermissions.List + (int)TSPermissions.Read + (int)TSPermissions.Update + (int)TSPermissions.Delete + (int)TSPermissions.PermissionSet + (int)TSPermissions.SupportsDragDrop), Connection);
