@@ -64,11 +64,12 @@ namespace TeamServer.Data
 
             int itemID = Convert.ToInt32(row["ItemID"]);
             int ownerID = Convert.ToInt32(row["OwnerID"]);
-            // With a ClassID the related data is removed once for that class; the call after it
-            // looks the class up and removes it a second time.
+            // With a ClassID the related data is removed once for that class; without one the
+            // class is looked up first.
             if (!row.IsNull("ClassID"))
                 BeforeDelete(itemID, (int)row["ClassID"]);
-            BeforeDelete(itemID);
+            else
+                BeforeDelete(itemID);
             UpdatedItemsForDelete(row);
             row.Delete();
         }
@@ -221,6 +222,8 @@ namespace TeamServer.Data
             updatedTable.Columns.Add("DateModified", typeof(DateTime));
 
             DataTable changes = table.GetChanges(DataRowState.Added);
+            if (changes == null)
+                return updatedTable;
             // New ids are reserved in one batch for all added rows and handed out in row order; a
             // table with no changes yields a null changes table.
             int[] ids = DBConnection.GetNewID("tsItems", table, "ItemID", changes.Rows.Count);
