@@ -366,8 +366,8 @@ namespace TeamServer.Data
                 }
 
                 // When all access is being removed, VIEW is kept in accessMaskCopy if any class-3
-                // descendant still has a positive ACL for this user. The masks passed on below are
-                // the originals, not this copy.
+                // descendant still has a positive ACL for this user. The access mask passed on below
+                // is this copy.
                 if (accessMaskCopy == (TSPermissions)0)
                 {
                     sqlstr = string.Format(
@@ -392,11 +392,11 @@ namespace TeamServer.Data
 
                 if (conn.GetItemClass(userID) == ITEM_CLASS.USERGROUP)
                 {
-                    UpdateUserGroupPermissions(userID, itemID, accessMask, denyMask, conn);
+                    UpdateUserGroupPermissions(userID, itemID, accessMaskCopy, denyMask, conn);
                 }
                 else
                 {
-                    UpdateUserPermissions(userID, itemID, accessMask, denyMask, recursive, conn);
+                    UpdateUserPermissions(userID, itemID, accessMaskCopy, denyMask, recursive, conn);
                 }
 
                 // Only items inside the public tree get their ancestors opened. AncestorLevel >= 3
@@ -1878,7 +1878,7 @@ namespace TeamServer.Data
             SqlDerivedTable_PermittedItems = @"SELECT DISTINCT ItemID FROM ( 
 		        SELECT A.ItemID FROM tsACL A WHERE (A.UserID = {0}) AND ((A.AccessMask & A.DenyAccessMask) & {1} = {1})
 		            UNION 
-		        SELECT A.ItemID FROM tsACL A INNER JOIN tsUserInGroups G ON A.UserID = G.GroupID WHERE A.UserID = {0} AND
+		        SELECT A.ItemID FROM tsACL A INNER JOIN tsUserInGroups G ON A.UserID = G.GroupID WHERE G.UserID = {0} AND
 		            ((A.AccessMask & A.DenyAccessMask) & {1} = {1})
 		        ) AS ACL";
 
