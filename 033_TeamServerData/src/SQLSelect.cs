@@ -130,7 +130,7 @@ namespace TeamServer.Data
 
 				// if a function within the select - deal with it
 				if (ch == '('){
-					str = "(";
+					str += "(";
 					int brackets = 1;
 					while (brackets != 0){
 						ch = Convert.ToChar(sr.Read());
@@ -525,7 +525,7 @@ namespace TeamServer.Data
 				sqlSelect += " where ";
 				foreach (string str in conditions)
 				{
-					sqlSelect += " " + str + " AND ";
+					sqlSelect += " (" + str + ") AND ";
 				}
 				// remove last AND ; AND takes 5 characters, one of which is space
 				sqlSelect = sqlSelect.Remove(sqlSelect.Length - 5);
