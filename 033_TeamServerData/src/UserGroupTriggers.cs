@@ -93,7 +93,7 @@ namespace TeamServer.Data {
 			if(conn.GetItemClass(userID) != (int)TeamServerData.Classes.Items.ClassID.User){
 				return true;
 			}
-            cmdCheckUserInGroup = conn.CreateDBCommand("SELECT COUNT(*) FROM tsUserInGroups WHERE UserID = ? AND GroupID = ?");
+            DBCommand cmdCheckUserInGroup = conn.CreateDBCommand("SELECT COUNT(*) FROM tsUserInGroups WHERE UserID = ? AND GroupID = ?");
 			cmdCheckUserInGroup.AddParameter("UserID", userID);
 			cmdCheckUserInGroup.AddParameter("GroupID", groupID);
 			return (int)cmdCheckUserInGroup.ExecuteScalar() > 0;
@@ -121,7 +121,7 @@ namespace TeamServer.Data {
 			return UserBelongsToGroup(userID, accountID, type, conn);
 		}
 		public static bool UserBelongsToGroup(int userID, int accountID, TeamServer.Configuration.UserGroupType type, DBConnection conn){
-				cmdGetUserGroupByType = conn.CreateDBCommand(string.Format(
+				DBCommand cmdGetUserGroupByType = conn.CreateDBCommand(string.Format(
                     @"  SELECT I.ItemID FROM {0} AS UG, {1} AS I
                         WHERE UG.ItemID = I.ItemID AND UG.Revision = I.Revision 
                             AND UG.GroupType = ? AND I.ParentID = ? "
@@ -247,7 +247,7 @@ namespace TeamServer.Data {
             {
                 if (row.RowState != DataRowState.Deleted &&
                     row.RowState == DataRowState.Added &&    
-                    BeforeInsertUserToGroup((int)row["GroupID"], (int)row["UserID"]))
+                    !BeforeInsertUserToGroup((int)row["GroupID"], (int)row["UserID"]))
                     row.AcceptChanges();
             }           
         }
