@@ -132,7 +132,7 @@ using TeamServer.Server.Licenses;
 
 		public override void BeforeUpdate (DataRow row, DataTable updatedTable)
 		{
-			// The stored values are read for the current user, not for the edited row, and are
+			// The stored values are read for the edited row and are
 			// compared with the incoming ones.
 			bool isAdmin = new UserGroupTriggers (conn, "") .UserBelongsToGroup (conn.CurrentUser, DBConnection.CurrentAccount, UserGroupType .SuperAdministrators);
 			
@@ -143,25 +143,26 @@ using TeamServer.Server.Licenses;
 					
 			System.Data.Common.DbDataAdapter da = conn.CreateDataAdapter();
 			DBCommand cmd = conn.CreateDBCommand(sql);
-			cmd.AddParameter("I.ItemID", conn.CurrentUser);
+			cmd.AddParameter("I.ItemID", Convert.ToInt32 (row ["ItemID"]));
 			da.SelectCommand = cmd.Command;
 			da.SelectCommand.Transaction = cmd.Command.Transaction;
 			DataTable current = new DataTable();
 			da.Fill(current);
-			// With no stored row for the current user, every check and the base update are
+			// With no stored row for the edited user, every check and the base update are
 			// skipped.
 			if (current.Rows.Count == 0) 
 				return;
 
-			Convert.ToInt32 (row ["AccountDisabled"]);
+			if (row.Table.Columns.Contains ("AccountDisabled"))
+				Convert.ToInt32 (row ["AccountDisabled"]);
 
 			DataTable rowTable = row.Table;
 			bool columnExists = rowTable .Columns .Contains ("AccountDisabled");
 			bool isBlockChanged = false;
 			if (columnExists)
 			{
-				// Object comparison (!=) compares references, not values.
-				if (row["AccountDisabled"] != current.Rows[0]["AccountDisabled"])
+				// The values are compared as booleans.
+				if (Convert.ToBoolean (row["AccountDisabled"]) != Convert.ToBoolean (current.Rows[0]["AccountDisabled"]))
 					isBlockChanged = true;
 			}
 
@@ -173,13 +174,13 @@ using TeamServer.Server.Licenses;
 				if (isBlockChanged)
 					throw new AuthorizationException("Insufficient privileges to change user account settings.");
 				if (rowTable .Columns .Contains ("AccountExpirationDate")
-					&& row["AccountExpirationDate"] != current.Rows[0]["AccountExpirationDate"])
+					&& !object.Equals (row["AccountExpirationDate"], current.Rows[0]["AccountExpirationDate"]))
 						throw new AuthorizationException("Insufficient privileges to change user account settings.");
 				if (rowTable .Columns .Contains ("Name")
-					&& row["Name"] != current.Rows[0]["Name"])
+					&& !object.Equals (row["Name"], current.Rows[0]["Name"]))
 						throw new AuthorizationException("Insufficient privileges to change user account settings.");
 				if (rowTable .Columns .Contains ("PWD")
-					 && row["PWD"] != current.Rows[0]["PWD"])
+					 && !object.Equals (row["PWD"], current.Rows[0]["PWD"]))
 						throw new AuthorizationException("Insufficient privileges to change user account settings.");
 			}
 
