@@ -429,7 +429,7 @@ namespace TeamServer.Client.OutlookItems
 				return;
 			}
 			byte[] bin = null, binFresh = null;
-			bin = (byte[])(oldDS.Tables[tblName].Rows[0]["A7_ItemBin"]);
+			bin = oldDS.Tables[tblName].Rows[0]["A7_ItemBin"] as byte[];
 			// The inbox of the current store serves as the working folder where the item is
 			// rebuilt.
 			OutlookProvider.MAPIFolder folder = OdSessionBin.OlNS.GetDefaultFolder(OutlookProvider.OlDefaultFolders.olFolderInbox);
