@@ -67,14 +67,13 @@ namespace TeamServer.Client.OutlookItems
 	    protected OutlookImportance importance;
 
       /// <summary>
-      /// Whole hours only: a zone offset of +5:30 gives 5, so half-hour zones lose 30 minutes. The
-      /// two clock reads can also straddle a tick.
+      /// Local zone offset from UTC in hours, including fractional hours for half-hour zones.
       /// </summary>
       public static double UTCDiff
       {
           get
           {
-              return (System.DateTime.Now - DateTime.UtcNow).Hours;
+              return TimeZone.CurrentTimeZone.GetUtcOffset(System.DateTime.Now).TotalHours;
           }
       }
 		  
@@ -118,8 +117,8 @@ namespace TeamServer.Client.OutlookItems
 		  {
 			  get
 			  {
-          // Throws NullReferenceException when categories is null, which happens after a failed
-          // load in either path.
+          // A null value, which happens after a failed load in either path, reads as "".
+          if(this.categories == null) return "";
           if(this.categories.StartsWith("; "))
             this.categories = this.categories.Substring(2);
           if(this.categories.EndsWith("; "))
@@ -280,8 +279,7 @@ namespace TeamServer.Client.OutlookItems
 
         /// <summary>
         /// Each field is read on its own; a missing or mistyped entry falls back to a default, so
-        /// data written with fewer keys still loads. String fields fall back to null, which the
-        /// Categories getter does not handle.
+        /// data written with fewer keys still loads. String fields fall back to null.
         /// </summary>
         protected OlItem(SerializationInfo si, StreamingContext context)
 			: base(si, context)
