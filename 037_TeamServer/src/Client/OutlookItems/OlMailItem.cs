@@ -67,18 +67,19 @@ namespace TeamServer.Client.OutlookItems
       private OutlookBodyFormat bodyFormat;
 
 		/// <summary>
-		/// Same wrapping rules as Categories. The getter rewrites the stored field in place, and a
-		/// null value from a failed load throws on read.
+		/// Same wrapping rules as Categories. The getter returns an unwrapped copy and leaves the
+		/// stored field as it is, and a null value from a failed load throws on read.
 		/// </summary>
 		public string Bcc
 		{
 			get
 			{
-                if (this.bcc.StartsWith("; "))
-                    this.bcc = this.bcc.Substring(2);
-                if (this.bcc.EndsWith("; "))
-                    this.bcc = this.bcc.Substring(0, this.bcc.Length - 2);
-				return this.bcc;
+                string res = this.bcc;
+                if (res.StartsWith("; "))
+                    res = res.Substring(2);
+                if (res.EndsWith("; "))
+                    res = res.Substring(0, res.Length - 2);
+				return res;
 			}
 			set		
 			{
@@ -109,12 +110,13 @@ namespace TeamServer.Client.OutlookItems
 		{
 			get
 			{
-                if (this.cc.StartsWith("; "))
-                    this.cc = this.cc.Substring(2);
-                if (this.cc.EndsWith("; "))
-                    this.cc = this.cc.Substring(0, this.cc.Length - 2);
+                string res = this.cc;
+                if (res.StartsWith("; "))
+                    res = res.Substring(2);
+                if (res.EndsWith("; "))
+                    res = res.Substring(0, res.Length - 2);
 
-				return this.cc;
+				return res;
 			}
 			set		
 			{
@@ -261,12 +263,13 @@ namespace TeamServer.Client.OutlookItems
 		{
 			get
 			{
-                if (this.to.StartsWith("; "))
-                    this.to = this.to.Substring(2);
-                if (this.to.EndsWith("; "))
-                    this.to = this.to.Substring(0, this.to.Length - 2);
+                string res = this.to;
+                if (res.StartsWith("; "))
+                    res = res.Substring(2);
+                if (res.EndsWith("; "))
+                    res = res.Substring(0, res.Length - 2);
 
-				return this.to;
+				return res;
 			}
 			set		
 			{
@@ -791,7 +794,7 @@ namespace TeamServer.Client.OutlookItems
             else if (!String.IsNullOrEmpty(this.SenderEmailAddress))
                 res += ", \r\nFrom: " + this.SenderEmailAddress;
 
-            // The To getter also strips the stored "; " wrapping as a side effect.
+            // The To getter returns the recipients without the stored "; " wrapping.
             if (!String.IsNullOrEmpty(this.To))
                 res += ", \r\nTo: " + this.To;
 
