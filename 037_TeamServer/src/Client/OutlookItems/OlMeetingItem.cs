@@ -568,8 +568,8 @@ namespace TeamServer.Client.OutlookItems
 			}
 			catch
 			{
-				// An unreadable status falls back to olMeetingCanceled, not to a neutral value.
-				this.meetingStatus = OutShare.OlItems.Common.OutlookMeetingStatus.olMeetingCanceled;
+				// An unreadable status falls back to the enum's default value.
+				this.meetingStatus = default(OutShare.OlItems.Common.OutlookMeetingStatus);
 			}
 			try
 			{
