@@ -292,12 +292,14 @@ namespace TeamServer.Utils
         public static string ToSQLString(string str, char escapeChar)
         {
             string esc = "" + escapeChar;
-            // Order matters: doubling the escape character must come first, or the escapes
-            // inserted for '%' and '!' would be doubled too. Only '%' and '!' are escaped; '_' and
+            // Each character is escaped on its own, so the escapes inserted for '%' and '!' are
+            // never escaped again. Only '%' and '!' are escaped; '_' and
             // '[' pass through unchanged.
-            string res = str.Replace(esc,esc+esc);
-            res = res.Replace("%", esc + "%");
-            res = res.Replace("!", esc + "!");
+            string res = "";
+            foreach (char c in str)
+            {
+                res += ToSQLString(c, escapeChar);
+            }
 
             return res;
         }
