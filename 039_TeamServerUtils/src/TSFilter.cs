@@ -182,8 +182,16 @@ namespace TeamServer.Utils {
             if (checkClauses.Length != operations.Length) {
                 throw new Exception("Condition array size does not match the size of Operation array.");
             }
-            // Unlike Set, Add does not run checkFieldClass, so the field is not checked against
-            // the class.
+            // Like Set, Add resolves the class id to the base class that holds the field.
+            ClassInfo ci = ClassFactory.GetClassInfo(classID);
+            if (ci != null && !ci.ClassFields.Contains(fieldName)) {
+                foreach (ClassInfo bci in ci.BaseClasses) {
+                    if (bci.ClassFields.Contains(fieldName)) {
+                        classID = bci.ClassID;
+                        break;
+                    }
+                }
+            }
             if (!conditionsHash.ContainsKey(fieldName)) {
                 con = default(SQLFilterStruct);
                 con.ClassID = classID;
