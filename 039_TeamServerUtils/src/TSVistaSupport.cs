@@ -75,7 +75,7 @@ namespace TeamServer.Utils
             if (msg.Msg == WM_QUERYENDSESSION)
             {                
                 // Check message to see if restart-and-close flag is set
-                Int32 EndSessionFlags = msg.LParam.ToInt32();
+                Int32 EndSessionFlags = unchecked((Int32)msg.LParam.ToInt64());
                 // Only the close-app bit is tested; other flag bits set alongside it do not
                 // matter.
                 if ((EndSessionFlags & ENDSESSION_CLOSEAPP) == ENDSESSION_CLOSEAPP)
