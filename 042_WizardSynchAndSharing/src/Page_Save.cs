@@ -132,6 +132,8 @@ namespace WizardSynchAndSharing
                 }              
                 catch (ConnectionException)
                 {
+                    try
+                    {
                     if (TSSession.CurrentSession != null)
                     {
                         if (TSSession.CurrentSession.Reconnect())
@@ -155,6 +157,12 @@ namespace WizardSynchAndSharing
                                 SaveFolder(tag, SaveOnlySynchSettings);
                             }
                         }
+                    }
+                    }
+                    catch (Exception ex)
+                    {
+                        TSLogger.LogError("WizardSynchAndSharing::Page_Save::SavingThread", ex);
+                        MessageBox.Show(ex.Message);
                     }
                 }
                 catch (Exception ex)
