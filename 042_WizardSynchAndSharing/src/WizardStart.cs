@@ -27,6 +27,8 @@ namespace WizardSynchAndSharing
             lock (objForLock)
             {
                 WizardStarted = true;
+                try
+                {
 
                 TSSession.SetApplicationData(TalleLix.Common.OutShareSettings.OutShareGuid
                                                 , String.Empty
@@ -58,7 +60,11 @@ namespace WizardSynchAndSharing
                                                         System.Windows.Forms.MessageBoxIcon.Stop);
                 }
 
-                WizardStarted = false;
+                }
+                finally
+                {
+                    WizardStarted = false;
+                }
             }
         }
 
