@@ -289,7 +289,8 @@ namespace TeamServer.Client.OutlookItems
             // Resend runs in the background, so it gets the lowest priority so that it does not
             // compete with Outlook's UI.
             System.Threading.Thread.CurrentThread.Priority = System.Threading.ThreadPriority.Lowest;
-            System.Threading.Thread.CurrentThread.Name = Functions.GetUniqueThreadName("ResendThread_");
+            if (System.Threading.Thread.CurrentThread.Name == null)
+                System.Threading.Thread.CurrentThread.Name = Functions.GetUniqueThreadName("ResendThread_");
 
             try
             {
@@ -644,7 +645,7 @@ namespace TeamServer.Client.OutlookItems
                                     {
                                         // A batch holds rows of a single class only. When the
                                         // class changes, the collected rows are sent with an
-                                        // adapter for the new class, and the batch starts again
+                                        // adapter for the previous class, and the batch starts again
                                         // with k set to 0.
                                         if (intLastClassID != 0 && intLastClassID != olItem.ClassID)
                                         {
@@ -652,7 +653,7 @@ namespace TeamServer.Client.OutlookItems
                                             {
                                                 itemAdapter.Dispose();
                                             }
-                                            itemAdapter = (ItemAdapter)ClassFactory.GetLocalDataAdapter(olItem.ClassID);
+                                            itemAdapter = (ItemAdapter)ClassFactory.GetLocalDataAdapter(intLastClassID);
                                             itemAdapter.Connection = conn;
                                             itemAdapter.DoNotCheckPermissions = true;
 
@@ -688,6 +689,8 @@ namespace TeamServer.Client.OutlookItems
                                             resDataSet.Reset();
                                             ResendHelper.RemoveFromResendList(batchItemsInfo);
                                             batchItemsInfo.Clear();
+                                            itemAdapter.Dispose();
+                                            itemAdapter = null;
 
                                             k = 0;
                                             TSSystemMemory.FreePhysicalMemory();
