@@ -61,8 +61,8 @@ namespace TeamServer.Client.OutlookItems
     {
       get 
       {
-        // Only the whole-hour component is kept. A +5:30 offset yields 5.
-        return (DateTime.Now - DateTime.UtcNow).Hours;
+        // Local zone offset from UTC in hours; a +5:30 offset yields 5.5.
+        return TimeZone.CurrentTimeZone.GetUtcOffset(DateTime.Now).TotalHours;
       }
     }
 
