@@ -110,8 +110,7 @@ namespace TeamServer.Client.OutlookItems
 
 		  /// <summary>
 		  /// Stored form is wrapped as "; a; b; " and the getter strips one leading and one
-		  /// trailing "; ". The getter also rewrites the stored field, so after a read the wrapped
-		  /// form is lost until the next set.
+		  /// trailing "; " from a copy, leaving the stored field wrapped.
 		  /// </summary>
 		  public string Categories
 		  {
@@ -119,11 +118,12 @@ namespace TeamServer.Client.OutlookItems
 			  {
           // A null value, which happens after a failed load in either path, reads as "".
           if(this.categories == null) return "";
-          if(this.categories.StartsWith("; "))
-            this.categories = this.categories.Substring(2);
-          if(this.categories.EndsWith("; "))
-            this.categories = this.categories.Substring(0, this.categories.Length-2);
-				  return this.categories;
+          string res = this.categories;
+          if(res.StartsWith("; "))
+            res = res.Substring(2);
+          if(res.EndsWith("; "))
+            res = res.Substring(0, res.Length-2);
+				  return res;
 			  }
 			  set		
 			  {
