@@ -68,13 +68,13 @@ namespace TeamServer.Client.OutlookItems
 
 		/// <summary>
 		/// Same wrapping rules as Categories. The getter returns an unwrapped copy and leaves the
-		/// stored field as it is, and a null value from a failed load throws on read.
+		/// stored field as it is; a null value from a failed load reads as "" (as Categories).
 		/// </summary>
 		public string Bcc
 		{
 			get
 			{
-                string res = this.bcc;
+                string res = this.bcc ?? "";
                 if (res.StartsWith("; "))
                     res = res.Substring(2);
                 if (res.EndsWith("; "))
@@ -110,7 +110,7 @@ namespace TeamServer.Client.OutlookItems
 		{
 			get
 			{
-                string res = this.cc;
+                string res = this.cc ?? "";
                 if (res.StartsWith("; "))
                     res = res.Substring(2);
                 if (res.EndsWith("; "))
@@ -263,7 +263,7 @@ namespace TeamServer.Client.OutlookItems
 		{
 			get
 			{
-                string res = this.to;
+                string res = this.to ?? "";
                 if (res.StartsWith("; "))
                     res = res.Substring(2);
                 if (res.EndsWith("; "))
