@@ -78,7 +78,7 @@ namespace TeamServer.Data
             DBCommand dbCommand = Connection.CreateDBCommand(commandText);
             dbCommand.AddParameter("@ItemID", accountID);
             Object obj = dbCommand.ExecuteScalar();
-            if (obj == null)
+            if (obj == null || obj == DBNull.Value)
             {
                 return false;
             }
@@ -100,7 +100,7 @@ namespace TeamServer.Data
             DBCommand dbCommand = Connection.CreateDBCommand(commandText);
             dbCommand.AddParameter("@ItemID", accountID);
             Object obj = dbCommand.ExecuteScalar();
-            if (obj == null)
+            if (obj == null || obj == DBNull.Value)
             {
                 return 0;
             }
