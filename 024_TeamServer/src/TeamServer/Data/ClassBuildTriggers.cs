@@ -197,7 +197,7 @@ namespace TeamServer.Data
 				int num2 = (int)dataRow["FieldID"];
 				int classID2 = (int)dataRow["ClassID"];
 				ClassInfo classInfo2 = ClassFactory.GetClassInfo(classID2);
-				if (classInfo2.ClassFields[num2].IsBuiltin)
+				if (classInfo2.ClassFields[num2] != null && classInfo2.ClassFields[num2].IsBuiltin)
 				{
 					dataRow.RejectChanges();
 				}
@@ -358,7 +358,12 @@ namespace TeamServer.Data
 					throw new Exception("Current user is not set");
 				}
 				clas["IsItemClass"] = true;
-				clas["TableAlias"] = this.GetNextTableAlias();
+				string text = this.GetNextTableAlias();
+				while (this.AliasInBatch(clas, text))
+				{
+					text = this.IncreaseLetter(text, text.Length - 1);
+				}
+				clas["TableAlias"] = text;
 				clas["IsItemClass"] = true;
 			}
 		}
@@ -382,6 +387,18 @@ namespace TeamServer.Data
 			}
 			// Increments the last character. For example, "tsA" gives "tsB" and "ts9" gives "tsA".
 			return this.IncreaseLetter(text, text.Length - 1);
+		}
+
+		private bool AliasInBatch(DataRow clas, string alias)
+		{
+			foreach (DataRow dataRow in clas.Table.Rows)
+			{
+				if (dataRow != clas && dataRow.RowState != DataRowState.Deleted && alias.Equals(dataRow["TableAlias"]))
+				{
+					return true;
+				}
+			}
+			return false;
 		}
 
 		private static string SetLetter(string str, int letterN, char letter)
