@@ -103,11 +103,11 @@ namespace TeamServer.Data
 			row["version"] = row["versionAfter"];
 
 			// Populate build application with guids from ClientAppFolders
-			DataRow itemRow = null;
+			DataRow itemRow = row;
 			DataRow currRow;
 			// Walks up the DataSet relations named after each table to reach the topmost parent
-			// row, whose ParentID names the folder. With no parent row, itemRow stays null and the
-			// next line throws.
+			// row, whose ParentID names the folder. With no parent row, the row's own ParentID is
+			// used.
 			for (currRow = row.GetParentRow(row.Table.DataSet.Relations[row.Table.TableName]);
 				currRow != null; 
 				currRow = currRow.GetParentRow(row.Table.DataSet.Relations[currRow.Table.TableName])) 
