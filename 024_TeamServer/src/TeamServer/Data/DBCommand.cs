@@ -240,7 +240,7 @@ namespace TeamServer.Data
 				int whereIndex = command.IndexOf(" WHERE ");
 				if (whereIndex > 0)
 				{
-					head = command.Substring(whereIndex);
+					head = " WHERE (" + command.Substring(whereIndex + " WHERE ".Length) + ")";
 					command = command.Remove(whereIndex);
 				}
 
@@ -450,8 +450,8 @@ namespace TeamServer.Data
 
 		public void AddParameter(string name, object val)
 		{
-			// Dispatches on the runtime type; long, byte[] and any other type fall through to
-			// their string form, and a null value becomes an empty string.
+			// Dispatches on the runtime type; long and any other type fall through to their
+			// string form, and a null value becomes a database NULL.
 			if (val is Double)
 				AddParameter(name, (double)val);
 			else
@@ -479,7 +479,13 @@ namespace TeamServer.Data
 											if (val is Guid)
 												AddParameter(name, (Guid)val);
 											else
-												AddParameter(name, Convert.ToString(val));
+												if (val is byte[])
+													AddParameter(name, (byte[])val);
+												else
+													if (val == null)
+														AddParameter(name, DbType.String, DBNull.Value);
+													else
+														AddParameter(name, Convert.ToString(val));
 		}
 
 		public virtual void AddParameter(string name, DateTime val)
