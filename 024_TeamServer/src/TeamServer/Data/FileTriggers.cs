@@ -238,6 +238,8 @@ namespace TeamServer.Data
 			row["BodyID"]=newid;
 
 			cmdInsertBody.ExecuteNonQuery(newid, filename, (int)myfile.Length, exten, DateTime.Now);
+			// The new body is referenced by this file
+			IncreaseBodyReference(newid);
 
 			var dbcmd = Connection.CreateDBCommand("");
 			dbcmd.SaveBLOB(myfile,newid, BufferLength);
