@@ -350,6 +350,8 @@ namespace TeamServer.Data
 			dt.Columns.Add("DateModified", typeof(DateTime));
             
 			DataTable changes = table.GetChanges(DataRowState.Added);
+			if (changes == null)
+				return dt;
 			int[] newIDs = null;
 			
 			// On the triggers' own connection: a second connection to the database file waits for
