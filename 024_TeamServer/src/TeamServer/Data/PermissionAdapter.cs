@@ -52,11 +52,11 @@ namespace TeamServer.Data
 
 			// {0} is the user ID and {1} is the numeric value of the requested mask. Both are
 			// written into the SQL text by String.Format, not bound as parameters. The second
-			// branch joins tsUserInGroups on A.UserID = G.GroupID and filters on the same {0}.
+			// branch joins tsUserInGroups on A.UserID = G.GroupID and filters on the member G.UserID = {0}.
 			SqlDerivedTable_PermittedItems = 
                 "SELECT DISTINCT ItemID FROM ( " +
                 "SELECT A.ItemID FROM tsACL A WHERE (A.UserID = {0}) AND ((abs(A.AccessMask) / {1}) % 2) " +
-                "UNION SELECT A.ItemID FROM tsACL A INNER JOIN tsUserInGroups G ON A.UserID = G.GroupID WHERE A.UserID = {0} AND ((abs(A.AccessMask) / {1}) % 2) ) AS ACL";
+                "UNION SELECT A.ItemID FROM tsACL A INNER JOIN tsUserInGroups G ON A.UserID = G.GroupID WHERE G.UserID = {0} AND ((abs(A.AccessMask) / {1}) % 2) ) AS ACL";
 		}
 
 		#endregion
