@@ -188,9 +188,9 @@ namespace TeamServer.Data
 		{
 			foreach (DataRow row in table.Rows)
 			{
-				// An Added row whose user is not yet in the group is accepted and becomes
-				// unchanged. Rows whose user is already a member stay Added.
-				if (row.RowState != DataRowState.Deleted && row.RowState == DataRowState.Added && this.BeforeInsertUserToGroup((int)row["GroupID"], (int)row["UserID"]))
+				// An Added row whose user is already in the group is accepted and becomes
+				// unchanged, so it is not inserted again. Rows for new members stay Added.
+				if (row.RowState != DataRowState.Deleted && row.RowState == DataRowState.Added && !this.BeforeInsertUserToGroup((int)row["GroupID"], (int)row["UserID"]))
 				{
 					row.AcceptChanges();
 				}
