@@ -183,6 +183,28 @@ namespace OutlookItems.Tests
             Assert.Equal("bob@example.org", back.Recipients[1].Address);
         }
 
+        /// <summary>Reading a loaded mail's recipients and saving it again keeps the stored form.</summary>
+        [Fact]
+        public void ReadingAMailsRecipientsBeforeASaveKeepsTheirStoredForm()
+        {
+            Start();
+            Outlook.MailItem mail = (Outlook.MailItem)TeamFolder().Items.Add(Outlook.OlItemType.olMailItem);
+            mail.Subject = "Kept";
+            mail.Recipients.Add("dave@example.org").Type = 1;
+            mail.Recipients.Add("erin@example.org").Type = 2;
+            mail.Save();
+            OlItem item = ToLocal(mail, mail.EntryID);
+            object to = Local("SELECT ToAddress FROM tsOlMailItem WHERE ItemID = ?", item.ItemID);
+            object cc = Local("SELECT Cc FROM tsOlMailItem WHERE ItemID = ?", item.ItemID);
+
+            OlMailItem loaded = (OlMailItem)OlItem.GetItem(mail.EntryID, TeamFolder().StoreID);
+            Assert.Contains("dave@example.org", loaded.To);
+            Assert.Contains("erin@example.org", loaded.Cc);
+            loaded.Save();
+            Assert.Equal(to, Local("SELECT ToAddress FROM tsOlMailItem WHERE ItemID = ?", item.ItemID));
+            Assert.Equal(cc, Local("SELECT Cc FROM tsOlMailItem WHERE ItemID = ?", item.ItemID));
+        }
+
         [Fact]
         public void TaskConvertsToALocalItemAndBack()
         {
