@@ -156,6 +156,24 @@ namespace Data.Tests
             Assert.Equal(48000, new FolderAdapter().GetSize(a));
         }
 
+        /// <summary>A null or a byte array handed over as an object is stored as NULL or as its bytes.</summary>
+        [Fact]
+        public void ObjectParametersStoreNullAsNullAndBytesAsBytes()
+        {
+            DBConnection conn = DBConnection.GetConnection();
+            conn.CreateDBCommand("CREATE TABLE tsObjectValues (ID INTEGER, Value BLOB)").ExecuteNonQuery();
+            object[] values = { null, new byte[] { 1, 2, 3 } };
+            for (int i = 0; i < values.Length; i++)
+            {
+                DBCommand cmd = conn.CreateDBCommand("INSERT INTO tsObjectValues (ID, Value) VALUES (?, ?)");
+                cmd.AddParameter("@ID", i);
+                cmd.AddParameter("@Value", values[i]);
+                cmd.ExecuteNonQuery();
+            }
+            Assert.Equal(1, Convert.ToInt32(conn.CreateDBCommand("SELECT COUNT(*) FROM tsObjectValues WHERE ID = 0 AND Value IS NULL").ExecuteScalar()));
+            Assert.Equal(new byte[] { 1, 2, 3 }, conn.CreateDBCommand("SELECT Value FROM tsObjectValues WHERE ID = 1").ExecuteScalar() as byte[]);
+        }
+
         /// <summary>While a save's transaction holds the folder it wrote, a new connection (as the
         /// resend's folder pick, 029 OlResend.StartThread) reads tsFolders without waiting.</summary>
         [Fact]
