@@ -174,6 +174,18 @@ namespace Data.Tests
             Assert.Equal(new byte[] { 1, 2, 3 }, conn.CreateDBCommand("SELECT Value FROM tsObjectValues WHERE ID = 1").ExecuteScalar() as byte[]);
         }
 
+        /// <summary>An account row left with NULL self-disable and link-validity settings reads as
+        /// self-disable not allowed and no link limit.</summary>
+        [Fact]
+        public void AnAccountWithNullSettingsReadsAsNotAllowedAndNoLimit()
+        {
+            DBConnection conn = DBConnection.GetConnection();
+            conn.CreateDBCommand("INSERT INTO tsAccounts (ItemID, SelfDisable) VALUES (5000, NULL)").ExecuteNonQuery();
+            AccountTriggers account = new AccountTriggers(conn, "tsAccounts");
+            Assert.False(account.GetAllowSelfDisable(5000));
+            Assert.Equal(0, account.GetExtLinkValidityLimit(5000));
+        }
+
         /// <summary>While a save's transaction holds the folder it wrote, a new connection (as the
         /// resend's folder pick, 029 OlResend.StartThread) reads tsFolders without waiting.</summary>
         [Fact]
