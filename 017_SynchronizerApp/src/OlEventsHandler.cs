@@ -1238,7 +1238,7 @@ namespace SynchronizerApp
                         // local time and UTC, then milliseconds are dropped before comparing with
                         // the stored value. Only the Hours part of the offset is used, so at
                         // +05:30 the time moves by 5 hours.
-                        if (OlItem.GetDateTimeWithoutMillisecs(olLastMod.AddHours((DateTime.Now - DateTime.UtcNow).Hours)) == olItemAdapter.GetOlLastModified(itemID))
+                        if (OlItem.GetDateTimeWithoutMillisecs(olLastMod.AddHours(OlItem.UTCDiff)) == olItemAdapter.GetOlLastModified(itemID))
 						{
 							//last modified is the same - the event is awful
 							if (TSSettingsEx.LogEnabled)
