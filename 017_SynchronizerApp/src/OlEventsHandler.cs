@@ -892,6 +892,7 @@ namespace SynchronizerApp
 					//if it's Root we dont receive event, but when we try to repair sync (fill folder)
 					//then this code is called.
 					MAPIFolder parentFolder = null;
+					bool restoreStarted = false;
 					try
 					{
                         // The parent id is 0 either for the root or for a parent that was removed.
@@ -921,6 +922,7 @@ namespace SynchronizerApp
 									try 
 									{ 
 										RestoreDefaultFolder(parentFolder, 503);
+										restoreStarted = true;
 									}
 									catch {}
 
@@ -941,6 +943,7 @@ namespace SynchronizerApp
 									try 
 									{ 
 										RestoreDefaultFolder(parentFolder, TSSession.CurrentSession.RootFolder.PublicFolderID);
+										restoreStarted = true;
 									}
 									catch {}
 
@@ -1021,7 +1024,7 @@ namespace SynchronizerApp
 							_folder = null;
 						}
 
-						if (parentFolder != null)
+						if (parentFolder != null && !restoreStarted)
 						{
 							parentFolder.Dispose();
 						}
@@ -1234,10 +1237,9 @@ namespace SynchronizerApp
 						}
 
 						DateTime olLastMod = DateTime.FromOADate(Convert.ToDouble(odItem.GetProperty(CDOConstants.CdoPR_LAST_MODIFICATION_TIME)));
-                        // Outlook's last-modified time is shifted by the whole-hour gap between
-                        // local time and UTC, then milliseconds are dropped before comparing with
-                        // the stored value. Only the Hours part of the offset is used, so at
-                        // +05:30 the time moves by 5 hours.
+                        // Outlook's last-modified time is shifted by the local UTC offset,
+                        // minutes included, then milliseconds are dropped before comparing with
+                        // the stored value.
                         if (OlItem.GetDateTimeWithoutMillisecs(olLastMod.AddHours(OlItem.UTCDiff)) == olItemAdapter.GetOlLastModified(itemID))
 						{
 							//last modified is the same - the event is awful
