@@ -2,6 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
+using System.Linq;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
 using TeamServer.Classes;
 using TeamServer.Classes.Factory;
 using TeamServer.Configuration;
@@ -148,6 +151,39 @@ namespace Classes.Tests
             item.MergeDataSet(server);
             Assert.Equal("Sent", item.ItemName);
             Assert.Equal(42, item.ItemID);
+        }
+    }
+
+    /// <summary>An adapter of interface T that keeps its calls and answers each with answer.</summary>
+    public class FakeAdapter<T> : RealProxy
+    {
+        public readonly List<IMethodCallMessage> Calls = new List<IMethodCallMessage>();
+        private readonly Func<IMethodCallMessage, object> answer;
+        public FakeAdapter(Func<IMethodCallMessage, object> answer) : base(typeof(T)) { this.answer = answer; }
+        public T Adapter { get { return (T)GetTransparentProxy(); } }
+
+        public override IMessage Invoke(IMessage msg)
+        {
+            IMethodCallMessage call = (IMethodCallMessage)msg;
+            Calls.Add(call);
+            return new ReturnMessage(answer(call), null, 0, call.LogicalCallContext, call);
+        }
+    }
+
+    public class ImportTests
+    {
+        [Fact]
+        public void ToTableImportsIntoTheCallersTableWithItsForceUpdate()
+        {
+            string csv = Path.GetTempFileName();
+            try
+            {
+                File.WriteAllText(csv, "Name\r\nAnn\r\n");
+                FakeAdapter<IImportExportAdapter> fake = new FakeAdapter<IImportExportAdapter>(call => null);
+                new Import { DataAdapter = fake.Adapter }.ToTable(csv, "tsContacts", false, true);
+                Assert.Equal(new object[] { File.ReadAllBytes(csv), "tsContacts", false, true }, fake.Calls.Single(c => c.MethodName == "ToTable").Args);
+            }
+            finally { File.Delete(csv); }
         }
     }
 
