@@ -187,6 +187,35 @@ namespace Classes.Tests
         }
     }
 
+    public class TSClassBuilderTests : IDisposable
+    {
+        public TSClassBuilderTests() { Env.Init(); }
+        public void Dispose() { TSCommon.ConfigDir = null; }
+
+        [Fact]
+        public void RemoveFieldByNameLeavesTheSameNamedFieldOfAnotherClass()
+        {
+            DataSet ds = new DataSet();
+            DataTable classes = ds.Tables.Add("tsClasses");
+            classes.PrimaryKey = new[] { classes.Columns.Add("ClassID", typeof(int)) };
+            DataTable fields = ds.Tables.Add("tsClassFields");
+            fields.PrimaryKey = new[] { fields.Columns.Add("FieldID", typeof(int)) };
+            fields.Columns.Add("ClassID", typeof(int));
+            fields.Columns.Add("FieldName", typeof(string));
+            DataRow other = fields.Rows.Add(8, 31, "Subject");
+            ds.AcceptChanges();
+            FakeAdapter<IClassBuilderAdapter> fake = new FakeAdapter<IClassBuilderAdapter>(call => 7);
+            TSClassBuilder builder = new TSClassBuilder(new System.ComponentModel.Container()) { DataSet = ds, DataAdapter = fake.Adapter };
+
+            builder.RemoveField(30, "Subject");
+
+            Assert.Equal(DataRowState.Unchanged, other.RowState);
+            DataRow removed = fields.Select(null, null, DataViewRowState.Deleted).Single();
+            Assert.Equal(7, removed["FieldID", DataRowVersion.Original]);
+            Assert.Equal(30, removed["ClassID", DataRowVersion.Original]);
+        }
+    }
+
     /// <summary>Adapter type named in a registered class.</summary>
     public class TestAdapter : IGenericAdapter
     {
