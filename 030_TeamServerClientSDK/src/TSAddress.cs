@@ -135,7 +135,10 @@ namespace TeamServer.Client.SDK
 			// One address is kept per type: the first match is updated and the others are deleted
 			// from the store and from addresslist.
 			while (list.Count > 1)
-				Remove(1);
+			{
+				Remove(list[1]);
+				list.RemoveAt(1);
+			}
 			return list[0];
 
 		}
