@@ -90,6 +90,23 @@ namespace TeamServer.Tests
         }
 
         [Fact]
+        public void ANegativeThreadTimeoutMeansWaitingWithoutLimit()
+        {
+            int saved = TSSettingsEx.ThreadTimeout;
+            try
+            {
+                TSSettingsEx.ThreadTimeout = -1;
+                Assert.Equal(System.Threading.Timeout.Infinite, TSSettingsEx.ThreadTimeout);
+                using (System.Threading.ManualResetEvent done = new System.Threading.ManualResetEvent(true))
+                    Assert.True(done.WaitOne(TSSettingsEx.ThreadTimeout));
+            }
+            finally
+            {
+                TSSettingsEx.ThreadTimeout = saved / 60000;
+            }
+        }
+
+        [Fact]
         public void PermissionStringsKeepTheirOrderAndHideOwnFlags()
         {
             Assert.Equal(@"C\R", TSCommon.PermissionsToString(TSPermissions.Read | TSPermissions.Create));
