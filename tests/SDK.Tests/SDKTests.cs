@@ -135,6 +135,21 @@ namespace SDK.Tests
         }
 
         [Fact]
+        public void SettingAnEMailTypeDropsOnlyTheOtherAddressesOfThatType()
+        {
+            StandIn.AddUser(SdkFixture.Root, 910, "carl", "Carl", "Moe", "carl@example.com", "pw");
+            StandIn.Scalar("Data Source=" + SdkFixture.Root + "/data/TeamServer.db",
+                "INSERT INTO tsMailAddresses (EntryID, ItemID, EAddress, AddrType, Active) VALUES (1911, 1910, 'moe@example.com', 0, 1), (1912, 1910, 'home@example.com', 1, 1)");
+            TSEMails mails = Connect().Administration.Users.GetByID(910).PersonalInfo.EMails;
+            Assert.Equal(3, mails.Count);
+
+            mails.Set(0, "new@example.com", "Carl", true);
+            Assert.Equal(2, mails.Count);
+            Assert.Equal("new@example.com", mails.GetByType(0)[0].EMailAddress);
+            Assert.Equal("home@example.com", mails.GetByType(1)[0].EMailAddress);
+        }
+
+        [Fact]
         public void AdministratorGrantsAnotherUserReadOnAFolder()
         {
             TSSession session = Connect();
