@@ -150,6 +150,15 @@ namespace SDK.Tests
         }
 
         [Fact]
+        public void AFilterConditionOnABaseClassFieldTargetsTheBaseClass()
+        {
+            Connect();
+            TeamServer.Utils.TSFilter filter = new TeamServer.Utils.TSFilter();
+            filter.Add((int)Class.Folder, "Name", TeamServer.Utils.TSFilter.OperationsEnum.Equal, "Plan");
+            Assert.Equal((int)Class.Item, filter.GenerateFilterArray()[0].ClassID);
+        }
+
+        [Fact]
         public void AdministratorGrantsAnotherUserReadOnAFolder()
         {
             TSSession session = Connect();
