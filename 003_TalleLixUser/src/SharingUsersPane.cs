@@ -58,6 +58,7 @@ namespace TalleLix.User
 		/// for calendars and to ReadItems otherwise.
 		/// </summary>
 		private TSPermissions allowPerms_beforeSetParent = TSPermissions.ReadItems;
+		private Hashtable permsBeforeSetParent = new Hashtable();
 
 		private bool wasChanged = false; // share access list wasChanged
 		// holds ID of the administrators user group required to remove user at runtime
@@ -721,8 +722,7 @@ namespace TalleLix.User
 			if(this.c_cb_inherit.Checked)
 			{
                 // The editor values are saved first so that unchecking can restore them.
-                allowPerms_beforeSetParent = (TSPermissions)c_permissions.AllowPermissions;
-                denyPerms_beforeSetParent = (TSPermissions)c_permissions.DenyPermissions;
+                permsBeforeSetParent[li.Tag] = new TSPermissions[] { (TSPermissions)c_permissions.AllowPermissions, (TSPermissions)c_permissions.DenyPermissions };
 				contact.Permissions = (TSPermissions)(TSPermissions.Inherit | TSSession.CurrentSession.AccessControl.Get(Convert.ToInt32(contact.ID), tsFolder.Parent.ID, PermissionType.ptAllow));
 				contact.DenyPermissions = (TSPermissions)(TSPermissions.Inherit | TSSession.CurrentSession.AccessControl.Get(Convert.ToInt32(contact.ID), tsFolder.Parent.ID, PermissionType.ptDeny));
                 contact._wasChanged = true;
@@ -732,8 +732,9 @@ namespace TalleLix.User
 			}
 			else
 			{
-				contact.Permissions = allowPerms_beforeSetParent;
-				contact.DenyPermissions = denyPerms_beforeSetParent;
+				TSPermissions[] saved = (TSPermissions[])permsBeforeSetParent[li.Tag];
+				contact.Permissions = saved != null ? saved[0] : allowPerms_beforeSetParent;
+				contact.DenyPermissions = saved != null ? saved[1] : denyPerms_beforeSetParent;
                 contact._wasChanged = true;
                 c_permissions.DenyPermissions = (int)contact.DenyPermissions;
                 c_permissions.AllowPermissions = (int)contact.Permissions;
