@@ -53,7 +53,7 @@ namespace MOM
         [DispId(1745027074)]
         public virtual extern AnswerWizard AnswerWizard { [MethodImpl(MethodImplOptions.InternalCall)] [DispId(1745027074)] [return: MarshalAs(UnmanagedType.Interface)] get; }
         [DispId(1745027073)]
-        public virtual extern MsoFeatureInstall FeatureInstall { [MethodImpl(MethodImplOptions.InternalCall)] [DispId(1745027073)] [return: MarshalAs(UnmanagedType.Interface)] get; [MethodImpl(MethodImplOptions.InternalCall)] [DispId(1745027073)] [param: In] [param: MarshalAs(UnmanagedType.Interface)] set; }
+        public virtual extern MsoFeatureInstall FeatureInstall { [MethodImpl(MethodImplOptions.InternalCall)] [DispId(1745027073)] [return: MarshalAs(UnmanagedType.I4)] get; [MethodImpl(MethodImplOptions.InternalCall)] [DispId(1745027073)] [param: In] [param: MarshalAs(UnmanagedType.I4)] set; }
         [DispId(1745027072)]
         public virtual extern Reminders Reminders { [MethodImpl(MethodImplOptions.InternalCall)] [DispId(1745027072)] [return: MarshalAs(UnmanagedType.Interface)] get; }
         [DispId(1745027103)]
