@@ -16,6 +16,8 @@ namespace TalleLix.User
         /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+                TeamServer.Client.SDK.TSSession.ConnectionStateChanged -= event_connectionStateChanged;
             if (disposing && (components != null))
             {
                 components.Dispose();
