@@ -168,5 +168,34 @@ namespace User.Tests
                 Assert.Equal(TSPermissions.Read | TSPermissions.Modify, ((TeamServer.Client.OutlookItems.Contact)pane.Contacts[item.Tag]).Permissions);
             }
         }
+
+        /// <summary>Inherit checked for one user, then for another, then unchecked for the first: the
+        /// first gets his own rights back, not those the second had.</summary>
+        [Fact]
+        public void UncheckingInheritGivesTheUserHisOwnRightsBack()
+        {
+            TSSession.CurrentSession.AccessControl.SetPermissions(900, 501, TSPermissions.Read | TSPermissions.Modify);
+            using (Form form = new Form())
+            {
+                SharingUsersPane pane = new SharingUsersPane();
+                form.Controls.Add(pane);
+                form.Show();
+                pane.Initialize(new TeamServer.Client.OutlookItems.OlFolder(501));
+                pane.SetUser(TSSession.CurrentSession.CurrentUser, TSPermissions.Read, TSPermissions.None);
+                CheckBox inherit = Field<CheckBox>(pane, "c_cb_inherit");
+                ListViewItem gina = pane.c_listUsers.Items.Cast<ListViewItem>().Single(i => i.Text == "Gina");
+                ListViewItem other = pane.c_listUsers.Items.Cast<ListViewItem>().Single(i => i != gina);
+                Action<ListViewItem, bool> inheritFor = (item, on) =>
+                {
+                    pane.c_listUsers.SelectedItems.Clear();
+                    item.Selected = true;
+                    inherit.Checked = on;
+                };
+                inheritFor(gina, true);
+                inheritFor(other, true);
+                inheritFor(gina, false);
+                Assert.Equal(TSPermissions.Read | TSPermissions.Modify, ((TeamServer.Client.OutlookItems.Contact)pane.Contacts[gina.Tag]).Permissions);
+            }
+        }
     }
 }
