@@ -139,6 +139,45 @@ namespace Setup.Tests
             Assert.Equal("1", Scalar(dir + "/user/TSUser7.mdb", "SELECT ParamValue FROM tsDBInfo WHERE ParamName = 'DBVersion'"));
         }
 
+        /// <summary>An upgrade script beyond the shipped user database's version lies in the install
+        /// folder: the user's database is carried to the shipped version and kept.</summary>
+        [Fact]
+        public void SDKConfigerKeepsAUserDatabaseWhenAScriptGoesBeyondTheShippedVersion()
+        {
+            string dir = Fresh("sdk-beyond", "TeamServer.ClientSDKConfig.exe", "TeamServer.ClientSDKConfig.exe.config", "Remote.config", "Settings.config");
+            Directory.CreateDirectory(dir + "/DB");
+            Directory.CreateDirectory(dir + "/user");
+            foreach (string db in new[] { "TSMain.mdb", "TSUser.mdb", "shareliteTemplate.mdb" })
+                File.Copy(Path.Combine(Bin, "DB", db), Path.Combine(dir, "DB", db));
+            File.WriteAllText(dir + "/DB/LocalUserDBUpdate_0_1.sql", "-- version 0 to 1\nUPDATE tsDBInfo SET ParamValue = '1'\nWHERE ParamName = 'DBVersion';\n");
+            File.WriteAllText(dir + "/DB/LocalUserDBUpdate_1_2.sql", "-- version 1 to 2\nUPDATE tsDBInfo SET ParamValue = '2'\nWHERE ParamName = 'DBVersion';\n");
+            File.Copy(dir + "/DB/TSUser.mdb", dir + "/user/TSUser7.mdb");
+            Scalar(dir + "/user/TSUser7.mdb", "UPDATE tsDBInfo SET ParamValue = '0' WHERE ParamName = 'DBVersion'");
+
+            RegistryKey key = Registry.CurrentUser.CreateSubKey(@"SOFTWARE\braveBex\braveBex Exchange Server\ClientSDK");
+            object userDbPath = key.GetValue("DBPath");
+            key.SetValue("DBPath", dir + "/user");
+            key.Flush();
+            AppDomain domain = AppDomain.CreateDomain("sdk", null, new AppDomainSetup { ApplicationBase = Bin, ConfigurationFile = dir + "/TeamServer.ClientSDKConfig.exe.config" });
+            try
+            {
+                domain.SetData("answers", new[] { "setup.example", "99999999999", "9123" });
+                domain.DoCallBack(AnswerDialog);
+                domain.ExecuteAssembly(dir + "/TeamServer.ClientSDKConfig.exe", new string[0]);
+            }
+            finally
+            {
+                domain.DoCallBack(Collect);
+                AppDomain.Unload(domain);
+                if (userDbPath != null)
+                    key.SetValue("DBPath", userDbPath);
+                key.Close();
+            }
+
+            Assert.True(File.Exists(dir + "/user/TSUser7.mdb"));
+            Assert.Equal("1", Scalar(dir + "/user/TSUser7.mdb", "SELECT ParamValue FROM tsDBInfo WHERE ParamName = 'DBVersion'"));
+        }
+
         [Fact]
         public void InstallConfigerCopiesSDKServerAndChannelsIntoAddin()
         {
