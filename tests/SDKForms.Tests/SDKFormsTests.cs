@@ -324,5 +324,23 @@ namespace SDKForms.Tests
             Assert.Equal((long)TSPermissions.Read, Convert.ToInt64(Server("SELECT AccessMask FROM tsACL WHERE UserID = 900 AND ItemID = ?", team)));
             form.Close();
         }
+
+        /// <summary>A label typed in that the label list lacks is saved with a calendar's sharing filter:
+        /// the filter is shown again, with its known labels.</summary>
+        [Fact]
+        public void SharingSettingsCalendarShowsAFilterWithAnUnknownLabelAgain()
+        {
+            using (Form form = new Form())
+            {
+                TalleLix.SDK.SharingSettingsUserControls.SharingSettingsCalendar settings = new TalleLix.SDK.SharingSettingsUserControls.SharingSettingsCalendar();
+                form.Controls.Add(settings);
+                form.Show();
+                settings.FillFields(new TeamServer.Client.OutlookItems.Sharing.OlCalendarFilter(), null, null);
+                TextBox labels = (TextBox)settings.GetType().GetField("textBox3", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(settings);
+                labels.Text = OlAppointmentItem.LabelsArray[1] + "; Errands";
+                settings.FillFields(settings.ReturnFilter(), null, null);
+                Assert.Equal(OlAppointmentItem.LabelsArray[1], labels.Text);
+            }
+        }
     }
 }
