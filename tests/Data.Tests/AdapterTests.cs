@@ -208,5 +208,24 @@ namespace Data.Tests
                 conn.Close(this);
             }
         }
+
+        [Fact]
+        public void APermissionCheckedSelectWithoutWhereKeepsItsOrderBy()
+        {
+            NewFolder("B", 503);
+            NewFolder("A", 503);
+            DBCommand cmd = DBConnection.GetConnection().CreateDBCommand("");
+            cmd.PermissionCheck(user, "SELECT I.ItemID, I.Name FROM tsItems I ORDER BY I.Name", user, TSPermissions.Read);
+            DataTable rows = new DataTable();
+            new DbDataAdapterHelper().FillDataTable(rows, cmd, DBConnection.GetConnection());
+            string[] names = new string[rows.Rows.Count];
+            for (int i = 0; i < names.Length; i++)
+                names[i] = Convert.ToString(rows.Rows[i]["Name"]);
+            string[] sorted = (string[])names.Clone();
+            Array.Sort(sorted, string.CompareOrdinal);
+            Assert.Equal(sorted, names);
+            Assert.Contains("A", names);
+            Assert.Contains("B", names);
+        }
     }
 }
