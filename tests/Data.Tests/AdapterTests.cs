@@ -227,5 +227,14 @@ namespace Data.Tests
             Assert.Contains("A", names);
             Assert.Contains("B", names);
         }
+
+        [Fact]
+        public void AParsedSelectKeepsTheCaseOfItsLiteralsAndItsFunctions()
+        {
+            NewFolder("note", 503);
+            SQLSelectProvider select = new SQLSelectProvider("SELECT COUNT(*) FROM tsItems I WHERE I.Name = 'note'");
+            DBCommand cmd = DBConnection.GetConnection().CreateDBCommand(select.ToString());
+            Assert.Equal(1, Convert.ToInt32(cmd.ExecuteScalar()));
+        }
     }
 }
