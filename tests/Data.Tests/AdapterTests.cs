@@ -236,5 +236,18 @@ namespace Data.Tests
             DBCommand cmd = DBConnection.GetConnection().CreateDBCommand(select.ToString());
             Assert.Equal(1, Convert.ToInt32(cmd.ExecuteScalar()));
         }
+
+        [Fact]
+        public void NewIDsAreGivenForRowsWhoseIDIsStillNull()
+        {
+            DataTable old = new DataTable();
+            old.Columns.Add("ItemID", typeof(int));
+            old.Rows.Add(DBNull.Value);
+            old.Rows.Add(-1);
+            int[] ids = DBConnection.GetConnection().GetNewID("tsItems", old, "ItemID", 2);
+            Assert.Equal(2, ids.Length);
+            Assert.NotEqual(0, ids[0]);
+            Assert.NotEqual(ids[0], ids[1]);
+        }
     }
 }
