@@ -317,7 +317,7 @@ public class DBCommand : IDbCommand
                 else
                 {
                     int id = idx;
-                    while (query[--id] != ' ' && query[id] != ',' && id >= 0) ;
+                    while (query[--id] != ' ' && query[id] != ',' && query[id] != '(' && id >= 0) ;
 
                     itemIDvar = query.Substring(id + 1, idx + 5 - id);  // 5 length of word ItemID
                 }
