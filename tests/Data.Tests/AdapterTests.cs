@@ -249,5 +249,21 @@ namespace Data.Tests
             Assert.NotEqual(0, ids[0]);
             Assert.NotEqual(ids[0], ids[1]);
         }
+
+        /// <summary>The two-argument UpdateID renumbers the item's own tsItems row, not only the rows that point to it.</summary>
+        [Fact]
+        public void UpdateIDRenumbersTheItemsOwnRow()
+        {
+            int a = NewFolder("A", 503);
+            DataSet ds = ClassFactory.ItemClassInfo.DataSet;
+            AddItemRow(ds.Tables["tsItems"], -2, (int)Class.Item, "note", a);
+            int item = NewID(new ItemAdapter().CreateItem(ds));
+
+            new SynchronizationAdapter().UpdateID(item, item + 1000);
+
+            DBCommand cmd = DBConnection.GetConnection().CreateDBCommand("SELECT Name FROM tsItems WHERE ItemID = ?");
+            cmd.AddParameter("@ItemID", item + 1000);
+            Assert.Equal("note", cmd.ExecuteScalar());
+        }
     }
 }
