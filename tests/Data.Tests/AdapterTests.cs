@@ -265,5 +265,34 @@ namespace Data.Tests
             cmd.AddParameter("@ItemID", item + 1000);
             Assert.Equal("note", cmd.ExecuteScalar());
         }
+
+        /// <summary>A saved profile keeps its name in ProfileName and its XML body in XMLDescription.</summary>
+        [Fact]
+        public void UpdateProfilesSavesTheNameAndTheBodyInTheirOwnColumns()
+        {
+            DBCommand cmd = DBConnection.GetConnection().CreateDBCommand("INSERT INTO tsUserProfiles (EntryID, ItemID, ProfileName, XMLDescription) VALUES (?, ?, ?, ?)");
+            cmd.AddParameter("@EntryID", 7);
+            cmd.AddParameter("@ItemID", user);
+            cmd.AddParameter("@ProfileName", "Home");
+            cmd.AddParameter("@XMLDescription", "<home/>");
+            cmd.ExecuteNonQuery();
+            DataTable profiles = new DataTable("tsUserProfiles");
+            profiles.Columns.Add("EntryID", typeof(int));
+            profiles.Columns.Add("ItemID", typeof(int));
+            profiles.Columns.Add("ProfileName", typeof(string));
+            profiles.Columns.Add("XMLDescription", typeof(string));
+            profiles.Rows.Add(7, user, "Home", "<home/>");
+            profiles.AcceptChanges();
+            profiles.Rows[0]["ProfileName"] = "Work";
+            profiles.Rows[0]["XMLDescription"] = "<work/>";
+
+            new UserAdapter().UpdateProfiles(profiles);
+
+            DBCommand select = DBConnection.GetConnection().CreateDBCommand("SELECT ProfileName, XMLDescription FROM tsUserProfiles WHERE EntryID = ?");
+            select.AddParameter("@EntryID", 7);
+            System.Collections.ArrayList row = select.ExecuteSingleRowReader();
+            Assert.Equal("Work", row[0]);
+            Assert.Equal("<work/>", row[1]);
+        }
     }
 }
