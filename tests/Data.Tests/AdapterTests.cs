@@ -294,5 +294,20 @@ namespace Data.Tests
             Assert.Equal("Work", row[0]);
             Assert.Equal("<work/>", row[1]);
         }
+
+        /// <summary>A CSV import stores each value under its own header when an unknown column comes first.</summary>
+        [Fact]
+        public void CsvImportStoresValuesUnderTheirHeadersPastAnUnknownColumn()
+        {
+            byte[] csv = System.Text.Encoding.UTF8.GetBytes("Note,EntryID,ProfileName,XMLDescription\r\nx,8,Work,<work/>\r\n");
+
+            new ImportExportAdapter().ToTable(new System.IO.MemoryStream(csv), "tsUserProfiles", false, false);
+
+            DBCommand select = DBConnection.GetConnection().CreateDBCommand("SELECT ProfileName, XMLDescription FROM tsUserProfiles WHERE EntryID = ?");
+            select.AddParameter("@EntryID", 8);
+            System.Collections.ArrayList row = select.ExecuteSingleRowReader();
+            Assert.Equal("Work", row[0]);
+            Assert.Equal("<work/>", row[1]);
+        }
     }
 }
