@@ -274,7 +274,7 @@ namespace DomainAdminConsole {
 		private HistoryClass history = null;
 
 		/// <summary>
-		/// The start action Program passes (CustomStartActionsEnum of MainForm.8); None by default.
+		/// The start action Program passes (CustomStartActionsEnum of MainForm.EnumsAndStatics); None by default.
 		/// </summary>
 		private CustomStartActionsEnum CustomStartAction = CustomStartActionsEnum.None;
 		#endregion
