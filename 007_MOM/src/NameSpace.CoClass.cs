@@ -6,7 +6,7 @@ namespace MOM
     using System.Runtime.InteropServices;
 
     /// <summary>
-    /// Default interface of NameSpaceClass. NameSpace (Interop.MOM.11.cs) declares its members
+    /// Default interface of NameSpaceClass. NameSpace (Interop.NameSpaceAndNoteItem.cs) declares its members
     /// under the same IID.
     /// </summary>
     [ComImport, Guid("97B03F64-1889-457A-A7D6-FC74A8466AF1"), TypeLibType(TypeLibTypeFlags.FHidden | TypeLibTypeFlags.FDual | TypeLibTypeFlags.FNonExtensible | TypeLibTypeFlags.FDispatchable), DefaultMember("momType")]
