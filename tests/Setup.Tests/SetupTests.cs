@@ -93,15 +93,18 @@ namespace Setup.Tests
             GC.WaitForPendingFinalizers();
         }
 
-        [Fact]
-        public void SDKConfigerWritesServerPortSettingsAndUpgradesUserDatabases()
+        /// <summary>Runs the configurator on a new install folder (name) whose DB folder holds the upgrade
+        /// scripts from version 0 up to scripts, with a user database TSUser7.mdb at version 0, and answers
+        /// its dialog; refused is the message it refused an answer with.</summary>
+        string RunSDKConfiger(string name, int scripts, out object refused)
         {
-            string dir = Fresh("sdk", "TeamServer.ClientSDKConfig.exe", "TeamServer.ClientSDKConfig.exe.config", "Remote.config", "Settings.config");
+            string dir = Fresh(name, "TeamServer.ClientSDKConfig.exe", "TeamServer.ClientSDKConfig.exe.config", "Remote.config", "Settings.config");
             Directory.CreateDirectory(dir + "/DB");
             Directory.CreateDirectory(dir + "/user");
             foreach (string db in new[] { "TSMain.mdb", "TSUser.mdb", "shareliteTemplate.mdb" })
                 File.Copy(Path.Combine(Bin, "DB", db), Path.Combine(dir, "DB", db));
-            File.WriteAllText(dir + "/DB/LocalUserDBUpdate_0_1.sql", "-- version 0 to 1\nUPDATE tsDBInfo SET ParamValue = '1'\nWHERE ParamName = 'DBVersion';\n");
+            for (int i = 0; i < scripts; i++)
+                File.WriteAllText(dir + "/DB/LocalUserDBUpdate_" + i + "_" + (i + 1) + ".sql", "-- version " + i + " to " + (i + 1) + "\nUPDATE tsDBInfo SET ParamValue = '" + (i + 1) + "'\nWHERE ParamName = 'DBVersion';\n");
             File.Copy(dir + "/DB/TSUser.mdb", dir + "/user/TSUser7.mdb");
             Scalar(dir + "/user/TSUser7.mdb", "UPDATE tsDBInfo SET ParamValue = '0' WHERE ParamName = 'DBVersion'");
 
@@ -116,7 +119,7 @@ namespace Setup.Tests
                 domain.SetData("answers", new[] { "setup.example", "99999999999", "9123" });
                 domain.DoCallBack(AnswerDialog);
                 domain.ExecuteAssembly(dir + "/TeamServer.ClientSDKConfig.exe", new string[0]);
-                Assert.Equal("Port number is not valid!", domain.GetData("refused"));
+                refused = domain.GetData("refused");
             }
             finally
             {
@@ -128,6 +131,15 @@ namespace Setup.Tests
                     key.SetValue("DBPath", userDbPath);
                 key.Close();
             }
+            return dir;
+        }
+
+        [Fact]
+        public void SDKConfigerWritesServerPortSettingsAndUpgradesUserDatabases()
+        {
+            object refused;
+            string dir = RunSDKConfiger("sdk", 1, out refused);
+            Assert.Equal("Port number is not valid!", refused);
 
             Configuration conf = Configuration.Load(dir + "/Remote.config");
             Assert.Equal("setup.example", conf.ServerAddress);
@@ -144,35 +156,8 @@ namespace Setup.Tests
         [Fact]
         public void SDKConfigerKeepsAUserDatabaseWhenAScriptGoesBeyondTheShippedVersion()
         {
-            string dir = Fresh("sdk-beyond", "TeamServer.ClientSDKConfig.exe", "TeamServer.ClientSDKConfig.exe.config", "Remote.config", "Settings.config");
-            Directory.CreateDirectory(dir + "/DB");
-            Directory.CreateDirectory(dir + "/user");
-            foreach (string db in new[] { "TSMain.mdb", "TSUser.mdb", "shareliteTemplate.mdb" })
-                File.Copy(Path.Combine(Bin, "DB", db), Path.Combine(dir, "DB", db));
-            File.WriteAllText(dir + "/DB/LocalUserDBUpdate_0_1.sql", "-- version 0 to 1\nUPDATE tsDBInfo SET ParamValue = '1'\nWHERE ParamName = 'DBVersion';\n");
-            File.WriteAllText(dir + "/DB/LocalUserDBUpdate_1_2.sql", "-- version 1 to 2\nUPDATE tsDBInfo SET ParamValue = '2'\nWHERE ParamName = 'DBVersion';\n");
-            File.Copy(dir + "/DB/TSUser.mdb", dir + "/user/TSUser7.mdb");
-            Scalar(dir + "/user/TSUser7.mdb", "UPDATE tsDBInfo SET ParamValue = '0' WHERE ParamName = 'DBVersion'");
-
-            RegistryKey key = Registry.CurrentUser.CreateSubKey(@"SOFTWARE\braveBex\braveBex Exchange Server\ClientSDK");
-            object userDbPath = key.GetValue("DBPath");
-            key.SetValue("DBPath", dir + "/user");
-            key.Flush();
-            AppDomain domain = AppDomain.CreateDomain("sdk", null, new AppDomainSetup { ApplicationBase = Bin, ConfigurationFile = dir + "/TeamServer.ClientSDKConfig.exe.config" });
-            try
-            {
-                domain.SetData("answers", new[] { "setup.example", "99999999999", "9123" });
-                domain.DoCallBack(AnswerDialog);
-                domain.ExecuteAssembly(dir + "/TeamServer.ClientSDKConfig.exe", new string[0]);
-            }
-            finally
-            {
-                domain.DoCallBack(Collect);
-                AppDomain.Unload(domain);
-                if (userDbPath != null)
-                    key.SetValue("DBPath", userDbPath);
-                key.Close();
-            }
+            object refused;
+            string dir = RunSDKConfiger("sdk-beyond", 2, out refused);
 
             Assert.True(File.Exists(dir + "/user/TSUser7.mdb"));
             Assert.Equal("1", Scalar(dir + "/user/TSUser7.mdb", "SELECT ParamValue FROM tsDBInfo WHERE ParamName = 'DBVersion'"));
