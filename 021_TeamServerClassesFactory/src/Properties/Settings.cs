@@ -15,18 +15,16 @@ namespace TeamServer.Classes.Factory.Properties {
             if ((m_Value == null))
             {
                 System.Threading.Monitor.Enter(m_SyncObject);
-                if ((m_Value == null))
+                try
                 {
-                    try
+                    if ((m_Value == null))
                     {
                         m_Value = new Settings ();
                     }
-                    finally
-                    {
-                        // The lock is released only on this path; if another thread set the value
-                        // first, the monitor entered above stays held.
-                        System.Threading.Monitor.Exit(m_SyncObject);
-                    }
+                }
+                finally
+                {
+                    System.Threading.Monitor.Exit(m_SyncObject);
                 }
             }
             return m_Value;
