@@ -372,6 +372,7 @@ namespace TeamServer.Classes
 					}
 				}
 				
+				nr.Table.Rows.Add(nr);	// ImportRow copies nothing from a detached row
 				DataSet.Tables[cinfo.DataTable.TableName].ImportRow(nr);
 			}
 		}

@@ -114,6 +114,24 @@ namespace Classes.Tests
             Assert.Equal(new[] { "tsItems it", "tsTasks tk" }, select.Tables);
             Assert.Equal(new[] { "it.ItemID = tk.ItemID", "it.Revision = tk.Revision" }, select.Conditions);
         }
+
+        [Fact]
+        public void ImportCopiesAFlatRowIntoTheClassAndItemTablesEachTime()
+        {
+            ClassInfo note = new ClassInfo();
+            ClassFactory.FillClassInfo(note, Env.ClassRow(31, "Note", 1, "tsNotes", "nt", Guid.NewGuid()), Env.Fields("ItemID", 1, "Revision", 1, "Body", 2));
+            ClassFactory.RegisterClass(note);
+            DataTable flat = new DataTable();
+            foreach (string c in "it_ItemID,it_Name,nt_ItemID,nt_Body".Split(','))
+                flat.Columns.Add(c, c.EndsWith("ID") ? typeof(int) : typeof(string));
+
+            TSGenericClass item = (TSGenericClass)ClassFactory.CreateClass(31);
+            item.Import(flat.Rows.Add(9, "Memo", 9, "Call Ann"));
+            item.Import(flat.Rows.Add(10, "Todo", 10, "Buy milk"));
+
+            Assert.Equal(new object[] { "Memo", "Todo" }, item.DataSet.Tables["tsItems"].Rows.Cast<DataRow>().Select(r => r["Name"]));
+            Assert.Equal(new object[] { "Call Ann", "Buy milk" }, item.DataSet.Tables["tsNotes"].Rows.Cast<DataRow>().Select(r => r["Body"]));
+        }
     }
 
     public class TSItemTests : IDisposable
