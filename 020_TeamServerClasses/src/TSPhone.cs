@@ -281,6 +281,9 @@ namespace TeamServer.Classes
 		{
 			InitializeComponent();
 			dataSet = LoadFromXML();
+			Phones = new TSPhone(dataSet.Tables["tsPhones"]);
+			Addresses = new TSAddress(dataSet.Tables["tsAddresses"]);
+			EMails = new TSMailAddress(dataSet.Tables["tsMailAddresses"]);
 		}
 
 		protected override void Dispose( bool disposing )
@@ -311,6 +314,9 @@ namespace TeamServer.Classes
 		{
 			InitializeComponent();
 			dataSet = LoadFromXML();
+			Phones = new TSPhone(dataSet.Tables["tsPhones"]);
+			Addresses = new TSAddress(dataSet.Tables["tsAddresses"]);
+			EMails = new TSMailAddress(dataSet.Tables["tsMailAddresses"]);
 		}
 	
 		public TSItemDetails(DataSet ds, TSItem parent)
@@ -377,9 +383,9 @@ namespace TeamServer.Classes
 		public TSMailData AddEMail( string address ) {
 			TSMailData data = (TSMailData) EMails.Add();
 			data.EMailAddress = address;
-			// The display name is copied from the parent item, so this needs the constructor that
-			// takes a parent.
-			data.DisplayAs = parentItem.ItemName;
+			// The display name is copied from the parent item, when the details have one.
+			if(parentItem != null)
+				data.DisplayAs = parentItem.ItemName;
 			return data;
 		}
 	}

@@ -172,6 +172,24 @@ namespace Classes.Tests
         }
     }
 
+    public class TSItemDetailsTests : IDisposable
+    {
+        public TSItemDetailsTests() { Env.Init(); }
+        public void Dispose() { TSCommon.ConfigDir = null; }
+
+        [Fact]
+        public void DetailsMadeWithoutAnItemTakeAddressesAndMails()
+        {
+            TSItemDetails details = new TSItemDetails();
+            details.AddAddress().City = "Oslo";
+            details.AddEMail("ann@example.com");
+
+            Assert.Equal(0, details.Phones.Count);
+            Assert.Equal("Oslo", details.DataSet.Tables["tsAddresses"].Rows.Cast<DataRow>().Single()["City"]);
+            Assert.Equal("ann@example.com", details.DataSet.Tables["tsMailAddresses"].Rows.Cast<DataRow>().Single()["EAddress"]);
+        }
+    }
+
     /// <summary>An adapter of interface T that keeps its calls and answers each with answer.</summary>
     public class FakeAdapter<T> : RealProxy
     {
