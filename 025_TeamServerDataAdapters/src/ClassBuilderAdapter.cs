@@ -1340,7 +1340,11 @@ namespace TeamServer.DataAdapters
         /// <param name="userID">User to be checked</param>
         private bool CheckPermissions(int userID)
         {
-            return true;
+            // Only members of Administrators, of the current account or of the System account, may
+            // create or delete classes.
+            UserGroupTriggers userGroups = new UserGroupTriggers(Connection, "tsUserGroups");
+            return userGroups.UserBelongsToGroup(userID, Connection.CurrentAccount, UserGroupType.Administrators) ||
+                userGroups.UserBelongsToGroup(userID, FixedUser.System, UserGroupType.Administrators);
         }
 
         ClassBuildTriggers trigger = null;

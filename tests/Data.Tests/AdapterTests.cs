@@ -295,6 +295,18 @@ namespace Data.Tests
             Assert.Equal("<work/>", row[1]);
         }
 
+        /// <summary>Only an administrator may delete a class definition: another user is refused before
+        /// the class is looked up.</summary>
+        [Fact]
+        public void DeletingAClassIsRefusedToAUserOutsideTheAdministrators()
+        {
+            ClassBuilderAdapter classes = new ClassBuilderAdapter();
+            Assert.Throws<UnauthorizedAccessException>(() => classes.Delete(99999));
+
+            SignIn(100);
+            Assert.Throws<AccessViolationException>(() => classes.Delete(99999));
+        }
+
         /// <summary>A CSV import stores each value under its own header when an unknown column comes first.</summary>
         [Fact]
         public void CsvImportStoresValuesUnderTheirHeadersPastAnUnknownColumn()
