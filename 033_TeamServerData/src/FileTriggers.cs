@@ -203,7 +203,14 @@ namespace TeamServer.Data {
             {
                 throw new ArgumentException("Cannot create file with an empty body.");
             }
-            string fileName = (string)row["FileExtension"];
+            // The body is the file the client uploaded (025 ImportExportAdapter.UploadFile), which is
+            // kept inside the temporary folder.
+            string folder = Path.GetFullPath(Path.GetTempPath()).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+            string fileName = Path.GetFullPath(Path.Combine(folder, (string)row["FileExtension"]));
+            if (!fileName.StartsWith(folder, StringComparison.OrdinalIgnoreCase))
+            {
+                throw new UnauthorizedAccessException("The file is outside the temporary folder.");
+            }
             FileStream objFile = new System.IO.FileStream(fileName, FileMode.Open, FileAccess.Read);
             if (objFile == null)
             {

@@ -195,7 +195,12 @@ namespace TeamServer.Data
 		    if (row["FileExtension"] == null || row["FileExtension"]==System.DBNull.Value)
 				throw new ArgumentException("Cannot create file with an empty body.");
 
-			string file = (string)row["FileExtension"];
+			// The body is the file the client uploaded (025 ImportExportAdapter.UploadFile), which is
+			// kept inside the temporary folder.
+			string folder = Path.GetFullPath(Path.GetTempPath()).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+			string file = Path.GetFullPath(Path.Combine(folder, (string)row["FileExtension"]));
+			if (!file.StartsWith(folder, StringComparison.OrdinalIgnoreCase))
+				throw new UnauthorizedAccessException("The file is outside the temporary folder.");
 
 			FileStream myfile=new FileStream(file, FileMode.Open, FileAccess.Read);
 
