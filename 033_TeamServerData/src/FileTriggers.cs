@@ -234,7 +234,7 @@ namespace TeamServer.Data {
             //Update our current row with the ID to save in the Files table
             row["BodyID"] = nID;
             cmdInsertBody.Transaction = conn.Transaction;
-            cmdInsertBody.ExecuteNonQuery(nID, strServerName, (int)objFile.Length, strExtenxion, DateTime.Now);
+            cmdInsertBody.ExecuteNonQuery(nID, strServerName, 0, (int)objFile.Length, strExtenxion, DateTime.Now);
             // The new body is referenced by this file
             IncreaseBodyReference(nID);
 

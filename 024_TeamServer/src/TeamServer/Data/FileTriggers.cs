@@ -242,7 +242,7 @@ namespace TeamServer.Data
 			int newid=ids[0];
 			row["BodyID"]=newid;
 
-			cmdInsertBody.ExecuteNonQuery(newid, filename, (int)myfile.Length, exten, DateTime.Now);
+			cmdInsertBody.ExecuteNonQuery(newid, filename, 0, (int)myfile.Length, exten, DateTime.Now);
 			// The new body is referenced by this file
 			IncreaseBodyReference(newid);
 
