@@ -863,7 +863,7 @@ namespace TeamServer.DataAdapters
 				Connection.Open(this);
 				Connection.BeginTransaction(this, IsolationLevel.ReadUncommitted);
 
-				Connection.SetAdapterCommandsFromCommand(adapter, selectAll + doc.DocumentElement.GetAttribute("TableName"));
+				Connection.SetAdapterCommandsFromCommand(adapter, selectAll + KnownTableName(doc.DocumentElement.GetAttribute("TableName")));
 				adapter.FillSchema(TempTable, SchemaType.Mapped);
 				TempTable.ReadXml(new StringReader(doc.InnerXml));
 
@@ -907,7 +907,7 @@ namespace TeamServer.DataAdapters
 				Connection.Open(this);
 				Connection.BeginTransaction(this, IsolationLevel.ReadUncommitted);
 
-				Connection.SetAdapterCommandsFromCommand(adapter, selectAll + doc.DocumentElement.GetAttribute("TableName"));
+				Connection.SetAdapterCommandsFromCommand(adapter, selectAll + KnownTableName(doc.DocumentElement.GetAttribute("TableName")));
 				adapter.FillSchema(TempTable, SchemaType.Mapped);
 				TempTable.ReadXml(new StringReader(doc.InnerXml));
 
@@ -1269,6 +1269,20 @@ namespace TeamServer.DataAdapters
 			if(!fullPath.StartsWith(baseDir, StringComparison.OrdinalIgnoreCase))
 				throw new UnauthorizedAccessException("The file is outside the temporary folder.");
 			return fullPath;
+		}
+
+		/// <summary>
+		/// The database's own name of the table named tableName (the connection must be open); a
+		/// name that is no table of the database is refused.
+		/// </summary>
+		private string KnownTableName(string tableName)
+		{
+			foreach(DataRow dr in Connection.Connection.GetSchema("Tables").Rows)
+			{
+				if(string.Compare(Convert.ToString(dr["TABLE_NAME"]), tableName, true) == 0)
+					return Convert.ToString(dr["TABLE_NAME"]);
+			}
+			throw new ArgumentException("Unknown table: " + tableName);
 		}
 
 		private string GetColumnNames(DataTable dt)
