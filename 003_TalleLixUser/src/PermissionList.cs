@@ -520,12 +520,12 @@ namespace TalleLix.User
 						allowPerm = (int)TSPermissions.ViewFreeBusy;
 
 					// Free/busy and fuller rights exclude each other. A click on row 0 keeps only
-					// free/busy; any other click drops both the free/busy and the read bits.
+					// free/busy; any other click drops the free/busy bit and keeps read.
 					if (allowPerm != (int)TSPermissions.ViewFreeBusy) 
 					{
 						// Incase a custom permission is no selected deselect free busy.
 						if((allowPerm & ((int)TSPermissions.ViewFreeBusy + (int)TSPermissions.Read)) > 0)
-							allowPerm = permIndex == 0 ? (int)TSPermissions.ViewFreeBusy : allowPerm & ~((int)TSPermissions.ViewFreeBusy + (int)TSPermissions.Read) ;
+							allowPerm = permIndex == 0 ? (int)TSPermissions.ViewFreeBusy : allowPerm & ~(int)TSPermissions.ViewFreeBusy ;
 					}
 				}
 				else

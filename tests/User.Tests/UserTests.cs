@@ -133,7 +133,7 @@ namespace User.Tests
         }
     
         /// <summary>On a calendar (the sharing pane's free/busy row first) a fuller right drops
-        /// free/busy (and read); free/busy alone is reported with the folder's view right.</summary>
+        /// free/busy and keeps the read right it needs; free/busy alone is reported with the folder's view right.</summary>
         [Fact]
         public void PermissionListKeepsFreeBusyApartFromFullerRightsOnACalendar()
         {
@@ -146,7 +146,7 @@ namespace User.Tests
                     new PermissionList.PermissionListEntry(TSPermissions.Read), new PermissionList.PermissionListEntry(TSPermissions.Modify) },
                     (int)TSPermissions.ViewFreeBusy, 0);
                 Call(list, "c_gridPermissions_CellClick", null, new DataGridViewCellEventArgs(1, 2));
-                Assert.Equal(TSPermissions.Modify, (TSPermissions)list.AllowPermissions);
+                Assert.Equal(TSPermissions.Read | TSPermissions.Modify, (TSPermissions)list.AllowPermissions);
                 Call(list, "c_gridPermissions_CellClick", null, new DataGridViewCellEventArgs(1, 0));
                 Assert.Equal(TSPermissions.ViewFreeBusy | TSPermissions.View, (TSPermissions)list.AllowPermissions);
             }
