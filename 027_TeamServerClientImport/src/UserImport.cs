@@ -223,6 +223,7 @@ namespace TeamServer.Client.Import
 			}
 			catch
 			{
+				throw;
 			}
 			finally
 			{
@@ -232,8 +233,8 @@ namespace TeamServer.Client.Import
 				}
 			}
 
-			// Any failure while reading stops the import silently. Accounts already saved stay
-			// saved and are returned; a missing file returns null instead.
+			// Any failure while reading or saving stops the import and is thrown to the caller.
+			// Accounts already saved stay saved; a missing file returns null instead.
 			return lstUsers;
 		}
 

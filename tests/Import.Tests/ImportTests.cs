@@ -84,7 +84,7 @@ namespace Import.Tests
 
         /// <summary>
         /// A CSV file's users are refused by the server for want of a client access licence: the import
-        /// returns none and the server holds none; a missing file gives null.
+        /// throws the refusal and the server holds none; a file without a header throws; a missing file gives null.
         /// </summary>
         [Fact]
         public void CsvImportIsRefusedWithoutAClientAccessLicence()
@@ -93,8 +93,10 @@ namespace Import.Tests
             File.WriteAllText(file, "\"Last Name\",\"First Name\",Notes,\"E-mail Address\",\"E-mail Display Name\"\r\n"
                 + "Lee,Ann,x,ann@example.com,\"Lee, Ann\"\r\n");
 
-            Assert.Empty(UserImport.ImportFromCSV(file));
+            Assert.Equal("No valid Client Access License found.", Assert.Throws<ApplicationLicenseVerificationFailedException>(() => UserImport.ImportFromCSV(file)).Message);
             Assert.False(((IUserAdapter)ClassFactory.GetRemoteDataAdapter(Class.User)).IsUserExists("ann@example.com"));
+            File.WriteAllText(file, "");
+            Assert.Equal("Header is empty or could not be retrieved.", Assert.Throws<Exception>(() => UserImport.ImportFromCSV(file)).Message);
             Assert.Null(UserImport.ImportFromCSV(Path.Combine(fixture.Root, "none.csv")));
         }
 
