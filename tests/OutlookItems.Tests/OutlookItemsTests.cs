@@ -8,6 +8,7 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
+using System.Runtime.Serialization.Formatters.Binary;
 using DBProvider;
 using TeamServer.Client.Core;
 using TeamServer.Client.SDK;
@@ -20,6 +21,7 @@ using TeamServer.Client.OutlookItems.OlData;
 using Shared.Tests;
 using Xunit;
 using Outlook = OutlookProvider;
+using OutShare.OlItems.Common;
 
 namespace OutlookItems.Tests
 {
@@ -43,6 +45,12 @@ namespace OutlookItems.Tests
             // As the programs do at start-up (Init logs through TSLogger.Logger).
             TeamServer.Logger.TSLogger.Logger = new TeamServer.Logger.TSLogger(Root);
         }
+    }
+
+    /// <summary>A kind of exception the recurrence pattern never holds.</summary>
+    [Serializable]
+    public class OtherException : OlException
+    {
     }
 
     public class OutlookItemsTests : IClassFixture<Fixture>
@@ -219,6 +227,31 @@ namespace OutlookItems.Tests
             Outlook.TaskItem back = (Outlook.TaskItem)BackToOutlook(item);
             Assert.Equal("Report", back.Subject);
             Assert.Equal(40, back.PercentComplete);
+        }
+
+        /// <summary>A recurring appointment's stored pattern reads back; a stored pattern holding a
+        /// type that patterns do not hold is not read.</summary>
+        [Fact]
+        public void StoredRecurrencePatternReadsOnlyPatternTypes()
+        {
+            Start();
+            Outlook.AppointmentItem appointment = (Outlook.AppointmentItem)TeamFolder().Items.Add(Outlook.OlItemType.olAppointmentItem);
+            appointment.Subject = "Stand-up"; appointment.Start = new DateTime(2030, 1, 9, 9, 0, 0); appointment.End = appointment.Start.AddHours(1);
+            appointment.GetRecurrencePattern().RecurrenceType = Outlook.OlRecurrenceType.olRecursWeekly;
+            appointment.Save();
+            OlAppointmentItem item = (OlAppointmentItem)ToLocal(appointment, appointment.EntryID);
+            Assert.Equal(OutlookRecurrenceType.olWeekly, item.GetRecurrencePattern().RecurrenceType);
+
+            OlRecurrencePattern pattern = new OlRecurrencePattern();
+            pattern.RecurrenceType = OutlookRecurrenceType.olWeekly;
+            pattern.PatternExceptions.Add(new OtherException());
+            using (MemoryStream stream = new MemoryStream())
+            {
+                new BinaryFormatter().Serialize(stream, pattern);
+                item.RecurrencePattern = stream.ToArray();
+            }
+            Assert.Empty(new OlRecurrencePattern(item.RecurrencePattern).PatternExceptions);
+            Assert.Null(item.GetRecurrencePattern());
         }
     }
 }

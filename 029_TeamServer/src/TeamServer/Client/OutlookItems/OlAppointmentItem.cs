@@ -2618,6 +2618,7 @@ namespace TeamServer.Client.OutlookItems
                 using (MemoryStream mem = new MemoryStream(buffer))
                 {
                     BinaryFormatter bf = new BinaryFormatter();
+                    bf.Binder = new OlRecurrencePatternBinder();
                     Object recurrencePattern = bf.Deserialize(mem);
                     return (OlRecurrencePattern)recurrencePattern;
                 }

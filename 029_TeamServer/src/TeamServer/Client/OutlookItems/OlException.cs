@@ -80,6 +80,7 @@ namespace TeamServer.Client.OutlookItems
                 using (MemoryStream ms = new MemoryStream(item))
                 {
                     var formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+                    formatter.Binder = new OlRecurrencePatternBinder();
                     OlAppointmentItem oItem = (OlAppointmentItem)formatter.Deserialize(ms);
 
                     oItem.End = oItem.End.AddHours(-timeZoneDiff);

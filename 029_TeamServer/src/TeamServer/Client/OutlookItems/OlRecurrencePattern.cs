@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using OutShare.OlItems.Common;
 using TeamServer.Logger;
@@ -214,6 +215,7 @@ namespace TeamServer.Client.OutlookItems
                 using (MemoryStream ms = new MemoryStream(serializedPattern))
                 {
                     BinaryFormatter format = new BinaryFormatter();
+                    format.Binder = new OlRecurrencePatternBinder();
                     OlRecurrencePattern pattern = (OlRecurrencePattern)format.Deserialize(ms);
 
                     dayOfMonth = pattern.DayOfMonth;
@@ -431,6 +433,24 @@ namespace TeamServer.Client.OutlookItems
             {
                 TSLogger.LogError("Invalid OlException", ex);
             }
+		}
+	}
+
+	/// <summary>
+	/// Binds only the types a stored recurrence pattern holds (the pattern, its exceptions and
+	/// enums, and an exception's appointment); any other type in the stream is refused.
+	/// </summary>
+	internal sealed class OlRecurrencePatternBinder : SerializationBinder
+	{
+		private static readonly Type[] allowedTypes = { typeof(OlRecurrencePattern), typeof(OlException),
+			typeof(List<OlException>), typeof(OutlookDaysOfWeek), typeof(OutlookRecurrenceType), typeof(OlAppointmentItem) };
+
+		public override Type BindToType(string assemblyName, string typeName)
+		{
+			Type type = Type.GetType(typeName + ", " + assemblyName, false);
+			if (type == null || Array.IndexOf(allowedTypes, type) < 0)
+				throw new SerializationException("Type not allowed in a recurrence pattern: " + typeName);
+			return type;
 		}
 	}
 }
