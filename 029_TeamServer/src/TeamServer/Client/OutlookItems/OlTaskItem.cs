@@ -911,6 +911,7 @@ namespace TeamServer.Client.OutlookItems
                 using (MemoryStream stream = new MemoryStream(serializedPattern))
                 {
                     BinaryFormatter formatter = new BinaryFormatter();
+                    formatter.Binder = new OlRecurrencePatternBinder();
                     object pattern = formatter.Deserialize(stream);
                     return (OlRecurrencePattern)pattern; ;
                 }
