@@ -253,5 +253,26 @@ namespace OutlookItems.Tests
             Assert.Empty(new OlRecurrencePattern(item.RecurrencePattern).PatternExceptions);
             Assert.Null(item.GetRecurrencePattern());
         }
+
+        /// <summary>A folder has inheriting subfolders only while one of them inherits its settings.</summary>
+        [Fact]
+        public void HasInheritedChildrenOnlyWithAnInheritingSubfolder()
+        {
+            Start();
+            using (DBConnection conn = DBConnection.CreateConnection())
+            {
+                OlFolderAdapter folders = new OlFolderAdapter(conn);
+                Assert.False(folders.HasInheritedChildren(team));
+                Local("INSERT INTO tsCustomProperties (EntryID, ItemID, Name, CPValue) VALUES (990001, ?, 'Inherit', 'True')", team);
+                try
+                {
+                    Assert.True(folders.HasInheritedChildren(501));
+                }
+                finally
+                {
+                    Local("DELETE FROM tsCustomProperties WHERE EntryID = 990001");
+                }
+            }
+        }
     }
 }

@@ -986,13 +986,14 @@ namespace TeamServer.Client.OutlookItems
 	public bool HasInheritedChildren(int folderID)
 	{
 		DBCommand cmd;
+		int result;
 		try 
 		{
 			cmd = Connection.CreateDBCommand("SELECT COUNT(I.ItemID) FROM tsItems I, tsCustomProperties CP WHERE " +
 				"I.ParentID = ? AND I.ClassID = " + ((int)Class.Folder).ToString()
 				+ " AND I.ItemID = CP.ItemID AND CP.Name = 'Inherit' AND CP.CPValue = 'True'");
 			cmd.AddParameter("FolderID", folderID);
-			int result =  Convert.ToInt32(cmd.ExecuteScalar());
+			result =  Convert.ToInt32(cmd.ExecuteScalar());
 			cmd.Dispose();
 			cmd = null;
 		} 
@@ -1001,7 +1002,7 @@ namespace TeamServer.Client.OutlookItems
 			TSLogger.LogError("TeamServer.Client.OutlookItems.OlFolderAdapter.HasInheritedChildren",error);
 			return false;
 		} 
-		return true;
+		return result > 0;
 	}
 
 	/// <summary>
