@@ -2045,9 +2045,8 @@ namespace TeamServer.Client.OutlookItems
     /// <returns></returns>
     public List<int> GetAttachmentsIndexes(int exceptionNr)
     {
-      // The result holds one number for each attachment whose CustomInfo parses. It may contain
-      // duplicates and is in attachment order. When nothing matches, the list is empty, never
-      // null.
+      // The result holds the index of each attachment whose CustomInfo gives exceptionNr, in
+      // attachment order. When nothing matches, the list is empty, never null.
       List<int> index = new List<int>();
       int firstchrpos = 0;
       int secondchrpos = 0;
@@ -2058,8 +2057,8 @@ namespace TeamServer.Client.OutlookItems
         for (int i = 0; i < Attachments.Count; i++)
         {
           // CustomInfo is read as ';'-separated fields, and the third field is taken as the
-          // number. For example, "a;b;12;c" gives 12 and "a;b;7" gives 7. An entry with fewer than
-          // two ';' is skipped.
+          // exception number. For example, "a;b;12;c" gives 12 and "a;b;7" gives 7. An entry with
+          // fewer than two ';' is skipped.
           if (!String.IsNullOrEmpty(Attachments[i].CustomInfo))
           {
             firstchrpos = Attachments[i].CustomInfo.IndexOf(';');
@@ -2078,7 +2077,8 @@ namespace TeamServer.Client.OutlookItems
                     // The length is thirdchrpos - secondchrpos - 1. For "a;b;12;c", the positions
                     // are 1, 3 and 6, so Substring(4, 2) gives "12".
                     currindex = int.Parse(Attachments[i].CustomInfo.Substring(secondchrpos + 1, (thirdchrpos - secondchrpos - 1)));
-                    index.Add(currindex);
+                    if (currindex == exceptionNr)
+                      index.Add(i);
                   }
                   catch { continue; }
                 }
@@ -2089,7 +2089,8 @@ namespace TeamServer.Client.OutlookItems
                     // With no third separator, the rest of the string after the second ';' is
                     // parsed.
                     currindex = int.Parse(Attachments[i].CustomInfo.Substring(secondchrpos + 1));
-                    index.Add(currindex);
+                    if (currindex == exceptionNr)
+                      index.Add(i);
                   }
                   catch { continue; }
                 }

@@ -2630,7 +2630,7 @@ namespace TeamServer.Client.OutlookItems
         }
 
         /// <summary>
-        /// Returns the exception numbers stored with the attachments;
+        /// Returns the numbers (indexes in Attachments) of the attachments stored with the given exception;
         /// </summary>
         /// <param name="exceptionNr">-1 - item, 0 - root, 1+ - exception #</param>
         /// <returns></returns>
@@ -2661,7 +2661,8 @@ namespace TeamServer.Client.OutlookItems
                                         attExceptionNr = int.Parse(
                                             this.Attachments[i].CustomInfo.Substring(p_type_length + 1,
                                                 p_pos_length - p_type_length - 1));
-                                        indexes.Add(attExceptionNr);
+                                        if (attExceptionNr == exceptionNr)
+                                            indexes.Add(i);
                                     }
                                     catch { continue; }
                                 }
@@ -2671,7 +2672,8 @@ namespace TeamServer.Client.OutlookItems
                                     {
                                         attExceptionNr = int.Parse(
                                             this.Attachments[i].CustomInfo.Substring(p_type_length + 1));
-                                        indexes.Add(attExceptionNr);
+                                        if (attExceptionNr == exceptionNr)
+                                            indexes.Add(i);
                                     }
                                     catch { }
                                 }
