@@ -419,8 +419,10 @@ namespace TeamServer.Client.OutlookItems
         }
 
         public OlFolder(TSItem tsFolder, OlFolder parent)
-            : this(tsFolder)
+            : base(tsFolder, parent)
         {
+            this.InitializeProperties();
+            this.Initialize();
         }
             
 

@@ -679,8 +679,10 @@ namespace TeamServer.Client.OutlookItems
         /// <param name="tsFolder"></param>
         /// <param name="parent"></param>
         public OlFolder(TeamServer.Classes.TSItem tsFolder, OlFolder parent)
-            : this(tsFolder)
-        {}
+            : base(tsFolder, parent)
+        {
+            InitializeProperties();
+        }
 
         /// <summary>
         /// Constructor for creating from binary data
