@@ -2282,7 +2282,7 @@ namespace TeamServer.DataAdapters {
 		}
 
 		public virtual DataTable GetItem(int itemID, DataTable table, int classID, bool performCheck) {
-			performCheck = false;
+			performCheck = performCheck && !doNotCheckPermissions;
 			DataTable res = table.Clone();
 			DBCommand cmd = null;
 			try {

@@ -37,9 +37,9 @@ namespace TeamServer.DataAdapters
 		public override DataTable GetItem(int itemID, DataTable table, int classID, bool performCheck)
 		{
 			// Only a request for this adapter's own class is served here; any other class ID is
-			// handed to the general loader with the check turned off.
+			// handed to the general loader with the caller's check.
 			if (classID != ClassID)
-				return base.GetItem(itemID, table, classID, false);
+				return base.GetItem(itemID, table, classID, performCheck);
 			
 			return this.GetItem_Internal(itemID, table, classID);
 		}

@@ -127,6 +127,26 @@ namespace Data.Tests
             Assert.Throws<PermissionException>(() => items.TrashItem(a, 7, 503));
         }
 
+        /// <summary>A whole item, an Outlook item as well, is read by its owner and refused to a user without rights on it.</summary>
+        [Fact]
+        public void AWholeItemIsReadByItsOwnerAndRefusedToAUserWithoutRights()
+        {
+            int a = NewFolder("A", 503);
+            DataSet ds = ClassFactory.ItemClassInfo.DataSet;
+            AddItemRow(ds.Tables["tsItems"], -2, (int)Class.Item, "note", a);
+            AddItemRow(ds.Tables["tsItems"], -3, 23, "mail", a);
+            DataTable created = new ItemAdapter().CreateItem(ds).Tables["tsItems"];
+            int item = Convert.ToInt32(created.Rows[0]["ItemID"]), mail = Convert.ToInt32(created.Rows[1]["ItemID"]);
+            ItemAdapter items = new ItemAdapter();
+            OlMailAdapter mails = new OlMailAdapter();
+            Assert.Equal("note", items.GetWholeItem(item, (int)Class.Item).Tables["tsItems"].Rows[0]["Name"]);
+            Assert.Equal("mail", mails.GetWholeItem(mail, 23).Tables["tsItems"].Rows[0]["Name"]);
+
+            SignIn(7);
+            Assert.Throws<PermissionException>(() => items.GetWholeItem(item, (int)Class.Item));
+            Assert.Throws<PermissionException>(() => mails.GetWholeItem(mail, 23));
+        }
+
         [Fact]
         public void MovingAFolderMovesItsSubtreeInTheTree()
         {

@@ -79,14 +79,15 @@ namespace TeamServer.RemoteDataAdapters
 		}
 
 		/// <summary>A folder comes with the caller's rights on it (AccessMask), as the server's reads of items
-		/// joined with his permissions give them; the Synchronizer keeps them for a folder it brings down
-		/// (026 TransferItem).</summary>
+		/// joined with his permissions give them (025's permission-checked read gives them itself); the
+		/// Synchronizer keeps them for a folder it brings down (026 TransferItem).</summary>
 		public override DataSet GetWholeItem(int itemID, int classID)
 		{
 			DataSet folder = base.GetWholeItem(itemID, classID);
 			DataColumn accessMask = new DataColumn("AccessMask", typeof(int));
 			accessMask.DefaultValue = GetEffectivePermissions(Connection.CurrentUserID, itemID);
-			folder.Tables["tsItems"].Columns.Add(accessMask);
+			if (!folder.Tables["tsItems"].Columns.Contains(accessMask.ColumnName))
+				folder.Tables["tsItems"].Columns.Add(accessMask);
 			return folder;
 		}
 
