@@ -538,14 +538,16 @@ namespace TeamServer.DataAdapters
 		/// Fills the Body of an att in the DataSet ds
 		/// </summary>
 		/// <param name="AttachmentID">EntryID of Attachment</param>
+		/// <param name="ItemID">Item the attachment belongs to</param>
 		/// <param name="ds">Dataset with Attachment</param>
 		/// <returns></returns>
-		public int FillAttachmentBody(int AttachmentID, DataSet ds)
+		public int FillAttachmentBody(int AttachmentID, int ItemID, DataSet ds)
 		{
 			// The result is filled into whatever table the adapter maps it to in ds. The return
 			// value is the number of rows filled.
-			cmdSelectAttachments	= Connection.CreateDBCommand( Connection.GetNormalizedCommandText (sqlAttachmentWithBody + WhereEntry,"@EntryID"));
+			cmdSelectAttachments	= Connection.CreateDBCommand( Connection.GetNormalizedCommandText (sqlAttachmentWithBody + WhereEntry + " AND " + WhereItem,"@EntryID,@ItemID"));
 			cmdSelectAttachments.AddParameter( "@EntryID", DbType.Int32, 4, AttachmentID );
+			cmdSelectAttachments.AddParameter( "@ItemID", DbType.Int32, 4, ItemID );
 			
 			DBCommand 		cmdAttachments		= cmdSelectAttachments;
 			DbDataAdapter	adapterAttachments	= Connection.CreateDataAdapter();
@@ -574,7 +576,7 @@ namespace TeamServer.DataAdapters
 			{
 				attachmentID = (int) dr["EntryID"];
 				// Bodies are fetched one query per attachment, and the fill counts are summed.
-				fillCount    += FillAttachmentBody(attachmentID,  ds);
+				fillCount    += FillAttachmentBody(attachmentID, (int) dr["ItemID"], ds);
 			}
 			return fillCount;
 		}

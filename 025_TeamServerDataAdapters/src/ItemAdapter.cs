@@ -3091,7 +3091,7 @@ namespace TeamServer.DataAdapters {
 			DataSet ds = new DataSet();
 			byte[] res = null;
 			try {
-				if (AttachmentAdapter.FillAttachmentBody(attachmentID, ds) == 0) {
+				if (AttachmentAdapter.FillAttachmentBody(attachmentID, itemID, ds) == 0) {
 					throw new Exception("There is no such attachment in the system.");
 				}
 				res = (byte[])ds.Tables[0].Rows[0]["Body"];

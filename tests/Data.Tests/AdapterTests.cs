@@ -147,6 +147,27 @@ namespace Data.Tests
             Assert.Throws<PermissionException>(() => mails.GetWholeItem(mail, 23));
         }
 
+        /// <summary>Attachment 901 of folder B (its body 900) is read with B, not with another readable item.</summary>
+        static int[] FoldersAndAnAttachmentOfTheSecond()
+        {
+            int a = NewFolder("A", 503), b = NewFolder("B", 503);
+            DBConnection conn = DBConnection.GetConnection();
+            conn.CreateDBCommand("INSERT INTO tsBodies (EntryID, Body, ItemSize) VALUES (900, X'010203', 3)").ExecuteNonQuery();
+            DBCommand cmd = conn.CreateDBCommand("INSERT INTO tsAttachments (EntryID, ItemID, Revision, BodyID) VALUES (901, ?, 1, 900)");
+            cmd.AddParameter("@ItemID", b);
+            cmd.ExecuteNonQuery();
+            return new[] { a, b };
+        }
+
+        [Fact]
+        public void AnAttachmentIsDownloadedOnlyWithItsOwnItem()
+        {
+            int[] folders = FoldersAndAnAttachmentOfTheSecond();
+            ItemAdapter items = new ItemAdapter();
+            Assert.Equal(new byte[] { 1, 2, 3 }, items.DownloadAttachment(folders[1], 901));
+            Assert.Throws<Exception>(() => items.DownloadAttachment(folders[0], 901));
+        }
+
         [Fact]
         public void MovingAFolderMovesItsSubtreeInTheTree()
         {
