@@ -3114,10 +3114,11 @@ namespace TeamServer.DataAdapters {
 			if (!PermissionAdapter.HasPermissions(permissions, TSPermissions.Read)) {
 				throw new PermissionException();
 			}
-			string sql = "SELECT Body FROM tsBodies WHERE EntryID = ?";
-			sql = Connection.GetNormalizedCommandText(sql, "@EntryID");
+			string sql = "SELECT Body FROM tsBodies WHERE EntryID = ? AND EntryID IN (SELECT BodyID FROM tsAttachments WHERE ItemID = ?)";
+			sql = Connection.GetNormalizedCommandText(sql, "@EntryID,@ItemID");
 			DBCommand cmd = Connection.CreateDBCommand (sql);
 			cmd.AddParameter("@EntryID", DbType.Int32, bodyID);
+			cmd.AddParameter("@ItemID", DbType.Int32, itemID);
 			byte[] body = (byte[])cmd.ExecuteScalar();
 			cmd.Dispose();
 			cmd = null;

@@ -169,6 +169,15 @@ namespace Data.Tests
         }
 
         [Fact]
+        public void AnAttachmentBodyIsGivenOnlyWithItsOwnItem()
+        {
+            int[] folders = FoldersAndAnAttachmentOfTheSecond();
+            ItemAdapter items = new ItemAdapter();
+            Assert.Equal(new byte[] { 1, 2, 3 }, items.GetAttachmentBody(folders[1], 900));
+            Assert.Null(items.GetAttachmentBody(folders[0], 900));
+        }
+
+        [Fact]
         public void MovingAFolderMovesItsSubtreeInTheTree()
         {
             int a = NewFolder("A", 503), b = NewFolder("B", 503), c = NewFolder("C", a);
