@@ -2130,6 +2130,9 @@ namespace TeamServer.DataAdapters {
 			return res;
 		}
 
+		// The operations TSFilter makes: the only ones, beside a field of the filter's class, that ApplyFilter puts into the SQL text
+		private static readonly string[] FilterOperations = { "= ?", "<> ?", "> ?", ">= ?", "< ?", "<= ?", "LIKE ?", "NOT LIKE ?" };
+
 		// Additional sql applied in GetItemHistory only
 		protected string ApplyFilter(DBCommand select, ISQLSelect sql, SQLFilterStruct[] filterList, bool lastRevision)  {
 			string nameStr, nameDB;
@@ -2159,12 +2162,19 @@ namespace TeamServer.DataAdapters {
 						nameDB = filter.FieldName.Substring(0, undPos) + "." + filter.FieldName.Substring(undPos + 1);
 						nameStr = filter.FieldName;
 					}
+					ClassInfo nameInfo = undPos == -1 ? fClassInfo : ClassFactory.GetClassInfoByAlias(filter.FieldName.Substring(0, undPos));
+					if (nameInfo == null || nameInfo.ClassFields == null || !nameInfo.ClassFields.Contains(filter.FieldName.Substring(undPos + 1))) {
+						throw new ArgumentException("The field name does not belong to the class specified: " + filter.FieldName, "filterList");
+					}
 					for (int i = 0; i < filter.Conditions.Count; ++i) {
 						if (i > 0) {
 							sb.Append(" AND ");
 						}
 						sb.Append(nameDB);
 						sb.Append(" ");
+						if (Array.IndexOf(FilterOperations, Convert.ToString(filter.Operations[i]).Trim().ToUpper()) == -1) {
+							throw new ArgumentException("Unknown filter operation: " + filter.Operations[i], "filterList");
+						}
 						sb.Append(filter.Operations[i]);
 						object condition = filter.Conditions[i];
 						select.AddTypedParameter(nameStr + i, condition.GetType(), condition);

@@ -177,6 +177,23 @@ namespace Data.Tests
             Assert.Null(items.GetAttachmentBody(folders[0], 900));
         }
 
+        /// <summary>An item's history is filtered on a field of its class; a name that is no field of it is refused.</summary>
+        [Fact]
+        public void ItemHistoryFiltersOnAFieldAndRefusesANameThatIsNoField()
+        {
+            int a = NewFolder("A", 503);
+            SQLFilterStruct filter = new SQLFilterStruct();
+            filter.ClassID = (int)Class.Item;
+            filter.ShortFieldName = "Name";
+            filter.Operations = new System.Collections.ArrayList(new[] { " = ? " });
+            filter.Conditions = new System.Collections.ArrayList(new object[] { "A" });
+            ItemAdapter items = new ItemAdapter();
+            Assert.Equal(1, items.GetItemHistory(a, "Name", new[] { filter }).Rows.Count);
+
+            filter.ShortFieldName = "Title";
+            Assert.Throws<ArgumentException>(() => items.GetItemHistory(a, "Name", new[] { filter }));
+        }
+
         [Fact]
         public void MovingAFolderMovesItsSubtreeInTheTree()
         {
