@@ -170,12 +170,6 @@ namespace Classes.Tests
             Assert.Equal("Sent", item.ItemName);
             Assert.Equal(42, item.ItemID);
         }
-    }
-
-    public class TSItemDetailsTests : IDisposable
-    {
-        public TSItemDetailsTests() { Env.Init(); }
-        public void Dispose() { TSCommon.ConfigDir = null; }
 
         [Fact]
         public void DetailsMadeWithoutAnItemTakeAddressesAndMails()
