@@ -74,8 +74,8 @@ namespace TeamServer.Classes
 				}
 			}
 			while (res == len);
-			// The stream is returned with its position at the end, so a caller must seek back to
-			// the start before reading.
+			// The stream is returned at its start, ready to be read.
+			ret.Position = 0;
 			return ret;
 		}
 		public Stream LongTableToCsvStream(string TableName)

@@ -217,6 +217,18 @@ namespace Classes.Tests
         }
     }
 
+    public class ExportTests
+    {
+        [Fact]
+        public void LongTableToCsvStreamIsReadFromItsStart()
+        {
+            FakeAdapter<IImportExportAdapter> fake = new FakeAdapter<IImportExportAdapter>(
+                call => call.MethodName == "TableToServerFile" ? (object)"t.csv" : new byte[] { 65, 66 });
+            Stream csv = new Export { DataAdapter = fake.Adapter }.LongTableToCsvStream("tsContacts");
+            Assert.Equal("AB", new StreamReader(csv).ReadToEnd());
+        }
+    }
+
     public class TSClassBuilderTests : IDisposable
     {
         public TSClassBuilderTests() { Env.Init(); }
