@@ -270,9 +270,16 @@ namespace TeamServer.Data
 						while (sr.Peek() == ' ')
 							sr.Read();
 
-						// The join condition runs to a comma, to WHERE, or to the end of the
-						// input; the whole condition is kept as text.
+						// The join condition runs to a comma, to WHERE, to the next join, or to the
+						// end of the input; the whole condition is kept as text.
 						while(sr.Peek() != -1){
+							// the next join's keyword is left with its space for the table loop,
+							// which takes this join's table as its left side
+							if (sr.Peek() == ' ' && (str == "inner" || str == "left" || str == "right")){
+								token = str;
+								str = "";
+								break;
+							}
 							char c = Convert.ToChar(sr.Read());
 							if (c == ','){
 								break;
@@ -305,7 +312,7 @@ namespace TeamServer.Data
 							this.AddRightJoin(table1, table2, condition.Trim());
 						}
 						else if (JoinType == "inner"){
-							this.tables.Add(table1);
+							this.AddTable(table1);
 							this.tables.Add(table2);
 							this.conditions.Add(condition.Trim());
 						}
@@ -316,7 +323,8 @@ namespace TeamServer.Data
 						if (token == "where" || sr.Peek() == -1){
 							return;
 						}
-						str = "";
+						str = token;
+						if (token != "") token = table2;
 						continue;
 					} // if next token is not a table name:
 					else if (str == "where"){

@@ -305,6 +305,16 @@ namespace Data.Tests
         }
 
         [Fact]
+        public void AParsedSelectKeepsEachOfTwoInnerJoins()
+        {
+            NewFolder("note", 503);
+            SQLSelectProvider select = new SQLSelectProvider("SELECT P.Name FROM tsItems I INNER JOIN tsFolders F ON I.ItemID = F.ItemID"
+                + " INNER JOIN tsItems P ON I.ParentID = P.ItemID WHERE I.Name = 'note'");
+            DBCommand cmd = DBConnection.GetConnection().CreateDBCommand(select.ToString());
+            Assert.Equal("Shared Folders", cmd.ExecuteScalar());
+        }
+
+        [Fact]
         public void NewIDsAreGivenForRowsWhoseIDIsStillNull()
         {
             DataTable old = new DataTable();

@@ -254,7 +254,8 @@ namespace TeamServer.Data
 					}
 
 					// The table collected so far becomes the left side of the join, so a join must
-					// directly follow one table, e.g. "A LEFT OUTER JOIN B ON ...".
+					// directly follow one table, e.g. "A LEFT OUTER JOIN B ON ...", or another join,
+					// whose right-hand table it then takes.
 					if (word == "LEFT" || word=="RIGHT" || word=="INNER") 
 					{
 						//we need to  parse a JOIN
@@ -330,10 +331,17 @@ namespace TeamServer.Data
 							sr.Read();
 						}
 
-						// The condition runs until a comma, WHERE or the end of input, so a comma
-						// inside the join condition cuts it short.
+						// The condition runs until a comma, WHERE, the next join or the end of input,
+						// so a comma inside the join condition cuts it short.
 						while (sr.Peek()!=-1) 
 						{
+							// The next join's keyword is left with its space for the table loop.
+							if (sr.Peek()==' ' && (word=="INNER" || word=="LEFT" || word=="RIGHT")) 
+							{
+								table = word;
+								word = "";
+								break;
+							}
 							char cc = Convert.ToChar(sr.Read());
 							if (cc==',') break;
 							if (cc==' ') 
@@ -360,7 +368,7 @@ namespace TeamServer.Data
 						{
 							// An INNER JOIN is stored as two comma-listed tables plus a WHERE
 							// condition, which is how it works across databases.
-							tables.Add(table1);
+							AddTable(table1);
 							tables.Add(table2);
 							conditions.Add(joinCondition.Trim());
 						}
@@ -376,7 +384,8 @@ namespace TeamServer.Data
 						}
 						else 
 						{
-							word = "";
+							word = table;
+							if (table != "") table = table2;
 							continue;
 						}
 					}
