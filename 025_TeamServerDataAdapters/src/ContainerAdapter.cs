@@ -651,7 +651,7 @@ namespace TeamServer.DataAdapters
                     {
                          if (!string.IsNullOrEmpty(sort))
                          {
-                             if (!sort.ToUpper().StartsWith("ORDER BY"))
+                             if (!sort.TrimStart().ToUpper().StartsWith("ORDER BY"))
                                  sort = " ORDER BY " + sort;
                              adapter3.SelectCommand.CommandText += sort;
                          }

@@ -398,5 +398,26 @@ namespace Data.Tests
             Assert.Equal("Work", row[0]);
             Assert.Equal("<work/>", row[1]);
         }
+
+        /// <summary>Folder A holding two subfolders and two notes: children of two classes.</summary>
+        static int FolderWithChildrenOfTwoClasses()
+        {
+            int a = NewFolder("A", 503);
+            NewFolder("d", a);
+            NewFolder("b", a);
+            DataSet ds = ClassFactory.ItemClassInfo.DataSet;
+            AddItemRow(ds.Tables["tsItems"], -2, (int)Class.Item, "c", a);
+            AddItemRow(ds.Tables["tsItems"], -3, (int)Class.Item, "a", a);
+            new ItemAdapter().CreateItem(ds);
+            return a;
+        }
+
+        [Fact]
+        public void ChildrenOfSeveralClassesAreReadWithASort()
+        {
+            int total;
+            DataTable children = new FolderAdapter().GetChildren(FolderWithChildrenOfTwoClasses(), 0, 0, false, out total, "Name");
+            Assert.Equal(4, children.Rows.Count);
+        }
     }
 }
