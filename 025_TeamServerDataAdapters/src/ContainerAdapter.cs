@@ -642,7 +642,7 @@ namespace TeamServer.DataAdapters
                 {
                     DbDataAdapter adapter3 = this.DataAdapter;
                     adapter3.SelectCommand = adapterCommand.Command;
-                    if (retrieveTotalRowCount)
+                    if (retrieveTotalRowCount || maxRecords > 0)
                     {
                          totalRowCountSpecified = GetRecordCount(adapterCommand);
                          totalRowCount += totalRowCountSpecified;
@@ -662,7 +662,10 @@ namespace TeamServer.DataAdapters
                          }
                          else
                          {
-                             adapter3.Fill(startRecord, maxRecords, dataTable2);
+                             // One page over all the classes: rows of the classes before count towards its start and length.
+                             if (startRecord < totalRowCountSpecified && table.Rows.Count < maxRecords)
+                                 adapter3.Fill(startRecord, maxRecords - table.Rows.Count, dataTable2);
+                             startRecord = Math.Max(0, startRecord - totalRowCountSpecified);
                          }
                     }
 

@@ -419,5 +419,17 @@ namespace Data.Tests
             DataTable children = new FolderAdapter().GetChildren(FolderWithChildrenOfTwoClasses(), 0, 0, false, out total, "Name");
             Assert.Equal(4, children.Rows.Count);
         }
+
+        [Fact]
+        public void APageOfChildrenOfSeveralClassesHoldsAtMostThePageSize()
+        {
+            int a = FolderWithChildrenOfTwoClasses(), total;
+            FolderAdapter folders = new FolderAdapter();
+            DataTable first = folders.GetChildren(a, 0, 3, true, out total, null);
+            DataTable second = folders.GetChildren(a, 3, 3, false, out total, null);
+            Assert.Equal(3, first.Rows.Count);
+            Assert.Equal(1, second.Rows.Count);
+            Assert.Null(first.Rows.Find(second.Rows[0]["ItemID"]));
+        }
     }
 }
