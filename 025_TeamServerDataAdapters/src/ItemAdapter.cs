@@ -716,7 +716,7 @@ namespace TeamServer.DataAdapters {
 			bool toUpdate = false;
 
 			if (revision == curRev) {
-				if (prevRev == DBNull.Value && nextRev == DBNull.Value) {
+				if (prevRev == null && nextRev == null) {
 					throw new Exception("Cannot delete the last revision of item. Delete the whole item instead.");
 				}
 				toUpdate = true;

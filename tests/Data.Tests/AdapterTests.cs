@@ -431,5 +431,25 @@ namespace Data.Tests
             Assert.Equal(1, second.Rows.Count);
             Assert.Null(first.Rows.Find(second.Rows[0]["ItemID"]));
         }
+
+        /// <summary>An item's only revision is not deleted on its own: the whole item is to be deleted instead.</summary>
+        [Fact]
+        public void TheOnlyRevisionOfAnItemIsNotDeleted()
+        {
+            int a = NewFolder("A", 503);
+            ClassInfo folder = ClassFactory.GetClassInfo((int)Class.Folder);
+            folder.AllowRevisions = true;
+            try
+            {
+                Assert.Throws<Exception>(() => new ItemAdapter().DeleteItem(a, 1));
+            }
+            finally
+            {
+                folder.AllowRevisions = false;
+            }
+            DBCommand cmd = DBConnection.GetConnection().CreateDBCommand("SELECT COUNT(*) FROM tsFolders WHERE ItemID = ?");
+            cmd.AddParameter("@ItemID", a);
+            Assert.Equal(1, Convert.ToInt32(cmd.ExecuteScalar()));
+        }
     }
 }
