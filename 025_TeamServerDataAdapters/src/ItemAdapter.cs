@@ -3007,11 +3007,11 @@ namespace TeamServer.DataAdapters {
 			DataRow[] rows = table.Select("ClassID = " + UserClassID);
 			DataTable resTable = new DataTable("Data");
 			foreach(DataRow row in rows) {
-				resTable = GetUserData((int)row["UserID"], resTable);
+				resTable.Merge(GetUserData((int)row["UserID"], resTable));
 			}
 			rows = table.Select("ClassID = " + GroupClassID);
 			foreach(DataRow row in rows) {
-				resTable = GetGroupData((int)row["UserID"], resTable);
+				resTable.Merge(GetGroupData((int)row["UserID"], resTable));
 				if (Convert.ToInt32(row["AncestorID"]) != itemID) {
 					row["AccessMask"] = (int)(Convert.ToInt32(row["AccessMask"]) |  (int)TSPermissions.ByParent);
 				}
