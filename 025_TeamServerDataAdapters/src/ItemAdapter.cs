@@ -897,9 +897,9 @@ namespace TeamServer.DataAdapters {
 				throw new PermissionException("You do not have enough permission to perform this operation.");
 			}
 			cmdMarkDelItem = conn.CreateDBCommand(sqlMarkDeletedItem);
-			cmdMarkDelItem.AddParameter("@Mark", DbType.Boolean, mark);
+			cmdMarkDelItem.AddParameter("@Deleted", DbType.Boolean, mark);
 			cmdMarkDelItem.AddParameter("@ItemID", DbType.Int32, itemID);
-			cmdMarkDelItem.AddParameter("@UserID", DbType.Int32, userID);
+			cmdMarkDelItem.AddParameter("@LockedBy", DbType.Int32, userID);
 			int res = cmdMarkDelItem.ExecuteNonQuery();
 			cmdMarkDelItem.Dispose();
 			cmdMarkDelItem = null;
