@@ -1291,7 +1291,7 @@ namespace TeamServer.DataAdapters {
 			if (mainTable == null) {
 				return;
 			}
-			foreach(DataRow row in mainTable.Rows) {
+			foreach(DataRow row in new ArrayList(mainTable.Rows)) {
 				if (row.RowState == DataRowState.Deleted) {
 					row.RejectChanges();
 					DoDelete(Convert.ToInt32(row[ITEM]));

@@ -451,5 +451,24 @@ namespace Data.Tests
             cmd.AddParameter("@ItemID", a);
             Assert.Equal(1, Convert.ToInt32(cmd.ExecuteScalar()));
         }
+
+        [Fact]
+        public void UpdateDeletedDeletesEveryDeletedItemRow()
+        {
+            int a = NewFolder("A", 503), b = NewFolder("B", 503);
+            DataSet ds = ClassFactory.ItemClassInfo.DataSet;
+            AddItemRow(ds.Tables["tsItems"], a, (int)Class.Folder, "A", 503);
+            AddItemRow(ds.Tables["tsItems"], b, (int)Class.Folder, "B", 503);
+            ds.AcceptChanges();
+            foreach (DataRow row in ds.Tables["tsItems"].Select())
+                row.Delete();
+
+            new ItemAdapter().UpdateDeleted(ds);
+
+            DBCommand cmd = DBConnection.GetConnection().CreateDBCommand("SELECT COUNT(*) FROM tsItems WHERE ItemID IN (?, ?)");
+            cmd.AddParameter("@A", a);
+            cmd.AddParameter("@B", b);
+            Assert.Equal(0, Convert.ToInt32(cmd.ExecuteScalar()));
+        }
     }
 }
