@@ -908,7 +908,7 @@ namespace TeamServer.DataAdapters {
 
 		public bool Publish(int itemID, bool publish, int userID) {
 			DBCommand cmdPublish = Connection.CreateDBCommand(sqlPublishItem);
-			cmdPublish.AddParameter("@Publish", publish ? userID : 0);
+			cmdPublish.AddParameter("@Published", publish ? userID : 0);
 			cmdPublish.AddParameter("@ItemID", DbType.Int32, itemID);
 			cmdPublish.AddParameter("@OwnerID", DbType.Int32, userID);
 			int res = cmdPublish.ExecuteNonQuery();
