@@ -1299,8 +1299,8 @@ namespace TalleLix.User
                         {
                             // On an exact match, step left while the previous item has the same
                             // name, so the first of several equal names is chosen. Comparison
-                            // ignores case.
-                            if (string.Compare(((ContactItem)currentItems[middle - 1]).FullName, searchStr, true) == 0)
+                            // ignores case; item 1 has no previous item.
+                            if (middle > 1 && string.Compare(((ContactItem)currentItems[middle - 1]).FullName, searchStr, true) == 0)
                             {
                                 endItm = middle;
                                 middle = (endItm + startItm) / 2;

@@ -76,6 +76,45 @@ namespace User.Tests
             return (T)target.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
         }
 
+        /// <summary>Contacts of these names in Outlook's default contacts folder, for one case; they are deleted after it.</summary>
+        static List<OutlookProvider.ContactItem> AddContacts(IEnumerable<string> names)
+        {
+            OutlookProvider.MAPIFolder folder = new OutlookProvider.Application().GetNamespace("MAPI").GetDefaultFolder(OutlookProvider.OlDefaultFolders.olFolderContacts);
+            List<OutlookProvider.ContactItem> added = new List<OutlookProvider.ContactItem>();
+            foreach (string name in names)
+            {
+                OutlookProvider.ContactItem contact = (OutlookProvider.ContactItem)folder.Items.Add(OutlookProvider.OlItemType.olContactItem);
+                contact.FirstName = name.Split(' ')[0];
+                contact.LastName = name.Split(' ')[1];
+                contact.Save();
+                added.Add(contact);
+            }
+            return added;
+        }
+
+        /// <summary>Typing the name of the first contact of the (virtual, ascending) Outlook list selects it, with no error.</summary>
+        [Fact]
+        public void TypingTheFirstContactsNameSelectsIt()
+        {
+            List<OutlookProvider.ContactItem> added = AddContacts(new[] { "Adam Ant", "Bea Bold" });
+            try
+            {
+                using (ImportUsersDialog dialog = new ImportUsersDialog())
+                {
+                    dialog.Show();
+                    ListView contacts = Find<ListView>(dialog, "c_userList");
+                    Pump(() => contacts.Items.Count >= 2);
+                    Find<TextBox>(dialog, "c_tbTypeSearch").Text = "Adam Ant";
+                    Assert.Empty(shown);
+                    Assert.Equal(new[] { 0 }, contacts.SelectedIndices.Cast<int>());
+                }
+            }
+            finally
+            {
+                added.ForEach(c => c.Delete());
+            }
+        }
+
         /// <summary>The contact picker with its import button opens the import dialog; the skip and
         /// domain dialogs open and give their answers.</summary>
         [Fact]
