@@ -350,9 +350,9 @@ namespace TalleLix.User
                     foreach (int idxindex in c_combo_userSource.SelectedIndices)
                     {
                         // In virtual mode the selected rows map to cached ListViewItems under
-                        // index+1, the same 1-based key RetrieveVirtualItem uses. A null Tag is
-                        // rebuilt from the Outlook item.
-                        res[i] = (TeamServer.Client.OutlookItems.Contact)((ListViewItem)outlookContacts[idxindex + 1]).Tag;
+                        // index+1, the same 1-based key RetrieveVirtualItem uses. A row not
+                        // cached yet (never drawn) or a null Tag is rebuilt from the Outlook item.
+                        res[i] = (TeamServer.Client.OutlookItems.Contact)((ListViewItem)outlookContacts[idxindex + 1])?.Tag;
                         if (res[i] == null)
                         {
                             res[i] = AddContact(this.folderStoreID, (ContactItem)currentItems[idxindex + 1]);

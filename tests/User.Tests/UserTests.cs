@@ -115,6 +115,32 @@ namespace User.Tests
             }
         }
 
+        /// <summary>The last contact is selected, then the list re-sorted by name: its row, out of view, is not drawn
+        /// again, and the picker still reads the contact now in it.</summary>
+        [Fact]
+        public void AContactSelectedOutOfViewIsRead()
+        {
+            List<OutlookProvider.ContactItem> added = AddContacts(Enumerable.Range(10, 30).Select(i => "Ann Row" + i));
+            try
+            {
+                using (ImportUsersDialog dialog = new ImportUsersDialog())
+                {
+                    dialog.Show();
+                    ListView contacts = Find<ListView>(dialog, "c_userList");
+                    Pump(() => contacts.Items.Count >= 30);
+                    contacts.SelectedIndices.Add(contacts.Items.Count - 1);
+                    TalleLixUsersPane pane = Field<TalleLixUsersPane>(dialog, "userPane");
+                    Call(pane, "c_userList_ColumnClick", null, new ColumnClickEventArgs(0));
+                    Application.DoEvents();
+                    Assert.Equal("Ann Row10", pane.SelectedContacts.Single().Name);
+                }
+            }
+            finally
+            {
+                added.ForEach(c => c.Delete());
+            }
+        }
+
         /// <summary>The contact picker with its import button opens the import dialog; the skip and
         /// domain dialogs open and give their answers.</summary>
         [Fact]
