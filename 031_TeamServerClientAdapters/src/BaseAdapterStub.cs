@@ -172,11 +172,13 @@ namespace TeamServer.ClientAdapters
 					}
 					else if (e is SessionExpiredException)
 					{
-						// Retries only when a handler exists and returns true; otherwise the loop
-						// breaks and null is returned.
+						// Retries only when a handler exists and returns true; otherwise the
+						// exception is rethrown, unless the call also runs locally.
 						if (onSessionExpired != null)
 							if (onSessionExpired())
 								continue;
+						if (!localCall)
+							throw e;
 					}
 					else if (e is LicenseVerificationFailedException)
 					{

@@ -3,6 +3,8 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
 using TeamServer.Classes.Factory;
 using TeamServer.ClientAdapters;
 using TeamServer.Client.Core;
@@ -70,6 +72,32 @@ namespace Client.Tests
             FolderAdapterStub folders = new FolderAdapterStub();
             Assert.Equal(1, folders.GetRootFolderID());
             Assert.Equal(1, folders.GetItem(503).Rows.Count);
+        }
+
+        /// <summary>A server adapter whose every call finds the session expired.</summary>
+        class ExpiredSession : RealProxy
+        {
+            public ExpiredSession() : base(typeof(IFolderAdapter)) { }
+
+            public override IMessage Invoke(IMessage msg)
+            {
+                return new ReturnMessage(new SessionExpiredException(), (IMethodCallMessage)msg);
+            }
+        }
+
+        class ExpiredFolderStub : FolderAdapterStub
+        {
+            protected override IGenericAdapter LoadAdapter(int classID)
+            {
+                return (IGenericAdapter)new ExpiredSession().GetTransparentProxy();
+            }
+        }
+
+        /// <summary>With no session-expired handler subscribed, a server call of an expired session fails with it.</summary>
+        [Fact]
+        public void AnExpiredSessionFailsTheCallWhenNoHandlerRenewsIt()
+        {
+            Assert.Throws<SessionExpiredException>(() => new ExpiredFolderStub().GetRootFolderID());
         }
     }
 }
