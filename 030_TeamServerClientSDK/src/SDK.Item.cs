@@ -82,12 +82,13 @@ namespace TeamServer.Client.SDK
 		}
 
 		/// <summary>
-		/// Represents the item Modified event
+		/// Represents the item Modified event; it is not raised, and handlers are not kept, while
+		/// the item has no synchronization events (local data off, or the dummy constructor).
 		/// </summary>
 		public event SynchItemsEvent OnModified
 		{
-			add{ events.OnModified += value; }
-			remove { events.OnModified -= value; }
+			add{ if (events != null) events.OnModified += value; }
+			remove { if (events != null) events.OnModified -= value; }
 		}
 
 		/// <summary>
@@ -852,8 +853,7 @@ namespace TeamServer.Client.SDK
 
         private void InitEvents()
         {
-            // When local data is off, events stays null, and adding an OnModified handler throws a
-            // NullReferenceException.
+            // When local data is off, events stays null, and OnModified handlers are not kept.
             if (!ClassFactory.UseLocalData)
                 return;
 

@@ -55,6 +55,18 @@ namespace SDK.Tests
             Assert.Equal(@"TeamServer\Administrator", session.CurrentUser.Login);
         }
 
+        /// <summary>An item made by the bare constructor, which sets up no synchronization events.</summary>
+        class BareItem : TSItem { }
+
+        [Fact]
+        public void AnItemWithoutSynchronizationEventsTakesAModifiedHandler()
+        {
+            SynchItemsEvent handler = (itemOld, itemNew, changes) => { };
+            BareItem item = new BareItem();
+            item.OnModified += handler;
+            item.OnModified -= handler;
+        }
+
         [Fact]
         public void TheClassListKeepsTheOutlookContactClass()
         {
