@@ -1225,7 +1225,7 @@ namespace TalleLix.User
         {
             int startItm = 0;
             int endItm = currentItems.Count;
-            int middle = endItm / 2;
+            int middle = (endItm + 1) / 2;
             bool bFound = false;
             while (!bFound)
             {
@@ -1275,7 +1275,7 @@ namespace TalleLix.User
             {
                 int startItm = 0;
                 int endItm = currentItems.Count;
-                int middle = endItm / 2;
+                int middle = (endItm + 1) / 2;
                 bool bFound = false;
                 while (!bFound)
                 {

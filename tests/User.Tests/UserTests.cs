@@ -115,6 +115,37 @@ namespace User.Tests
             }
         }
 
+        /// <summary>In a contacts folder of one contact, typing its name selects it, with no error.</summary>
+        [Fact]
+        public void TypingTheOnlyContactsNameSelectsIt()
+        {
+            OutlookProvider.MAPIFolder few = new OutlookProvider.Application().GetNamespace("MAPI").GetDefaultFolder(OutlookProvider.OlDefaultFolders.olFolderContacts)
+                .Folders.Add("Few", OutlookProvider.OlDefaultFolders.olFolderContacts);
+            OutlookProvider.ContactItem contact = (OutlookProvider.ContactItem)few.Items.Add(OutlookProvider.OlItemType.olContactItem);
+            contact.FirstName = "Cy";
+            contact.LastName = "Cole";
+            contact.Save();
+            try
+            {
+                using (ImportUsersDialog dialog = new ImportUsersDialog())
+                {
+                    dialog.Show();
+                    ComboBox source = Find<ComboBox>(dialog, "c_combo_userSource");
+                    Pump(() => source.Items.Cast<object>().Any(i => i.ToString().Trim() == "Few"));
+                    source.SelectedIndex = source.Items.Cast<object>().ToList().FindIndex(i => i.ToString().Trim() == "Few");
+                    ListView contacts = Find<ListView>(dialog, "c_userList");
+                    Pump(() => contacts.Items.Count == 1);
+                    Find<TextBox>(dialog, "c_tbTypeSearch").Text = "Cy Cole";
+                    Assert.Empty(shown);
+                    Assert.Equal(new[] { 0 }, contacts.SelectedIndices.Cast<int>());
+                }
+            }
+            finally
+            {
+                few.Delete();
+            }
+        }
+
         /// <summary>The last contact is selected, then the list re-sorted by name: its row, out of view, is not drawn
         /// again, and the picker still reads the contact now in it.</summary>
         [Fact]
