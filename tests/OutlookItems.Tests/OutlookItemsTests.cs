@@ -254,6 +254,19 @@ namespace OutlookItems.Tests
             Assert.Null(item.GetRecurrencePattern());
         }
 
+        /// <summary>An Outlook folder is found by its entry and store IDs under the top-level folder named.</summary>
+        [Fact]
+        public void IsFolderPublicFindsTheTopFolderOfAnOutlookFolder()
+        {
+            Start();
+            using (DBConnection conn = DBConnection.CreateConnection())
+            {
+                OlFolderAdapter folders = new OlFolderAdapter(conn);
+                Assert.Equal(501, folders.IsFolderPublic(TeamFolder().EntryID, TeamFolder().StoreID, "Public Folders"));
+                Assert.Equal(0, folders.IsFolderPublic(TeamFolder().EntryID, TeamFolder().StoreID, "Shared Folders"));
+            }
+        }
+
         /// <summary>A folder has inheriting subfolders only while one of them inherits its settings.</summary>
         [Fact]
         public void HasInheritedChildrenOnlyWithAnInheritingSubfolder()

@@ -647,15 +647,14 @@ namespace TeamServer.Client.OutlookItems
 			get
 			{
 				cmd_isFolderPublic = Connection.CreateDBCommand(
-					"SELECT I.ItemID FROM tsTREE AS T, tsItems AS I" + 
-					"\r\n                            WHERE T.AncestorID = I.ItemID " + 
+					"SELECT I.ItemID FROM tsTREE AS T, tsFolders AS F, tsItems AS I" + 
+					"\r\n                            WHERE T.AncestorID = I.ItemID AND F.OlEntryID = ? AND F.OlStoreID = ?" + 
 					"\r\n                            AND F.ItemID = T.ItemID" + 
-					"\r\n                            AND (I.Name = ? OR I.Name = ?)" + 
+					"\r\n                            AND I.Name = ?" + 
 					"\r\n                            AND I.ParentID = " + ((int)Folder.RootFolder).ToString()
 					);
 				cmd_isFolderPublic.AddParameter("EntryID", "");
 				cmd_isFolderPublic.AddParameter("StoreID", "");
-				cmd_isFolderPublic.AddParameter("Name", "Shared Folders");
 				cmd_isFolderPublic.AddParameter("Name", "Public Folders");
 				return cmd_isFolderPublic;
 			}
