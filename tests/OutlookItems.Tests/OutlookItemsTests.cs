@@ -267,6 +267,23 @@ namespace OutlookItems.Tests
             }
         }
 
+        /// <summary>Removing a local folder from synchronisation deletes the bodies of its items' attachments.</summary>
+        [Fact]
+        public void RemovingALocalFolderDeletesItsAttachmentBodies()
+        {
+            Start();
+            Local("INSERT INTO tsItems (ItemID, Revision, ClassID, Name, ParentID, OwnerID, DateModified) VALUES (900, 1, ?, 'Local', ?, 100, ?), (901, 1, ?, 'Note', 900, 100, ?)",
+                (int)Class.Folder, team, DateTime.Now, (int)Class.Item, DateTime.Now);
+            Local("INSERT INTO tsFolders (ItemID, Revision, SynchOn) VALUES (900, 1, 1)");
+            Local("INSERT INTO tsBodies (EntryID, Body, ItemSize) VALUES (990002, X'010203', 3)");
+            Local("INSERT INTO tsAttachments (EntryID, ItemID, Revision, BodyID) VALUES (990002, 901, 1, 990002)");
+            using (DBConnection conn = DBConnection.CreateConnection())
+            {
+                Assert.False(new OlFolderAdapter(conn).RemoveFromSynchronization(900, (int)Class.Folder, team));
+            }
+            Assert.Equal(0L, Convert.ToInt64(Local("SELECT COUNT(*) FROM tsBodies WHERE EntryID = 990002")));
+        }
+
         /// <summary>A folder has inheriting subfolders only while one of them inherits its settings.</summary>
         [Fact]
         public void HasInheritedChildrenOnlyWithAnInheritingSubfolder()

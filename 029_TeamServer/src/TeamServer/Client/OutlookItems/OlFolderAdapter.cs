@@ -440,12 +440,11 @@ namespace TeamServer.Client.OutlookItems
 				cmd.CommandText = CommandText_DeleteACL;
 				cmd.ExecuteNonQuery();
 
-				// This deletes the attachments before the bodies query below reads tsAttachments.
-				// With this order the bodies of these items are no longer matched.
-				cmd.CommandText = CommandText_DeleteAttachments;
+				// The bodies go before the attachments, as the bodies query reads tsAttachments.
+				cmd.CommandText = CommandText_DeleteBodies;
 				cmd.ExecuteNonQuery();
 
-				cmd.CommandText = CommandText_DeleteBodies;
+				cmd.CommandText = CommandText_DeleteAttachments;
 				cmd.ExecuteNonQuery();
 
 				cmd.CommandText = CommandText_DeleteCustomProperties;
