@@ -1363,11 +1363,16 @@ namespace TeamServer.Client.OutlookItems
                         if (this.ID > 0)
                             ((TSGenericObject)child).Lock(true);
                     }
-                    changes = ((IGenericAdapter)genFolder.DataAdapter).Update(schema);
-
-                    ((TSGenericObject)this).Lock(false);
-                    foreach (OlFolder child in children)
-                        ((TSGenericObject)child).Lock(false);
+                    try
+                    {
+                        changes = ((IGenericAdapter)genFolder.DataAdapter).Update(schema);
+                    }
+                    finally
+                    {
+                        ((TSGenericObject)this).Lock(false);
+                        foreach (OlFolder child in children)
+                            ((TSGenericObject)child).Lock(false);
+                    }
                 }
                 finally
                 {
