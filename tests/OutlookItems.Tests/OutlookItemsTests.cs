@@ -8,6 +8,7 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
+using System.Reflection;
 using System.Runtime.Serialization.Formatters.Binary;
 using DBProvider;
 using TeamServer.Client.Core;
@@ -282,6 +283,38 @@ namespace OutlookItems.Tests
                 Assert.False(new OlFolderAdapter(conn).RemoveFromSynchronization(900, (int)Class.Folder, team));
             }
             Assert.Equal(0L, Convert.ToInt64(Local("SELECT COUNT(*) FROM tsBodies WHERE EntryID = 990002")));
+        }
+
+        /// <summary>Runs test with the process in the zone five hours west of UTC (no summer time).</summary>
+        static void FiveHoursWestOfUtc(Action test)
+        {
+            string zone = Environment.GetEnvironmentVariable("TZ");
+            Environment.SetEnvironmentVariable("TZ", "Etc/GMT+5");
+            TimeZoneInfo.ClearCachedData();
+            try
+            {
+                test();
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("TZ", zone);
+                TimeZoneInfo.ClearCachedData();
+            }
+        }
+
+        /// <summary>A recurrence pattern and its exceptions take the zone's five hours as their difference to UTC.</summary>
+        [Fact]
+        public void RecurrencePatternTakesTheZonesWholeOffset()
+        {
+            BindingFlags field = BindingFlags.NonPublic | BindingFlags.Instance;
+            FiveHoursWestOfUtc(() =>
+            {
+                for (int i = 0; i < 100; i++)
+                {
+                    Assert.Equal(5, typeof(OlRecurrencePattern).GetField("timeZoneDiff", field).GetValue(new OlRecurrencePattern()));
+                    Assert.Equal(5, typeof(OlException).GetField("timeZoneDiff", field).GetValue(new OlException()));
+                }
+            });
         }
 
         /// <summary>A folder has inheriting subfolders only while one of them inherits its settings.</summary>

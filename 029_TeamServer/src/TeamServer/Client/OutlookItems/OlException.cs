@@ -29,7 +29,7 @@ namespace TeamServer.Client.OutlookItems
         
        private byte[] item;
 
-        int timeZoneDiff = (int)(DateTime.Now.ToUniversalTime() - DateTime.Now).TotalHours;
+        int timeZoneDiff = (int)Math.Round((DateTime.Now.ToUniversalTime() - DateTime.Now).TotalHours);
 
         public OlException() { }
         public OlException(OutlookProvider.Exception ex)

@@ -161,7 +161,7 @@ namespace TeamServer.Client.OutlookItems
 
         private List<OlException> patternExceptions = new List<OlException>();
 
-        private int timeZoneDiff = (int)(DateTime.Now.ToUniversalTime() - DateTime.Now).TotalHours;
+        private int timeZoneDiff = (int)Math.Round((DateTime.Now.ToUniversalTime() - DateTime.Now).TotalHours);
 
         /// <summary>
         /// OlRecurrencePattern constructor
@@ -178,7 +178,7 @@ namespace TeamServer.Client.OutlookItems
 		{
             //exceptions
             patternExceptions = new List<OlException>();
-            timeZoneDiff = (int)(DateTime.Now.ToUniversalTime() - DateTime.Now).TotalHours;
+            timeZoneDiff = (int)Math.Round((DateTime.Now.ToUniversalTime() - DateTime.Now).TotalHours);
 
 			dayOfMonth = rp.DayOfMonth;
 			dayOfWeekMask = (OutShare.OlItems.Common.OutlookDaysOfWeek)rp.DayOfWeekMask;
