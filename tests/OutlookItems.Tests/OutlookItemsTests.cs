@@ -317,6 +317,20 @@ namespace OutlookItems.Tests
             });
         }
 
+        /// <summary>A recurrence pattern gives back the start and end dates it was given.</summary>
+        [Fact]
+        public void RecurrencePatternKeepsItsDatesOutsideUtc()
+        {
+            FiveHoursWestOfUtc(() =>
+            {
+                OlRecurrencePattern pattern = new OlRecurrencePattern();
+                pattern.PatternStartDate = new DateTime(2030, 1, 7);
+                pattern.PatternEndDate = new DateTime(2030, 3, 25);
+                Assert.Equal(new DateTime(2030, 1, 7), pattern.PatternStartDate);
+                Assert.Equal(new DateTime(2030, 3, 25), pattern.PatternEndDate);
+            });
+        }
+
         /// <summary>A folder has inheriting subfolders only while one of them inherits its settings.</summary>
         [Fact]
         public void HasInheritedChildrenOnlyWithAnInheritingSubfolder()

@@ -107,7 +107,7 @@ namespace TeamServer.Client.OutlookItems
                 if (value.Date == OlItem.MaxDate)
                     this.patternEndDate = OlItem.MaxDate;
                 else
-                    this.patternEndDate = value.AddHours(timeZoneDiff).Date;
+                    this.patternEndDate = value.AddHours(timeZoneDiff);
             }
         }
 
@@ -125,7 +125,7 @@ namespace TeamServer.Client.OutlookItems
                 if (value.Date == OlItem.MaxDate)
                     this.patternStartDate = OlItem.MaxDate;
                 else
-                    this.patternStartDate = value.AddHours(timeZoneDiff).Date;
+                    this.patternStartDate = value.AddHours(timeZoneDiff);
             }
         }
 
