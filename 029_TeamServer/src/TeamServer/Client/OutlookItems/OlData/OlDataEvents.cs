@@ -235,14 +235,10 @@ namespace TeamServer.Client.OutlookItems.OlData
                     string text2 = System.IO.Path.Combine(TeamServer.Configuration.TSSettings.MainDbDir, "sharelite" + SDK.TSSession.CurrentSession.CurrentUserID.ToString() + ".mdb");
                     if (System.IO.File.Exists(text2))
                     {
-                        try
-                        {
-                            // A failed move is swallowed and falls through to the template copy.
-                            // File.Copy throws if the target appeared in the meantime.
-                            System.IO.File.Move(text2, text);
-                            return text;
-                        }
-                        catch { }
+                        // A failed move goes up to the caller, so the user's database is never
+                        // replaced by an empty copy of the template.
+                        System.IO.File.Move(text2, text);
+                        return text;
                     }
                     System.IO.File.Copy(System.IO.Path.Combine(TeamServer.Configuration.TSSettings.MainDbDir, "shareliteTemplate.mdb"), text);
                 }
