@@ -331,6 +331,15 @@ namespace OutlookItems.Tests
             });
         }
 
+        /// <summary>A negative sleep time of the resend thread means a sleep lasts until it is woken.</summary>
+        [Fact]
+        public void ResendThreadTakesANegativeSleepTimeAsNoTimeout()
+        {
+            OlResendThread thread = (OlResendThread)Activator.CreateInstance(typeof(OlResendThread), true);
+            thread.SleepTimeout = -5;
+            Assert.Equal(Timeout.Infinite, thread.SleepTimeout);
+        }
+
         /// <summary>A folder has inheriting subfolders only while one of them inherits its settings.</summary>
         [Fact]
         public void HasInheritedChildrenOnlyWithAnInheritingSubfolder()

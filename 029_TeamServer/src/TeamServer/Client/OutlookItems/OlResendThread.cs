@@ -97,8 +97,8 @@ namespace TeamServer.Client.OutlookItems
 
                 return millisecondsTimeout.Value;
             } 
-            // The setter takes minutes, not milliseconds. A negative value becomes -1, which gives
-            // -60000 ms after conversion, and any value above 30 is capped to 30. For example, 5
+            // The setter takes minutes, not milliseconds. A negative value becomes Timeout.Infinite,
+            // so a sleep lasts until WakeUp, and any value above 30 is capped to 30. For example, 5
             // gives 300000 ms.
             set
             {
@@ -112,7 +112,7 @@ namespace TeamServer.Client.OutlookItems
                 }
 
                 //from minutes to milliseconds
-                millisecondsTimeout = value * 60 * 1000; 
+                millisecondsTimeout = value < 0 ? System.Threading.Timeout.Infinite : value * 60 * 1000; 
             }
         }
         #endregion SleepTimeout
