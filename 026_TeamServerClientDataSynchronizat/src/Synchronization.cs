@@ -41,7 +41,7 @@ namespace TeamServer.Client.DataSynchronization
                 e = new EventData();
                 e.handlers = new EventHandlerList();
                 e.synchronization = new TSTreeSynchronization(id);
-                e.synchronization.SyncnronizingEvent += new EventHandler(synchronization_SyncnronizingEvent);
+                ((TSTreeSynchronization)e.synchronization).FolderUpdatedEvent += new EventHandler(synchronization_SyncnronizingEvent);
                 // The entry is stored before Start is called, so an event raised during Start
                 // already finds it in ItemEvents.
                 ItemEvents.Add(id, e);

@@ -368,5 +368,43 @@ namespace Synchronizer.Tests
             });
             Assert.Equal("kit@home.example.org", OutlookContact("Vale").Email1Address);
         }
+
+        /// <summary>A handler watching a folder for new items hears of a contact made there on the
+        /// server, at the monitor's next check.</summary>
+        [Fact]
+        public void NewItemsMonitorOfAFolderTellsOfAContactMadeInIt()
+        {
+            Start();
+            int[] created = null;
+            Action<object, int[]> handler = (sender, ids) => created = ids;
+            // The check runs below on a thread given the session; the monitor's own timer is set to
+            // wait an hour.
+            int frequency = TSSettings.SynchronizationFrequency;
+            TSSettings.SynchronizationFrequency = 3600;
+            TeamServer.Client.DataSynchronization.Synchronization.MonitorNewItems(true, team, handler);
+            TSSettings.SynchronizationFrequency = frequency;
+            try
+            {
+                System.Threading.Thread.Sleep(1100); // made after the monitor's start, to the second
+                int id = ServerContact(team, "Nia", "Watched");
+                object data = ((System.Collections.IDictionary)typeof(TeamServer.Client.DataSynchronization.Synchronization)
+                    .GetField("ItemEvents", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null))[team];
+                object monitor = data.GetType().GetField("synchronization").GetValue(data);
+                System.Threading.Thread check = new System.Threading.Thread(() =>
+                {
+                    session.AttachThreadToSession();
+                    typeof(TeamServer.Client.DataSynchronization.TSSynchronization).GetMethod("onTimer", BindingFlags.NonPublic | BindingFlags.Instance)
+                        .Invoke(monitor, new object[] { null });
+                });
+                check.Start();
+                Pump(() => !check.IsAlive);
+                Assert.NotNull(created);
+                Assert.Contains(id, created);
+            }
+            finally
+            {
+                TeamServer.Client.DataSynchronization.Synchronization.MonitorNewItems(false, team, handler);
+            }
+        }
     }
 }
