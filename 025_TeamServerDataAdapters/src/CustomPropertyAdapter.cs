@@ -959,7 +959,7 @@ namespace TeamServer.DataAdapters
 			{
 				if(!table.Columns.Contains(fn.FieldName))
 				{
-					table.Columns.Add(fn.FieldName, fn.GetType());
+					table.Columns.Add(fn.FieldName, fn.GetDataType());
 				}
 			}
 			return table;

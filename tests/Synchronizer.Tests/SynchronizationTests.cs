@@ -406,5 +406,19 @@ namespace Synchronizer.Tests
                 TeamServer.Client.DataSynchronization.Synchronization.MonitorNewItems(false, team, handler);
             }
         }
+
+        /// <summary>A custom properties table given without one of the class's fields gets that
+        /// column typed for the field's values before its update.</summary>
+        [Fact]
+        public void CustomPropertiesTableWithoutAFieldGetsItsColumnForTheFieldsValues()
+        {
+            Start();
+            DataTable table = new DataTable("tsCustomProperties");
+            table.Columns.Add("EntryID", typeof(int));
+            typeof(TeamServer.Client.DataSynchronization.SAdapters.SCPAdapter).GetMethod("MakeFullTable", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(TeamServer.Client.DataSynchronization.SAdapters.SCPAdapter)), new object[] { table });
+            Assert.Equal(typeof(DateTime), table.Columns["DateCreated"].DataType);
+            table.Rows.Add(1)["DateCreated"] = DateTime.Now;
+        }
     }
 }

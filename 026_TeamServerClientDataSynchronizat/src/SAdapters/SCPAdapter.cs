@@ -812,9 +812,8 @@ namespace TeamServer.Client.DataSynchronization.SAdapters
             {
                 if(!table.Columns.Contains(fi.FieldName))
                 {
-                    // Adds the column with the type of the field description object, not the type
-                    // of the field's values.
-                    table.Columns.Add(fi.FieldName, fi.GetType());
+                    // Adds the column with the type of the field's values.
+                    table.Columns.Add(fi.FieldName, fi.GetDataType());
                 }
             }
             
