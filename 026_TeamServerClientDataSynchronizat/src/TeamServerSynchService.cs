@@ -24,6 +24,13 @@ namespace TeamServer.Client.DataSynchronization
 		// The main entry point for the process
 		static void Main()
 		{
+			// Started as a service (by the service control manager, or mono-service), the service runs;
+			// started by a user, the console shows.
+			if (!Environment.UserInteractive)
+			{
+				System.ServiceProcess.ServiceBase.Run(new System.ServiceProcess.ServiceBase[] { new TeamServerSynchService() });
+				return;
+			}
 			ClassFactory.UseLocalData = false;
 			SynchConsole f = new SynchConsole();
 			f.ShowDialog();

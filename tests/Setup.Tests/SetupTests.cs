@@ -253,5 +253,30 @@ namespace Setup.Tests
             Assert.False(synchronizer.IsSynchronizationRunning);
             Assert.Contains("Synchronizer.rem", File.ReadAllText(Directory.GetFiles(Root + "/service", "*file.txt", SearchOption.AllDirectories).Single()));
         }
+
+        /// <summary>The program started as a service (by mono-service, as by the service control
+        /// manager) runs the service: its start publishes the Synchronizer.</summary>
+        [Fact]
+        public void SynchServiceProgramStartedAsAServiceStartsTheService()
+        {
+            string dir = Fresh("service-run");
+            Directory.CreateDirectory(dir + "/d:");
+            Directory.CreateDirectory(dir + "/tmp");
+            ProcessStartInfo start = new ProcessStartInfo("mono-service", "--debug -d:" + dir + " -l:" + dir + "/lock " + Bin + "/TeamServerSynchService.exe") { UseShellExecute = false };
+            start.EnvironmentVariables["TMPDIR"] = dir + "/tmp"; // its IPC socket, apart from this process's
+            Process service = Process.Start(start);
+            Func<string> written = () => string.Concat(Directory.GetFiles(dir, "*file.txt", SearchOption.AllDirectories).Select(File.ReadAllText));
+            try
+            {
+                for (int i = 0; i < 300 && !written().Contains("Synchronizer.rem"); i++)
+                    Thread.Sleep(100);
+                Assert.Contains("Synchronizer.rem", written());
+            }
+            finally
+            {
+                service.Kill();
+                service.WaitForExit();
+            }
+        }
     }
 }
